@@ -1,0 +1,520 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+using App.Text;
+using Net2CSVSyncServer.DAOs;
+
+using log4net;
+using BasicExtensions = Globals.BasicExtensions;
+using DateDefaults = Globals.DateDefaults;
+
+namespace App.Notifications
+{
+
+	public class SyncDataService
+	{
+		private DateDefaults _DAOStack;
+
+		public SyncDataService(DateDefaults stack)
+		{
+			_DAOStack = stack;
+		}
+
+		public bool IsValidId(int n32ID)
+		{
+			return _DAOStack.IsMultiSiteEnabled(n32ID);
+		}
+
+		public int ResolveDepartmentId(string departmentName)
+		{
+			string strRawSQL = StringTable.GetString3() + EscapeSql(departmentName) + StringTable.GetString4();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetDepartmentID>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString5() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+
+			int n32DepartID = -1;
+			if (resultDS.Tables[0].Rows.Count > 0)
+			{
+				n32DepartID = BasicExtensions.GetIntOK(resultDS.Tables[0].Rows[0], 0, -1);
+			}
+
+			if (n32DepartID >= 0)
+				return n32DepartID;
+
+			log.InfoFormat(StringTable.GetString7(), departmentName);
+
+			return GetUserIdByPin(departmentName);
+		}
+
+		public void RequireAccessLevel(int n32AccessLevelID)
+		{
+			if (!_DAOStack.InsertDepartmentWithID(n32AccessLevelID))
+			{
+				throw new Net2SrvBase.DVException(string.Format(StringTable.GetString8(), n32AccessLevelID, _DAOStack.DBName()));
+			}
+		}
+
+		public string GetUserDisplayName(int n32UserID)
+		{
+			string strRawSQL = StringTable.GetString9() + string.Format(StringTable.GetString10(), n32UserID);
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserNameByUserID>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, false))
+			{
+				throw new Net2SrvBase.DVException(string.Format(StringTable.GetString11(), n32UserID) + _DAOStack.DBType());
+			}
+			System.Data.DataRow row = resultDS.Tables[0].Rows[0];
+			string firstName = BasicExtensions.GetStrOK(row, 0, StringTable.GetString12());
+			string middleName = BasicExtensions.GetStrOK(row, 1, StringTable.GetString12());
+			string surName = BasicExtensions.GetStrOK(row, 2, StringTable.GetString12());
+			return GetFormattedUserName(firstName, middleName, surName);
+		}
+
+		string GetFormattedUserName(string firstName, string middleName, string surName)
+		{
+			string userName;
+			if (firstName != StringTable.GetString12())
+			{
+				if (middleName != StringTable.GetString12() && surName != StringTable.GetString12())
+				{
+					userName = firstName + StringTable.GetString13() + middleName + StringTable.GetString13() + surName;
+				}
+				else if (surName != StringTable.GetString12())
+				{
+					userName = firstName + StringTable.GetString13() + surName;
+				}
+				else
+				{
+					userName = firstName;
+				}
+			}
+			else if (middleName != StringTable.GetString12())
+			{
+				if (surName != StringTable.GetString12())
+				{
+					userName = middleName + StringTable.GetString13() + surName;
+				}
+				else
+				{
+					userName = middleName;
+				}
+			}
+			else if (surName != StringTable.GetString12())
+			{
+				userName = surName;
+			}
+			else
+			{
+				userName = StringTable.GetString14();
+			}
+			return userName;
+		}
+
+		public Dictionary<string, PinOwner> GetUserIdsByPin()
+		{
+			Dictionary<string, PinOwner> records = new Dictionary<string, PinOwner>();
+			string strRawSQL = StringTable.GetString15();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserNameIdByPIN>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString16() + _DAOStack.DBType());
+			}
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				int userID = BasicExtensions.GetIntOK(row, 0, -1);
+				string firstName = BasicExtensions.GetStrOK(row, 1, StringTable.GetString12());
+				string middleName = BasicExtensions.GetStrOK(row, 2, StringTable.GetString12());
+				string surName = BasicExtensions.GetStrOK(row, 3, StringTable.GetString12());
+				string userFullName = GetFormattedUserName(firstName, middleName, surName);
+				string pin = BasicExtensions.GetStrOK(row, 4, StringTable.GetString12());
+
+				records.Add(pin, new PinOwner(userID, userFullName));
+			}
+			return records;
+		}
+
+		public Dictionary<string, Net2User> GetUsersByKeys(string strExtUserIDfield, string sCompanyID, string sCompanyName)
+		{
+			Dictionary<string, Net2User> records = new Dictionary<string, Net2User>();
+
+			string strRawSQL = StringTable.GetString17() + sCompanyID + StringTable.GetString18() + sCompanyName + StringTable.GetString19()
+				+ strExtUserIDfield + StringTable.GetString20() + strExtUserIDfield + StringTable.GetString21();
+
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetNet2UserInfo>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString22() + _DAOStack.DBType());
+			}
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				Net2User user = LoadNet2UserFromDataRow(row);
+				user.AccessLevelID = BasicExtensions.GetIntOK(row, 30, 0);
+				user.IsHandled = false;
+
+				string propVal = GetUserFullName(user, strExtUserIDfield);
+				if (propVal != null)
+				{
+					records.Add(propVal, user);
+				}
+				else
+				{
+					log.Warn(StringTable.GetString23() + user.FullName); // Only a warning, we can still continue
+				}
+			}
+			return records;
+		}
+
+		public void RequireUserAccess(int n32AccessLevel, string sCardnumber, int cardType)
+		{
+			if (!_DAOStack.AddUserToACL(sCardnumber, cardType, n32AccessLevel))
+			{
+				throw new Net2SrvBase.DVException(string.Format(StringTable.GetString24(), new object[] { sCardnumber, cardType, n32AccessLevel, _DAOStack.DBType() }));
+			}
+		}
+
+		public void RequireUser(int n32UserID)
+		{
+			if (!_DAOStack.DeleteUserFromID(n32UserID))
+			{
+				throw new Net2SrvBase.DVException(string.Format(StringTable.GetString25(), n32UserID, _DAOStack.DBType()));
+			}
+		}
+
+		public void WarnIfCardMissing(string sCardnumber)
+		{
+			if (!_DAOStack.CardExists(sCardnumber))
+			{
+				log.Warn(StringTable.GetString26() + sCardnumber + StringTable.GetString27() + _DAOStack.DBType() + StringTable.GetString4());
+			}
+		}
+
+		public void LoadCards(Dictionary<string, int> dictUserIDCards, Dictionary<int, List<Net2Base.DAO.ZallerenCard>> dictIDvsCardList)
+		{
+			string strRawSQL = StringTable.GetString28();
+
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetCardInfo>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString29() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+			int n32LastUserId = -1;
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				string sCardnumber = BasicExtensions.GetStrOK(row, 1, StringTable.GetString30());
+				int n32CardType = BasicExtensions.GetIntOK(row, 2, 0);
+				int n32UserID = BasicExtensions.GetIntOK(row, 0, 0);
+
+				dictUserIDCards.Add(sCardnumber, n32UserID);
+
+				if (n32LastUserId != n32UserID)
+				{
+					dictIDvsCardList.Add(n32UserID, new List<Net2Base.DAO.ZallerenCard>());
+					n32LastUserId = n32UserID;
+				}
+				dictIDvsCardList[n32UserID].Add(new Net2Base.DAO.ZallerenCard(sCardnumber, (Net2Base.DAO.CardType)n32CardType));
+			}
+		}
+
+		private string GetUserFullName(Net2User user, string propName)
+		{
+			// Get the property information based on the specified property name.
+			PropertyInfo propertyInfo = user.GetType().GetProperty(propName, BindingFlags.Public | BindingFlags.Instance);
+
+			if (propertyInfo != null && propertyInfo.CanRead)
+			{
+				return (string)propertyInfo.GetValue(user, null);
+			}
+			return null;
+		}
+
+		private Net2User LoadNet2UserFromDataRow(System.Data.DataRow row)
+		{
+			return new Net2User(BasicExtensions.GetIntOK(row, 0, -1))
+			{
+				FirstName = BasicExtensions.GetStrOK(row, 1, StringTable.GetString12()),
+				MiddleName = BasicExtensions.GetStrOK(row, 2, StringTable.GetString12()),
+				Surname = BasicExtensions.GetStrOK(row, 3, StringTable.GetString12()),
+				ExpiryDate = BasicExtensions.GetDatetimeOK(row, 4, DateDefaults.MaxDate(), false),
+				ActivateDate = BasicExtensions.GetDatetimeOK(row, 5, DateDefaults.MinDate(), false),
+				PIN = BasicExtensions.GetStrOK(row, 6, null),
+				AccessLevelName = BasicExtensions.GetStrOK(row, 7, StringTable.GetString12()),
+				DepartmentID = BasicExtensions.GetIntOK(row, 8, 0),
+				DepartmentName = BasicExtensions.GetStrOK(row, 9, StringTable.GetString12()),
+				Telephone = BasicExtensions.GetStrOK(row, 10, StringTable.GetString12()),
+				Extension = BasicExtensions.GetStrOK(row, 11, StringTable.GetString12()),
+				Fax = BasicExtensions.GetStrOK(row, 12, StringTable.GetString12()),
+				Active = BasicExtensions.GetBoolOK(row, 13, false),
+				Field1_100 = BasicExtensions.GetStrOK(row, 14, StringTable.GetString12()),
+				Field2_100 = BasicExtensions.GetStrOK(row, 15, StringTable.GetString12()),
+				Field3_50 = BasicExtensions.GetStrOK(row, 16, StringTable.GetString12()),
+				Field4_50 = BasicExtensions.GetStrOK(row, 17, StringTable.GetString12()),
+				Field5_50 = BasicExtensions.GetStrOK(row, 18, StringTable.GetString12()),
+				Field6_50 = BasicExtensions.GetStrOK(row, 19, StringTable.GetString12()),
+				Field7_50 = BasicExtensions.GetStrOK(row, 20, StringTable.GetString12()),
+				Field8_50 = BasicExtensions.GetStrOK(row, 21, StringTable.GetString12()),
+				Field9_50 = BasicExtensions.GetStrOK(row, 22, StringTable.GetString12()),
+				Field10_50 = BasicExtensions.GetStrOK(row, 23, StringTable.GetString12()),
+				Field11_50 = BasicExtensions.GetStrOK(row, 24, StringTable.GetString12()),
+				Field12_50 = BasicExtensions.GetStrOK(row, 25, StringTable.GetString12()),
+				Field13_Memo = BasicExtensions.GetStrOK(row, 26, StringTable.GetString12()),
+				Field14_50 = BasicExtensions.GetStrOK(row, 27, StringTable.GetString12()),
+				AntiPassbackUser = BasicExtensions.GetBoolOK(row, 28, false),
+				AlarmUser = BasicExtensions.GetBoolOK(row, 29, false),
+				AccessLevelID = -1
+			};
+		}
+
+		public void ValidateNewUser(Net2User D)
+		{
+			if (!_DAOStack.InsertNet2User(D.AccessLevelID, D.DepartmentID, D.AntiPassbackUser, D.AlarmUser, D.FirstName, D.MiddleName, D.Surname, D.Telephone, D.Extension, D.PIN, D.ActivateDate, D.Active, D.Fax, D.ExpiryDate, D.CustomFields))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString31() + D.ToString() + StringTable.GetString32() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+			D.UserID = _DAOStack.MaxUserIDRead();
+		}
+
+		public void ValidateExistingUser(Net2User D)
+		{
+			if (!_DAOStack.UpdateNet2User(D.UserID, D.AccessLevelID, D.DepartmentID, D.AntiPassbackUser, D.AlarmUser, D.FirstName, D.MiddleName, D.Surname, D.Telephone, D.Extension, D.PIN, D.ActivateDate, D.Active, D.Fax, D.ExpiryDate, D.CustomFields))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString33() + D.ToString() + StringTable.GetString32() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+		}
+
+		public int GetUserIdByPin(string strDepartmentName)
+		{
+			if (!_DAOStack.IsValidNewDepartment(strDepartmentName))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString34() + strDepartmentName + StringTable.GetString32() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+
+			return _DAOStack.GetDepartmentIDOrInsert(strDepartmentName);
+		}
+
+		public int GetAccessLevelId(string strAccessLevelName)
+		{
+			string strRawSQL = StringTable.GetString35() + EscapeSql(strAccessLevelName) + StringTable.GetString4();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetAccessLevelID>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString36() + strAccessLevelName + StringTable.GetString37() + _DAOStack.DBType());
+			}
+
+			if (resultDS.Tables[0].Rows.Count == 0)
+				return -1;
+
+			return BasicExtensions.GetIntOK(resultDS.Tables[0].Rows[0], 0, 0);
+		}
+
+		public int GetDepartmentId(string strDepartmentName)
+		{
+			string strRawSQL = StringTable.GetString38() + EscapeSql(strDepartmentName) + StringTable.GetString4();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetDepartmentID>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString39() + strDepartmentName + StringTable.GetString37() + _DAOStack.DBType());
+			}
+
+			if (resultDS.Tables[0].Rows.Count == 0)
+				return -1;
+
+			return BasicExtensions.GetIntOK(resultDS.Tables[0].Rows[0], 0, 0);
+		}
+
+		public Dictionary<string, int> GetDepartmentIds()
+		{
+			Dictionary<string, int> records = new Dictionary<string, int>();
+			string strRawSQL = StringTable.GetString40();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetDepartmentInfo>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString41() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				string strDepartmentName = BasicExtensions.GetStrOK(row, 0, StringTable.GetString12());
+				int n32DepartmentID = BasicExtensions.GetIntOK(row, 1, 0);
+				records.Add(strDepartmentName, n32DepartmentID);
+			}
+			return records;
+		}
+
+		public List<int> GetAllUserIds()
+		{
+			List<int> lstUserIDs = new List<int>();
+			string strRawSQL = StringTable.GetString42();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserID>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString43() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				lstUserIDs.Add(BasicExtensions.GetIntOK(row, 0, -1));
+			}
+			return lstUserIDs;
+		}
+
+		public void DeleteUsers(List<string> keyValues, string strExtUserIDfield)
+		{
+			foreach (int userID in GetUserIdsByCodes(keyValues, strExtUserIDfield))
+			{
+				_DAOStack.DeleteUserFromID(userID);
+			}
+		}
+
+		public List<int> GetUserIdsByCodes(List<string> keyValues, string strExtUserIDfield)
+		{
+			List<int> userIDList = new List<int>();
+			string access = StringTable.GetString4() + String.Join(StringTable.GetString44(), keyValues.Select(EscapeSql)) + StringTable.GetString4();
+
+			string strRawSQL = StringTable.GetString45() + strExtUserIDfield + StringTable.GetString46() + access + StringTable.GetString47();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserID>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString48() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				userIDList.Add(BasicExtensions.GetIntOK(row, 0, -1));
+			}
+			return userIDList;
+		}
+
+		public List<int> GetCardNumbers(List<int> userIDs)
+		{
+			List<int> result = new List<int>();
+			string strUserIDs = string.Join(StringTable.GetString49(), userIDs);
+			string strRawSQL = StringTable.GetString50() + strUserIDs + StringTable.GetString51();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetGetCardNumber>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString48() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				result.Add(BasicExtensions.GetIntOK(row, 0, -1));
+			}
+			return result;
+		}
+
+		public List<string> GetVehicleIndexes(List<int> userIDs)
+		{
+			List<string> result = new List<string>();
+			string strUserIDs = string.Join(StringTable.GetString49(), userIDs);
+			string strRawSQL = StringTable.GetString52() + strUserIDs + StringTable.GetString47();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetVehicleIndex>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString53() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				result.Add(BasicExtensions.GetStrOK(row, 0, StringTable.GetString12()));
+			}
+			return result;
+		}
+
+		public Net2User GetNet2User(int userID)
+		{
+			string strRawSQL = string.Format(StringTable.GetString54(), userID);
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetNet2UserInfo>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString55() + _DAOStack.DBType());
+			}
+
+			if (resultDS.Tables[0].Rows.Count == 0)
+				return null; // No users found
+
+			System.Data.DataRow row = resultDS.Tables[0].Rows[0];
+
+			return new Net2User(userID)
+			{
+				FirstName = BasicExtensions.GetStrOK(row, 1, StringTable.GetString12()),
+				MiddleName = BasicExtensions.GetStrOK(row, 2, StringTable.GetString12()),
+				Surname = BasicExtensions.GetStrOK(row, 3, StringTable.GetString12()),
+				ExpiryDate = BasicExtensions.GetDatetimeOK(row, 4, DateDefaults.MaxDate(), false),
+				ActivateDate = BasicExtensions.GetDatetimeOK(row, 5, DateDefaults.MinDate(), false),
+				PIN = BasicExtensions.GetStrOK(row, 6, null),
+				AccessLevelName = BasicExtensions.GetStrOK(row, 7, StringTable.GetString12()),
+				DepartmentID = BasicExtensions.GetIntOK(row, 8, 0),
+				DepartmentName = BasicExtensions.GetStrOK(row, 9, StringTable.GetString12()),
+				Telephone = BasicExtensions.GetStrOK(row, 10, StringTable.GetString12()),
+				Extension = BasicExtensions.GetStrOK(row, 11, StringTable.GetString12()),
+				Fax = BasicExtensions.GetStrOK(row, 12, StringTable.GetString12()),
+				Active = BasicExtensions.GetBoolOK(row, 13, false),
+				Field1_100 = BasicExtensions.GetStrOK(row, 14, StringTable.GetString12()),
+				Field2_100 = BasicExtensions.GetStrOK(row, 15, StringTable.GetString12()),
+				Field3_50 = BasicExtensions.GetStrOK(row, 16, StringTable.GetString12()),
+				Field4_50 = BasicExtensions.GetStrOK(row, 17, StringTable.GetString12()),
+				Field5_50 = BasicExtensions.GetStrOK(row, 18, StringTable.GetString12()),
+				Field6_50 = BasicExtensions.GetStrOK(row, 19, StringTable.GetString12()),
+				Field7_50 = BasicExtensions.GetStrOK(row, 20, StringTable.GetString12()),
+				Field8_50 = BasicExtensions.GetStrOK(row, 21, StringTable.GetString12()),
+				Field9_50 = BasicExtensions.GetStrOK(row, 22, StringTable.GetString12()),
+				Field10_50 = BasicExtensions.GetStrOK(row, 23, StringTable.GetString12()),
+				Field11_50 = BasicExtensions.GetStrOK(row, 24, StringTable.GetString12()),
+				Field12_50 = BasicExtensions.GetStrOK(row, 25, StringTable.GetString12()),
+				Field13_Memo = BasicExtensions.GetStrOK(row, 26, StringTable.GetString12()),
+				Field14_50 = BasicExtensions.GetStrOK(row, 27, StringTable.GetString12()),
+				AntiPassbackUser = BasicExtensions.GetBoolOK(row, 28, false),
+				AlarmUser = BasicExtensions.GetBoolOK(row, 29, false),
+				AccessLevelID = BasicExtensions.GetIntOK(row, 30, 0)
+			};
+		}
+
+		public List<int> GetAccessLevelIds(List<int> userIDs)
+		{
+			List<int> result = new List<int>();
+			string strUserIDs = string.Join(StringTable.GetString49(), userIDs);
+			string strRawSQL = StringTable.GetString56() + strUserIDs + StringTable.GetString47();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetAccessLevelID>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString48() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				result.Add(BasicExtensions.GetIntOK(row, 0, -1));
+			}
+			return result;
+		}
+
+		public List<int> GetUserIdsByName(string strName)
+		{
+			List<int> userIDList = new List<int>();
+			string strRawSQL = StringTable.GetString57() + EscapeSql(strName) + StringTable.GetString58();
+			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserID>(strRawSQL);
+			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			{
+				throw new Net2SrvBase.DVException(StringTable.GetString59() + _DAOStack.DBType() + StringTable.GetString6());
+			}
+			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
+			{
+				userIDList.Add(BasicExtensions.GetIntOK(row, 0, -1));
+			}
+			return userIDList;
+		}
+
+		private static string EscapeSql(string value)
+		{
+			return value == null ? null : value.Replace("'", "''");
+		}
+
+		private static readonly ILog log = LogManager.GetLogger(StringTable.GetString60());
+
+	}
+
+	public class SyncException : Exception
+	{
+		public SyncException() { }
+
+		public SyncException(string message) : base(message) { }
+	}
+}

@@ -1,0 +1,17 @@
+using App.Text;
+
+namespace App.Notifications
+{
+	internal class UserTarget : SyncTarget
+	{
+		public override int GetId()
+		{
+			return KindEleven;
+		}
+
+		public override string GetLabel()
+		{
+			return StringTable.GetString325();
+		}
+	}
+}

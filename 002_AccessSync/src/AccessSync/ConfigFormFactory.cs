@@ -1,0 +1,16 @@
+using B;
+using Net2CSVSyncServerMgr.Controller;
+
+namespace AccessSync {
+
+    internal class ConfigFormFactory : ControllerBase {
+
+        private static MainNet2CSVSyncServerConfigFormCtrl CreateController() {
+            return new MainNet2CSVSyncServerConfigFormCtrl();
+        }
+
+        public ConfigFormFactory() {
+        }
+    }
+
+}

@@ -1,0 +1,415 @@
+namespace AccessSync
+{
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Drawing;
+    using System.Windows.Forms;
+    using Net2CSVSyncServerMgr.DAOs;
+    using Net2CSVSyncServerMgr.Resources;
+
+/// <summary>
+    /// Manage CsvNet2Mapping file by GUI.
+    /// </summary>
+    public class CsvImportControl : UserControl , ISyncManager
+    {
+        /// <summary>
+        /// Caps the preview at 150 rows per column ListBox, so only the first 150 data rows are
+        /// listed in each column.
+        /// </summary>
+        private const int MaxPreviewRows = 150;
+
+        private readonly ColumnMapper _mapper;
+        private CsvRow _headerRow;
+        private List<CsvRow> _csvRows;
+        private IContainer components;
+        private OpenFileDialog _openFileDialog1;
+        private Panel pnlMain;
+        private Label lblHeader;
+        private GroupBox grpFieldMappings;
+        private Button btnOpenCsv;
+        private Label lblCsvFile;
+        private Panel pnlFieldMappings;
+        private FlowLayoutPanel _tlFieldMappingsPanel;
+        private Panel pnlMessages;
+
+        #region Properties
+
+        /// <summary>
+        /// The header row and the data rows may arrive in either order. The preview is built only
+        /// once both have been set.
+        /// </summary>
+        public void SetHeaderRow(CsvRow headerRow)
+        {
+            UpdateHeaderRow(headerRow);
+        }
+
+        /// <summary>
+        /// Text shown in the CSV file label.
+        /// </summary>
+        public string Title => lblCsvFile.Text;
+
+        public void SetFileLabelText(string text)
+        {
+            lblCsvFile.Text = text;
+        }
+
+        public List<CsvRow> CsvFileTable
+        {
+            set => SetCsvFileTable(value);
+        }
+
+        /// <summary>
+        /// Folder the open file dialog starts in.
+        /// </summary>
+        public string Description => _mapper.Caption;
+
+        public void SetFilePath(string path)
+        {
+            _mapper.Caption = path;
+        }
+
+        public List<ColumnNameIndex> KeyColumnIndexes
+        {
+            get => _mapper.KeyColumnIndexes;
+            set => _mapper.KeyColumnIndexes = value;
+        }
+
+        public List<CsvNet2UserField> Bindings
+        {
+            set => _mapper.UserFields = value;
+        }
+
+        #endregion
+
+        #region Events
+        
+        /// <summary>
+        /// Csv file selected within this control.
+        /// </summary>
+        public event NameChangedHandler NameChanged;
+
+        /// <summary>
+        /// A user field mapping has changed.
+        /// </summary>
+        public event UserFieldChangedHandler UserFieldChanged;
+
+        #endregion
+
+        #region Public methods
+
+
+        public CsvImportControl(ToolTip toolTip1)
+        {
+            InitializeComponent();
+            GoUiRelated(toolTip1);
+            // The mapper is created after InitializeComponent because it needs pnlMessages.
+            // GoUiRelated touches only designer controls, so it can run before the mapper exists.
+            _mapper = new ColumnMapper(pnlMessages, toolTip1);
+            _mapper.ControlsProvider += GetPreviewControls;
+            _mapper.ColumnChanged += OnColumnChanged;
+        }
+
+        public void Flush()
+        {
+            // Clears both the data rows and the header row, so the next file needs both to be set
+            // again before the preview is rebuilt.
+            _csvRows = null;
+            _headerRow = null;
+        }
+
+        public bool ValidateCard(CsvNet2Card card)
+        {
+            return _mapper.EditCard(card);
+        }
+
+        public bool ValidateField(CsvNet2UserField field, string value)
+        {
+            return _mapper.ConfirmOverwrite(field, value);
+        }
+
+        public string FormatField(CsvNet2UserField field, string value, List<string> choices)
+        {
+            return _mapper.PromptChoice(field, value, choices);
+        }
+
+        public void Reload()
+        {
+            _mapper.ClearPanel();
+        }
+
+        protected Control.ControlCollection GetPreviewControls()
+        {
+            return _tlFieldMappingsPanel.Controls;
+        }
+
+        public void OpenFile(
+            string strFieldName,
+            bool bSaveInPersdata,
+            bool bCheckedState,
+            bool bEnabled)
+        {
+            _mapper.AddMessage(
+                strFieldName,
+                bSaveInPersdata,
+                bCheckedState,
+                bEnabled);
+        }
+
+        #endregion
+
+        #region EventHandlers
+
+        /// <summary>
+        /// NameChanged is raised only when the dialog returns OK. Cancelling leaves the current
+        /// file and preview untouched.
+        /// </summary>
+        private void BtnOpenCsvClick(object sender, System.EventArgs e)
+        {
+            _openFileDialog1.DefaultExt = ResourceStrings.StringTable.GetString222();
+            _openFileDialog1.InitialDirectory = Description;
+            _openFileDialog1.FileName = ResourceStrings.StringTable.GetString41();
+            if(_openFileDialog1.ShowDialog() == DialogResult.OK)
+                NameChanged?.Invoke(this, _openFileDialog1.FileName);
+        }
+
+        /// <summary>
+        /// Keeps the message panel one pixel below the column rows whenever the group box is
+        /// resized.
+        /// </summary>
+        private void PnlPanel4TopResize(object sender, System.EventArgs e)
+        {
+
+            // For example, a flow panel with Top 0 and Height 120 gives 121.
+            var fpPosY = _tlFieldMappingsPanel.Height + _tlFieldMappingsPanel.Top + 1;
+            _mapper.LayoutMessages(fpPosY);
+        }
+
+        private void OnColumnChanged(object sender, CsvNet2UserField oldField, CsvNet2UserField newField)
+        {
+            UserFieldChanged?.Invoke(this, oldField, newField);
+        }
+
+        #endregion
+
+        private void GoUiRelated(ToolTip toolTip1)
+        {
+            grpFieldMappings.Text = Lang.hdrWithHeader;
+            _openFileDialog1.Title = Lang.dlgOpenCsvFile;
+            lblCsvFile.Text = Lang.lblCsvFile;
+            btnOpenCsv.Text = Lang.btnOpenCsv;
+            lblHeader.Text = Lang.lblHeader;
+        }
+
+        /// <summary>
+        /// User has selected a CSV file. Now read it in.
+        /// </summary>
+        /// <param name="value"></param>
+        private void SetCsvFileTable(List<CsvRow> value)
+        {
+            // If no header row has been set yet, the rows are only stored. UpdateHeaderRow
+            // triggers the build later.
+            _csvRows = value;
+            if(_headerRow != null)
+               BuiltUiControls();
+        }
+
+        /// <summary>
+        ///  Header row of the CSV file
+        /// </summary>
+        /// <param name="hdr"></param>
+        private void UpdateHeaderRow(CsvRow hdr)
+        {
+            _headerRow = hdr;
+            // Mirror of SetCsvFileTable: the build runs only once the data rows are also present.
+            if(_csvRows != null)
+                BuiltUiControls();
+        }
+
+        /// <summary>
+        /// Fill in the Csv file nd the mapping menus
+        /// </summary>
+        private void BuiltUiControls()
+        {
+            // Columns are built before the combo boxes are refreshed, so the refresh sees the new
+            // rows.
+            PopulateColumns();
+            _mapper.RefreshComboBoxes();
+        }
+
+        /// <summary>
+        /// Create a ListBox for each csv column, named by its header.
+        /// </summary>
+        private void PopulateColumns()
+        {
+            // Drawing stays suspended while the controls are cleared and rebuilt, so the panel
+            // does not repaint once per added row.
+            DrawingSuspender.Suspend(_tlFieldMappingsPanel);
+            DrawingSuspender.ClearControls(_tlFieldMappingsPanel);
+            // Both mapper collections are cleared before the new rows are built, so entries from
+            // the previous file do not carry over.
+            _mapper.ComboColumns.Clear();
+            _mapper.AssignedFields.Clear();
+            // The number of columns comes from the header row, and each column is titled by its
+            // header cell. An empty header row leaves the panel cleared.
+            for (var column = 0; column < _headerRow.Count; column++)
+            {
+                var listBox = new ListBox();
+                var fieldRow = _mapper.BuildFieldRow(listBox, _headerRow[column], column);
+                // Stops at whichever comes first: the end of the data or MaxPreviewRows.
+                for (var row = 0; row < _csvRows.Count && row < MaxPreviewRows; row++)
+                    listBox.Items.Add(_csvRows[row][column]);
+                _tlFieldMappingsPanel.Controls.Add(fieldRow);
+            }
+            // Drawing resumes before pnlMessages is positioned, so the position uses the panel's
+            // height after its rows were added.
+            DrawingSuspender.Resume(_tlFieldMappingsPanel);
+            // Puts the message panel one pixel below the bottom of the column rows, using the same
+            // rule as the resize handler.
+            pnlMessages.Top = _tlFieldMappingsPanel.Height + _tlFieldMappingsPanel.Top + 1;
+        }
+
+        /// <summary>
+        /// Being active means being visible, so hiding the control deactivates it.
+        /// </summary>
+        bool ISyncManager.IsActive
+        {
+            get => Visible;
+            set => Visible = value;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            _openFileDialog1 = new OpenFileDialog();
+            pnlMain = new Panel();
+            grpFieldMappings = new GroupBox();
+            pnlFieldMappings = new Panel();
+            pnlMessages = new Panel();
+            _tlFieldMappingsPanel = new FlowLayoutPanel();
+            lblCsvFile = new Label();
+            btnOpenCsv = new Button();
+            lblHeader = new Label();
+            pnlMain.SuspendLayout();
+            grpFieldMappings.SuspendLayout();
+            pnlFieldMappings.SuspendLayout();
+            SuspendLayout();
+            // 
+            // _openFileDialog1
+            // 
+            _openFileDialog1.FileName = ResourceStrings.StringTable.GetString223();
+            _openFileDialog1.Filter = ResourceStrings.StringTable.GetString224();
+            _openFileDialog1.Title = ResourceStrings.StringTable.GetString225();
+            // 
+            // pnlMain
+            // 
+            pnlMain.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            pnlMain.Controls.Add(grpFieldMappings);
+            pnlMain.Controls.Add(lblCsvFile);
+            pnlMain.Controls.Add(btnOpenCsv);
+            pnlMain.Controls.Add(lblHeader);
+            pnlMain.Location = new Point(0, 0);
+            pnlMain.Name = ResourceStrings.StringTable.GetString226();
+            pnlMain.Size = new Size(574, 388);
+            pnlMain.TabIndex = 0;
+            // 
+            // grpFieldMappings
+            // 
+            grpFieldMappings.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            grpFieldMappings.Controls.Add(pnlFieldMappings);
+            grpFieldMappings.Location = new Point(3, 50);
+            grpFieldMappings.Name = ResourceStrings.StringTable.GetString227();
+            grpFieldMappings.Size = new Size(568, 295);
+            grpFieldMappings.TabIndex = 35;
+            grpFieldMappings.TabStop = false;
+            grpFieldMappings.Text = ResourceStrings.StringTable.GetString64();
+            grpFieldMappings.Resize += PnlPanel4TopResize;
+            // 
+            // pnlFieldMappings
+            // 
+            pnlFieldMappings.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            pnlFieldMappings.AutoScroll = true;
+            pnlFieldMappings.Controls.Add(pnlMessages);
+            pnlFieldMappings.Controls.Add(_tlFieldMappingsPanel);
+            pnlFieldMappings.Location = new Point(1, 23);
+            pnlFieldMappings.Name = ResourceStrings.StringTable.GetString13();
+            pnlFieldMappings.Size = new Size(566, 266);
+            pnlFieldMappings.TabIndex = 5;
+            // 
+            // pnlMessages
+            // 
+            pnlMessages.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            pnlMessages.BackColor = SystemColors.Control;
+            pnlMessages.Location = new Point(4, 99);
+            pnlMessages.Name = ResourceStrings.StringTable.GetString228();
+            pnlMessages.Size = new Size(559, 23);
+            pnlMessages.TabIndex = 5;
+            // 
+            // _tlFieldMappingsPanel
+            // 
+            _tlFieldMappingsPanel.AutoScroll = true;
+            _tlFieldMappingsPanel.AutoSize = true;
+            _tlFieldMappingsPanel.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            _tlFieldMappingsPanel.BackColor = SystemColors.Control;
+            _tlFieldMappingsPanel.Dock = DockStyle.Top;
+            _tlFieldMappingsPanel.Location = new Point(0, 0);
+            _tlFieldMappingsPanel.Name = ResourceStrings.StringTable.GetString229();
+            _tlFieldMappingsPanel.Size = new Size(566, 0);
+            _tlFieldMappingsPanel.TabIndex = 4;
+            // 
+            // lblCsvFile
+            // 
+            lblCsvFile.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            lblCsvFile.AutoSize = true;
+            lblCsvFile.Location = new Point(3, 356);
+            lblCsvFile.Name = ResourceStrings.StringTable.GetString230();
+            lblCsvFile.Size = new Size(65, 19);
+            lblCsvFile.TabIndex = 4;
+            lblCsvFile.Text = ResourceStrings.StringTable.GetString231();
+            lblCsvFile.UseMnemonic = false;
+            // 
+            // btnOpenCsv
+            // 
+            btnOpenCsv.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            btnOpenCsv.Location = new Point(318, 348);
+            btnOpenCsv.Name = ResourceStrings.StringTable.GetString232();
+            btnOpenCsv.Size = new Size(250, 34);
+            btnOpenCsv.TabIndex = 34;
+            btnOpenCsv.Text = ResourceStrings.StringTable.GetString233();
+            btnOpenCsv.UseVisualStyleBackColor = true;
+            btnOpenCsv.Click += BtnOpenCsvClick;
+            // 
+            // lblHeader
+            // 
+            lblHeader.AutoSize = true;
+            lblHeader.Font = new Font(ResourceStrings.StringTable.GetString7(), 26.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            lblHeader.Location = new Point(12, 4);
+            lblHeader.Name = ResourceStrings.StringTable.GetString8();
+            lblHeader.Size = new Size(317, 42);
+            lblHeader.TabIndex = 33;
+            lblHeader.Text = ResourceStrings.StringTable.GetString234();
+            // 
+            // CsvImportControl
+            // 
+            AutoScaleDimensions = new SizeF(8F, 19F);
+            AutoScaleMode = AutoScaleMode.Font;
+            Controls.Add(pnlMain);
+            Font = new Font(ResourceStrings.StringTable.GetString7(), 12F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            Margin = new Padding(4);
+            Name = ResourceStrings.StringTable.GetString235();
+            Size = new Size(574, 388);
+            pnlMain.ResumeLayout(false);
+            pnlMain.PerformLayout();
+            grpFieldMappings.ResumeLayout(false);
+            pnlFieldMappings.ResumeLayout(false);
+            pnlFieldMappings.PerformLayout();
+            ResumeLayout(false);
+        }
+
+    }
+}
