@@ -623,8 +623,8 @@ namespace Bridges
                 IOperators listOfOperators = this.oemClient.GetListOfOperators();
                 if (listOfOperators == null)
                 {
-                    this.oemClient.Dispose();
                     string lastErrorMessage = this.oemClient.LastErrorMessage;
+                    this.oemClient.Dispose();
                     this.oemClient = null;
                     throw new Exception(StringTable.GetString846() + lastErrorMessage);
                 }

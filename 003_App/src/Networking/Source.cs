@@ -26,32 +26,31 @@ namespace Networking {
 
     public enum FrameStage
     {
-        Standard = 0,
-        Extended = 1,
-        Compact = 2,
-        Compressed = 3,
-        Full = 4,
-        Partial = 5,
-        Minimal = 6,
+        UnexpectedData = 0,
+        LengthTooLong = 1,
+        InvalidLength = 2,
+        PayloadTooLong = 3,
+        IncompletePayload = 4,
+        UnexpectedStart = 5,
     }
 
     public enum AccessMode
     {
-        Off,
-        On,
+        Primary,
+        Secondary,
     }
 
     public interface GatewayBase : IDisposable
     {
-        System.Collections.Generic.Dictionary<int, string> QueryRecords(string filter, int limit);
-        System.Collections.Generic.Dictionary<int, string> GetAllRecords();
-        void UpdateRecord(int id, string name, string description, int code);
+        System.Collections.Generic.Dictionary<int, string> GetOperatorsDictionary(string host, int port);
+        System.Collections.Generic.Dictionary<int, string> GetOperatorsMap();
+        void Connect(int loginOperatorId, string password, string host, int port);
         int GetRecordCount();
-        string GetName();
-        string GetDescription();
-        int[] GetIds();
-        int[] GetCodes();
-        void SetActive(bool active);
+        string GetServerVersion();
+        string GetVersionString();
+        int[] GetServerVersionParts();
+        int[] GetClientVersionParts();
+        void SetTruncateVersionParts(bool truncate);
     }
 
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
@@ -161,6 +160,11 @@ namespace Net2Base.DAO
         HandsfreeKeyCard = 8,
         FingerprintCard = 9,
         TelephoneNumber = 10,
+        // Names used by the service and the manager for the same values.
+        None = Unspecified,
+        FOB = LicensePlate,
+        Any = LicensePlate,
+        DeletedCard = 11,
     }
     public enum DoorStatusFlags
     {
@@ -375,10 +379,10 @@ namespace App.Mailing
     }
     public struct CardDetails
     {
-        public int MinCount;
-        public string Label;
-        public int MaxCount;
-        public int Tag;
+        public int UserId;
+        public string Registration;
+        public int CardId;
+        public int CardType;
     }
     public interface IAccountInfo
     {
