@@ -24,4 +24,18 @@ public class GatewayConnectionTests
         var operators = new OemGateway().GetOperatorList("localhost", 8025);
         Assert.Equal(new[] { 1 }, operators.Select(o => o.GetId()));
     }
+
+    [Fact]
+    public void TryConnectReadsTheConnectionFromTheSettingsStore()
+    {
+        Stand.Fresh();
+        var settings = new Globals.SettingsFile();
+        settings.Set(Globals.SettingsStoreBase.PasswordKey, Globals.TextCodec.Encode("engineer", true));
+        settings.Save();
+        Assert.True(new OemGateway().TryConnect());
+
+        settings.Set(Globals.SettingsStoreBase.PasswordKey, Globals.TextCodec.Encode("wrong", true));
+        settings.Save();
+        Assert.False(new OemGateway().TryConnect());
+    }
 }
