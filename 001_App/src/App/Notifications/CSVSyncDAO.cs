@@ -7,7 +7,7 @@ using App.Text;
 using Net2CSVSyncServer.DAOs;
 
 using log4net;
-using BasicExtensions = Globals.BasicExtensions;
+using BasicExtensions = Bridges.DataRowReader;
 using DateDefaults = Globals.DateDefaults;
 
 namespace App.Notifications
@@ -15,25 +15,25 @@ namespace App.Notifications
 
 	public class SyncDataService
 	{
-		private DateDefaults _DAOStack;
+		private Bridges.OemGateway _DAOStack;
 
-		public SyncDataService(DateDefaults stack)
+		public SyncDataService(Bridges.OemGateway stack)
 		{
 			_DAOStack = stack;
 		}
 
 		public bool IsValidId(int n32ID)
 		{
-			return _DAOStack.IsMultiSiteEnabled(n32ID);
+			return _DAOStack.HasTemporaryAccess(n32ID);
 		}
 
 		public int ResolveDepartmentId(string departmentName)
 		{
 			string strRawSQL = StringTable.GetString3() + EscapeSql(departmentName) + StringTable.GetString4();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetDepartmentID>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString5() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString5() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 
 			int n32DepartID = -1;
@@ -52,19 +52,19 @@ namespace App.Notifications
 
 		public void RequireAccessLevel(int n32AccessLevelID)
 		{
-			if (!_DAOStack.InsertDepartmentWithID(n32AccessLevelID))
+			if (!_DAOStack.RevokeTemporaryAccess(n32AccessLevelID))
 			{
-				throw new Net2SrvBase.DVException(string.Format(StringTable.GetString8(), n32AccessLevelID, _DAOStack.DBName()));
+				throw new Bridges.GatewayException(string.Format(StringTable.GetString8(), n32AccessLevelID, _DAOStack.GetLastErrorMessage()));
 			}
 		}
 
 		public string GetUserDisplayName(int n32UserID)
 		{
 			string strRawSQL = StringTable.GetString9() + string.Format(StringTable.GetString10(), n32UserID);
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserNameByUserID>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, false))
 			{
-				throw new Net2SrvBase.DVException(string.Format(StringTable.GetString11(), n32UserID) + _DAOStack.DBType());
+				throw new Bridges.GatewayException(string.Format(StringTable.GetString11(), n32UserID) + _DAOStack.GetLastErrorMessage());
 			}
 			System.Data.DataRow row = resultDS.Tables[0].Rows[0];
 			string firstName = BasicExtensions.GetStrOK(row, 0, StringTable.GetString12());
@@ -117,10 +117,10 @@ namespace App.Notifications
 		{
 			Dictionary<string, PinOwner> records = new Dictionary<string, PinOwner>();
 			string strRawSQL = StringTable.GetString15();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserNameIdByPIN>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString16() + _DAOStack.DBType());
+				throw new Bridges.GatewayException(StringTable.GetString16() + _DAOStack.GetLastErrorMessage());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
@@ -143,10 +143,10 @@ namespace App.Notifications
 			string strRawSQL = StringTable.GetString17() + sCompanyID + StringTable.GetString18() + sCompanyName + StringTable.GetString19()
 				+ strExtUserIDfield + StringTable.GetString20() + strExtUserIDfield + StringTable.GetString21();
 
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetNet2UserInfo>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString22() + _DAOStack.DBType());
+				throw new Bridges.GatewayException(StringTable.GetString22() + _DAOStack.GetLastErrorMessage());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
@@ -169,36 +169,36 @@ namespace App.Notifications
 
 		public void RequireUserAccess(int n32AccessLevel, string sCardnumber, int cardType)
 		{
-			if (!_DAOStack.AddUserToACL(sCardnumber, cardType, n32AccessLevel))
+			if (!_DAOStack.AddCard(sCardnumber, cardType, n32AccessLevel))
 			{
-				throw new Net2SrvBase.DVException(string.Format(StringTable.GetString24(), new object[] { sCardnumber, cardType, n32AccessLevel, _DAOStack.DBType() }));
+				throw new Bridges.GatewayException(string.Format(StringTable.GetString24(), new object[] { sCardnumber, cardType, n32AccessLevel, _DAOStack.GetLastErrorMessage() }));
 			}
 		}
 
 		public void RequireUser(int n32UserID)
 		{
-			if (!_DAOStack.DeleteUserFromID(n32UserID))
+			if (!_DAOStack.PurgeUser(n32UserID))
 			{
-				throw new Net2SrvBase.DVException(string.Format(StringTable.GetString25(), n32UserID, _DAOStack.DBType()));
+				throw new Bridges.GatewayException(string.Format(StringTable.GetString25(), n32UserID, _DAOStack.GetLastErrorMessage()));
 			}
 		}
 
 		public void WarnIfCardMissing(string sCardnumber)
 		{
-			if (!_DAOStack.CardExists(sCardnumber))
+			if (!_DAOStack.DeleteCardByNumber(sCardnumber))
 			{
-				log.Warn(StringTable.GetString26() + sCardnumber + StringTable.GetString27() + _DAOStack.DBType() + StringTable.GetString4());
+				log.Warn(StringTable.GetString26() + sCardnumber + StringTable.GetString27() + _DAOStack.GetLastErrorMessage() + StringTable.GetString4());
 			}
 		}
 
-		public void LoadCards(Dictionary<string, int> dictUserIDCards, Dictionary<int, List<Net2Base.DAO.ZallerenCard>> dictIDvsCardList)
+		public void LoadCards(Dictionary<string, int> dictUserIDCards, Dictionary<int, List<Net2Base.DAO.PaxtonCard>> dictIDvsCardList)
 		{
 			string strRawSQL = StringTable.GetString28();
 
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetCardInfo>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString29() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString29() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			int n32LastUserId = -1;
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
@@ -211,10 +211,10 @@ namespace App.Notifications
 
 				if (n32LastUserId != n32UserID)
 				{
-					dictIDvsCardList.Add(n32UserID, new List<Net2Base.DAO.ZallerenCard>());
+					dictIDvsCardList.Add(n32UserID, new List<Net2Base.DAO.PaxtonCard>());
 					n32LastUserId = n32UserID;
 				}
-				dictIDvsCardList[n32UserID].Add(new Net2Base.DAO.ZallerenCard(sCardnumber, (Net2Base.DAO.CardType)n32CardType));
+				dictIDvsCardList[n32UserID].Add(new Net2Base.DAO.PaxtonCard(sCardnumber, (Net2Base.DAO.CardType)n32CardType));
 			}
 		}
 
@@ -269,38 +269,38 @@ namespace App.Notifications
 
 		public void ValidateNewUser(Net2User D)
 		{
-			if (!_DAOStack.InsertNet2User(D.AccessLevelID, D.DepartmentID, D.AntiPassbackUser, D.AlarmUser, D.FirstName, D.MiddleName, D.Surname, D.Telephone, D.Extension, D.PIN, D.ActivateDate, D.Active, D.Fax, D.ExpiryDate, D.CustomFields))
+			if (_DAOStack.AddUserRecordWithFields(D.AccessLevelID, D.DepartmentID, D.AntiPassbackUser, D.AlarmUser, D.FirstName, D.MiddleName, D.Surname, D.Telephone, D.Extension, D.PIN, D.ActivateDate, D.Active, D.Fax, D.ExpiryDate, D.CustomFields) < 0)
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString31() + D.ToString() + StringTable.GetString32() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString31() + D.ToString() + StringTable.GetString32() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
-			D.UserID = _DAOStack.MaxUserIDRead();
+			D.UserID = _DAOStack.GetLastCreatedUserId();
 		}
 
 		public void ValidateExistingUser(Net2User D)
 		{
-			if (!_DAOStack.UpdateNet2User(D.UserID, D.AccessLevelID, D.DepartmentID, D.AntiPassbackUser, D.AlarmUser, D.FirstName, D.MiddleName, D.Surname, D.Telephone, D.Extension, D.PIN, D.ActivateDate, D.Active, D.Fax, D.ExpiryDate, D.CustomFields))
+			if (!_DAOStack.UpdateUserByLevel(D.UserID, D.AccessLevelID, D.DepartmentID, D.AntiPassbackUser, D.AlarmUser, D.FirstName, D.MiddleName, D.Surname, D.Telephone, D.Extension, D.PIN, D.ActivateDate, D.Active, D.Fax, D.ExpiryDate, D.CustomFields))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString33() + D.ToString() + StringTable.GetString32() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString33() + D.ToString() + StringTable.GetString32() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 		}
 
 		public int GetUserIdByPin(string strDepartmentName)
 		{
-			if (!_DAOStack.IsValidNewDepartment(strDepartmentName))
+			if (!_DAOStack.AddDepartment(strDepartmentName))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString34() + strDepartmentName + StringTable.GetString32() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString34() + strDepartmentName + StringTable.GetString32() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 
-			return _DAOStack.GetDepartmentIDOrInsert(strDepartmentName);
+			return _DAOStack.GetDepartmentId(strDepartmentName);
 		}
 
 		public int GetAccessLevelId(string strAccessLevelName)
 		{
 			string strRawSQL = StringTable.GetString35() + EscapeSql(strAccessLevelName) + StringTable.GetString4();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetAccessLevelID>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString36() + strAccessLevelName + StringTable.GetString37() + _DAOStack.DBType());
+				throw new Bridges.GatewayException(StringTable.GetString36() + strAccessLevelName + StringTable.GetString37() + _DAOStack.GetLastErrorMessage());
 			}
 
 			if (resultDS.Tables[0].Rows.Count == 0)
@@ -312,10 +312,10 @@ namespace App.Notifications
 		public int GetDepartmentId(string strDepartmentName)
 		{
 			string strRawSQL = StringTable.GetString38() + EscapeSql(strDepartmentName) + StringTable.GetString4();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetDepartmentID>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString39() + strDepartmentName + StringTable.GetString37() + _DAOStack.DBType());
+				throw new Bridges.GatewayException(StringTable.GetString39() + strDepartmentName + StringTable.GetString37() + _DAOStack.GetLastErrorMessage());
 			}
 
 			if (resultDS.Tables[0].Rows.Count == 0)
@@ -328,10 +328,10 @@ namespace App.Notifications
 		{
 			Dictionary<string, int> records = new Dictionary<string, int>();
 			string strRawSQL = StringTable.GetString40();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetDepartmentInfo>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString41() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString41() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
@@ -346,10 +346,10 @@ namespace App.Notifications
 		{
 			List<int> lstUserIDs = new List<int>();
 			string strRawSQL = StringTable.GetString42();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserID>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString43() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString43() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
@@ -362,7 +362,7 @@ namespace App.Notifications
 		{
 			foreach (int userID in GetUserIdsByCodes(keyValues, strExtUserIDfield))
 			{
-				_DAOStack.DeleteUserFromID(userID);
+				_DAOStack.PurgeUser(userID);
 			}
 		}
 
@@ -372,10 +372,10 @@ namespace App.Notifications
 			string access = StringTable.GetString4() + String.Join(StringTable.GetString44(), keyValues.Select(EscapeSql)) + StringTable.GetString4();
 
 			string strRawSQL = StringTable.GetString45() + strExtUserIDfield + StringTable.GetString46() + access + StringTable.GetString47();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserID>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString48() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString48() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
@@ -389,10 +389,10 @@ namespace App.Notifications
 			List<int> result = new List<int>();
 			string strUserIDs = string.Join(StringTable.GetString49(), userIDs);
 			string strRawSQL = StringTable.GetString50() + strUserIDs + StringTable.GetString51();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetGetCardNumber>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString48() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString48() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
@@ -407,10 +407,10 @@ namespace App.Notifications
 			List<string> result = new List<string>();
 			string strUserIDs = string.Join(StringTable.GetString49(), userIDs);
 			string strRawSQL = StringTable.GetString52() + strUserIDs + StringTable.GetString47();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetVehicleIndex>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString53() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString53() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
@@ -423,10 +423,10 @@ namespace App.Notifications
 		public Net2User GetNet2User(int userID)
 		{
 			string strRawSQL = string.Format(StringTable.GetString54(), userID);
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetNet2UserInfo>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString55() + _DAOStack.DBType());
+				throw new Bridges.GatewayException(StringTable.GetString55() + _DAOStack.GetLastErrorMessage());
 			}
 
 			if (resultDS.Tables[0].Rows.Count == 0)
@@ -474,10 +474,10 @@ namespace App.Notifications
 			List<int> result = new List<int>();
 			string strUserIDs = string.Join(StringTable.GetString49(), userIDs);
 			string strRawSQL = StringTable.GetString56() + strUserIDs + StringTable.GetString47();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetAccessLevelID>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString48() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString48() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
@@ -490,10 +490,10 @@ namespace App.Notifications
 		{
 			List<int> userIDList = new List<int>();
 			string strRawSQL = StringTable.GetString57() + EscapeSql(strName) + StringTable.GetString58();
-			System.Data.DataSet resultDS = _DAOStack.ExecuteSQLReturnDS<QueryGetUserID>(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
-				throw new Net2SrvBase.DVException(StringTable.GetString59() + _DAOStack.DBType() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString59() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{

@@ -8,6 +8,7 @@ namespace App.Notifications
     using A;
     using a;
     using B;
+    using Globals;
     using App.Text;
     using log4net;
 
@@ -92,7 +93,7 @@ namespace App.Notifications
 
         private SyncDataService dest;
 
-        private DateDefaults defaults;
+        private Bridges.OemGateway defaults;
 
         /// <summary>
         /// -1 means no deletion limit; ClearDB and ClearDBByDepts both skip the limit check in that
@@ -106,7 +107,7 @@ namespace App.Notifications
         /// </summary>
         private int tempUserPinSeed = -10;
 
-        public CsvUserSyncer(DateDefaults defaults, SyncDataService dataService, ServerSettings settings)
+        public CsvUserSyncer(Bridges.OemGateway defaults, SyncDataService dataService, ServerSettings settings)
         {
             dest = dataService;
 
@@ -114,15 +115,15 @@ namespace App.Notifications
 
             // Taken as the maximum number of users that may be removed in one run; -1 disables the
             // limit.
-            autoAddMaxAllowedDelete = settings.KeyColumnIndex();
+            autoAddMaxAllowedDelete = settings.KeyColumnIndex;
 
-            ignorePinError = settings.ConfirmUserRemoval();
+            ignorePinError = settings.ConfirmUserRemoval;
 
-            removedUsersAction = settings.RemovedUsersAction();
+            removedUsersAction = settings.RemovedUsersAction;
 
-            disabledUsersAction = settings.DisabledUsersAction();
+            disabledUsersAction = settings.DisabledUsersAction;
 
-            keepCustomCardOwners = settings.EnableRemoteUsers();
+            keepCustomCardOwners = settings.EnableRemoteUsers;
 
             LoadCardTypeSettings(settings);
 
@@ -130,7 +131,7 @@ namespace App.Notifications
             // stores -1, which CheckAndUpdatedNewlyAddedUser would then assign.
             if (disabledUsersAction == Severity.Warning)
             {
-                newDefaultDeptName = settings.DefaultAccessLevelText();
+                newDefaultDeptName = settings.DefaultAccessLevelText;
                 newDefaultDeptID = dest.ResolveDepartmentId(newDefaultDeptName);
             }
             else
@@ -142,7 +143,7 @@ namespace App.Notifications
             // is enabled; -1 otherwise.
             if (removedUsersAction == ToggleState.Enabled)
             {
-                newCreatedDepartmentName = settings.DefaultDepartmentText();
+                newCreatedDepartmentName = settings.DefaultDepartmentText;
                 newCreateDepartmentID = dest.ResolveDepartmentId(newCreatedDepartmentName);
             }
             else
@@ -150,7 +151,7 @@ namespace App.Notifications
                 newCreateDepartmentID = -1;
             }
 
-            defaultDeptName = settings.DepartmentDefaultName();
+            defaultDeptName = settings.DepartmentDefaultName;
             defaultDeptID = dest.GetDepartmentId(defaultDeptName);
             // If the default department name is unknown, a non-blank name is looked up a second
             // time and logged, while a blank name leaves 0, which orderByDepartment reads as "no
@@ -168,15 +169,15 @@ namespace App.Notifications
                 }
             }
 
-            newDefaultAccessLevelName = defaults.f(0);
+            newDefaultAccessLevelName = defaults.GetAccessLevelName(0);
 
-            ignorePins = defaults.af();
+            ignorePins = defaults.IsAutoUnlockEnabled();
             if (ignorePins)
             {
                 logger.Info(StringTable.GetString194());
             }
 
-            defaultAccessLevelName = settings.AccessLevelDefaultName();
+            defaultAccessLevelName = settings.AccessLevelDefaultName;
             newDefaultAccessLevelID = dest.GetAccessLevelId(defaultAccessLevelName);
             // An unknown default access level falls back to ID 0 with the default name, so users
             // without levels never receive -1.
@@ -190,15 +191,15 @@ namespace App.Notifications
                 defaultAccessLevelName = newDefaultAccessLevelName;
             }
 
-            CustomCardNumField = UF.GetUserFieldPropertyByFieldName(settings.MarkerField()) as StrUFP;
-            KeyField = UF.GetUserFieldPropertyByFieldName(settings.ExampleCsvFileName()) as StrUFP;
+            CustomCardNumField = UF.GetUserFieldPropertyByFieldName(settings.MarkerField) as StrUFP;
+            KeyField = UF.GetUserFieldPropertyByFieldName(settings.ExampleCsvFileName) as StrUFP;
             // Static assignment shared by every CsvNet2User, so the last constructed syncer sets
             // the key field for all instances.
             CsvNet2User.Net2KeyField = this.KeyField;
 
             mergeAccessLevels = settings.F() == ListItemType.Merged;
-            doNotChangeAccessLevel = settings.SendWarningReportFlag();
-            doNotChangeCardHolderDetails = settings.IgnoreTempAccess();
+            doNotChangeAccessLevel = settings.SendWarningReportFlag;
+            doNotChangeCardHolderDetails = settings.IgnoreTempAccess;
 
             bq resolverSource = new bq(defaults);
             bq.iy = StringTable.GetString197();
@@ -211,7 +212,7 @@ namespace App.Notifications
             // Each setting is expected to hold six comma-separated parts; anything else is
             // ignored. The second part decides whether custom or standard cards are imported, and
             // both flags can end up true.
-            foreach (string columnSetting in settings.NotifyOnError() ? settings.UserFieldColumnNames() : settings.KeyColumnIndexes())
+            foreach (string columnSetting in settings.NotifyOnError ? settings.UserFieldColumnNames : settings.KeyColumnIndexes)
             {
                 string[] parts = columnSetting.Split(',');
                 if (parts.Length == 6)
@@ -359,7 +360,7 @@ namespace App.Notifications
                             string otherUser = dest.GetUserDisplayName(CardNumbersAndUserIds[cardNumber]);
                             if (card.CardType == CustomCardType && keepCustomCardOwners)
                             {
-                                MessageLog.A(StringTable.GetString214() + cardNumber + StringTable.GetString215() + otherUser + StringTable.GetString216() + usr.FullName, LogLevel.Warning);
+                                App.Mailing.LogDeduplicator.LogOnce(StringTable.GetString214() + cardNumber + StringTable.GetString215() + otherUser + StringTable.GetString216() + usr.FullName, App.Mailing.RABBIT_MESSAGE_LEVEL.LOG_LEVEL_WARN);
                             }
                             else
                             {
@@ -660,7 +661,7 @@ namespace App.Notifications
         {
             Net2User usr = dest.GetNet2User(userId);
             usr.PIN = StringTable.GetString12();
-            defaults.a(
+            defaults.UpdateUserByLevel(
                 usr.UserID,
                 usr.AccessLevelID,
                 usr.DepartmentID,

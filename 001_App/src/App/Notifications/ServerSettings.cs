@@ -851,7 +851,7 @@ namespace App.Notifications {
 				}
 			}
 			set {
-				SetSetting( StringTable.GetString309(), value );
+				SetSetting( StringTable.GetString309(), value.ToString() );
 			}
 		}
 
@@ -886,7 +886,7 @@ namespace App.Notifications {
 				}
 			}
 			set {
-				SetSetting( StringTable.GetString311(), value );
+				SetSetting( StringTable.GetString311(), value.ToString() );
 			}
 		}
 

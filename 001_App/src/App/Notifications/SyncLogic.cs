@@ -53,16 +53,16 @@ namespace App.Notifications
             // Setup a csv reader
             _importer = new CsvColumnSync();
 
-            _importer.SetDelimiter(m_settings.CsvSeparator());
-            _importer.ImportAccessLevelRenames(m_settings.CardTypeColumnIndexes());
-            _importer.SetFilterColumns(m_settings.UserFieldColumnIndexes());
-            _importer.SetReaderDelimiter(m_settings.CommentCharacter());
+            _importer.SetDelimiter(m_settings.CsvSeparator);
+            _importer.ImportAccessLevelRenames(m_settings.CardTypeColumnIndexes);
+            _importer.ImportFieldRenames(m_settings.UserFieldColumnIndexes);
+            _importer.SetReaderDelimiter(m_settings.CommentCharacter);
 
-            (_importer as CsvColumnSync).SetUfpColumns(m_settings.CardTypeColumnNames());
-            (_importer as CsvColumnSync).ImportAccessLevelRenames(m_settings.UserFieldColumnNames());
-            (_importer as CsvColumnSync).LoadFieldRenames(m_settings.AccessLevelTranslationList());
-            (_importer as CsvColumnSync).SplitFields(m_settings.LocalCsvFolderPath());
-            (_importer as CsvColumnSync).SetSourceName(m_settings.RemoteCsvFolderPath());
+            (_importer as CsvColumnSync).SetUfpColumns(m_settings.CardTypeColumnNames);
+            (_importer as CsvColumnSync).ImportAccessLevelRenames(m_settings.UserFieldColumnNames);
+            (_importer as CsvColumnSync).LoadFieldRenames(m_settings.AccessLevelTranslationList);
+            (_importer as CsvColumnSync).SplitFields(m_settings.LocalCsvFolderPath);
+            (_importer as CsvColumnSync).SetSourceName(m_settings.RemoteCsvFolderPath);
 
         }
 
@@ -75,18 +75,18 @@ namespace App.Notifications
             // Setup a csv reader
             _importer = new IdColumnSync();
 
-            _importer.SetDelimiter(m_settings.CsvSeparator());
-            _importer.ImportAccessLevelRenames(m_settings.CardTypeColumnIndexes());
+            _importer.SetDelimiter(m_settings.CsvSeparator);
+            _importer.ImportAccessLevelRenames(m_settings.CardTypeColumnIndexes);
 
-            _importer.SetFilterColumns(m_settings.UserFieldColumnIndexes());
-            _importer.SetReaderDelimiter(m_settings.CommentCharacter());
+            _importer.ImportFieldRenames(m_settings.UserFieldColumnIndexes);
+            _importer.SetReaderDelimiter(m_settings.CommentCharacter);
 
-            (_importer as IdColumnSync).SetIdUfpMappings(m_settings.KeyColumnNames());
-            (_importer as IdColumnSync).ImportAccessLevelRenames(m_settings.KeyColumnIndexes());
-            (_importer as IdColumnSync).LoadFieldRenames(m_settings.DepartmentTranslationList());
-            (_importer as IdColumnSync).SetSecondaryIndex(m_settings.DefaultAccessLevelIndex());
-            (_importer as IdColumnSync).SetPrimaryIndex(m_settings.DefaultDepartmentIndex());
-            (_importer as IdColumnSync).SetIdColumn(m_settings.MailReportHourOfDay());
+            (_importer as IdColumnSync).SetIdUfpMappings(m_settings.KeyColumnNames);
+            (_importer as IdColumnSync).ImportAccessLevelRenames(m_settings.KeyColumnIndexes);
+            (_importer as IdColumnSync).LoadFieldRenames(m_settings.DepartmentTranslationList);
+            (_importer as IdColumnSync).SetSecondaryIndex(m_settings.DefaultAccessLevelIndex);
+            (_importer as IdColumnSync).SetPrimaryIndex(m_settings.DefaultDepartmentIndex);
+            (_importer as IdColumnSync).SetIdColumn(m_settings.MailReportHourOfDay);
         }
 
         /// <summary>
@@ -95,18 +95,18 @@ namespace App.Notifications
         /// </summary>
         private void StartFileWatcher()
         {
-            if (m_settings.SendActivityReportFlag())
+            if (m_settings.SendActivityReportFlag)
             {
                 _fileWatcher = new SharedFolderSync(
-                    m_settings.DepartmentFieldName(),
-                    m_settings.AccessLevelFieldName(),
-                    m_settings.EncodedAccessLevelTable(),
-                    m_settings.CardTypeFieldName(),
-                    m_settings.MailIntervalMinutes());
+                    m_settings.DepartmentFieldName,
+                    m_settings.AccessLevelFieldName,
+                    m_settings.EncodedAccessLevelTable,
+                    m_settings.CardTypeFieldName,
+                    m_settings.MailIntervalMinutes);
             }
             else
             {
-                _fileWatcher = new FolderWatcher(m_settings.ServiceUserName());
+                _fileWatcher = new FolderWatcher(m_settings.ServiceUserName);
             }
 
             // Handlers are subscribed before StartWatching, because the shared-folder watcher
@@ -132,86 +132,86 @@ namespace App.Notifications
         {
             _log.Info(StringTable.GetString121());
 
-            if (m_settings.SendActivityReportFlag())
+            if (m_settings.SendActivityReportFlag)
             {
-                _log.Info( StringTable.GetString122()  + m_settings.DepartmentFieldName() + StringTable.GetString123() + m_settings.CardTypeFieldName()  + StringTable.GetString124() + string.Format(StringTable.GetString125(), m_settings.MailIntervalMinutes()) + StringTable.GetString126() + m_settings.AccessLevelFieldName() + StringTable.GetString127());
+                _log.Info( StringTable.GetString122()  + m_settings.DepartmentFieldName + StringTable.GetString123() + m_settings.CardTypeFieldName  + StringTable.GetString124() + string.Format(StringTable.GetString125(), m_settings.MailIntervalMinutes) + StringTable.GetString126() + m_settings.AccessLevelFieldName + StringTable.GetString127());
             }
             else
             {
-                _log.Info(StringTable.GetString128()  + m_settings.ServiceUserName() + StringTable.GetString129());
+                _log.Info(StringTable.GetString128()  + m_settings.ServiceUserName + StringTable.GetString129());
             }
-            if (m_settings.EnableRemoteUsers())
+            if (m_settings.EnableRemoteUsers)
             {
                 _log.Info(StringTable.GetString130());
             }
 
 
-            _log.Info( string.Format (StringTable.GetString131(),m_settings.CsvSeparator()));
+            _log.Info( string.Format (StringTable.GetString131(),m_settings.CsvSeparator));
 
             // update and create are set here and read again further down, so the later sections
             // depend on which branch below ran.
             bool update = false, create = false, delay = false;
 
 
-            if (m_settings.NotifyOnError())
+            if (m_settings.NotifyOnError)
             {
                 _log.Info(StringTable.GetString132());
-                foreach (string s in m_settings.AccessLevelTranslationList())
+                foreach (string s in m_settings.AccessLevelTranslationList)
                 {
                     _log.Info(StringTable.GetString133() + s + StringTable.GetString4());
                 }
-                foreach (string s in m_settings.UserFieldColumnNames())
+                foreach (string s in m_settings.UserFieldColumnNames)
                 {
                     _log.Info(StringTable.GetString134() + s + StringTable.GetString4());
                     // delay records that at least one entry was listed; only the index-based
                     // branch reads it.
                     delay = true;
                 }
-                foreach (string s in m_settings.CardTypeColumnNames())
+                foreach (string s in m_settings.CardTypeColumnNames)
                 {
                     _log.Info(StringTable.GetString135() + s + StringTable.GetString4());
                 }
-                update = m_settings.RemoteCsvFolderPath() != StringTable.GetString12();
-                create = m_settings.LocalCsvFolderPath() != StringTable.GetString12();
+                update = m_settings.RemoteCsvFolderPath != StringTable.GetString12();
+                create = m_settings.LocalCsvFolderPath != StringTable.GetString12();
                 if (update)
                 {
-                    _log.Info(StringTable.GetString136() + m_settings.RemoteCsvFolderPath() + StringTable.GetString4());
+                    _log.Info(StringTable.GetString136() + m_settings.RemoteCsvFolderPath + StringTable.GetString4());
                 }
                 if (create)
                 {
-                    _log.Info(StringTable.GetString137() + m_settings.LocalCsvFolderPath() + StringTable.GetString4());
+                    _log.Info(StringTable.GetString137() + m_settings.LocalCsvFolderPath + StringTable.GetString4());
                 }
             }
             else
             {
-                _log.Info(string.Format(StringTable.GetString138(), m_settings.MailReportHourOfDay()));
+                _log.Info(string.Format(StringTable.GetString138(), m_settings.MailReportHourOfDay));
 
-                foreach (string s in m_settings.DepartmentTranslationList())
+                foreach (string s in m_settings.DepartmentTranslationList)
                 {
                     _log.Info(StringTable.GetString133() + s + StringTable.GetString4());
                 }
 
-                foreach (string s in m_settings.KeyColumnIndexes())
+                foreach (string s in m_settings.KeyColumnIndexes)
                 {
                     _log.Info(StringTable.GetString134() + s + StringTable.GetString4());
                     delay = true;
                 }
 
-                foreach (string s in m_settings.KeyColumnNames())
+                foreach (string s in m_settings.KeyColumnNames)
                 {
                     _log.Info(StringTable.GetString135() + s + StringTable.GetString4());
                 }
 
-                update = m_settings.DefaultDepartmentIndex() >= 0;
-                create = m_settings.DefaultAccessLevelIndex() >= 0;
+                update = m_settings.DefaultDepartmentIndex >= 0;
+                create = m_settings.DefaultAccessLevelIndex >= 0;
 
                 if (create)
                 {
-                    _log.Info(string.Format(StringTable.GetString139(), m_settings.DefaultAccessLevelIndex()));
+                    _log.Info(string.Format(StringTable.GetString139(), m_settings.DefaultAccessLevelIndex));
                 }
                 if (update)
                 {
-                    _log.Info(string.Format(StringTable.GetString140(), m_settings.DefaultDepartmentIndex()));
+                    _log.Info(string.Format(StringTable.GetString140(), m_settings.DefaultDepartmentIndex));
                 }
 
                 if(!delay)
@@ -221,21 +221,21 @@ namespace App.Notifications
             }
 
             // Values of the enum that have no case here are not logged.
-            switch (m_settings.RemovedUsersAction())
+            switch (m_settings.RemovedUsersAction)
             {
-                case ToggleState.NONE:
+                case ToggleState.Disabled:
                     _log.Info(StringTable.GetString143());
                     break;
 
                 case ToggleState.Enabled:
-                    _log.Info(StringTable.GetString142() + m_settings.DefaultDepartmentText());
+                    _log.Info(StringTable.GetString142() + m_settings.DefaultDepartmentText);
                     break;
             }
 
-            switch (m_settings.DisabledUsersAction())
+            switch (m_settings.DisabledUsersAction)
             {
                 case Severity.Warning:
-                    _log.Info(StringTable.GetString144() + m_settings.DefaultAccessLevelText());
+                    _log.Info(StringTable.GetString144() + m_settings.DefaultAccessLevelText);
                     break;
 
                 case Severity.Info:
@@ -252,11 +252,11 @@ namespace App.Notifications
             // index is 0 or more (index mode).
             if (update)
             {
-                if (m_settings.CardTypeColumnIndexes().Count > 0)
+                if (m_settings.CardTypeColumnIndexes.Count > 0)
                 {
                     _log.Info(StringTable.GetString147());
 
-                    foreach (string s in m_settings.CardTypeColumnIndexes())
+                    foreach (string s in m_settings.CardTypeColumnIndexes)
                     {
                         _log.Info( s ?? StringTable.GetString12());
                     }
@@ -270,7 +270,7 @@ namespace App.Notifications
             }
             else
             {
-                string mwfc = m_settings.AccessLevelDefaultName();
+                string mwfc = m_settings.AccessLevelDefaultName;
                 if (mwfc != StringTable.GetString12())
                 {
                     _log.Info(StringTable.GetString150() + mwfc + StringTable.GetString151());
@@ -281,12 +281,12 @@ namespace App.Notifications
                 }
             }
 
-            if(m_settings.SendWarningReportFlag())
+            if(m_settings.SendWarningReportFlag)
             {
                 _log.Info(StringTable.GetString153());
             }
 
-            if (m_settings.ConfirmUserRemoval())
+            if (m_settings.ConfirmUserRemoval)
             {
                 _log.Info(StringTable.GetString154());
             }
@@ -295,11 +295,11 @@ namespace App.Notifications
             // index.
             if (create)
             {
-                if (m_settings.UserFieldColumnIndexes().Count > 0)
+                if (m_settings.UserFieldColumnIndexes.Count > 0)
                 {
                     _log.Info(StringTable.GetString155());
 
-                    foreach (string s in m_settings.UserFieldColumnIndexes())
+                    foreach (string s in m_settings.UserFieldColumnIndexes)
                     {
                         _log.Info(s ?? StringTable.GetString12());
                     }
@@ -313,7 +313,7 @@ namespace App.Notifications
             }
             else
             {
-                string mwfc = m_settings.DepartmentDefaultName();
+                string mwfc = m_settings.DepartmentDefaultName;
 
                 if (mwfc != StringTable.GetString12())
                 {
@@ -325,7 +325,7 @@ namespace App.Notifications
                 }
             }
 
-            if (m_settings.IgnoreTempAccess())
+            if (m_settings.IgnoreTempAccess)
             {
                 _log.Info(StringTable.GetString160());
             }
@@ -355,14 +355,14 @@ namespace App.Notifications
 
             // Connection events are hooked before any file is processed, so a loss during the
             // first sync is seen.
-            m_net2XS.A( new A.Z(OnConnectionRestored));
+            m_net2XS.AddConnected(new Networking.ConnectedHandler(OnConnectionRestored));
 
-            m_net2XS.A(new A.z(OnConnectionLost));
+            m_net2XS.AddDisconnected(new Networking.DisconnectedHandler(OnConnectionLost));
 
             _dataService = new SyncDataService(m_net2XS);
 
-            Net2Base.DAO.UF.SetUIFieldNames(m_net2XS.A(true, true));
-            Net2Base.DAO.UF.SetPINLength(m_net2XS.ag());
+            Net2Base.DAO.UF.SetUIFieldNames(m_net2XS.GetSystemInfoRows(true, true));
+            Net2Base.DAO.UF.SetPINLength(m_net2XS.GetDefaultSetting());
 
 
             StartMessageThread();
@@ -370,7 +370,7 @@ namespace App.Notifications
             _syncer = new CsvUserSyncer(m_net2XS, _dataService, m_settings);
 
 
-            if (m_settings.NotifyOnError())
+            if (m_settings.NotifyOnError)
             {
                 CreateColumnImporter();
             }
@@ -396,16 +396,16 @@ namespace App.Notifications
         {
             if (m_settings.ReportingEnabled())
             {
-                Globals.ImportLog.EnableErrorReports(m_settings.CheckForChanges());
-                Globals.ImportLog.EnableWarningReports(m_settings.UseHashCheck());
-                Globals.ImportLog.EnableInfoReports(m_settings.LogAllChanges());
-                Globals.ImportLog.EnableChangeReports(m_settings.RunOnStartup());
+                Globals.ImportLog.EnableErrorReports(m_settings.CheckForChanges);
+                Globals.ImportLog.EnableWarningReports(m_settings.UseHashCheck);
+                Globals.ImportLog.EnableInfoReports(m_settings.LogAllChanges);
+                Globals.ImportLog.EnableChangeReports(m_settings.RunOnStartup);
                 // Change and summary reports follow the same setting.
-                Globals.ImportLog.EnableSummaryReports(m_settings.RunOnStartup());
+                Globals.ImportLog.EnableSummaryReports(m_settings.RunOnStartup);
 
-                if(m_settings.CheckForChanges() || m_settings.UseHashCheck() || m_settings.LogAllChanges() || m_settings.RunOnStartup())
+                if(m_settings.CheckForChanges || m_settings.UseHashCheck || m_settings.LogAllChanges || m_settings.RunOnStartup)
                 {
-                    Globals.ImportLog.Initialize(m_settings.MaxRowsPerBatch(), m_settings.ConnectionTimeout());
+                    Globals.ImportLog.Initialize(m_settings.MaxRowsPerBatch, m_settings.ConnectionTimeout);
                 }
                 else
                 { 
@@ -496,7 +496,7 @@ namespace App.Notifications
         /// </summary>
         private void OnReconnectTimer(object o)
         {
-            if (m_net2XS.F())
+            if (m_net2XS.TryConnect())
             {
                 _log.Info(StringTable.GetString169());
                 _suspended = false;
@@ -561,7 +561,7 @@ namespace App.Notifications
         {
             try
             {
-                a.MessageLog.Clear();
+                App.Mailing.LogDeduplicator.Reset();
 
                 if (_suspended)
                 {

@@ -374,11 +374,11 @@ namespace App.Notifications
                     if (user.AllAccessMeans.FirstOrDefault((PaxtonCard aCard) => aCard.CardNumber == card.CardNumber) == null)
                     {
                         user.AllAccessMeans.Add(card);
-                        MessageLog.A(StringTable.GetString67() + arg + StringTable.GetString68() + user.FullName + StringTable.GetString4(), LogLevel.Debug);
+                        App.Mailing.LogDeduplicator.LogOnce(StringTable.GetString67() + arg + StringTable.GetString68() + user.FullName + StringTable.GetString4(), App.Mailing.RABBIT_MESSAGE_LEVEL.LOG_LEVEL_DEBUG);
                     }
                     else
                     {
-                        MessageLog.A(StringTable.GetString69() + arg + StringTable.GetString70() + card.CardNumber + StringTable.GetString71() + user.FullName, LogLevel.Debug);
+                        App.Mailing.LogDeduplicator.LogOnce(StringTable.GetString69() + arg + StringTable.GetString70() + card.CardNumber + StringTable.GetString71() + user.FullName, App.Mailing.RABBIT_MESSAGE_LEVEL.LOG_LEVEL_DEBUG);
                     }
                 }
             }
@@ -395,7 +395,7 @@ namespace App.Notifications
             foreach (CsvRow current in rows)
             {
                 CsvNet2User csvNet2User = this.ParseUser(current);
-                MessageLog.A(string.Format(StringTable.GetString72(), csvNet2User), LogLevel.Debug);
+                App.Mailing.LogDeduplicator.LogOnce(string.Format(StringTable.GetString72(), csvNet2User), App.Mailing.RABBIT_MESSAGE_LEVEL.LOG_LEVEL_DEBUG);
                 // Invalid users are logged and left out, but the rest of the file is still
                 // processed.
                 if (csvNet2User.IsValid())
@@ -619,7 +619,7 @@ namespace App.Notifications
         {
             if (!string.IsNullOrWhiteSpace(value))
             {
-                string[] trueValues = BoolStrValues.TrueValues;
+                string[] trueValues = BoolStrValues.TrueValues.ToArray();
                 string[] array = trueValues;
                 for (int i = 0; i < array.Length; i++)
                 {
@@ -629,7 +629,7 @@ namespace App.Notifications
                         return true;
                     }
                 }
-                string[] falseValues = BoolStrValues.FalseValues;
+                string[] falseValues = BoolStrValues.FalseValues.ToArray();
                 string[] array2 = falseValues;
                 for (int j = 0; j < array2.Length; j++)
                 {

@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.ServiceProcess;
+using System.Threading;
+using Globals;
+using log4net;
+using log4net.Config;
+using Networking;
+
+namespace Net2SrvBase
+{
+    /// <summary>
+    /// Entry of a service program: runs its logic as a Windows service, or in the foreground when
+    /// started with -console or outside the service manager (Ctrl+C stops it).
+    /// </summary>
+    public class BaseProgram<T> where T : SettingsStoreBase, new()
+    {
+        protected static readonly ILog m_logger;
+        private static BaseLogic<T> _logic;
+
+        static BaseProgram()
+        {
+            if (System.Configuration.ConfigurationManager.GetSection("log4net") != null)
+            {
+                XmlConfigurator.Configure();
+            }
+            else
+            {
+                BasicConfigurator.Configure();
+            }
+            m_logger = LogManager.GetLogger("Program");
+        }
+
+        protected static void SetService(Assembly assembly, string serviceName, string displayName)
+        {
+            ServiceHost.Assembly = assembly;
+            ServiceHost.ServiceName = serviceName;
+            ServiceHost.DisplayName = displayName;
+        }
+
+        protected static void SetLogic(BaseLogic<T> logic)
+        {
+            _logic = logic;
+        }
+
+        protected static void HandleMain(string[] args)
+        {
+            bool console = args.Any(a => a.Equals("-console", StringComparison.OrdinalIgnoreCase))
+                || Environment.UserInteractive || Environment.OSVersion.Platform != PlatformID.Win32NT;
+            if (!console)
+            {
+                ServiceBase.Run(new LogicService(_logic));
+                return;
+            }
+
+            m_logger.Info(ServiceHost.DisplayName + " runs in the foreground; Ctrl+C stops it");
+            if (!_logic.Start())
+            {
+                Environment.ExitCode = 1;
+                return;
+            }
+            ManualResetEvent cancelled = new ManualResetEvent(false);
+            Console.CancelKeyPress += (sender, e) =>
+            {
+                e.Cancel = true;
+                cancelled.Set();
+            };
+            while (_logic.Continue() && !cancelled.WaitOne(500))
+            {
+            }
+            _logic.Stop();
+        }
+
+        private class LogicService : ServiceHost
+        {
+            private readonly BaseLogic<T> _serviceLogic;
+
+            public LogicService(BaseLogic<T> logic)
+            {
+                _serviceLogic = logic;
+                ((ServiceBase)this).ServiceName = ServiceHost.ServiceName;
+            }
+
+            protected override void OnStart(string[] args)
+            {
+                if (!_serviceLogic.Start())
+                {
+                    ExitCode = 1;
+                    Stop();
+                }
+            }
+
+            protected override void OnStop()
+            {
+                _serviceLogic.Stop();
+            }
+        }
+    }
+}

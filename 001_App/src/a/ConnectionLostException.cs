@@ -1,0 +1,14 @@
+using System;
+
+namespace a
+{
+    /// <summary>
+    /// The connection to the access-control server was lost during an import.
+    /// </summary>
+    public class ConnectionLostException : Exception
+    {
+        public ConnectionLostException(string message) : base(message)
+        {
+        }
+    }
+}
