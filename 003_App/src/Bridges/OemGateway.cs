@@ -1205,7 +1205,7 @@ namespace Bridges
                 IoBoardRelaySetting item = new IoBoardRelaySetting
                 {
                     RelayIndex = relay,
-                    RelayOpenDuration = relayOpenDurationInSeconds,
+                    RelayOpenDuration = relayOpenDurationInSeconds < 0 ? relayOpenDurationInSeconds : relayOpenDurationInSeconds * 1000,
                     RelaySetting = relayOpen ? RelayActiveState : RelayInactiveState
                 };
                 if (!this.oemClient.ActivateIoBoardRelays(address, new IoBoardRelaySetting[]
@@ -2326,6 +2326,7 @@ namespace Bridges
 
         public bool UpdateUserInfoAreas(Net2UserInfo user, List<ReaderAreaView> readerAreas)
         {
+            this.EnsureConnected();
             string[] array = this.GetCustomFieldValues(user);
             IndividualReaderAreasSet.IndividualReaderAreasDataTable individualReaderAreasDataTable = new IndividualReaderAreasSet.IndividualReaderAreasDataTable();
             foreach (ReaderAreaView current in readerAreas)
@@ -2342,6 +2343,7 @@ namespace Bridges
 
         public bool UpdateUserInfoAccessLevel(Net2UserInfo user, List<ReaderAreaView> readerAreas)
         {
+            this.EnsureConnected();
             string[] array = this.GetCustomFieldValues(user);
             IndividualReaderAreasSet.IndividualReaderAreasDataTable individualReaderAreasDataTable = new IndividualReaderAreasSet.IndividualReaderAreasDataTable();
             foreach (ReaderAreaView current in readerAreas)
@@ -2385,7 +2387,7 @@ namespace Bridges
                 {
                     return this.oemClient.AddNewAdvancedPermissionsUser(accessLevels, individualReaderAreas, departmentId, isAntiPassback, isAlarmUser, firstName, middleName, surname, telephone, extension, pin, iCardSerial, activationDate, iAccessControlDomainForced, iAccessControlDomainInterlock, active, fax, expiryDate, customFields, iOverrideExclude);
                 }
-                return this.oemClient.AddNewAdvancedPermissionsUser(accessLevels, individualReaderAreas, departmentId, isAntiPassback, isAlarmUser, firstName, middleName, surname, telephone, extension, pin, null, activationDate, iAccessControlDomainForced, iAccessControlDomainInterlock, active, fax, expiryDate, customFields, portrait, iOverrideExclude);
+                return this.oemClient.AddNewAdvancedPermissionsUser(accessLevels, individualReaderAreas, departmentId, isAntiPassback, isAlarmUser, firstName, middleName, surname, telephone, extension, pin, iCardSerial, activationDate, iAccessControlDomainForced, iAccessControlDomainInterlock, active, fax, expiryDate, customFields, portrait, iOverrideExclude);
             }
         }
 
@@ -2571,6 +2573,7 @@ namespace Bridges
                     return this.UpdateUserAccessLevelWithPhoto(iCardHolderId, iLocalAccessLevelID, departmentId, isAntiPassback, isAlarmUser, firstName, middleName, surname, telephone, extension, pin, iCardSerial, activationDate, active, fax, expiryDate, customFields, portrait, iOverrideExclude, onlyUpdatePCA);
                 }
             }
+            this.EnsureConnected();
             lock (this.syncRoot)
             {
                 return this.oemClient.UpdateUserRecord(iCardHolderId, iLocalAccessLevelID, departmentId, isAntiPassback, isAlarmUser, firstName, middleName, surname, telephone, extension, pin, iCardSerial, activationDate, active, fax, expiryDate, customFields, portrait, iOverrideExclude, onlyUpdatePCA);
@@ -2597,7 +2600,10 @@ namespace Bridges
             DataSet dataSet = this.RunQuery(query);
             if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
             {
-                list.Add((int)dataSet.Tables[0].Rows[0][0]);
+                foreach (DataRow dataRow in dataSet.Tables[0].Rows)
+                {
+                    list.Add((int)dataRow[0]);
+                }
             }
             return list.ToArray();
         }
@@ -2662,6 +2668,7 @@ namespace Bridges
 
         public int AddNewUserForAreas(IIndividualReaderAreas iIndividualReaderAreas, int departmentId, bool isAntiPassback, bool isAlarmUser, string firstName, string middleName, string surname, string telephone, string extension, string pin, int iAccessControlDomainForced, int iAccessControlDomainInterlock, DateTime activationDate, bool active, string fax, DateTime expiryDate, string[] customFields)
         {
+            this.EnsureConnected();
             int num = 0;
             lock (this.syncRoot)
             {
@@ -2722,7 +2729,7 @@ namespace Bridges
             }
             lock (this.syncRoot)
             {
-                return this.oemClient.AddNewAdvancedPermissionsUser(accessLevelsSet.AccessLevel, individualReaderAreasSet.IndividualReaderAreas, departmentId, isAntiPassback, isAlarmUser, firstName, middleName, surname, telephone, extension, pin, null, activationDate, iAccessControlDomainForced, iAccessControlDomainInterlock, active, fax, expiryDate, customFields, portrait, iOverrideExclude);
+                return this.oemClient.AddNewAdvancedPermissionsUser(accessLevelsSet.AccessLevel, individualReaderAreasSet.IndividualReaderAreas, departmentId, isAntiPassback, isAlarmUser, firstName, middleName, surname, telephone, extension, pin, iCardSerial, activationDate, iAccessControlDomainForced, iAccessControlDomainInterlock, active, fax, expiryDate, customFields, portrait, iOverrideExclude);
             }
         }
 
@@ -2737,7 +2744,7 @@ namespace Bridges
             }
             lock (this.syncRoot)
             {
-                return this.oemClient.AddNewAdvancedPermissionsUser(accessLevelsSet.AccessLevel, individualReaderAreasSet.IndividualReaderAreas, departmentId, isAntiPassback, isAlarmUser, firstName, middleName, surname, telephone, extension, pin, null, activationDate, 0, 0, active, fax, expiryDate, customFields, portrait, iOverrideExclude);
+                return this.oemClient.AddNewAdvancedPermissionsUser(accessLevelsSet.AccessLevel, individualReaderAreasSet.IndividualReaderAreas, departmentId, isAntiPassback, isAlarmUser, firstName, middleName, surname, telephone, extension, pin, iCardSerial, activationDate, 0, 0, active, fax, expiryDate, customFields, portrait, iOverrideExclude);
             }
         }
 
@@ -3090,6 +3097,8 @@ namespace Bridges
                 return;
             }
             log.Warn(StringTable.GetString1088());
+            this.IsConnected = true;
+            this.RaiseConnected();
         }
 
         private void Reconnect()
@@ -3626,7 +3635,7 @@ namespace Bridges
         public bool IsAutoLockEnabled()
         {
             byte[] array = this.GetApplicationSetting(StringTable.GetString860(), StringTable.GetString1136(), StringTable.GetString1137());
-            if (array == null)
+            if (array == null || array.Length == 0)
             {
                 return false;
             }
@@ -3636,7 +3645,7 @@ namespace Bridges
         public bool IsAutoUnlockEnabled()
         {
             byte[] array = this.GetApplicationSetting(StringTable.GetString860(), StringTable.GetString1138(), StringTable.GetString1137());
-            if (array == null)
+            if (array == null || array.Length == 0)
             {
                 return false;
             }
@@ -3646,7 +3655,7 @@ namespace Bridges
         public int GetDefaultSetting()
         {
             byte[] array = this.GetApplicationSetting(StringTable.GetString860(), StringTable.GetString1139(), StringTable.GetString1137());
-            if (array == null)
+            if (array == null || array.Length == 0)
             {
                 return 4;
             }
@@ -3928,7 +3937,7 @@ namespace Bridges
         public bool IsLockdownActive()
         {
             byte[] array = this.GetApplicationSetting(StringTable.GetString860(), StringTable.GetString1167(), StringTable.GetString1137());
-            if (array == null)
+            if (array == null || array.Length == 0)
             {
                 return false;
             }

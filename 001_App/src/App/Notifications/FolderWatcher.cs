@@ -37,6 +37,11 @@ namespace App.Notifications
             this.watcher.EnableRaisingEvents = true;
         }
 
+        public override void StopWatching()
+        {
+            this.watcher.EnableRaisingEvents = false;
+        }
+
         private void ProcessExistingFile()
         {
             string text = StringTable.GetString112();

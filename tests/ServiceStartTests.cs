@@ -1,0 +1,54 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using App.Notifications;
+using log4net.Appender;
+using log4net.Config;
+using Xunit;
+
+public class ServiceStartTests
+{
+    public static string ValidSettings(string dir)
+    {
+        var inbox = Path.Combine(dir, "in");
+        Directory.CreateDirectory(inbox);
+        var settings = new ServerSettings();
+        settings.SetSetting(Globals.SettingsStoreBase.PasswordKey, Globals.TextCodec.Encode("engineer", true));
+        settings.SetSetting("local_csv_folder", inbox);
+        settings.SetSetting("csv_has_header_line", "True");
+        settings.SetValid(true);
+        settings.Save();
+        return inbox;
+    }
+
+    [Fact]
+    public void StartsWatchingAndStopsCleanly()
+    {
+        var inbox = ValidSettings(Stand.Fresh());
+        var logic = new SyncLogic();
+        Assert.True(logic.Start());
+        Assert.True(logic.Continue());
+
+        logic.Stop();
+        Assert.False(logic.Continue());
+        // The watcher is off: a file dropped after the stop is left as it is.
+        File.WriteAllText(Path.Combine(inbox, "late.csv"), "Key;Name\n1;Ann\n");
+        Thread.Sleep(1500);
+        Assert.Equal(new[] { "late.csv" }, Directory.GetFiles(inbox).Select(Path.GetFileName));
+    }
+
+    [Fact]
+    public void RefusesToStartWithSettingsThatAreNotValidAndSaysWhy()
+    {
+        var dir = Stand.Fresh();
+        ValidSettings(dir);
+        var settings = new ServerSettings();
+        settings.SetValid(false);
+        settings.Save();
+        var log = new MemoryAppender();
+        BasicConfigurator.Configure(log);
+
+        Assert.False(new SyncLogic().Start());
+        Assert.Contains(log.GetEvents(), e => e.Level == log4net.Core.Level.Fatal && e.RenderedMessage.Contains("not valid"));
+    }
+}
