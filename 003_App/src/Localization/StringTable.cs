@@ -328,7 +328,7 @@ namespace Localization
         public static string GetString1084() { return "Could not read the events"; }
         public static string GetString1086() { return "Could not read the devices"; }
         public static string GetString1087() { return "Disconnected from the server"; }
-        public static string GetString1088() { return "The server reconnected without a new login; nothing done"; }
+        public static string GetString1088() { return "The server reconnected without a new login; the session goes on"; }
         public static string GetString1089() { return "Reconnecting to the server"; }
         public static string GetString1090() { return "Reconnected to the server"; }
         public static string GetString1091() { return "Reconnect attempt {0} failed: {1}"; }

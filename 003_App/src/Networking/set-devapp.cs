@@ -123,6 +123,7 @@ namespace Networking
                     if (lengthIndex >= lengthBuffer.Length)
                     {
                         Fail(FrameStage.LengthTooLong);
+                        break;
                     }
                 }
             }
@@ -446,6 +447,7 @@ namespace Networking
                 running = false;
                 listenerThread.Join();
             }
+            listener.Stop();
             lock (clientsLock)
             {
                 while (Clients.Count > 0)

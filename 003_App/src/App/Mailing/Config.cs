@@ -114,9 +114,14 @@ namespace App.Mailing
             return settings.GetBool(GraceKey, false);
         }
 
+        /// <summary>
+        /// No stored expiry counts as expired now, since an unset date (MinValue) would be taken
+        /// for a licence without expiry that nothing has verified.
+        /// </summary>
         public DateTime E()
         {
-            return settings.GetDate(ExpiryKey);
+            DateTime expiry = settings.GetDate(ExpiryKey);
+            return expiry == DateTime.MinValue ? DateTime.Now : expiry;
         }
 
         public DateTime F()

@@ -24,17 +24,17 @@ namespace App.Mailing
                 Assembly.GetEntryAssembly().GetName().Name;
             if (currentDirNameString.ToLower().EndsWith(".vshost"))
             {
-                // Drops the trailing "ost" of ".vshost", so "App.vshost" becomes "App.vsh"; the
-                // result is used as a folder name.
-                currentDirNameString = currentDirNameString.Substring(0, currentDirNameString.Length - 3);
+                // "App.vshost" becomes "App"; the result is used as a folder name.
+                currentDirNameString = currentDirNameString.Substring(0, currentDirNameString.Length - 7);
             }
 
-            // Example: CommonApplicationData\NetworkServers\App\Logs.
+            // Example: CommonApplicationData\NetworkServers\App\Logs\logfile.dat.
             return
                 Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
                 + Path.DirectorySeparatorChar + logsDirName
                 + Path.DirectorySeparatorChar + currentDirNameString
-                + Path.DirectorySeparatorChar + "Logs";
+                + Path.DirectorySeparatorChar + "Logs"
+                + Path.DirectorySeparatorChar + LogFileName;
         }
 
         public static void ExportLogFile()
@@ -53,8 +53,6 @@ namespace App.Mailing
                     try
                     {
                         var b = GetLogFilePathFor(f);
-                        // The directory taken is the parent of the "Logs" path, which is then
-                        // written as a file.
                         var directoryName = Path.GetDirectoryName(b);
                         if (!Directory.Exists(directoryName))
                         {

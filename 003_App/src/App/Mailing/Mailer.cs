@@ -210,7 +210,7 @@ namespace App.Mailing
             } catch (System.Exception e) {
                 // Wraps any failure, including the false result above, into one exception carrying
                 // the inner message.
-                throw new System.Exception(string.Format("Failed to send mail error:{0} {1}",
+                throw new MailException(string.Format("Failed to send mail error:{0} {1}",
                     e.Message, e.InnerException == null ? string.Empty : " innerException: " + e.InnerException.Message));
             }
         }
@@ -312,12 +312,10 @@ namespace App.Mailing
                         // exception.
                         if (mailMessage.To.Count > 0) {
                             var config = new Bp();
-                            // The format arguments are supplied in a different order from the
-                            // labels in the message.
                             if (((int)config.a() & VerboseMailLogsFlag) == VerboseMailLogsFlag) {
                                 log.DebugFormat("SendMail to {0}, from {1}, body {2}, host {3}, port {4}, " +
                                 " credential domain:[{5}] userName[{6}]",
-                                senderAddress, recipientsAddress, userName, smtpServerName, mailPort,
+                                recipientsAddress, senderAddress, mailMessage.Body, smtpServerName, mailPort,
                                 credential.Domain, credential.UserName);
                             }
                             //sends the email
