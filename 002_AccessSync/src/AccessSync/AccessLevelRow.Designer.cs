@@ -65,7 +65,7 @@ namespace AccessSync {
             this.panelCsvAccessLevels.Size = new System.Drawing.Size(544, 14);
             this.panelCsvAccessLevels.TabIndex = 0;
             this.btnAdd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnAdd.BackgroundImage = Images.BitmapSixth;
+            this.btnAdd.BackgroundImage = Images.BitmapSixth();
             this.btnAdd.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.btnAdd.Location = new System.Drawing.Point(511, 2);
             this.btnAdd.Name = ResourceStrings.StringTable.GetString25();

@@ -190,7 +190,7 @@ namespace AccessSync {
             NoFocusButton buttonClose = null;
             if (showClose) {
                 buttonClose = new NoFocusButton();
-                buttonClose.BackgroundImage = Images.BitmapFifth;
+                buttonClose.BackgroundImage = Images.BitmapFifth();
                 buttonClose.BackgroundImageLayout = ImageLayout.Center;
                 buttonClose.Location = new Point(rowPanel.Width -33, 1);
                 buttonClose.Size = new Size(29, 29);
@@ -280,9 +280,9 @@ namespace AccessSync {
 
         private void btnAdd_EnabledChanged(object sender, EventArgs e) {
             if (btnAdd.Enabled) {
-                btnAdd.BackgroundImage = Images.BitmapSixth;
+                btnAdd.BackgroundImage = Images.BitmapSixth();
             } else {
-                btnAdd.BackgroundImage = Images.BitmapSeventh;
+                btnAdd.BackgroundImage = Images.BitmapSeventh();
             }
             btnAdd.BackgroundImageLayout = ImageLayout.Center;
         }

@@ -30,7 +30,7 @@ namespace AccessSync
         /// this interface and must keep its own copies.
         /// </summary>
         List<A.ColumnNameIndex> Bindings { set; }
-        List<B.CsvRow> Rows { set; }
+        List<Globals.CsvRow> Rows { set; }
         event NameChangedHandler NameChanged;
         event UserFieldChangedHandler UserFieldChanged;
         List<CsvNet2UserField> UserFields { set; }

@@ -1,5 +1,6 @@
 namespace AccessSync
 {
+    using A;
     using Net2Base.DAO;
     using Net2CSVSyncServerMgr.Resources;
     using System;

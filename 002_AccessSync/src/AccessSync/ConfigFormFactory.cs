@@ -11,6 +11,11 @@ namespace AccessSync {
 
         public ConfigFormFactory() {
         }
+
+        [System.STAThread]
+        private static void Main() {
+            Run(() => CreateController().MainForm);
+        }
     }
 
 }

@@ -6,6 +6,8 @@ namespace AccessSync
     using System.Windows.Forms;
     using Net2CSVSyncServerMgr.DAOs;
     using Net2CSVSyncServerMgr.Resources;
+    using A;
+    using Globals;
 
 /// <summary>
     /// Manage CsvNet2Mapping file by GUI.
@@ -46,14 +48,14 @@ namespace AccessSync
         /// <summary>
         /// Text shown in the CSV file label.
         /// </summary>
-        public string Title => lblCsvFile.Text;
+        public string Title { get => lblCsvFile.Text; set => SetFileLabelText(value); }
 
         public void SetFileLabelText(string text)
         {
             lblCsvFile.Text = text;
         }
 
-        public List<CsvRow> CsvFileTable
+        public List<CsvRow> Rows
         {
             set => SetCsvFileTable(value);
         }
@@ -61,20 +63,20 @@ namespace AccessSync
         /// <summary>
         /// Folder the open file dialog starts in.
         /// </summary>
-        public string Description => _mapper.Caption;
+        public string Description { get => _mapper.Caption; set => SetFilePath(value); }
 
         public void SetFilePath(string path)
         {
             _mapper.Caption = path;
         }
 
-        public List<ColumnNameIndex> KeyColumnIndexes
+        public List<ColumnNameIndex> Bindings
         {
             get => _mapper.KeyColumnIndexes;
             set => _mapper.KeyColumnIndexes = value;
         }
 
-        public List<CsvNet2UserField> Bindings
+        public List<CsvNet2UserField> UserFields
         {
             set => _mapper.UserFields = value;
         }
@@ -181,7 +183,8 @@ namespace AccessSync
 
             // For example, a flow panel with Top 0 and Height 120 gives 121.
             var fpPosY = _tlFieldMappingsPanel.Height + _tlFieldMappingsPanel.Top + 1;
-            _mapper.LayoutMessages(fpPosY);
+            // Null while InitializeComponent rescales the group box, before the mapper exists.
+            _mapper?.LayoutMessages(fpPosY);
         }
 
         private void OnColumnChanged(object sender, CsvNet2UserField oldField, CsvNet2UserField newField)
@@ -243,8 +246,8 @@ namespace AccessSync
         {
             // Drawing stays suspended while the controls are cleared and rebuilt, so the panel
             // does not repaint once per added row.
-            DrawingSuspender.Suspend(_tlFieldMappingsPanel);
-            DrawingSuspender.ClearControls(_tlFieldMappingsPanel);
+            global::B.DrawingSuspender.B(_tlFieldMappingsPanel);
+            global::B.DrawingSuspender.A(_tlFieldMappingsPanel);
             // Both mapper collections are cleared before the new rows are built, so entries from
             // the previous file do not carry over.
             _mapper.ComboColumns.Clear();
@@ -262,7 +265,7 @@ namespace AccessSync
             }
             // Drawing resumes before pnlMessages is positioned, so the position uses the panel's
             // height after its rows were added.
-            DrawingSuspender.Resume(_tlFieldMappingsPanel);
+            global::B.DrawingSuspender.b(_tlFieldMappingsPanel);
             // Puts the message panel one pixel below the bottom of the column rows, using the same
             // rule as the resize handler.
             pnlMessages.Top = _tlFieldMappingsPanel.Height + _tlFieldMappingsPanel.Top + 1;

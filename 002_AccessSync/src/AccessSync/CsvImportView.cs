@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Net2CSVSyncServerMgr.DAOs;
 using Net2CSVSyncServerMgr.Resources;
+using A;
+using Globals;
 namespace AccessSync
 {
     /// <summary>
@@ -35,14 +37,14 @@ namespace AccessSync
         /// <summary>
         /// Text shown in the CSV file label.
         /// </summary>
-        public string Title => lblCsvFile.Text;
+        public string Title { get => lblCsvFile.Text; set => SetFileLabelText(value); }
 
         public void SetFileLabelText(string text)
         {
             lblCsvFile.Text = text;
         }
 
-        public List<CsvRow> CsvFileTable
+        public List<CsvRow> Rows
         {
             set => SetCsvFileTable(value);
         }
@@ -50,19 +52,19 @@ namespace AccessSync
         /// <summary>
         /// Folder the open file dialog starts in.
         /// </summary>
-        public string Description => _mapper.Caption;
+        public string Description { get => _mapper.Caption; set => SetFilePath(value); }
 
         public void SetFilePath(string path)
         {
             _mapper.Caption = path;
         }
 
-        public List<CsvNet2UserField> Bindings
+        public List<CsvNet2UserField> UserFields
         {
             set => _mapper.UserFields = value;
         }
 
-        public List<ColumnNameIndex> KeyColumnIndexes
+        public List<ColumnNameIndex> Bindings
         {
             get => _mapper.KeyColumnIndexes;
             set => _mapper.KeyColumnIndexes = value;
@@ -99,7 +101,7 @@ namespace AccessSync
 
         /// <summary>
         /// Does nothing here: this view keeps no header row, and _csvRows is replaced on the next
-        /// CsvFileTable assignment.
+        /// Rows assignment.
         /// </summary>
         public void Flush()
         {
@@ -168,7 +170,8 @@ namespace AccessSync
         {
             // For example, a flow panel with Top 0 and Height 120 gives 121.
             var fpPosY = _tlFieldMappingsPanel.Height + _tlFieldMappingsPanel.Top + 1;
-            _mapper.LayoutMessages(fpPosY);
+            // Null while InitializeComponent rescales the group box, before the mapper exists.
+            _mapper?.LayoutMessages(fpPosY);
         }
 
         private void OnColumnChanged(object sender, CsvNet2UserField oldField, CsvNet2UserField newField)
@@ -216,8 +219,8 @@ namespace AccessSync
         {
             // Drawing stays suspended while the controls are cleared and rebuilt, so the panel
             // does not repaint once per added row.
-            DrawingSuspender.Suspend(_tlFieldMappingsPanel);
-            DrawingSuspender.ClearControls(_tlFieldMappingsPanel);
+            global::B.DrawingSuspender.B(_tlFieldMappingsPanel);
+            global::B.DrawingSuspender.A(_tlFieldMappingsPanel);
             using (new ActivationScope())
             {
                 // Both mapper collections are cleared before the new rows are built, so entries
@@ -242,7 +245,7 @@ namespace AccessSync
                 }
                 // Drawing resumes before pnlMessages is positioned, so the position uses the
                 // panel's height after its rows were added.
-                DrawingSuspender.Resume(_tlFieldMappingsPanel);
+                global::B.DrawingSuspender.b(_tlFieldMappingsPanel);
                 // Puts the message panel one pixel below the bottom of the column rows, using the
                 // same rule as the resize handler.
                 pnlMessages.Top = _tlFieldMappingsPanel.Height + _tlFieldMappingsPanel.Top + 1;

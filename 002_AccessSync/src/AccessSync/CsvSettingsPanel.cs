@@ -66,22 +66,22 @@ namespace AccessSync
         /// Disabling the credentials group also disables the read interval, because gbTiming sits
         /// inside gbCredentials.
         /// </summary>
-        public void SetCredentialsDisabled(bool a)
+        public void SetIsoCert(bool a)
         {
             ApplyCredentialsDisabled(a);
         }
 
-        public void SetWithHeader(bool value)
+        public void setCsvHasHeaderLine(bool value)
         {
             cbWithHeader.Checked = value;
         }
 
-        public bool GetWithHeader()
+        public bool CsvHasHeaderLine()
         {
             return cbWithHeader.Checked;
         }
 
-        public void SetMayContainRemarks(bool value)
+        public void setUseCustomCommentChar(bool value)
         {
             cbMayContainRemarks.Checked = value;
         }
@@ -91,12 +91,12 @@ namespace AccessSync
             return cbMayContainRemarks.Checked;
         }
 
-        public void SetRemarkChar(char value)
+        public void setCommentChar(char value)
         {
             ApplyRemarkChar(value);
         }
 
-        public char GetRemarkChar()
+        public char getCommentChar()
         {
             return ReadRemarkChar();
         }
@@ -137,7 +137,7 @@ namespace AccessSync
         }
 
         // Hier kommen alle getter / setter Methoden
-        public int GetIntervalSeconds()
+        public int getSyncIntervalSec()
         {
             // The range keeps the value well inside int.
             return (int)nudInterval.Value;
@@ -147,48 +147,48 @@ namespace AccessSync
         /// Values outside the designer range of 10 to 172800 make NumericUpDown throw, so stored
         /// settings must be within it.
         /// </summary>
-        public void SetIntervalSeconds(int value)
+        public void setSyncIntervalSec(int value)
         {
             nudInterval.Value = value;
         }
 
         // hier kommen die CSV Einstellungen
-        public string GetUrnPath()
+        public string CsvFilePath()
         {
             return tbUrnPath.Text;
         }
 
-        public void SetUrnPath(string value)
+        public void setSourceFilePath(string value)
         {
             tbUrnPath.Text = value;
         }
 
-        public string GetUser()
+        public string getUserName()
         {
             return tbUser.Text;
         }
 
-        public void SetUser(string value)
+        public void setUserName(string value)
         {
             tbUser.Text = value;
         }
 
-        public string GetPassword()
+        public string getPassword()
         {
             return tbPassword.Text;
         }
 
-        public void SetPassword(string value)
+        public void setPassword(string value)
         {
             tbPassword.Text = value;
         }
 
-        public string GetDomain()
+        public string getNetworkPath()
         {
             return tbDomain.Text;
         }
 
-        public void SetDomain(string value)
+        public void setNetworkPath(string value)
         {
             tbDomain.Text = value;
         }

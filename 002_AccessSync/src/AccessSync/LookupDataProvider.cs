@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using B = global::B;
 using Net2Base.DAO;
 
 namespace AccessSync
@@ -8,12 +7,12 @@ namespace AccessSync
     /// <summary>
     /// Reads card type labels and access level and department names for the settings screens.
     /// </summary>
-    internal class LookupDataProvider : B.BV
+    internal class LookupDataProvider : Bridges.OemGateway
     {
         public Dictionary<CardType, string> GetCardTypeLabels()
         {
             var cardTypeEncoded = ResourceStrings.StringTable.GetString215();
-            if (this.q() == ResourceStrings.StringTable.GetString216())
+            if (this.GetAccessMode() == Networking.AccessMode.Primary)
             {
                 cardTypeEncoded = ResourceStrings.StringTable.GetString217();
             } 
@@ -25,29 +24,29 @@ namespace AccessSync
             // above, so both branches must keep using matching table entries.
             if (cardTypeEncoded == ResourceStrings.StringTable.GetString217())
             {
-                return B.BV.H();
+                return CardTypeNames;
             }
-            return B.BV.h();                        
+            return AlternateCardTypeNames;                        
         }
 
         public List<string> GetAccessLevelNames()
         {
             var queryGetAccessLevelName = ResourceStrings.StringTable.GetString218();
-            var dsAccessLevelName = base.b<Net2CSVSyncServerMgr.DAOs.QueryGetAccessLevelName>(queryGetAccessLevelName);
+            var dsAccessLevelName = base.RunQuery(queryGetAccessLevelName);
             // An empty or failed result is an error here, unlike GetDepartmentNames, which returns
             // an empty list.
-            if (!B.Bg.A(dsAccessLevelName, true))
+            if (!Bridges.DataRowReader.HasRows(dsAccessLevelName, true))
             {
-                throw new a.aa(ResourceStrings.StringTable.GetString219() + base.m());
+                throw new Bridges.GatewayException(ResourceStrings.StringTable.GetString219() + base.GetLastErrorMessage());
             }
             var accessLevelNameCol = new List<string>();
             foreach (DataRow dr in dsAccessLevelName.Tables[0].Rows)
             {
-                var name = B.Bg.A(dr, 0, ResourceStrings.StringTable.GetString41()).Trim();
+                var name = Bridges.DataRowReader.GetString(dr, 0, ResourceStrings.StringTable.GetString41()).Trim();
                 // A blank name after trimming aborts the whole load instead of skipping the row.
                 if(string.IsNullOrEmpty(name))
                 {
-                    throw new a.aa(ResourceStrings.StringTable.GetString220());
+                    throw new Bridges.GatewayException(ResourceStrings.StringTable.GetString220());
                 }
                 accessLevelNameCol.Add(name);
             }
@@ -57,12 +56,12 @@ namespace AccessSync
         public List<string> GetDepartmentNames()
         {
             var queryGetDepartmentName = ResourceStrings.StringTable.GetString221();
-            var dsDepartmentName = base.b<Net2CSVSyncServerMgr.DAOs.QueryGetDepartmentName>(queryGetDepartmentName);
+            var dsDepartmentName = base.RunQuery(queryGetDepartmentName);
             var depCol = new List<string>();
             foreach (DataRow dr in dsDepartmentName.Tables[0].Rows)
             {
                 // Department names are added untrimmed and may be empty.
-                depCol.Add(B.Bg.A(dr, 0, ResourceStrings.StringTable.GetString41()));
+                depCol.Add(Bridges.DataRowReader.GetString(dr, 0, ResourceStrings.StringTable.GetString41()));
             }
             return depCol;
         }

@@ -10,8 +10,9 @@ using Net2MgrBase.Controller;
 using A;
 using a;
 using B;
-using b;
 using AccessSync;
+using LicenceKind = Globals.ListItemType;
+using SettingsBase2 = Globals.SettingsStoreBase;
 
 namespace Net2CSVSyncServerMgr.Controller
 {
@@ -31,7 +32,7 @@ namespace Net2CSVSyncServerMgr.Controller
         protected SyncSettings m_settings;
         protected LicencePanel m_panel;
         protected I_LicenceControl m_licenceController;
-        private Image m_exportLicenceImg = Images.BitmapTertiary;
+        private Image m_exportLicenceImg = Images.BitmapTertiary();
 
         public LicenceKind LicenceType
         {

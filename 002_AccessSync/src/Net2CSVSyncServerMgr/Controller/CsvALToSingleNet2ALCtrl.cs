@@ -21,12 +21,12 @@ namespace Net2CSVSyncServerMgr.Controller
 
         public List<string> AllNet2ALNames
         {
-            set { m_panel.A(value); }
+            set { m_panel.Options = value; }
         }
 
         public List<string> AllCsvALNames
         {
-            set { m_panel.a(value); }
+            set { m_panel.SelectedValues = value; }
         }
 
         public bool MustBeConcealed { get; set; }
@@ -63,7 +63,7 @@ namespace Net2CSVSyncServerMgr.Controller
         public void Init()
         {
             // Saved mappings are loaded at startup, before the lists of names reach the panel.
-            m_panel.A(GetSelectedNet2ALsByCsvAL());
+            m_panel.ValueMap = GetSelectedNet2ALsByCsvAL();
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 return false;
 
             Dictionary<string, string> dicOrgNet2ALsByCsvAL = GetSelectedNet2ALsByCsvAL();
-            Dictionary<string, string> dicNet2ALsByCsvAL = m_panel.A(); //return current selection
+            Dictionary<string, string> dicNet2ALsByCsvAL = m_panel.ValueMap; //return current selection
             if (dicOrgNet2ALsByCsvAL.Count != dicNet2ALsByCsvAL.Count)
                 return true;
 
@@ -125,7 +125,7 @@ namespace Net2CSVSyncServerMgr.Controller
             if (this.MustBeConcealed || !m_activated)
                 return;
 
-            Dictionary<string, string> dicNet2ALsByCsvAL = m_panel.A(); //return current selection
+            Dictionary<string, string> dicNet2ALsByCsvAL = m_panel.ValueMap; //return current selection
             List<string> lstSavedALsByDepName = new List<string>();
             m_logger.Debug("CsvALToSingleNet2ALCtrl() saving:");
             foreach (KeyValuePair<string, string> item in dicNet2ALsByCsvAL)

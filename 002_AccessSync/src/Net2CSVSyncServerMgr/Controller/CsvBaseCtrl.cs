@@ -12,6 +12,8 @@ using Net2Base.Generic;
 using Net2MgrBase.Controller;
 
 using Net2CSVSyncServer.BLL;
+using A;
+using Globals;
 using Net2CSVSyncServerMgr.DAOs;
 using Net2CSVSyncServer.DAOs;
 using AccessSync;
@@ -28,7 +30,7 @@ namespace Net2CSVSyncServerMgr.Controller
             set
             {
                 m_allCardTypes = value;
-                m_panel?.Bindings(value);
+                m_panel?.Bindings = value;
             }
         }
         
@@ -66,8 +68,8 @@ namespace Net2CSVSyncServerMgr.Controller
 
         public string CsvFilePath
         {
-            get { return m_panel.Description(); }
-            set { m_panel.SetFilePath(value); }
+            get { return m_panel.Description; }
+            set { m_panel.Description = value; }
         }
         
         public bool CsvContainsDuplicateLicensePlates
@@ -202,7 +204,7 @@ namespace Net2CSVSyncServerMgr.Controller
         
         public void Activate()
         {
-            m_panel.SetControlPanelEnabled(true);
+            m_panel.IsActive = true;
             m_activated = true;
             m_logger.Debug("Activated");
         }
@@ -211,7 +213,7 @@ namespace Net2CSVSyncServerMgr.Controller
         
         public void DeActivate()
         {
-            m_panel.SetControlPanelEnabled(false);
+            m_panel.IsActive = false;
             m_logger.Debug("Deactivated");
         }
 
@@ -354,8 +356,8 @@ namespace Net2CSVSyncServerMgr.Controller
                 m_lstCsvDataRows.Clear();
             }
             
-            m_panel.Bindings(m_allCnufList);
-            m_panel.Bindings(m_lstCsvDataRows);
+            m_panel.UserFields = m_allCnufList;
+            m_panel.Rows = m_lstCsvDataRows;
 
             UpdateDetailsPanel();
             CallOnvalidtyChanged(m_valid);
@@ -461,7 +463,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 if (csKeyIdx == -1)
                 {
                     m_logger.Info("Key column: '" + curSetting + "' is not " +
-                        "present in example CSV file: '" + m_panel.Title() + "'");
+                        "present in example CSV file: '" + m_panel.Title + "'");
                 }
                 else
                 {
@@ -486,7 +488,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 if (!IsValidCsvColumnIndex(csCardOrLPIdx))
                 {
                     m_logger.Info("Card/licenceplate col: '" + csvCardColName + "' is not " +
-                    "present in the current example csvFile: '" + m_panel.Title() + "'");
+                    "present in the current example csvFile: '" + m_panel.Title + "'");
                 }
                 else
                 {
@@ -538,7 +540,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         if(csvColumnName != "")
                         {
                             m_logger.Info("Column: '" + csvColumnName + "' " +
-                                "is NOT present in example CSV file: " + m_panel.Title());
+                                "is NOT present in example CSV file: " + m_panel.Title);
                         }
                     }
                     else
@@ -749,7 +751,7 @@ namespace Net2CSVSyncServerMgr.Controller
                             var errorMsg = String.Format(Net2CSVSyncServerMgr.Resources.Lang.parseError, csvFile, csvSR.GetErrorMsg());
                             m_logger.Warn(errorMsg);
 
-                            if(m_panel.IsActive())
+                            if(m_panel.IsActive)
                             {
                                 FlexibleMessageBox.Show(errorMsg);
                             }
@@ -767,7 +769,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         else if (!CheckColumnCount(csvRow))
                         {
                             //tell the user we uncountered a variable number of columns
-                            if(m_panel.IsActive())
+                            if(m_panel.IsActive)
                             {
                                 string msg = String.Format(Net2CSVSyncServerMgr.Resources.Lang.variableNumColumns, csvFile);
                                 m_logger.Info(msg);
@@ -804,7 +806,7 @@ namespace Net2CSVSyncServerMgr.Controller
             {
                 string msg = String.Format(Net2CSVSyncServerMgr.Resources.Lang.parseException, csvFile, ex.Message);
 
-                if (m_panel.IsActive())
+                if (m_panel.IsActive)
                 {
                     FlexibleMessageBox.Show(msg);
                 }
@@ -1797,7 +1799,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 m_panel.Reload();
                 if (ParseAndHandleCsvFile(firstFilePath))
                 {
-                    m_panel.SetFileLabelText(firstFilePath);
+                    m_panel.Title = firstFilePath;
                     return true;
                 }
             }
@@ -1821,8 +1823,8 @@ namespace Net2CSVSyncServerMgr.Controller
                 m_numColsExpected = -1;
             }
 
-            m_panel.SetFileLabelText(fileName);
-            m_panel.Bindings(m_lstCsvDataRows);
+            m_panel.Title = fileName;
+            m_panel.Rows = m_lstCsvDataRows;
 
             UpdateDetailsPanel();
             CallOnvalidtyChanged(m_valid);

@@ -15,8 +15,8 @@ namespace Net2CSVSyncServerMgr.Controller {
     private SyncSettings m_settings;
     private bool m_activated;
 
-    public List<string> AllNet2DepNames { set => m_panel.setAllNet2DepNames(value); }
-    public List<string> AllCsvDepNames { set => m_panel.setAllCsvDepNames(value); }
+    public List<string> AllNet2DepNames { set => m_panel.Options = value; }
+    public List<string> AllCsvDepNames { set => m_panel.SelectedValues = value; }
 
 
     public bool MustBeConcealed { get; set; }
@@ -43,7 +43,7 @@ namespace Net2CSVSyncServerMgr.Controller {
       m_logger.Debug("Deactivated");
     }
     public void Init() {
-      m_panel.setSelectedNet2DepsByCsvDep(GetSelectedNet2DepsByCsvDepFromSettings());
+      m_panel.ValueMap = GetSelectedNet2DepsByCsvDepFromSettings();
     }
     /// <summary>
     /// Entries that don't split into exactly two parts are skipped, and so is a repeated CSV name
@@ -69,7 +69,7 @@ namespace Net2CSVSyncServerMgr.Controller {
       if (MustBeConcealed || !m_activated) { return false; }
 
       Dictionary<string, string> net2DepByCsvDepFromSettings = GetSelectedNet2DepsByCsvDepFromSettings();
-      Dictionary<string, string> net2DepByCsvDepFromGui = m_panel.getSelectedNet2DepsByCsvDep();
+      Dictionary<string, string> net2DepByCsvDepFromGui = m_panel.ValueMap;
 
       if (net2DepByCsvDepFromSettings.Count != net2DepByCsvDepFromGui.Count) { return true; }
 
@@ -94,7 +94,7 @@ namespace Net2CSVSyncServerMgr.Controller {
       //if transfer of data is off, don't touch the settings
       if (!m_activated || MustBeConcealed) { return; }
 
-      Dictionary<string, string> net2DepByCsvDep = m_panel.getSelectedNet2DepsByCsvDep();
+      Dictionary<string, string> net2DepByCsvDep = m_panel.ValueMap;
       List<string> relations = new List<string>();
 
       m_logger.Debug("CsvDepToNet2DepCtrl() saving:");

@@ -30,7 +30,7 @@ namespace Net2CSVSyncServerMgr.Controller {
     public CsvSettingsCtrl(Form baseForm, SyncSettings settings, ToolTip tooltip) {
       m_settings = settings;
       m_panel = new CsvSettingsPanel(tooltip);
-      m_panel.OnPageChanged += new EventHandler(HandleChange);
+      m_panel.AddSettingsChanged(new EventHandler(HandleChange));
       baseForm.Controls.Add(m_panel);
       m_panel.Location = new System.Drawing.Point(38, 68);
       m_panel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;

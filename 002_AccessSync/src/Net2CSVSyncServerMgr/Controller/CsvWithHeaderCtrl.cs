@@ -7,6 +7,8 @@ using System;
 using Net2Base.Generic;
 using Net2MgrBase.Controller;
 using System.Windows.Forms;
+using A;
+using Globals;
 
 namespace Net2CSVSyncServerMgr.Controller {
   /// <summary>
@@ -26,8 +28,8 @@ namespace Net2CSVSyncServerMgr.Controller {
     public CsvWithHeaderCtrl(Form baseForm, SyncSettings settings, ToolTip tooltip) {
       m_settings = settings;
       m_panel = new CsvImportControl(tooltip);
-      m_panel.NameChanged(new NameChangedHandler(HandleCsvFileAvailable));
-      m_panel.UserFieldChanged(new UserFieldChangedHandler(HandleColumnAssigned));
+      m_panel.NameChanged += new NameChangedHandler(HandleCsvFileAvailable);
+      m_panel.UserFieldChanged += new UserFieldChangedHandler(HandleColumnAssigned);
       baseForm.Controls.Add(m_panel as CsvImportControl);
       (m_panel as CsvImportControl).Location = new System.Drawing.Point(38, 68);
       (m_panel as CsvImportControl).Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
@@ -57,7 +59,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (depColName != "") { 
           m_logger.Info("Department col name: '" + 
             depColName + "' is not present in the current example csvFile: '" + 
-            m_panel.Title() + "'");
+            m_panel.Title + "'");
         }
         return;
       }
@@ -79,7 +81,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (acclevColName != "") { 
           m_logger.Info("Access col name: '" + 
             acclevColName + "' is not present in the current example csvFile: '" + 
-            m_panel.Title() + "'");
+            m_panel.Title + "'");
         }
         return;
       }
@@ -120,7 +122,7 @@ namespace Net2CSVSyncServerMgr.Controller {
              m_settings.getCsvSeparator() != m_sepCharUsed ||
              m_settings.getDeptColNameInCsv() != csvDepCol ||
              m_settings.getAccLevColNameInCsv() != csvAccLevCol ||
-             m_settings.getCsvFilePath() != m_panel.Title();
+             m_settings.getCsvFilePath() != m_panel.Title;
     }
 
     protected override string GetKeyFieldByIndex(int colIdx) {
@@ -152,8 +154,8 @@ namespace Net2CSVSyncServerMgr.Controller {
       m_settings.setDeptColumnName(csvDepCol);
 
       //just save example file for later comparisons
-      m_logger.Debug("Example file used: '" + m_panel.Title() + "'");
-      m_settings.setCsvExampleFile(m_panel.Title());
+      m_logger.Debug("Example file used: '" + m_panel.Title + "'");
+      m_settings.setCsvExampleFile(m_panel.Title);
 
       foreach (string keyField in keyColNames) {
         m_logger.Debug("Key: '" + keyField + "'");
@@ -301,7 +303,7 @@ namespace Net2CSVSyncServerMgr.Controller {
       }
       if (message != null) {
         m_logger.Warn(message);
-        if (m_panel.IsActive()) {
+        if (m_panel.IsActive) {
           FlexibleMessageBox.Show(message);
         }
         return false;

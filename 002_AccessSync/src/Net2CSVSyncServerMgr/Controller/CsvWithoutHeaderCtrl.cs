@@ -5,6 +5,8 @@ using Net2CSVSyncServerMgr.DAOs;
 using System.Collections.Generic;
 using Net2MgrBase.Controller;
 using System.Windows.Forms;
+using A;
+using Globals;
 
 namespace Net2CSVSyncServerMgr.Controller {
   /// <summary>
@@ -17,8 +19,8 @@ namespace Net2CSVSyncServerMgr.Controller {
     public CsvWithoutHeaderCtrl(Form baseForm, SyncSettings settings, ToolTip tooltip) {
       m_settings = settings;
       m_panel = new CsvImportView(tooltip);
-      m_panel.NameChanged(new NameChangedHandler(HandleCsvFileAvailable));
-      m_panel.UserFieldChanged(new UserFieldChangedHandler(HandleColumnAssigned));
+      m_panel.NameChanged += new NameChangedHandler(HandleCsvFileAvailable);
+      m_panel.UserFieldChanged += new UserFieldChangedHandler(HandleColumnAssigned);
       baseForm.Controls.Add(m_panel as CsvImportView);
       (m_panel as CsvImportView).Location = new System.Drawing.Point(38, 68);
       (m_panel as CsvImportView).Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
@@ -47,7 +49,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (depCsvColIdx != -1) {
           m_logger.Info(
             string.Format("Department col index: '{0}' is not present in the current example csvFile: '{1}'",
-              depCsvColIdx, m_panel.Title()));
+              depCsvColIdx, m_panel.Title));
         }
         return ;
       }
@@ -65,7 +67,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (acclevCsvColIdx != -1) {
           m_logger.Info(
             string.Format("Access col index: '{0}' is not present in the current example csvFile: '{1}'",
-              acclevCsvColIdx, m_panel.Title()));
+              acclevCsvColIdx, m_panel.Title));
         }
         return ;
       }
@@ -103,7 +105,7 @@ namespace Net2CSVSyncServerMgr.Controller {
              m_settings.getDeptColIdxInCsv() !=  csvDepCol ||
              m_settings.getAccLevColIdxInCsv() != csvAccLevCol ||
              m_settings.getNumCsvColumns() != settingsNumCsvCols ||
-             m_settings.getCsvFilePathNoHeader() != m_panel.Title();
+             m_settings.getCsvFilePathNoHeader() != m_panel.Title;
     }
 
     protected override string GetKeyFieldByIndex(int colIdx) {
@@ -140,8 +142,8 @@ namespace Net2CSVSyncServerMgr.Controller {
       m_settings.setNumCsvColumns(settingsNumCsvCols);
 
       //just save example file for later comparisons
-      m_logger.Debug("Example file used: '" + m_panel.Title() + "'");
-      m_settings.setCsvExampleFileNoHeader(m_panel.Title());
+      m_logger.Debug("Example file used: '" + m_panel.Title + "'");
+      m_settings.setCsvExampleFileNoHeader(m_panel.Title);
 
       foreach (string keyField in keyColNames) {
         m_logger.Debug("Key: '" + keyField + "'");

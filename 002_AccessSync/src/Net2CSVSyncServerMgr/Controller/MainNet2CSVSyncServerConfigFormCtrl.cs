@@ -8,6 +8,8 @@ using System;
 using System.Collections.Generic;
 using System.Security.Principal;
 using System.Windows.Forms;
+using A;
+using SettingsBase2 = Globals.SettingsStoreBase;
 
 namespace Net2CSVSyncServerMgr.Controller
 {
@@ -84,7 +86,7 @@ namespace Net2CSVSyncServerMgr.Controller
             m_reportSelectionController.Init();
             // Starting visibility comes from the stored settings, so a saved mail-off state hides
             // the page before any event fires.
-            m_reportSelectionController.MustBeConcealed = !((SettingsBase2)m_settings).G();
+            m_reportSelectionController.MustBeConcealed = !((SettingsBase2)m_settings).ReportingEnabled();
             return m_reportSelectionController;
         }
 
@@ -165,7 +167,7 @@ namespace Net2CSVSyncServerMgr.Controller
         {
             // User field names must be set before the CSV pages are told they are ready, because
             // those pages rebuild their combo lists from them.
-            UF.SetUIFieldNames(m_net2.A(false, true));
+            UF.SetUIFieldNames(m_net2.GetSystemInfoRows(false, true));
             m_csvWithHeaderController.UserFieldsReady(); // set user fiels list and update UI cb lists
             m_csvWithoutHeaderController.UserFieldsReady(); // set user fiels list and update UI cb lists
 
@@ -211,8 +213,8 @@ namespace Net2CSVSyncServerMgr.Controller
             {
                 isValidNow = isValidNow && itemController.IsValid();
             }
-            ((SettingsBase2)m_settings).D(isValidNow);
-            ((SettingsBase2)m_settings).X();
+            ((SettingsBase2)m_settings).SetValid(isValidNow);
+            ((SettingsBase2)m_settings).Save();
         }
 
         protected override void OnBeforeDeactivateCurrentPage(I_Controller controller)

@@ -1,0 +1,23 @@
+namespace A
+{
+    /// <summary>
+    /// A CSV column (or card type) by index and name; the name is what a combo box shows.
+    /// </summary>
+    public class ColumnNameIndex
+    {
+        public int Index { get; }
+        public string Name { get; }
+
+        public ColumnNameIndex(int index, string name)
+        {
+            Index = index;
+            Name = name;
+        }
+
+        public int GetIndex() => Index;
+        public string GetName() => Name;
+        public int A() => Index;
+
+        public override string ToString() => Name;
+    }
+}

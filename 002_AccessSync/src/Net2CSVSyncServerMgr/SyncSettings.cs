@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using App.Notifications;
+using Globals;
+using Net2CSVSyncServerMgr.Resources;
+
+namespace Net2CSVSyncServerMgr
+{
+    /// <summary>
+    /// The manager's view of the service's settings. Each getter/setter pair goes through the
+    /// ServerSettings property whose key the service reads for that value (SyncLogic,
+    /// CsvUserSyncer), so manager and service share one store and one set of keys; the property
+    /// names there do not always tell the role.
+    /// </summary>
+    public class SyncSettings : ServerSettings
+    {
+
+        #region CSV source
+        public bool getIsFileOnNetwork() => SendActivityReportFlag;
+        public void setIsFileOnNetwork(bool value) => SendActivityReportFlag = value;
+        public string getNetworkFilePath() => DepartmentFieldName;
+        public void setNetworkFilePath(string value) => DepartmentFieldName = value;
+        public string getFileName() => ServiceUserName;
+        public void setFileName(string value) => ServiceUserName = value;
+        public string getCsvUserName() => AccessLevelFieldName;
+        public void setCsvUserName(string value) => AccessLevelFieldName = value;
+        public string getCsvPassword() => EncodedAccessLevelTable;
+        public void setCsvPassword(string value) => EncodedAccessLevelTable = value;
+        public string getNetworkFileDomain() => CardTypeFieldName;
+        public void setNetworkFileDomain(string value) => CardTypeFieldName = value;
+        public int getSyncIntervalSec() => MailIntervalMinutes;
+        public void setSyncIntervalSec(int value) => MailIntervalMinutes = value;
+        public bool getHasHeaderLine() => NotifyOnError;
+        public void setHasHeaderLine(bool value) => NotifyOnError = value;
+        // (char)0, no comment lines, cannot be written to the settings file; a space stands for it,
+        // as no line starts with a space once trimmed.
+        public char getCommentChar() => CommentCharacter == ' ' ? '\0' : CommentCharacter;
+        public void setCommentChar(char value) => CommentCharacter = value == '\0' ? ' ' : value;
+        public char getCsvSeparator() => CsvSeparator;
+        public void setCsvSeparator(char value) => CsvSeparator = value;
+        #endregion
+
+        #region CSV columns by name (file with a header line)
+        public List<string> getKeyColName() => AccessLevelTranslationList;
+        public void setKeyColName(List<string> value) => AccessLevelTranslationList = value;
+        public List<string> getCardColName() => UserFieldColumnNames;
+        public void setCardColName(List<string> value) => UserFieldColumnNames = value;
+        public List<string> getFieldNameCsvColNameRelation() => CardTypeColumnNames;
+        public void setFiledNameCsvColNameRelation(List<string> value) => CardTypeColumnNames = value;
+        public string getDeptColNameInCsv() => LocalCsvFolderPath;
+        public void setDeptColumnName(string value) => LocalCsvFolderPath = value;
+        public string getAccLevColNameInCsv() => RemoteCsvFolderPath;
+        public void setAccLevelColumnName(string value) => RemoteCsvFolderPath = value;
+        public string getCsvFilePath() => UserFieldPrefix;
+        public void setCsvExampleFile(string value) => UserFieldPrefix = value;
+        #endregion
+
+        #region CSV columns by index (file without a header line)
+        public List<string> getKeyCols() => DepartmentTranslationList;
+        public void setKeyCols(List<string> value) => DepartmentTranslationList = value;
+        public List<string> getCardCols() => KeyColumnIndexes;
+        public void setCardCols(List<string> value) => KeyColumnIndexes = value;
+        public List<string> getFieldNameCsvColIdxRelation() => KeyColumnNames;
+        public void setFieldAndCsvColIdxRelation(List<string> value) => KeyColumnNames = value;
+        public int getDeptColIdxInCsv() => DefaultAccessLevelIndex;
+        public void setDeptColIdxInCsv(int value) => DefaultAccessLevelIndex = value;
+        public int getAccLevColIdxInCsv() => DefaultDepartmentIndex;
+        public void setAccLevColIdxInCsv(int value) => DefaultDepartmentIndex = value;
+        public int getNumCsvColumns() => MailReportHourOfDay;
+        public void setNumCsvColumns(int value) => MailReportHourOfDay = value;
+        public string getCsvFilePathNoHeader() => KeyFieldPrefix;
+        public void setCsvExampleFileNoHeader(string value) => KeyFieldPrefix = value;
+        #endregion
+
+        #region Department and access level maps ("csv|dep", "csv|al1~al2")
+        public List<string> getCsvDep2Net2DepRelation() => UserFieldColumnIndexes;
+        public void setCsvDep2Net2DepRelation(List<string> value) => UserFieldColumnIndexes = value;
+
+        public List<string> CsvNet2CorrespondingAccessLevel
+        {
+            get => CardTypeColumnIndexes;
+            set => CardTypeColumnIndexes = value;
+        }
+
+        public List<string> aV() => CsvNet2CorrespondingAccessLevel;
+        public void D(List<string> value) => CsvNet2CorrespondingAccessLevel = value;
+        #endregion
+
+        #region Special settings
+        // Disabled users: the service's Error mode updates them as usual, Info deletes them and
+        // Warning bars them; each setter that is given true clears the other two.
+        public bool ad() => DisabledUsersAction == Severity.Error;
+        public void g(bool ignore) => DisabledUsersBarred = ignore;
+        public bool aG() => DisabledUsersAction == Severity.Info;
+        public void I(bool purge) => BarRemovedUsersFlag = purge;
+        public bool aC() => DisabledUsersAction == Severity.Warning;
+        public void G(bool bar) => SkipDisabledUsers = bar;
+        public string aF() => DefaultAccessLevelText;
+        public void Q(string department) => DefaultAccessLevelText = department;
+
+        // Users no longer in the CSV: deleted, or moved into a department.
+        public bool aE() => !DeleteRemovedUsersFlag;
+        public void H(bool remove) => AllowRemovedUserBar = remove;
+        public bool ae() => DeleteRemovedUsersFlag;
+        public void h(bool bar) => DeleteRemovedUsersFlag = bar;
+        public string af() => DefaultDepartmentText;
+        public void q(string department) => DefaultDepartmentText = department;
+
+        public bool ar() => SendWarningReportFlag;
+        public void k(bool syncOnce) => SendWarningReportFlag = syncOnce;
+        public bool aR() => IgnoreTempAccess;
+        public void K(bool ignoreDepartment) => IgnoreTempAccess = ignoreDepartment;
+        public bool ab() => ConfirmUserRemoval;
+        public void f(bool allowTempAccess) => ConfirmUserRemoval = allowTempAccess;
+        public bool aB() => EnableRemoteUsers;
+        public void F(bool shareLicencePlates) => EnableRemoteUsers = shareLicencePlates;
+        public int aH() => KeyColumnIndex;
+        public void F(int maxUsersToRemove) => KeyColumnIndex = maxUsersToRemove;
+        public string aa() => DepartmentDefaultName;
+        public void p(string department) => DepartmentDefaultName = department;
+        public string aA() => AccessLevelDefaultName;
+        public void P(string accessLevel) => AccessLevelDefaultName = accessLevel;
+
+        // Defaults for new users' alarm and anti-passback flags.
+        public bool Z() => SkipHeaderRow;
+        public void E(bool alarmUser) => SkipHeaderRow = alarmUser;
+        public bool z() => SendMailOnChange;
+        public void e(bool antiPassbackUser) => SendMailOnChange = antiPassbackUser;
+        #endregion
+
+        #region Licence
+        /// <summary>
+        /// The stored licence kind; one access level per CSV level when none is stored.
+        /// </summary>
+        public ListItemType CurrentLicenceType
+        {
+            get => int.TryParse(ReadLicenceType(), out int kind) ? (ListItemType)kind : ListItemType.Departments;
+            set => SetSetting(LicenceTypeKey, ((int)value).ToString());
+        }
+
+        private string ReadLicenceType()
+        {
+            try
+            {
+                return GetSetting(LicenceTypeKey);
+            }
+            catch (SettingNotFoundException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Where a licence file of the given kind is looked for: beside the settings file.
+        /// </summary>
+        public string GetLicenceFileName(ListItemType kind)
+        {
+            return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(SettingsFilePath)), "licence_" + kind + ".lic");
+        }
+
+        public string LicenceDetails => Lang.applicationVersion + ": " + typeof(SyncSettings).Assembly.GetName().Version;
+
+        public void WriteXMLConfig()
+        {
+            Save();
+        }
+        #endregion
+    }
+}
