@@ -57,8 +57,8 @@ namespace Net2SrvBase
             m_logger.Info(ServiceHost.DisplayName + " runs in the foreground; Ctrl+C stops it");
             if (!_logic.Start())
             {
-                Environment.ExitCode = 1;
-                return;
+                // Exit, not return: a worker or timer the failed start had begun would keep the process alive.
+                Environment.Exit(1);
             }
             ManualResetEvent cancelled = new ManualResetEvent(false);
             Console.CancelKeyPress += (sender, e) =>

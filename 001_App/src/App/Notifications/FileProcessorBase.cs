@@ -227,7 +227,7 @@ namespace App.Notifications
 
         /// <summary>
         /// An existing file at the target name is deleted first, because File.Move fails when the
-        /// destination exists. Only IOException is reported; other exceptions reach the caller.
+        /// destination exists. I/O and access errors are reported; other exceptions reach the caller.
         /// </summary>
         protected void ChangeFileExtension(string path, string extension)
         {
@@ -246,7 +246,7 @@ namespace App.Notifications
                 }
                 File.Move(path, destFileName);
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
                 this.NotifyError(StringTable.GetString115() + path + StringTable.GetString116() + destFileName + StringTable.GetString117() + ex.Message + StringTable.GetString118());
             }
