@@ -260,19 +260,18 @@ namespace AccessSync {
         private string barredUserDep = ResourceStrings.StringTable.GetString41();
         //
         private void setDefAccDep(string TAG) {
-            // Unknown names fall back to the first entry. This needs at least one item loaded
-            // first, because SelectedIndex = 0 on an empty list throws.
+            // Unknown names fall back to the first entry, if there is one.
             if(cmbDefAccDep.Items.Contains(TAG)) {
                 cmbDefAccDep.SelectedItem = TAG;
-            } else {
+            } else if(cmbDefAccDep.Items.Count > 0) {
                 cmbDefAccDep.SelectedIndex = 0;
             }
         }
         //
         private string getDefAccDep() {
             // While the department combo is collapsed, its selection is not used and the fixed
-            // string is returned instead. When expanded, a selection must exist.
-            if(departmentLayoutShown) {
+            // string is returned instead, as it is when the server has no departments to select.
+            if(departmentLayoutShown && cmbDefAccDep.SelectedItem != null) {
                 return cmbDefAccDep.SelectedItem.ToString();
             }
             return ResourceStrings.StringTable.GetString41();

@@ -1,6 +1,8 @@
 using B;
 using Net2CSVSyncServerMgr.Controller;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace AccessSync {
 
     internal class ConfigFormFactory : ControllerBase {

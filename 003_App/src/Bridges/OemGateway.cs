@@ -407,7 +407,7 @@ namespace Bridges
                 this.oemClient = new OemClient(this.serverAddress, this.serverPort);
                 if (this.oemClient.AuthenticateUser(loginOperatorId, password) == null)
                 {
-                    throw new GatewayException(string.Format(StringTable.GetString825(), loginOperatorId, this.LastErrorMessage));
+                    throw new GatewayException(string.Format(StringTable.GetString825(), loginOperatorId, this.oemClient.LastErrorMessage));
                 }
                 log.Info(StringTable.GetString826());
                 this.operatorLevel = this.oemClient.GetOperatorLevel(loginOperatorId);

@@ -41,10 +41,16 @@ namespace Net2MgrBase.Controller
                 StartPosition = FormStartPosition.CenterScreen,
                 Text = GetType().Assembly.GetName().Name + " - " + m_licenceControl.GetLicenceTypeAsString()
             };
+            // Scaled like the pages, so that they fit whatever the font's width.
+            m_mainForm.SuspendLayout();
+            m_mainForm.AutoScaleDimensions = new SizeF(8F, 19F);
+            m_mainForm.AutoScaleMode = AutoScaleMode.Font;
+            m_mainForm.Font = new Font(ResourceStrings.StringTable.GetString7(), 12F, FontStyle.Regular, GraphicsUnit.Point, 0);
             m_back = AddButton("< Back", 238, (sender, e) => MoveTo(-1));
             m_next = AddButton("Next >", 342, (sender, e) => MoveTo(1));
             AddButton("Save", 446, (sender, e) => Save());
             AddButton("Close", 550, (sender, e) => m_mainForm.Close());
+            m_mainForm.ResumeLayout(false);
 
             SetupPanels();
 
