@@ -11,7 +11,8 @@ namespace A
     public delegate bool ReaderStartHandler(object sender, int row, int column, string value, bool isHeader);
 
     /// <summary>
-    /// Asked for the first row of a file; true keeps it as data.
+    /// Asked for each row of a file until it answers false once: true keeps the row as data,
+    /// false drops it (a header line) and ends the asking.
     /// </summary>
     public delegate bool ReaderRowHandler(object sender, CsvRow row);
 
@@ -27,7 +28,7 @@ namespace A
     public class ImportReader
     {
         private ReaderStartHandler _fieldFilter;
-        private ReaderRowHandler _firstRowHandler;
+        private ReaderRowHandler _rowHandler;
         private RowFilterHandler _errorHandler;
         private int _firstColumn;
         private char _separator = ';';
@@ -38,7 +39,7 @@ namespace A
 
         public void A(ReaderStartHandler handler) { _fieldFilter = handler; }
 
-        public void A(ReaderRowHandler handler) { _firstRowHandler = handler; }
+        public void A(ReaderRowHandler handler) { _rowHandler = handler; }
 
         public void A(RowFilterHandler handler) { _errorHandler = handler; }
 
@@ -67,6 +68,7 @@ namespace A
             List<CsvRow> rows = new List<CsvRow>();
             int lineNumber = 0;
             bool isFirst = true;
+            bool asking = true;
             foreach (string line in File.ReadAllLines(_path, Encoding.UTF8))
             {
                 lineNumber++;
@@ -92,7 +94,8 @@ namespace A
                         row.Add(value);
                     }
                 }
-                bool keep = !isFirst || _firstRowHandler == null || _firstRowHandler(this, row);
+                bool keep = !asking || _rowHandler == null || _rowHandler(this, row);
+                asking &= keep;
                 isFirst = false;
                 if (keep)
                 {

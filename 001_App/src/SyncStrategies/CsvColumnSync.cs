@@ -160,6 +160,7 @@ namespace SyncStrategies
             CardColumns.Clear();
             FieldsByColumn.Clear();
             KeyColumns.Clear();
+            AccessLevelColumn = DepartmentColumn = -1;
 
             for (int i = 0; i < f.Count; i++)
             {

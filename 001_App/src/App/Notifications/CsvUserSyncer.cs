@@ -154,11 +154,11 @@ namespace App.Notifications
             defaultDeptName = settings.DepartmentDefaultName;
             defaultDeptID = dest.GetDepartmentId(defaultDeptName);
             // If the default department name is unknown, a non-blank name is looked up a second
-            // time and logged, while a blank name leaves 0, which orderByDepartment reads as "no
-            // default".
+            // time and logged, while a blank or unset name leaves 0, which orderByDepartment reads
+            // as "no default".
             if (defaultDeptID == -1)
             {
-                if (!string.IsNullOrWhiteSpace(defaultDeptName))
+                if (!string.IsNullOrWhiteSpace(defaultDeptName) && defaultDeptName != StringTable.GetString14())
                 {
                     ImportLog.A(StringTable.GetString192() + defaultDeptName + StringTable.GetString193());
                     defaultDeptID = dest.GetUserIdByPin(defaultDeptName);
@@ -778,8 +778,9 @@ namespace App.Notifications
         }
 
         /// <summary>
-        /// Deletes users not handled in this run, or marked inactive. Nothing is deleted when the
-        /// count reaches the limit, so an incomplete file cannot wipe the database.
+        /// Deletes users not handled in this run (deleteUserFromList leaves disabled users
+        /// unhandled). Nothing is deleted when the count reaches the limit, so an incomplete file
+        /// cannot wipe the database.
         /// </summary>
         private void ClearDB(Dictionary<string, Net2User> usersInDB)
         {
@@ -787,7 +788,7 @@ namespace App.Notifications
 
             foreach (KeyValuePair<string, Net2User> pair in usersInDB)
             {
-                if (!pair.Value.IsHandled || !pair.Value.Active)
+                if (!pair.Value.IsHandled)
                 {
                     notCurrentUsers.Add(pair.Value.UserID);
                     ImportLog.a(StringTable.GetString199() + pair.Value.FullName + StringTable.GetString251());
@@ -817,9 +818,10 @@ namespace App.Notifications
         {
             foreach (CsvNet2User csvUser in fileUsersList)
             {
-                // Blank departments get the default only when one is configured (non-zero).
-                // Unknown names are resolved once per name and cached for the rest of the file.
-                if (string.IsNullOrEmpty(csvUser.DepartmentName) && this.defaultDeptID != 0)
+                // Blank departments get the default only when one is configured (non-zero); users
+                // without a department column get the default or 0. Unknown names are resolved
+                // once per name and cached for the rest of the file.
+                if (string.IsNullOrEmpty(csvUser.DepartmentName) && (this.defaultDeptID != 0 || csvUser.DepartmentName == null))
                 {
                     csvUser.DepartmentID = this.defaultDeptID;
                     csvUser.DepartmentName = defaultDeptName;

@@ -128,7 +128,8 @@ namespace App.Notifications {
 		/// </summary>
 		public override List<ListItemType> SupportedItemTypes { get { return new List<ListItemType> {
 				ListItemType.Users,
-				ListItemType.Departments
+				ListItemType.Departments,
+				ListItemType.Merged
 			}; } }
 
 

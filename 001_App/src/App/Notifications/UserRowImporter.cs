@@ -567,8 +567,8 @@ namespace App.Notifications
 
         /// <summary>
         /// A blank or early expiry date becomes the G() default. A blank or early activation date
-        /// becomes g(). Any other field, or a date that fails to parse, is logged and also gets
-        /// g().
+        /// becomes g(). A date that fails to parse is logged and gets the same default as a blank
+        /// one.
         /// </summary>
         private object ParseDate(UFP field, string value)
         {
@@ -608,7 +608,7 @@ namespace App.Notifications
                 }
             }
             ImportLog.B(StringTable.GetString78() + value + StringTable.GetString82() + cultureInfoName + StringTable.GetString83() + field.FieldName + StringTable.GetString62() + this.GetSourceName() + StringTable.GetString6());
-            return DateDefaults.g();
+            return field.FieldName == UF.ExpiryDate.FieldName ? DateDefaults.G() : DateDefaults.g();
         }
 
         /// <summary>

@@ -165,8 +165,8 @@ namespace App.Text
         internal static string GetString59() { return "Could not read the users by name: '"; }
 
         // CSV reading
-        internal static string GetString61() { return "Entry '"; }
-        internal static string GetString62() { return "' is not of the form 'old|new', file '"; }
+        internal static string GetString61() { return "Entry not of the form 'old|new': '"; }
+        internal static string GetString62() { return "', file '"; }
         internal static string GetString63() { return "Unknown user field '"; }
         internal static string GetString64() { return "'"; }
         internal static string GetString67() { return "Added "; }
@@ -254,7 +254,7 @@ namespace App.Text
         internal static string GetString142() { return "Users missing from the file are moved to department: "; }
         internal static string GetString143() { return "Users missing from the file are deleted"; }
         internal static string GetString144() { return "Disabled users are barred in department: "; }
-        internal static string GetString145() { return "Disabled users are deleted"; }
+        internal static string GetString145() { return "Disabled users are handled as users missing from the file"; }
         internal static string GetString146() { return "Disabled users are updated as any other"; }
         internal static string GetString147() { return "Access level renames:"; }
         internal static string GetString148() { return "End of access level renames"; }

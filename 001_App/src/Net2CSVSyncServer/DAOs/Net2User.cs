@@ -378,9 +378,8 @@ namespace Net2CSVSyncServer.DAOs
                     // value; any other type throws here.
                     if (((string)val).Length > max)
                     {
-                        // For a maximum of 5, "abcdefg" is cut to "abcd", four characters, one
-                        // below the limit.
-                        val = ((string)val).Substring(0, max - 1);
+                        // For a maximum of 5, "abcdefg" is cut to "abcde".
+                        val = ((string)val).Substring(0, max);
                         Globals.ImportLog.WriteLine(string.Format("UFProp: {0} is truncated from: '{1}' to: '{2}'", ufp, value, val));
                     }
                 }
