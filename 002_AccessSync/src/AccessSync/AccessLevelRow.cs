@@ -304,7 +304,7 @@ namespace AccessSync {
 
         public string Caption {
             get {
-                return lblEmployeeN2Status.Text;
+                return employeeN2EmploymentStatus;
             }
             set {
                 this.SetEmployeeStatus(value);

@@ -29,12 +29,12 @@ namespace AccessSync {
 
         public string Caption {
             get {
-                return lblLhs.Text;
+                return caption;
             }
             set {
                 caption = value;
-                // The raw caption is kept for resizes and for the lock test in SetValue; the
-                // Caption getter returns the formatted label text instead.
+                // The raw caption is kept for resizes, for the lock test in SetValue and as the
+                // key the panels save; only the label shows it shortened.
                 lblLhs.Text = global::B.TextFormatter.A(lblLhs, value, 203, null);
             }
         }

@@ -94,13 +94,13 @@ namespace AccessSync {
         }
 
         /// <summary>
-        /// A row never entered still holds its starting value and is returned; choosing index 0
-        /// from the full list makes it null and drops it.
+        /// A row on option 0 (use the CSV department), whether never entered or chosen from the
+        /// full list, is dropped: no entry keeps the CSV name.
         /// </summary>
         private System.Collections.Generic.Dictionary<string, string> BuildValueMap() {
             valueMap.Clear();
             foreach (ChoiceRow row in rows) {
-                if (row.HasSelection) {
+                if (row.HasSelection && row.SelectedValue != allOptions[0]) {
                     valueMap.Add(row.Caption, row.SelectedValue);
                 }
             }

@@ -17,6 +17,7 @@ namespace Net2CSVSyncServerMgr.Controller
         private SyncSettings m_settings;
         private AccessLevelPanel m_panel;
         private bool m_barredDepEnabled = true;
+        private bool m_activated;
 
         private static readonly ILog m_logger = LogManager.GetLogger("SpecialSettingsCtrl");
 
@@ -99,6 +100,7 @@ namespace Net2CSVSyncServerMgr.Controller
         public void Activate()
         {
             m_panel.Visible = true;
+            m_activated = true;
             m_logger.Debug("Activated");
             // Applied on each activation so a change made while the page was hidden takes effect.
             m_panel.SetBarOptionsEnabled(m_barredDepEnabled);
@@ -116,6 +118,9 @@ namespace Net2CSVSyncServerMgr.Controller
 
         public bool IsChanged()
         {
+            // Until the page was shown, its default department and access level read "".
+            if (!m_activated) { return false; }
+
             // Any of these differences marks the page as changed. The department names are
             // compared with Equals, so the panel getters must not return null.
             bool IsChanged =
@@ -141,6 +146,8 @@ namespace Net2CSVSyncServerMgr.Controller
 
         public void WriteSettings()
         {
+            if (!m_activated) { return; }
+
             // Each panel value is written to its own setter; the log line below reads them back in
             // the same order so the saved result can be checked.
             m_settings.g(m_panel.IsIgnoreDisabledSelected());
