@@ -255,15 +255,15 @@ namespace Net2CSVSyncServerMgr.Controller
 
                     Type TypeOfCnuf = cnuf.GetType();
 
-                    // Bool and date fields are saved only when inverted or given a culture; plain
-                    // bool fields and date fields with a null culture are not written.
+                    // Date fields are saved only when given a culture; date fields with a null
+                    // culture are not written.
                     if (TypeOfCnuf == typeof(CsvNet2BoolField)) //Invert-able attribute
                     {
                         if ((cnuf as CsvNet2BoolField).InvertBoolValue)
                         {
                             val += ",NOT";
-                            lstUserFieldCsvRelation.Add(val);
                         }
+                        lstUserFieldCsvRelation.Add(val);
                     }
                     else if (TypeOfCnuf == typeof(CsvNet2DateField)) //Embedded date-attribute
                     {
@@ -918,7 +918,7 @@ namespace Net2CSVSyncServerMgr.Controller
             string isEncoded = cnc.AccessMeansInfo.IsCardTypeEncoded ? "Y" : "N";
 
             string key = GetKeyFieldByIndex(cnc.CsvColumnIndex);
-            // Field order must match ReadCardInfo: type, Mifare, hex, reversed, encoded.
+            // Field order must match ReadCardInfo: type, Mifare, reversed, hex, encoded.
             string val = string.Format("{0},{1},{2},{3},{4},{5}",
                 key, (int)cnc.AccessMeansInfo.CardType, isMifare, hasReversedBytes, isInHex, isEncoded);
 
@@ -1105,14 +1105,14 @@ namespace Net2CSVSyncServerMgr.Controller
             /// Determine column name that corresponds to the column index
             for (int row = 0; row < m_lstCsvDataRows.Count; row++)
             {
-                // Key columns are concatenated with no separator, so "ab"+"c" and "a"+"bc" give
-                // the same key and count as a duplicate.
+                // Each key column's value ends in a line break, so "ab"+"c" and "a"+"bc" stay
+                // apart, as in the service, while a key of empty values stays blank.
                 string keyVal = "";
                 foreach (ColumnNameIndex keyIndexAndName in keyColNameIdx)
                 {
                     if (keyIndexAndName.Index >= 0)
                     {
-                        keyVal += m_lstCsvDataRows[row][keyIndexAndName.Index];
+                        keyVal += m_lstCsvDataRows[row][keyIndexAndName.Index] + "\n";
                     }
                 }
 
@@ -1137,7 +1137,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         {
                             // Reached only when keyVal was seen before, which cannot happen on row
                             // 0, so row-1 is always a valid index here.
-                            prevKeyValue += m_lstCsvDataRows[row-1][keyIndexAndName.Index];
+                            prevKeyValue += m_lstCsvDataRows[row-1][keyIndexAndName.Index] + "\n";
                         }
                     }
 
@@ -1425,8 +1425,8 @@ namespace Net2CSVSyncServerMgr.Controller
                 {
                     cardInfo.CardType = (CardType)cardTypeVal;
                     cardInfo.IsMifareCard = allParams[1] == "Y";
-                    cardInfo.IsInHexFormat = allParams[2] == "Y";
-                    cardInfo.HasBytesReversed = allParams[3] == "Y";
+                    cardInfo.HasBytesReversed = allParams[2] == "Y";
+                    cardInfo.IsInHexFormat = allParams[3] == "Y";
                     cardInfo.IsCardTypeEncoded = allParams[4] == "Y";
                 } 
 

@@ -13,7 +13,7 @@ using Globals;
 namespace Net2CSVSyncServerMgr.Controller {
   /// <summary>
   /// Maps CSV columns to user fields by header name. Stored settings refer to columns by name, and
-  /// lookups ignore case.
+  /// lookups match case.
   /// </summary>
   class CsvWithHeaderCtrl : CsvBaseCtrl, I_Controller {
 
@@ -257,9 +257,8 @@ namespace Net2CSVSyncServerMgr.Controller {
     protected override int GetCsvColIndexByCsvColName(string csvColumnName) {
       if (string.IsNullOrEmpty(csvColumnName)) { return -1; }
       for (int n = 0; n < m_csvHeaderRow.Count; n++) {
-        // Matching ignores case, but IsValidHeaderRow rejects duplicates case-sensitively. With
-        // "Id" and "ID", this returns the first one.
-        if (m_csvHeaderRow[n].Equals(csvColumnName, System.StringComparison.OrdinalIgnoreCase)) {
+        // Matching is case-sensitive, like IsValidHeaderRow and the service.
+        if (m_csvHeaderRow[n].Equals(csvColumnName, System.StringComparison.Ordinal)) {
           return n;
         }
       }
