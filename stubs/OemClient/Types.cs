@@ -162,8 +162,6 @@ namespace Paxton.Net2.OemClientLibrary
     public interface IEvents
     {
         DataSet EventsDataSource { get; }
-
-        List<IEventView> EventsList();
     }
 
     public interface IEventView
@@ -434,26 +432,6 @@ namespace Paxton.Net2.OemClientLibrary
             foreach (DataRow row in this.Rows)
             {
                 result.Add(new DoorView { Address = (int)row["Address"], StatusFlag = (int)row["StatusFlag"] });
-            }
-            return result;
-        }
-
-        public List<IEventView> EventsList()
-        {
-            List<IEventView> result = new List<IEventView>();
-            foreach (DataRow row in this.Rows)
-            {
-                result.Add(new EventView
-                {
-                    EventId = (int)row["EventID"],
-                    EventDateTime = (DateTime)row["EventDateTime"],
-                    EventType = Convert.ToInt16(row["EventTypeID"]),
-                    EventSubType = Convert.ToInt16(row["EventSubTypeID"]),
-                    Address = (int)row["Address"],
-                    SubAddress = Convert.ToInt16(row["SubAddress"]),
-                    UserId = row["UserID"] as int? ?? 0,
-                    CardNumber = row["CardNumber"] as int? ?? 0
-                });
             }
             return result;
         }

@@ -7,8 +7,5 @@ namespace a
     /// </summary>
     public class ConnectionLostException : Exception
     {
-        public ConnectionLostException(string message) : base(message)
-        {
-        }
     }
 }

@@ -20,9 +20,6 @@ namespace Globals
 
     public interface ISettingsStore
     {
-        string GetSetting(string key);
-        void SetSetting(string key, string value);
-        void Save();
     }
 
     public class SettingNotFoundException : Exception
@@ -253,13 +250,11 @@ namespace Globals
         }
 
         /// <summary>
-        /// The stored licence kind when this program supports it, else the first kind it supports.
+        /// The licence kind the manager stored (Users when none is stored).
         /// </summary>
         public ListItemType F()
         {
-            ListItemType kind = (ListItemType)this.file.GetInt(LicenceTypeKey, 0);
-            List<ListItemType> supported = this.SupportedItemTypes;
-            return supported.Contains(kind) ? kind : supported[0];
+            return (ListItemType)this.file.GetInt(LicenceTypeKey, (int)ListItemType.Users);
         }
     }
 }

@@ -128,8 +128,7 @@ namespace App.Notifications {
 		/// </summary>
 		public override List<ListItemType> SupportedItemTypes { get { return new List<ListItemType> {
 				ListItemType.Users,
-				ListItemType.Departments,
-				ListItemType.Merged
+				ListItemType.Departments
 			}; } }
 
 

@@ -105,12 +105,6 @@ namespace Net2MgrBase.Controller
             return int.TryParse(Read(key, null), out value) ? value : defaultValue;
         }
 
-        protected bool ReadBool(string key, bool defaultValue)
-        {
-            bool value;
-            return bool.TryParse(Read(key, null), out value) ? value : defaultValue;
-        }
-
         protected string ReadSecret(string key)
         {
             try
