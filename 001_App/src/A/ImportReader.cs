@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Text;
 using Globals;
+using Net2CSVSyncServer.BLL;
 
 namespace A
 {
@@ -22,8 +21,7 @@ namespace A
     public delegate bool RowFilterHandler(object sender, string message);
 
     /// <summary>
-    /// Reads the rows of a CSV file: fields split on the separator, double quotes around a field
-    /// keep separators in it ("" is a quote), comment lines are left out.
+    /// Reads the rows of a CSV file for the import: columns, handlers and options on top of CsvReader.
     /// </summary>
     public class ImportReader
     {
@@ -61,7 +59,8 @@ namespace A
         public char B() { return _commentChar; }
 
         /// <summary>
-        /// All rows of the file. A line with an open quote is reported and ends the reading.
+        /// All rows of the file, read with CsvReader. A line that cannot be read is
+        /// reported and ends the reading.
         /// </summary>
         public List<CsvRow> D()
         {
@@ -69,82 +68,44 @@ namespace A
             int lineNumber = 0;
             bool isFirst = true;
             bool asking = true;
-            foreach (string line in File.ReadAllLines(_path, Encoding.UTF8))
+            using (CsvReader reader = new CsvReader(_path) { SepChar = _separator, CommentChar = _commentChar })
             {
-                lineNumber++;
-                if ((_skipEmptyLines && line.Trim().Length == 0) || line.TrimStart().StartsWith(_commentChar.ToString()))
+                while (!reader.EndOfStream)
                 {
-                    continue;
-                }
-                List<string> fields = Split(line);
-                if (fields == null)
-                {
-                    if (_errorHandler != null)
+                    CsvRow fields = new CsvRow();
+                    reader.ReadCsvRow(fields);
+                    lineNumber++;
+                    if (reader.HasValidationError)
                     {
-                        _errorHandler(this, "open quote in line " + lineNumber);
+                        if (_errorHandler != null)
+                        {
+                            _errorHandler(this, reader.GetErrorMsg());
+                        }
+                        return rows;
                     }
-                    return rows;
-                }
-                CsvRow row = new CsvRow();
-                for (int i = 0; i < fields.Count; i++)
-                {
-                    string value = _trimFields ? fields[i].Trim() : fields[i];
-                    if (i >= _firstColumn && (_fieldFilter == null || !_fieldFilter(this, lineNumber, i, value, isFirst)))
+                    if ((_skipEmptyLines && reader.CsvRowIsEmpty) || reader.CsvRowIsCommented)
                     {
-                        row.Add(value);
+                        continue;
                     }
-                }
-                bool keep = !asking || _rowHandler == null || _rowHandler(this, row);
-                asking &= keep;
-                isFirst = false;
-                if (keep)
-                {
-                    rows.Add(row);
+                    CsvRow row = new CsvRow();
+                    for (int i = 0; i < fields.Count; i++)
+                    {
+                        string value = _trimFields ? fields[i].Trim() : fields[i];
+                        if (i >= _firstColumn && (_fieldFilter == null || !_fieldFilter(this, lineNumber, i, value, isFirst)))
+                        {
+                            row.Add(value);
+                        }
+                    }
+                    bool keep = !asking || _rowHandler == null || _rowHandler(this, row);
+                    asking &= keep;
+                    isFirst = false;
+                    if (keep)
+                    {
+                        rows.Add(row);
+                    }
                 }
             }
             return rows;
-        }
-
-        private List<string> Split(string line)
-        {
-            List<string> fields = new List<string>();
-            StringBuilder field = new StringBuilder();
-            bool quoted = false;
-            for (int i = 0; i < line.Length; i++)
-            {
-                char c = line[i];
-                if (quoted)
-                {
-                    if (c == '"' && i + 1 < line.Length && line[i + 1] == '"')
-                    {
-                        field.Append('"');
-                        i++;
-                    }
-                    else if (c == '"')
-                    {
-                        quoted = false;
-                    }
-                    else
-                    {
-                        field.Append(c);
-                    }
-                }
-                else if (c == '"')
-                {
-                    quoted = true;
-                }
-                else if (c == _separator)
-                {
-                    fields.Add(field.ToString());
-                    field.Clear();
-                }
-                else
-                {
-                    field.Append(c);
-                }
-            }
-            fields.Add(field.ToString());
-            return quoted ? null : fields;
         }
     }
 }

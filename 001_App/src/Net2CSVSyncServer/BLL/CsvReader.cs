@@ -27,7 +27,7 @@ namespace Net2CSVSyncServer.BLL
 
         public CsvReader(string path)
         {
-            m_reader = new StreamReader(path, Encoding.Default, true);
+            m_reader = new StreamReader(path, Encoding.UTF8, true);
         }
 
         public string GetErrorMsg()
