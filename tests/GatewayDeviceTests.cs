@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using Bridges;
 using Localization;
@@ -36,6 +37,9 @@ public class GatewayDeviceTests
         Assert.Equal(1, Count(gateway, "EventTypeID = 28 AND Address = 103"));
         Assert.Equal(0, Count(gateway, "EventTypeID = 47"));
         Assert.Contains("duration 7000", (string)gateway.RunQuery("SELECT EventDetails FROM Events WHERE Address = 103 AND EventTypeID = 5").Tables[0].Rows[0][0]);
+        gateway.ControlDoorSimple(101, 3, true);
+        Assert.Equal(3, gateway.RunQuery("SELECT DoorModeOnClose FROM Doors WHERE Address = 101").Tables[0].Rows[0][0]);
+        Assert.Contains("flags 0", (string)gateway.RunQuery("SELECT EventDetails FROM Events WHERE Address = 101 AND EventTypeID = 5").Tables[0].Rows[0][0]);
 
         gateway.FlashPermitted(101, 2);
         gateway.FlashDenied(102, 3);
@@ -139,8 +143,12 @@ public class GatewayDeviceTests
         Assert.Equal("Timezone 1: 1 timeslot(s)", gateway.GetTimezoneSummary(1));
         Assert.Equal("Timezone 2: 1 timeslot(s)", gateway.GetTimezoneSummary(2));
 
+        // Rows naming the timezone go with it.
+        gateway.RunQuery("INSERT INTO AccessLevelDetails (AccessLevelID, AreaID, TimezoneID) VALUES (1, 1, 2), (1, 2, 1)");
+        gateway.RunQuery("INSERT INTO UserReaderAreas (UserID, AreaID, TimezoneID) VALUES (1, 1, 2), (1, 2, 1)");
         Assert.True(gateway.DeleteTimezone(2));
         Assert.False(gateway.DeleteTimezone(99));
+        Assert.Equal("1|1", string.Join("|", new[] { "AccessLevelDetails", "UserReaderAreas" }.Select(t => gateway.RunQuery("SELECT TimezoneID FROM " + t).Tables[0].Rows.Cast<DataRow>().Single()[0])));
         Assert.Throws<GatewayException>(() => gateway.GetTimezoneName(2));
         Assert.Equal(1, gateway.RunQuery("SELECT * FROM Timeslots").Tables[0].Rows.Count);
     }

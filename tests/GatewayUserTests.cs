@@ -152,10 +152,14 @@ public class GatewayUserTests
         int user = gateway.AddNewUserRecord(levels.AccessLevel, areas.IndividualReaderAreas, 0, false, false, "Ann", null, "Able", null, null, null, null, From, 0, 0, true, null, Until, null, false);
         Assert.Equal(new[] { "Office", "Lab2" }, gateway.GetUserAccessLevels(user).AccessLevelsDataSource.AccessLevel.Rows.Cast<DataRow>().Select(r => (string)r[1]));
         Assert.Equal(new[] { "Back" }, gateway.GetUserReaderAreasDataSet(user).Tables[0].Rows.Cast<DataRow>().Select(r => (string)r[1]));
+        // Timeslots come from the reader area (timezone 1) and from both levels (2 and 1).
+        gateway.RunQuery("INSERT INTO Timeslots (TimezoneID, StartTime, EndTime, Day) VALUES (1, '1899-12-30 08:00', '1899-12-30 17:00', 1), (2, '1899-12-30 07:00', '1899-12-30 12:00', 1), (2, '1899-12-30 13:00', '1899-12-30 19:00', 1)");
+        Assert.Equal(new[] { 1, 2, 2 }, gateway.GetCleanedRecordsFor(user).Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["TimezoneID"])));
 
         Assert.True(gateway.DeleteAccessLevel(lab));
         Assert.False(gateway.DeleteAccessLevel(lab));
         Assert.Equal(new[] { "No access", "Office" }, gateway.GetAccessLevelsDataSet().Tables[0].Rows.Cast<DataRow>().Select(r => (string)r[1]));
+        Assert.Equal(new[] { "Office" }, gateway.GetUserAccessLevels(user).AccessLevelsDataSource.AccessLevel.Rows.Cast<DataRow>().Select(r => (string)r[1]));
     }
 
     [Fact]

@@ -122,12 +122,13 @@ public class ImportTests
             "access_level_translation_0=All|Day staff~Night staff", "licence_type=3", "ignore_disabled_users=True");
 
         Import("K1;Ann;Lee;01/02/2024;31/12/2030;1234;blue;1;Sales;Day staff;12345;ab12cd;0A0B0C0D\nK2;Bob;Marsh;;;5678;green;1;Ops;All;67890;;\n");
-        Assert.Equal("Ann|K1|Day staff|Sales Dept;Bob|K2|CSV_Day staff+Night staff|Operations", Users());
+        // The merged licence kind is stored, but the service does not support it: no merged level.
+        Assert.Equal("Ann|K1|Day staff|Sales Dept;Bob|K2|Day staff|Operations", Users());
         Assert.Equal("12345:1:1;218893066:1:1;67890:1:2;AB12CD:7:1", Cards());
-        Assert.Equal("1|1;2|1", Sql("SELECT AreaID, TimezoneID FROM AccessLevelDetails WHERE AccessLevelID = 4 ORDER BY 1"));
+        Assert.Equal("4", Sql("SELECT COUNT(*) FROM AccessLevels"));
 
         Import("K1;Anne;Lee;01/03/2024;30/06/2031;4321;navy;0;Ops;All;12346;AB12CD;\nK2;Bob;Marsh;;;5678;green;1;Sales;Visitors;67890;;\n");
-        Assert.Equal("Anne|2024-03-01|2031-06-30|4321|navy|0|CSV_Day staff+Night staff|Operations;Bob|1900-01-01|9999-12-31|5678|green|1|Visitors|Sales Dept",
+        Assert.Equal("Anne|2024-03-01|2031-06-30|4321|navy|0|Day staff|Operations;Bob|1900-01-01|9999-12-31|5678|green|1|Visitors|Sales Dept",
             Sql("SELECT FirstName, date(ActivationDate), date(ExpiryDate), PIN, Field1_100, CAST(Active AS INT), AccessLevel, Department FROM UsersView ORDER BY Field5_50"));
         Assert.Equal("12346:1:1;67890:1:2;AB12CD:7:1", Cards());
     }
@@ -159,10 +160,26 @@ public class ImportTests
         Import("EmpNo;First\nE1;Ann\nE2;Bob\n");
         Assert.Equal("Ann|E1|Visitors|;Bob|E2|Visitors|", Users());
 
-        Setup(settings.Concat(new[] { "bar_removed_users=True", "max_users_to_remove=-1" }).ToArray());
-        Import("EmpNo;First\nE1;Ann\nE2;Bob\n");
+        // Users already barred do not count against the limit.
+        Setup(settings.Concat(new[] { "bar_removed_users=True" }).ToArray());
+        Import("EmpNo;First\nE1;Ann\nE2;Bob\nE3;Cy\n");
+        Import("EmpNo;First\nE1;Ann\nE3;Cy\n");
         Import("EmpNo;First\nE1;Ann\n");
-        Assert.Equal("Ann|E1|Visitors|;Bob|E2|No access|Barred_CSV_Users", Users());
+        Assert.Equal("Ann|E1|Visitors|;Bob|E2|No access|Barred_CSV_Users;Cy|E3|No access|Barred_CSV_Users", Users());
+    }
+
+    [Fact]
+    public void NewUsersGetTheAlarmAndAntiPassbackDefaultsAndIgnoredDepartmentsAndLevelsStay()
+    {
+        Setup("key_column_name_0=EmpNo", "user_field_column_name_0=Last|Surname", "department_column_name=Dept", "access_level_column_name=Level",
+            "alarm_user_default=True", "anti_passback_user_default=True", "ignore_departments=True", "ignore_access_levels=True");
+        Import("EmpNo;Last;Dept;Level\nE1;Lee;Sales Dept;Day staff\nE2;Marsh;Sales Dept;Day staff\n");
+        Assert.Equal("E1|1|1;E2|1|1", Sql("SELECT Field5_50, CAST(AlarmUser AS INT), CAST(AntiPassbackUser AS INT) FROM Users ORDER BY 1"));
+
+        // An updated user keeps their own flags, and neither user changes department or level.
+        Sql("UPDATE Users SET AlarmUser = 0 WHERE Field5_50 = 'E1'");
+        Import("EmpNo;Last;Dept;Level\nE1;Lea;Ops;Night staff\nE2;Marsh;Ops;Night staff\n");
+        Assert.Equal("Lea|0|1|Day staff|Sales Dept;Marsh|1|1|Day staff|Sales Dept", Sql("SELECT Surname, CAST(AlarmUser AS INT), CAST(AntiPassbackUser AS INT), AccessLevel, Department FROM UsersView ORDER BY Field5_50"));
     }
 
     [Fact]

@@ -56,6 +56,13 @@ public class MailTests
                 Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("hello note")), mails[1]);
                 Assert.DoesNotContain("bad.txt", mails[1]);
 
+                // An inline picture: the HTML's placeholder names the linked resource's content id.
+                Assert.True(Mailer.SendToWithContent(null, "Inline", new MailContent { PlainText = "see it", HtmlText = "<img src=\"cid:placeholder-0\">" }, new List<string> { csv }, true));
+                var inline = smtp.Mails()[2].ToLowerInvariant();
+                var contentId = System.Text.RegularExpressions.Regex.Match(inline, "cid:([0-9a-f-]+)\"").Groups[1].Value;
+                Assert.NotEmpty(contentId);
+                Assert.Contains("content-id: <" + contentId + ">", inline);
+
                 // The throttled send waits out its interval: a repeat inside it is not sent, one after it is.
                 var subject = "Throttled " + Guid.NewGuid();
                 Assert.True(Mailer.SendThrottledHtmlTo(1, subject, "same"));

@@ -350,6 +350,12 @@ public class ManagerCsvTests
                 manager.Press("Save");
             }
             Assert.Equal("True", Stored("settings_valid"));
+            // Saved straight after the next start, the store stays valid.
+            using (var manager = new Manager())
+            {
+                manager.Press("Save");
+            }
+            Assert.Equal("True", Stored("settings_valid"));
 
             File.WriteAllText(Path.Combine(inbox, "users.csv"), header ? WithHeader : WithoutHeader);
             var logic = new SyncLogic();
@@ -362,6 +368,33 @@ public class ManagerCsvTests
             Assert.Equal("12345|1|1;24680|1|2;AB12CD|7|1;XY12Z|7|2",
                 Sql("SELECT CAST(CardNumber AS TEXT), CardTypeID, UserID FROM Cards UNION ALL SELECT Registration, 7, UserID FROM VehicleRegistrations ORDER BY 1"));
         }
+
+        // Without its sample file the column page is not valid, nor is the store saved at once.
+        File.Delete(Path.Combine(Path.GetDirectoryName(inbox), "sample.txt"));
+        using (var manager = new Manager())
+        {
+            manager.Press("Save");
+        }
+        Assert.Equal("False", Stored("settings_valid"));
+    }
+
+    [Fact]
+    public void SaveBeforeASampleFileKeepsTheStoreWholeAndUnsetTextsEmpty()
+    {
+        using (var manager = new Manager())
+        {
+            manager.Press("Next >");
+            CsvSettingsPanel panel = manager.CsvSettings;
+            Assert.Equal(new[] { "", "", "", "" }, new[] { "tbUrnPath", "tbUser", "tbPassword", "tbDomain" }.Select(f => ((Control)Field(panel, f)).Text));
+            panel.setSourceFilePath(@"\\127.0.0.1\share");
+            manager.Press("Next >");
+            manager.Press("Save");
+        }
+        var store = new SyncSettings();
+        Assert.Equal(new[] { "", "", "" }, new[] { store.getCsvUserName(), store.getNetworkFileDomain(), store.getCsvPassword() });
+        Assert.Equal(new[] { "", "" }, new[] { "remote_user_name", "remote_domain" }.Select(Stored));
+        // No separator is found before a sample file, and none is stored.
+        Assert.Throws<Globals.SettingNotFoundException>(() => Stored("csv_separator_char"));
     }
 
     /// <summary>

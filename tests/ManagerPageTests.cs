@@ -164,7 +164,7 @@ public class ManagerPageTests
     }
 
     [Fact]
-    public void TheLicenceTypePicksTheSingleOrTheMultipleMappingPageAndTheServiceMergesOnTheSecond()
+    public void TheLicenceTypePicksTheSingleOrTheMultipleMappingPageAndTheServiceKeepsToTheKindsItSupports()
     {
         Stand.Fresh();
         // Stored sign-in, so the shown wizard connects and hands the server's levels on.
@@ -190,7 +190,9 @@ public class ManagerPageTests
         Save(wizard);
         wizard.MainForm.Close();
 
-        Assert.Equal(ListItemType.Merged, new ServerSettings().F());
+        // Stored as picked, but unlicensed the service does not merge.
+        Assert.Equal("3", new ServerSettings().GetSetting(SettingsStoreBase.LicenceTypeKey));
+        Assert.Equal(ListItemType.Users, new ServerSettings().F());
     }
 
     [Fact]

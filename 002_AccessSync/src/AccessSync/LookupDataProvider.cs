@@ -12,7 +12,7 @@ namespace AccessSync
         public Dictionary<CardType, string> GetCardTypeLabels()
         {
             var cardTypeEncoded = ResourceStrings.StringTable.GetString215();
-            if (this.GetAccessMode() == Networking.AccessMode.Primary)
+            if (this.GetAccessModeText() == ResourceStrings.StringTable.GetString216())
             {
                 cardTypeEncoded = ResourceStrings.StringTable.GetString217();
             } 

@@ -15,19 +15,22 @@ namespace Net2CSVSyncServerMgr
     /// </summary>
     public class SyncSettings : ServerSettings
     {
+        // The service reads a text setting that is not stored as its placeholder; the manager
+        // shows it empty, so that it never saves the placeholder.
+        private static string Shown(string value) => value == NotSetText ? "" : value;
 
         #region CSV source
         public bool getIsFileOnNetwork() => SendActivityReportFlag;
         public void setIsFileOnNetwork(bool value) => SendActivityReportFlag = value;
-        public string getNetworkFilePath() => DepartmentFieldName;
+        public string getNetworkFilePath() => Shown(DepartmentFieldName);
         public void setNetworkFilePath(string value) => DepartmentFieldName = value;
-        public string getFileName() => ServiceUserName;
+        public string getFileName() => Shown(ServiceUserName);
         public void setFileName(string value) => ServiceUserName = value;
-        public string getCsvUserName() => AccessLevelFieldName;
+        public string getCsvUserName() => Shown(AccessLevelFieldName);
         public void setCsvUserName(string value) => AccessLevelFieldName = value;
-        public string getCsvPassword() => EncodedAccessLevelTable;
+        public string getCsvPassword() => Shown(EncodedAccessLevelTable);
         public void setCsvPassword(string value) => EncodedAccessLevelTable = value;
-        public string getNetworkFileDomain() => CardTypeFieldName;
+        public string getNetworkFileDomain() => Shown(CardTypeFieldName);
         public void setNetworkFileDomain(string value) => CardTypeFieldName = value;
         public int getSyncIntervalSec() => MailIntervalMinutes;
         public void setSyncIntervalSec(int value) => MailIntervalMinutes = value;
@@ -38,7 +41,9 @@ namespace Net2CSVSyncServerMgr
         public char getCommentChar() => CommentCharacter == ' ' ? '\0' : CommentCharacter;
         public void setCommentChar(char value) => CommentCharacter = value == '\0' ? ' ' : value;
         public char getCsvSeparator() => CsvSeparator;
-        public void setCsvSeparator(char value) => CsvSeparator = value;
+        // (char)0, no separator found yet (no sample file loaded), cannot be written either; the
+        // stored separator stays.
+        public void setCsvSeparator(char value) { if (value != '\0') CsvSeparator = value; }
         #endregion
 
         #region CSV columns by name (file with a header line)
@@ -48,11 +53,11 @@ namespace Net2CSVSyncServerMgr
         public void setCardColName(List<string> value) => UserFieldColumnNames = value;
         public List<string> getFieldNameCsvColNameRelation() => CardTypeColumnNames;
         public void setFiledNameCsvColNameRelation(List<string> value) => CardTypeColumnNames = value;
-        public string getDeptColNameInCsv() => LocalCsvFolderPath;
+        public string getDeptColNameInCsv() => Shown(LocalCsvFolderPath);
         public void setDeptColumnName(string value) => LocalCsvFolderPath = value;
-        public string getAccLevColNameInCsv() => RemoteCsvFolderPath;
+        public string getAccLevColNameInCsv() => Shown(RemoteCsvFolderPath);
         public void setAccLevelColumnName(string value) => RemoteCsvFolderPath = value;
-        public string getCsvFilePath() => UserFieldPrefix;
+        public string getCsvFilePath() => Shown(UserFieldPrefix);
         public void setCsvExampleFile(string value) => UserFieldPrefix = value;
         #endregion
 
@@ -69,7 +74,7 @@ namespace Net2CSVSyncServerMgr
         public void setAccLevColIdxInCsv(int value) => DefaultDepartmentIndex = value;
         public int getNumCsvColumns() => MailReportHourOfDay;
         public void setNumCsvColumns(int value) => MailReportHourOfDay = value;
-        public string getCsvFilePathNoHeader() => KeyFieldPrefix;
+        public string getCsvFilePathNoHeader() => Shown(KeyFieldPrefix);
         public void setCsvExampleFileNoHeader(string value) => KeyFieldPrefix = value;
         #endregion
 
@@ -117,9 +122,9 @@ namespace Net2CSVSyncServerMgr
         public void F(bool shareLicencePlates) => EnableRemoteUsers = shareLicencePlates;
         public int aH() => KeyColumnIndex;
         public void F(int maxUsersToRemove) => KeyColumnIndex = maxUsersToRemove;
-        public string aa() => DepartmentDefaultName;
+        public string aa() => Shown(DepartmentDefaultName);
         public void p(string department) => DepartmentDefaultName = department;
-        public string aA() => AccessLevelDefaultName;
+        public string aA() => Shown(AccessLevelDefaultName);
         public void P(string accessLevel) => AccessLevelDefaultName = accessLevel;
 
         // Defaults for new users' alarm and anti-passback flags.

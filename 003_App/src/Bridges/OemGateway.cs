@@ -718,14 +718,26 @@ namespace Bridges
 
         protected AccessMode GetAccessMode()
         {
-            this.EnsureConnected();
-            string query = StringTable.GetString850();
-            DataSet dataSet = this.RunQuery(query);
-            if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0 && (string)dataSet.Tables[0].Rows[0][0] == StringTable.GetString851())
+            if (this.GetAccessModeText() == StringTable.GetString851())
             {
                 return AccessMode.Primary;
             }
             return AccessMode.Secondary;
+        }
+
+        /// <summary>
+        /// The server's access-mode text, or null when the query gives no row.
+        /// </summary>
+        protected string GetAccessModeText()
+        {
+            this.EnsureConnected();
+            string query = StringTable.GetString850();
+            DataSet dataSet = this.RunQuery(query);
+            if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
+            {
+                return dataSet.Tables[0].Rows[0][0] as string;
+            }
+            return null;
         }
 
         public DataSet RunQuery(string query)
@@ -1745,7 +1757,7 @@ namespace Bridges
 
         public void ControlDoorSimple(int doorIndex, byte modeOnClose, bool addEventRecords)
         {
-            this.ControlDoorAndLog(doorIndex, 0, (int)modeOnClose, 0, addEventRecords);
+            this.ControlDoorAndLog(doorIndex, 0, 0, (int)modeOnClose, addEventRecords);
         }
 
         public bool IsDoorOpen(int doorIndex)

@@ -250,11 +250,14 @@ namespace Globals
         }
 
         /// <summary>
-        /// The licence kind the manager stored (Users when none is stored).
+        /// The licence kind the manager stored (Users when none is stored), where the supported
+        /// kinds hold it; else the first supported kind.
         /// </summary>
         public ListItemType F()
         {
-            return (ListItemType)this.file.GetInt(LicenceTypeKey, (int)ListItemType.Users);
+            var stored = (ListItemType)this.file.GetInt(LicenceTypeKey, (int)ListItemType.Users);
+            var supported = this.SupportedItemTypes;
+            return supported.Contains(stored) ? stored : supported[0];
         }
     }
 }

@@ -443,7 +443,7 @@ namespace Localization
         public static string GetString1095() { return "StartTime"; }
         public static string GetString1096() { return "EndTime"; }
         public static string GetString1098() { return "SELECT TimeslotID, TimezoneID, StartTime, EndTime, Day FROM Timeslots ORDER BY TimezoneID, Day, StartTime"; }
-        public static string GetString1099() { return "SELECT TimeslotID, TimezoneID, StartTime, EndTime, Day FROM Timeslots WHERE TimezoneID IN (SELECT TimezoneID FROM UserReaderAreas WHERE UserID = {0} UNION SELECT d.TimezoneID FROM AccessLevelDetails d JOIN Users u ON u.AccessLevelID = d.AccessLevelID WHERE u.UserID = {0}) ORDER BY TimezoneID, Day, StartTime"; }
+        public static string GetString1099() { return "SELECT TimeslotID, TimezoneID, StartTime, EndTime, Day FROM Timeslots WHERE TimezoneID IN (SELECT TimezoneID FROM UserReaderAreas WHERE UserID = {0} UNION SELECT d.TimezoneID FROM AccessLevelDetails d JOIN Users u ON u.AccessLevelID = d.AccessLevelID WHERE u.UserID = {0} UNION SELECT d.TimezoneID FROM AccessLevelDetails d JOIN UserAccessLevels l ON l.AccessLevelID = d.AccessLevelID WHERE l.UserID = {0}) ORDER BY TimezoneID, Day, StartTime"; }
         public static string GetString1100() { return "SELECT s.TimeslotID, s.TimezoneID, z.TimezoneName, s.StartTime, s.EndTime, s.Day FROM Timeslots s JOIN Timezones z ON z.TimezoneID = s.TimezoneID WHERE s.TimezoneID IN (SELECT TimezoneID FROM UserReaderAreas WHERE UserID = {0})"; }
         public static string GetString1101() { return "SELECT CardNumber FROM Cards WHERE CardNumber = '{0}'"; }
         public static string GetString1103() { return "SELECT TimeslotID FROM Timeslots WHERE TimezoneID = {0}"; }

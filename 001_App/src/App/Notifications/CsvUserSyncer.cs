@@ -83,6 +83,10 @@ namespace App.Notifications
 
         private bool doNotChangeCardHolderDetails;
 
+        private bool alarmUserDefault;
+
+        private bool antiPassbackUserDefault;
+
         private bool importingStandardCards;
 
         private bool keepCustomCardOwners;
@@ -200,6 +204,8 @@ namespace App.Notifications
             mergeAccessLevels = settings.F() == ListItemType.Merged;
             doNotChangeAccessLevel = settings.SendWarningReportFlag;
             doNotChangeCardHolderDetails = settings.IgnoreTempAccess;
+            alarmUserDefault = settings.SkipHeaderRow;
+            antiPassbackUserDefault = settings.SendMailOnChange;
 
             bq resolverSource = new bq(defaults);
             bq.iy = StringTable.GetString197();
@@ -263,8 +269,8 @@ namespace App.Notifications
         }
 
         /// <summary>
-        /// Department and access level fields are skipped when their "do not change" flags are set,
-        /// yet the IDs below are still copied from the import unconditionally.
+        /// Department and access level fields and IDs are skipped when their "do not change" flags
+        /// are set.
         /// </summary>
         private void UpdateMatchingUser(CsvNet2User importedUser, Net2User existingUser)
         {
@@ -282,8 +288,14 @@ namespace App.Notifications
                 }
             }
 
-            existingUser.AccessLevelID = importedUser.AccessLevelID;
-            existingUser.DepartmentID = importedUser.DepartmentID;
+            if (!this.doNotChangeAccessLevel)
+            {
+                existingUser.AccessLevelID = importedUser.AccessLevelID;
+            }
+            if (!this.doNotChangeCardHolderDetails)
+            {
+                existingUser.DepartmentID = importedUser.DepartmentID;
+            }
             this.DAL_UpdateExistingUser(existingUser);
         }
 
@@ -607,6 +619,15 @@ namespace App.Notifications
         private Net2User AddNewUserToDB(CsvNet2User csvUser)
         {
             Net2User newUser = new Net2User(csvUser);
+            // The defaults apply where the file gives no value of its own.
+            if (!csvUser.AllUserFieldValues.Any(v => v.UFProp.FieldName == UF.AlarmUser.FieldName))
+            {
+                newUser.AlarmUser = this.alarmUserDefault;
+            }
+            if (!csvUser.AllUserFieldValues.Any(v => v.UFProp.FieldName == UF.AntiPassbackUser.FieldName))
+            {
+                newUser.AntiPassbackUser = this.antiPassbackUserDefault;
+            }
             // The key and marker fields are written so the next run's GetUsersByKeys finds this
             // user again.
             newUser.SetRawValueByFieldName(csvUser.KeyValue, KeyField);
@@ -1057,13 +1078,14 @@ namespace App.Notifications
 
         private void ClearDBByDepts(Dictionary<string, Net2User> usersInDB)
         {
-            // A limit of -1 skips the count. Otherwise reaching the limit moves nobody.
+            // A limit of -1 skips the count. Otherwise reaching the limit moves nobody; users
+            // already in the target department are not counted.
             if (this.autoAddMaxAllowedDelete != -1)
             {
                 int countUsersPendingCheck = 0;
                 foreach (KeyValuePair<string, Net2User> pair in usersInDB)
                 {
-                    if (!pair.Value.IsHandled)
+                    if (!pair.Value.IsHandled && pair.Value.DepartmentID != this.newCreateDepartmentID)
                     {
                         countUsersPendingCheck++;
                     }

@@ -284,6 +284,14 @@ namespace App.Notifications {
 
 
 		/// <summary>
+		/// The fallback text of the string settings.
+		/// </summary>
+		public static string NotSetText { get { return StringTable.GetString14(); } }
+
+
+
+
+		/// <summary>
 		/// String settings are returned as stored. The fallback text is used only when GetSetting
 		/// throws, not when the stored value is empty.
 		/// </summary>

@@ -267,6 +267,8 @@ namespace Net2CSVSyncServerMgr.Controller
             set
             {
                 m_panel.SelectedItems = value;
+                // The rows are rebuilt with the stored levels, shown or not.
+                HandleChange(m_panel, m_panel.AllSelected);
             }
         }
 

@@ -54,7 +54,11 @@ namespace Net2MgrBase.Controller
 
             SetupPanels();
 
-            m_mainForm.Shown += (sender, e) => MoveTo(1);
+            m_mainForm.Shown += (sender, e) =>
+            {
+                MoveTo(1);
+                LeaveEveryPage();
+            };
             m_mainForm.FormClosed += (sender, e) => m_net2.Dispose();
         }
 
@@ -158,6 +162,19 @@ namespace Net2MgrBase.Controller
             m_current = target;
             OnBeforeActivateCurrentPage(m_controllers[target], step > 0);
             m_controllers[target].Activate();
+            UpdateButtons();
+        }
+
+        /// <summary>
+        /// Once the start has loaded the stored settings, each visible page is left in turn as Next
+        /// leaves it, so that the hidden pages and their validity follow the stored settings.
+        /// </summary>
+        private void LeaveEveryPage()
+        {
+            for (int index = FindVisible(0, 1); index >= 0; index = FindVisible(index + 1, 1))
+            {
+                OnBeforeDeactivateCurrentPage(m_controllers[index]);
+            }
             UpdateButtons();
         }
 

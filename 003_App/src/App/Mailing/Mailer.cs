@@ -467,6 +467,7 @@ namespace App.Mailing
 
                 var placeholder = string.Format("cid:placeholder-{0}", index);
                 if (resource != null) {
+                    resource.ContentId = Guid.NewGuid().ToString();
                     resources.Add(resource);
                     body = body.Replace(placeholder, string.Format("cid:{0}", resource.ContentId));
                 } else {
