@@ -430,6 +430,7 @@ namespace Paxton.Net2.OemClientLibrary
             {
                 Require(this.Exec("DELETE FROM AccessLevels WHERE AccessLevelID = @p0", accessLevelId) == 1, "Access level " + accessLevelId + " does not exist.");
                 this.Exec("DELETE FROM AccessLevelDetails WHERE AccessLevelID = @p0", accessLevelId);
+                this.Exec("DELETE FROM UserAccessLevels WHERE AccessLevelID = @p0", accessLevelId);
                 return true;
             }, false);
         }
@@ -475,6 +476,8 @@ namespace Paxton.Net2.OemClientLibrary
             {
                 Require(this.Exec("DELETE FROM Timezones WHERE TimezoneID = @p0", timezoneId) == 1, "Timezone " + timezoneId + " does not exist.");
                 this.Exec("DELETE FROM Timeslots WHERE TimezoneID = @p0", timezoneId);
+                this.Exec("DELETE FROM AccessLevelDetails WHERE TimezoneID = @p0", timezoneId);
+                this.Exec("DELETE FROM UserReaderAreas WHERE TimezoneID = @p0", timezoneId);
                 return true;
             }, false);
         }
