@@ -296,16 +296,20 @@ public class ManagerPageTests
     }
 
     [Fact]
-    public void TheServicePageShowsTheServiceStateAndTheLogPageSavesTheMailLogFlag()
+    public void TheServicePageStartsAndStopsTheServiceAndTheLogPageSavesTheMailLogFlag()
     {
-        Stand.Fresh();
+        ServiceStartTests.ValidSettings(Stand.Fresh());
         MainNet2CSVSyncServerConfigFormCtrl wizard = ShownWizard();
         List<I_Controller> pages = Pages(wizard);
         ServiceCtrl service = pages.OfType<ServiceCtrl>().Single();
         service.Activate();
-        // The state, or why the service manager cannot say it (as under Mono).
-        Assert.NotEmpty(Field<Label>(service, "m_state").Text);
-        Assert.All(All(Field<Panel>(service, "m_panel")).OfType<Button>(), b => Assert.True(b.Enabled));
+        Func<string, string> press = text =>
+        {
+            Raise(All(Field<Panel>(service, "m_panel")).OfType<Button>().Single(b => b.Text == text), "OnClick");
+            return Field<Label>(service, "m_state").Text;
+        };
+        Assert.Equal("Running", press("Start"));
+        Assert.Equal("Stopped", press("Stop"));
 
         Field<CheckBox>(pages.OfType<LogCtrl>().Single(), "m_verboseMailLog").Checked = true;
         Save(wizard);

@@ -1,18 +1,21 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.ServiceProcess;
 using System.Threading;
 using Globals;
 using log4net;
 using log4net.Config;
+using Mono.Unix;
+using Mono.Unix.Native;
 using Networking;
 
 namespace Net2SrvBase
 {
     /// <summary>
     /// Entry of a service program: runs its logic as a Windows service, or in the foreground when
-    /// started with -console or outside the service manager (Ctrl+C stops it).
+    /// started with -console or outside the service manager (Ctrl+C, or off Windows SIGTERM, stops it).
     /// </summary>
     public class BaseProgram<T> where T : SettingsStoreBase, new()
     {
@@ -66,10 +69,22 @@ namespace Net2SrvBase
                 e.Cancel = true;
                 cancelled.Set();
             };
-            while (_logic.Continue() && !cancelled.WaitOne(500))
+            Func<bool> terminated = Environment.OSVersion.Platform == PlatformID.Win32NT ? () => false : Terminated();
+            while (_logic.Continue() && !cancelled.WaitOne(500) && !terminated())
             {
             }
             _logic.Stop();
+        }
+
+        /// <summary>
+        /// Without the Windows service manager, SIGTERM stops the service as Ctrl+C does. Mono's
+        /// own library is loaded only here, off Windows.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static Func<bool> Terminated()
+        {
+            var signal = new UnixSignal(Signum.SIGTERM);
+            return () => signal.IsSet;
         }
 
         private class LogicService : ServiceHost

@@ -22,23 +22,31 @@ namespace Net2MgrBase.Controller
             m_state = AddRow("State", new Label { AutoSize = true });
             Button start = AddRow(null, new Button { Text = "Start", AutoSize = true, Enabled = !isRunningAsService });
             Button stop = AddRow(null, new Button { Text = "Stop", AutoSize = true, Enabled = !isRunningAsService });
-            start.Click += (sender, e) => Run(service => service.Start());
-            stop.Click += (sender, e) => Run(service => service.Stop());
+            start.Click += (sender, e) => Run(service => service.Start(), standIn => standIn.Start());
+            stop.Click += (sender, e) => Run(service => service.Stop(), standIn => standIn.Stop());
         }
 
         public override void Activate()
         {
             base.Activate();
-            Run(service => { });
+            Run(service => { }, standIn => { });
         }
 
         /// <summary>
         /// Applies the action and shows the state, or the reason the service cannot be reached.
+        /// Where the Windows service manager is absent, its stand-in does the work.
         /// </summary>
-        private void Run(Action<ServiceController> action)
+        private void Run(Action<ServiceController> action, Action<ServiceStandIn> standInAction)
         {
             try
             {
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                {
+                    var standIn = new ServiceStandIn();
+                    standInAction(standIn);
+                    m_state.Text = standIn.Status.ToString();
+                    return;
+                }
                 using (var service = new ServiceController(m_serviceName))
                 {
                     action(service);
