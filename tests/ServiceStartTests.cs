@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -35,6 +36,27 @@ public class ServiceStartTests
         File.WriteAllText(Path.Combine(inbox, "late.csv"), "Key;Name\n1;Ann\n");
         Thread.Sleep(1500);
         Assert.Equal(new[] { "late.csv" }, Directory.GetFiles(inbox).Select(Path.GetFileName));
+    }
+
+    [Fact]
+    public void WithoutATerminalSigtermStopsTheProgramCleanly()
+    {
+        ValidSettings(Stand.Fresh());
+        var program = new System.Diagnostics.ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SyncService.exe") + "\" -console")
+        {
+            UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
+        };
+        using (var service = System.Diagnostics.Process.Start(program))
+        {
+            string line;
+            while ((line = service.StandardOutput.ReadLine()) != null && !line.Contains("runs in the foreground"))
+            {
+            }
+            System.Diagnostics.Process.Start("kill", "-TERM " + service.Id).WaitForExit();
+            string rest = service.StandardOutput.ReadToEnd();
+            Assert.True(service.WaitForExit(30000));
+            Assert.Contains("Worker thread finished", rest);
+        }
     }
 
     [Fact]

@@ -57,6 +57,8 @@ namespace Net2SrvBase
                 return;
             }
 
+            // Set before the start, so that a SIGTERM during the start stops the service once started.
+            Func<bool> terminated = Environment.OSVersion.Platform == PlatformID.Win32NT ? () => false : Terminated();
             m_logger.Info(ServiceHost.DisplayName + " runs in the foreground; Ctrl+C stops it");
             if (!_logic.Start())
             {
@@ -69,7 +71,6 @@ namespace Net2SrvBase
                 e.Cancel = true;
                 cancelled.Set();
             };
-            Func<bool> terminated = Environment.OSVersion.Platform == PlatformID.Win32NT ? () => false : Terminated();
             while (_logic.Continue() && !cancelled.WaitOne(500) && !terminated())
             {
             }
