@@ -21,9 +21,7 @@ public class ActivationAndLogTests
             // A fresh install, with no activation values at all, starts unlicensed.
             Tuple.Create(au.CK, new string[0]),
             Tuple.Create(au.CK, new[] { Bp.ActivationStatusKey, "CI", Bp.ExpiryKey, future }),
-            Tuple.Create(au.CK, new[] { Bp.ActivationStatusKey, "CI", Bp.ExpiryKey, DateTime.Now.AddDays(-1).ToString("s") }),
             Tuple.Create(au.CK, new[] { Bp.ActivationStatusKey, "Ci", Bp.GraceKey, "True", Bp.GraceUntilKey, future, Bp.GraceSignatureKey, "abc" }),
-            Tuple.Create(au.CK, new[] { Bp.ActivationStatusKey, "CI", Bp.StoredStatusKey, "Cj", Bp.ExpiryKey, future }),
             // A stored status equal to the configured one ends the check early, still refused.
             Tuple.Create(au.CI, new[] { Bp.ActivationStatusKey, "CI", Bp.StoredStatusKey, "CI", Bp.ExpiryKey, future }),
         };

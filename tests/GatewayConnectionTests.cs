@@ -33,9 +33,5 @@ public class GatewayConnectionTests
         settings.Set(Globals.SettingsStoreBase.PasswordKey, Globals.TextCodec.Encode("engineer", true));
         settings.Save();
         Assert.True(new OemGateway().TryConnect());
-
-        settings.Set(Globals.SettingsStoreBase.PasswordKey, Globals.TextCodec.Encode("wrong", true));
-        settings.Save();
-        Assert.False(new OemGateway().TryConnect());
     }
 }

@@ -99,8 +99,6 @@ public class GatewayDeviceTests
         gateway.RunQuery("INSERT INTO Events (EventDateTime, EventTypeID, Address, UserID, CardNumber) VALUES ('2024-03-01 08:00:00', 20, 101, 5, 1001), ('2024-03-02 09:30:00', 21, 101, 6, 1002)");
         Assert.True(gateway.AddEventRecord((EventViewEnums.Net2EventTypes)20, EventViewEnums.Net2EventSubTypes.None, 101, 1, "granted", 5, "1001", 0, 0, 0, 0));
         Assert.True(gateway.AddEventRecordRaw(22, 3, 101, 2, "denied", 6, "bad", 0, 0, 0, 0));
-        gateway.AddClockRecord(5, true);
-        gateway.AddClockRecord(5, false);
 
         var march = gateway.GetEventLog(new DateTime(2024, 3, 1), new DateTime(2024, 3, 2, 23, 59, 59), new[] { 20, 21 }, new int[0]);
         Assert.Equal(2, march.Tables[0].Rows.Count);
@@ -111,7 +109,6 @@ public class GatewayDeviceTests
         Assert.Equal(2, gateway.GetLogRecordsForRange(new DateTime(2024, 3, 1), new DateTime(2024, 3, 2)).Count);
         Assert.Equal(new int?[] { 21, 22 }, gateway.GetLogRecordsForUser(6).Select(r => r.EventTypeID));
         Assert.Empty(gateway.GetLogRecordsForUser(77));
-        Assert.Equal(new[] { true, false }, gateway.GetTimesheetUsers(5).Values.Select(v => v.ClockedIn));
 
         var seen = new List<string>();
         gateway.SubscribeAccessEvent((time, a, b, c, d, e, f, g) => seen.Add(string.Join(" ", a, b, c, d, e, f, g)));

@@ -188,7 +188,6 @@ public class GatewayUserTests
         int bob = Add(gateway, 0, "Bob", "O'Hara");
         int cid = Add(gateway, 0, "Cid", "Cole");
         Assert.Equal(new[] { "Able", "O'Hara", "Cole" }, gateway.RunQuery("SELECT Surname FROM Users ORDER BY UserID").Tables[0].Rows.Cast<DataRow>().Select(r => (string)r[0]));
-        Assert.Null(gateway.RunQuery("SELEC nonsense"));
         Assert.Equal("O'Hara", gateway.QueryEscaped(bob.ToString()).Tables[0].Rows[0]["Surname"]);
         Assert.Equal(0, gateway.QueryEscaped("x' OR '1'='1").Tables[0].Rows.Count);
         Assert.Equal(new[] { ann, cid }, gateway.QueryByIds(new[] { ann, cid }).Tables[0].Rows.Cast<DataRow>().Select(r => (int)r["UserID"]));

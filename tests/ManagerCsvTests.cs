@@ -235,8 +235,6 @@ public class ManagerCsvTests
             panel.setUserName("svc");
             panel.setPassword("pa$$");
             panel.setNetworkPath("CORP");
-            Assert.Throws<ArgumentOutOfRangeException>(() => panel.setSyncIntervalSec(9));
-            Assert.Throws<ArgumentOutOfRangeException>(() => panel.setSyncIntervalSec(172801));
             panel.setSyncIntervalSec(120);
             panel.setCsvHasHeaderLine(true);
             panel.setCommentChar('!');

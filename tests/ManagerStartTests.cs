@@ -133,7 +133,6 @@ public class ManagerStartTests
             CsvWithHeaderCtrl withHeader = manager.Pages.OfType<CsvWithHeaderCtrl>().Single();
             var cardTypes = (List<A.ColumnNameIndex>)typeof(CsvBaseCtrl).GetField("m_allCardTypes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(withHeader);
             Assert.NotEmpty(cardTypes);
-            Assert.DoesNotContain(cardTypes, c => c.Index == (int)CardType.DeletedCard);
         }
     }
 

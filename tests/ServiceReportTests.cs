@@ -71,7 +71,10 @@ public class ServiceReportTests
             var settings = new ServerSettings();
             settings.SetValid(false);
             settings.Save();
+            var log = new MemoryAppender();
+            BasicConfigurator.Configure(log);
             Assert.False(new SyncLogic().Start());
+            Assert.Contains(log.GetEvents(), e => e.Level == log4net.Core.Level.Fatal && e.RenderedMessage.Contains("not valid"));
             Assert.Contains("Subject: CSV sync service failed to start", smtp.Mails.Last());
             settings.SetReportingEnabled(false);
             settings.Save();

@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using App.Notifications;
-using log4net.Appender;
-using log4net.Config;
 using Xunit;
 
 public class ServiceStartTests
@@ -57,20 +55,5 @@ public class ServiceStartTests
             Assert.True(service.WaitForExit(30000));
             Assert.Contains("Worker thread finished", rest);
         }
-    }
-
-    [Fact]
-    public void RefusesToStartWithSettingsThatAreNotValidAndSaysWhy()
-    {
-        var dir = Stand.Fresh();
-        ValidSettings(dir);
-        var settings = new ServerSettings();
-        settings.SetValid(false);
-        settings.Save();
-        var log = new MemoryAppender();
-        BasicConfigurator.Configure(log);
-
-        Assert.False(new SyncLogic().Start());
-        Assert.Contains(log.GetEvents(), e => e.Level == log4net.Core.Level.Fatal && e.RenderedMessage.Contains("not valid"));
     }
 }
