@@ -161,7 +161,11 @@ public class MailTests
         private static X509Certificate2 SelfSigned()
         {
             var ms = Assembly.Load("Mono.Security, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756");
-            var rsa = new RSACryptoServiceProvider(2048);
+            // Mono's PKCS#12 drops a key part's leading zero byte, and the key then fails the handshake: draw until no part has one.
+            RSACryptoServiceProvider rsa;
+            RSAParameters key;
+            do { rsa = new RSACryptoServiceProvider(2048); key = rsa.ExportParameters(true); }
+            while (new[] { key.D, key.P, key.Q, key.DP, key.DQ, key.InverseQ }.Any(part => part[0] == 0));
             var builder = Activator.CreateInstance(ms.GetType("Mono.Security.X509.X509CertificateBuilder"), (byte)3);
             foreach (var p in new Dictionary<string, object> { { "SerialNumber", new byte[] { 1 } }, { "IssuerName", "CN=127.0.0.1" }, { "SubjectName", "CN=127.0.0.1" },
                 { "NotBefore", DateTime.Now.AddDays(-1) }, { "NotAfter", DateTime.Now.AddDays(1) }, { "SubjectPublicKey", rsa }, { "Hash", "SHA256" } })
