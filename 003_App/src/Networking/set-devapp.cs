@@ -781,7 +781,10 @@ namespace Bridges
 
         protected override void OnClientDisconnected(int clientId)
         {
-            framers.Remove(clientId);
+            lock (framers)
+            {
+                framers.Remove(clientId);
+            }
             base.OnClientDisconnected(clientId);
         }
 
@@ -791,7 +794,10 @@ namespace Bridges
             MessageFramer framer = new MessageFramer();
             framer.MessageReceived += OnFrameMessage;
             framer.ErrorReceived += OnFrameError;
-            framers.Add(clientId, framer);
+            lock (framers)
+            {
+                framers.Add(clientId, framer);
+            }
         }
 
         private void OnFrameMessage(object sender, string message)
@@ -799,7 +805,11 @@ namespace Bridges
             MessageFramer framer = sender as MessageFramer;
             if (framers.ContainsValue(framer))
             {
-                KeyValuePair<int, MessageFramer> entry = framers.FirstOrDefault(pair => (object)pair.Value == sender);
+                KeyValuePair<int, MessageFramer> entry;
+                lock (framers)
+                {
+                    entry = framers.FirstOrDefault(pair => (object)pair.Value == sender);
+                }
                 int clientId = entry.Key;
                 MessageHandler?.Invoke(clientId, message);
                 return;
