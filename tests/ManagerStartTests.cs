@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -102,7 +103,21 @@ public class ManagerStartTests
     [Fact]
     public void TheConnectionPageRefusesAWrongPasswordAndFillsTheLaterPagesFromTheServer()
     {
-        Stand.Fresh();
+        // A stored column map with a level column and its level mapping, but no stored password.
+        string sample = Path.Combine(Stand.Fresh(), "sample.csv");
+        File.WriteAllText(sample, "Key;First;Extra;Dept;AL\nK1;Ann;x;Sales;Lvl\n");
+        var store = new SyncSettings();
+        store.setFileName(Path.GetDirectoryName(sample));
+        store.setHasHeaderLine(true);
+        store.setCsvExampleFile(sample);
+        store.setCsvSeparator(';');
+        store.setKeyColName(new List<string> { "Key" });
+        store.setFiledNameCsvColNameRelation(new List<string> { "First|FirstName" });
+        store.setDeptColumnName("Dept");
+        store.setAccLevelColumnName("AL");
+        store.D(new List<string> { "Lvl|Day shift" });
+        store.CurrentLicenceType = (Globals.ListItemType)2;
+        store.Save();
         using (var manager = new Manager())
         {
             manager.Connect("wrong");
@@ -133,6 +148,19 @@ public class ManagerStartTests
             CsvWithHeaderCtrl withHeader = manager.Pages.OfType<CsvWithHeaderCtrl>().Single();
             var cardTypes = (List<A.ColumnNameIndex>)typeof(CsvBaseCtrl).GetField("m_allCardTypes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(withHeader);
             Assert.NotEmpty(cardTypes);
+
+            // Next on to the access-level page, which shows the stored mapping, and Save keeps it.
+            for (int page = 0; page < 5; page++)
+            {
+                manager.Form.Controls.OfType<Button>().Single(b => b.Text == "Next >").PerformClick();
+            }
+            CsvALToSingleNet2ALCtrl levels = manager.Pages.OfType<CsvALToSingleNet2ALCtrl>().Single();
+            object panel = typeof(CsvALToSingleNet2ALCtrl).GetField("m_panel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(levels);
+            var rows = (List<ChoiceRow>)typeof(CsvAlMappingPanel).GetField("rows", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            Assert.True(((Control)panel).Visible);
+            Assert.Equal("Lvl|Day shift", string.Join(";", rows.Select(r => r.Caption + "|" + r.SelectedValue)));
+            manager.Form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+            Assert.Equal(new[] { "Lvl|Day shift" }, new App.Notifications.ServerSettings().CardTypeColumnIndexes);
         }
     }
 

@@ -167,11 +167,12 @@ namespace Net2MgrBase.Controller
 
         /// <summary>
         /// Once the start has loaded the stored settings, each visible page is left in turn as Next
-        /// leaves it, so that the hidden pages and their validity follow the stored settings.
+        /// leaves it, so that the hidden pages and their validity follow the stored settings. Like
+        /// Next, it stops at a page that is not valid, such as the connection page before it connects.
         /// </summary>
         private void LeaveEveryPage()
         {
-            for (int index = FindVisible(0, 1); index >= 0; index = FindVisible(index + 1, 1))
+            for (int index = FindVisible(0, 1); index >= 0 && m_controllers[index].IsValid(); index = FindVisible(index + 1, 1))
             {
                 OnBeforeDeactivateCurrentPage(m_controllers[index]);
             }
