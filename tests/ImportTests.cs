@@ -183,6 +183,18 @@ public class ImportTests
     }
 
     [Fact]
+    public void ImportedUsersAreFoundByAMarkerValueWithAQuote()
+    {
+        Setup("key_column_name_0=EmpNo", "user_field_column_name_0=Last|Surname");
+        Import("EmpNo;Last\nE1;O'Hara\nE2;Marsh\n");
+        using (var gateway = new OemGateway())
+        {
+            gateway.Connect(1, "engineer", "localhost", 8025);
+            Assert.Equal(new[] { "E1" }, new SyncDataService(gateway).GetUsersByKeys("Field5_50", "Surname", "O'Hara").Keys);
+        }
+    }
+
+    [Fact]
     public void UsersNotActiveInTheFileAreBarredOrDeleted()
     {
         foreach (var mode in new[] { "bar_disabled_user=True", "delete_disabled_users=True" })

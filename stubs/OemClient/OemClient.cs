@@ -152,9 +152,9 @@ namespace Paxton.Net2.OemClientLibrary
             return this.View("SELECT OperatorID, OperatorName FROM Operators ORDER BY OperatorID");
         }
 
-        public DataSet QueryDb(string sql)
+        public DataSet QueryDb(string sql, params object[] args)
         {
-            return this.Run(() => this.Fill(sql), null);
+            return this.Run(() => this.Fill(sql, args), null);
         }
 
         public byte[] GetApplicationSetting(string category, string settingName, string categoryPlatform)

@@ -740,12 +740,15 @@ namespace Bridges
             return null;
         }
 
-        public DataSet RunQuery(string query)
+        /// <summary>
+        /// Runs the query; args are bound to @p0, @p1, ... in it.
+        /// </summary>
+        public DataSet RunQuery(string query, params object[] args)
         {
             this.EnsureConnected();
             lock (this.syncRoot)
             {
-                return this.oemClient.QueryDb(query);
+                return this.oemClient.QueryDb(query, args);
             }
         }
 

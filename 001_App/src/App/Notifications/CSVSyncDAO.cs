@@ -140,10 +140,11 @@ namespace App.Notifications
 		{
 			Dictionary<string, Net2User> records = new Dictionary<string, Net2User>();
 
-			string strRawSQL = StringTable.GetString17() + sCompanyID + StringTable.GetString18() + sCompanyName + StringTable.GetString19()
+			// The field names are columns of UF's field list (CsvUserSyncer); the value goes as a parameter.
+			string strRawSQL = StringTable.GetString17() + sCompanyID + StringTable.GetString18() + StringTable.GetString19()
 				+ strExtUserIDfield + StringTable.GetString20() + strExtUserIDfield + StringTable.GetString21();
 
-			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL, sCompanyName);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString22() + _DAOStack.GetLastErrorMessage());

@@ -63,8 +63,8 @@ namespace App.Text
         internal static string GetString10() { return " WHERE UserID = {0}"; }
         internal static string GetString15() { return "SELECT MIN(UserID), FirstName, MiddleName, Surname, PIN FROM Users WHERE PIN IS NOT NULL AND PIN <> '' GROUP BY PIN"; }
         internal static string GetString17() { return UserColumns + " WHERE "; }
-        internal static string GetString18() { return " = '"; }
-        internal static string GetString19() { return "' AND "; }
+        internal static string GetString18() { return " = @p0"; }
+        internal static string GetString19() { return " AND "; }
         internal static string GetString20() { return " IS NOT NULL AND "; }
         internal static string GetString21() { return " <> ''"; }
         internal static string GetString28() { return "SELECT UserID, CAST(CardNumber AS TEXT), CardTypeID FROM Cards UNION ALL SELECT UserID, Registration, 7 FROM VehicleRegistrations ORDER BY 1"; }
