@@ -149,6 +149,21 @@ public class ServiceReportTests
         Assert.Contains(Lines(log), l => l.Contains("Cannot open the share " + share));
     }
 
+    [Fact]
+    public void AShareCheckStillTransferringWhenTheWatchStopsSchedulesNoNextCheck()
+    {
+        var share = Path.Combine(Stand.Fresh(), "share");
+        Directory.CreateDirectory(share);
+        File.WriteAllText(Path.Combine(share, "a.csv"), Csv);
+        var watcher = new SyncStrategies.SharedFolderSync(share, "shareuser", "", "", 0.2);
+        // The stop comes while the first check hands its file over.
+        watcher.SubscribeFileReady((sender, original, copy) => { watcher.StopWatching(); File.Delete(copy); });
+        watcher.StartWatching();
+        File.WriteAllText(Path.Combine(share, "b.csv"), Csv);
+        Thread.Sleep(1500);
+        Assert.Equal(new[] { "a.processed", "b.csv" }, Directory.GetFiles(share).Select(Path.GetFileName).OrderBy(n => n));
+    }
+
     /// <summary>SMTP listener on 127.0.0.1:25 (the Mailer sends to port 25 without TLS); keeps the text of each message.</summary>
     private class Smtp : IDisposable
     {

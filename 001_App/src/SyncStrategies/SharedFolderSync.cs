@@ -20,6 +20,11 @@ namespace SyncStrategies
 
         private double _transferInterval;
 
+        // Guards _transferTimer and _stopped between StopWatching and a tick's restart.
+        private readonly object _timerLock = new object();
+
+        private bool _stopped;
+
         public SharedFolderSync(string inboundCsvFolder,
          string username,
          string password,
@@ -38,12 +43,17 @@ namespace SyncStrategies
         {
             // Runs the first check at once on the calling thread; each tick then schedules the
             // next one.
+            _stopped = false;
             OnTransferTimer(this, null);
         }
 
         public override void StopWatching()
         {
-            StopTimer();
+            lock (_timerLock)
+            {
+                _stopped = true;
+                StopTimer();
+            }
         }
 
         private void StopTimer()
@@ -75,7 +85,14 @@ namespace SyncStrategies
             }
             finally
             {
-                RestartTimer();
+                // A tick that was still transferring when StopWatching ran schedules no next one.
+                lock (_timerLock)
+                {
+                    if (!_stopped)
+                    {
+                        RestartTimer();
+                    }
+                }
             }
         }
 
