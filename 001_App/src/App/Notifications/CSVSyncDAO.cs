@@ -363,7 +363,7 @@ namespace App.Notifications
 		{
 			foreach (int userID in GetUserIdsByCodes(keyValues, strExtUserIDfield))
 			{
-				_DAOStack.PurgeUser(userID);
+				RequireUser(userID);
 			}
 		}
 

@@ -913,7 +913,7 @@ namespace App.Notifications
         /// <param name="fileUsersList">The list of users from the CSV file</param>
         public void RunSync(List<CsvNet2User> fileUsersList)
         {
-            // Set only after removals finish, so a failure earlier skips CloseOperationMode.
+            // Set once the mode is opened, so CloseOperationMode runs after a failure too.
             bool pollinginprogress = false;
             this.NumberOfUpdates = 0;
             this.noOfCardsAdded = 0;
@@ -930,6 +930,7 @@ namespace App.Notifications
                 logger.Debug(string.Format(StringTable.GetString259(), fileUsersList.Count()));
 
                 this.InitializeOperationMode();
+                pollinginprogress = true;
 
                 DepartmentIDsByDepartmentNames = this.dest.GetDepartmentIds();
 
@@ -969,8 +970,6 @@ namespace App.Notifications
                 {
                     this.ClearDBByDepts(usersInDB);
                 }
-
-                pollinginprogress = true;
 
                 ImportLog.a(String.Format(StringTable.GetString261(), this.NumberOfUpdates));
                 ImportLog.a(String.Format(StringTable.GetString262(), this.noOfCardsAdded));

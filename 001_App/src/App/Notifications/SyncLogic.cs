@@ -25,7 +25,7 @@ namespace App.Notifications
         /// Set on connection loss and cleared by Resume or the reconnect timer; while set, queued
         /// files are skipped with a warning and still deleted.
         /// </summary>
-        private bool _suspended; // worker thread suspended
+        private volatile bool _suspended; // worker thread suspended
         private bool _stopRequested;
         private SyncDataService _dataService;
         private Globals.MessageQueue<SyncTarget> _messageQueue;
@@ -39,6 +39,7 @@ namespace App.Notifications
         private CsvUserSyncer _syncer;
         private UserRowImporter _importer; //Reader
         private System.Timers.Timer _reconnectTimer;
+        private readonly object _reconnectLock = new object(); // the event, worker and timer threads swap _reconnectTimer
 
         public SyncLogic()
         {
@@ -474,10 +475,13 @@ namespace App.Notifications
 
         private void StopReconnectTimer()
         {
-            if(_reconnectTimer!=null)
+            lock (_reconnectLock)
             {
-                m_scheduler.a(_reconnectTimer);
-                _reconnectTimer = null;
+                if(_reconnectTimer!=null)
+                {
+                    m_scheduler.a(_reconnectTimer);
+                    _reconnectTimer = null;
+                }
             }
         }
 
@@ -486,8 +490,11 @@ namespace App.Notifications
         /// </summary>
         private void StartReconnectTimer()
         {
-            StopReconnectTimer();
-            _reconnectTimer = m_scheduler.a(5000d, new SchedulerCallback(this.OnReconnectTimer), null);
+            lock (_reconnectLock)
+            {
+                StopReconnectTimer();
+                _reconnectTimer = m_scheduler.a(5000d, new SchedulerCallback(this.OnReconnectTimer), null);
+            }
         }
 
         /// <summary>
