@@ -88,6 +88,13 @@ public class MailTests
                 var count = smtp.Mails().Count;
                 Assert.True(Mailer.SendHtmlTo("Switched off", "nothing"));
                 Assert.Equal(count, smtp.Mails().Count);
+
+                // Throttled sends from several threads at once: none throws.
+                var errors = 0;
+                var threads = Enumerable.Range(0, 8).Select(t => new Thread(() => { for (var i = 0; i < 500; i++) try { Mailer.SendThrottledHtmlTo(0, "Busy " + i % 10, "same"); } catch (Exception) { Interlocked.Increment(ref errors); } }) { IsBackground = true }).ToList();
+                threads.ForEach(t => t.Start());
+                Assert.True(threads.All(t => t.Join(20000)));
+                Assert.Equal(0, errors);
             }
             finally
             {

@@ -32,7 +32,7 @@ namespace App.Mailing
 
         /// <summary>
         /// Maps a subject-plus-body hash to the time its suppression ends; it is read and written
-        /// without the lock.
+        /// under its own lock.
         /// </summary>
         private static Dictionary<string, DateTime> throttledMails = new Dictionary<string, DateTime>();
 
@@ -99,20 +99,23 @@ namespace App.Mailing
         /// </summary>
         public static bool SendThrottledTo(int minutes, string subject, MailContent wrapper)
         {
-            RemoveExpiredThrottles();
-            var content = wrapper == null ? null : wrapper.BestText;
-            // A null wrapper concatenates as an empty body, so the key depends on the subject
-            // alone.
-            var key = ComputeKey(subject + content);
-            // A suppressed repeat reports success so callers do not treat it as a failure.
-            if (throttledMails.ContainsKey(key))
+            lock (throttledMails)
             {
-                return true;
-            }
+                RemoveExpiredThrottles();
+                var content = wrapper == null ? null : wrapper.BestText;
+                // A null wrapper concatenates as an empty body, so the key depends on the subject
+                // alone.
+                var key = ComputeKey(subject + content);
+                // A suppressed repeat reports success so callers do not treat it as a failure.
+                if (throttledMails.ContainsKey(key))
+                {
+                    return true;
+                }
 
-            // The window is recorded before sending, so a failed send still suppresses repeats for
-            // the given minutes.
-            throttledMails.Add(key, DateTime.Now.AddMinutes(minutes));
+                // The window is recorded before sending, so a failed send still suppresses repeats
+                // for the given minutes.
+                throttledMails.Add(key, DateTime.Now.AddMinutes(minutes));
+            }
             return SendTo(subject, wrapper);
         }
 
