@@ -62,6 +62,10 @@ public class MailTests
                 var contentId = System.Text.RegularExpressions.Regex.Match(inline, "cid:([0-9a-f-]+)\"").Groups[1].Value;
                 Assert.NotEmpty(contentId);
                 Assert.Contains("content-id: <" + contentId + ">", inline);
+                // The attachment helpers give HTML alone: its picture is linked the same way.
+                Assert.True(Mailer.SendWithAttachment("ops@example.test", "sync@example.test", "Linked", "<img src=\"cid:placeholder-0\">", csv, true));
+                var linked = smtp.Mails()[3].ToLowerInvariant();
+                Assert.Contains("content-id: <" + System.Text.RegularExpressions.Regex.Match(linked, "cid:([0-9a-f-]+)\"").Groups[1].Value + ">", linked);
 
                 // The throttled send waits out its interval: a repeat inside it is not sent, one after it is.
                 var subject = "Throttled " + Guid.NewGuid();

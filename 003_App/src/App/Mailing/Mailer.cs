@@ -421,6 +421,10 @@ namespace App.Mailing
                 if (!wrapper.HasBoth) {
                     mailMessage.IsBodyHtml = true;
                     mailMessage.Body = wrapper.BestText.Replace("\r\n", "<br/>");
+                    // Attachments to link go into an HTML view of that body, sent after it.
+                    if (attachments != null && onlyFirstLevelAttachments) {
+                        mailMessage.AlternateViews.Add(CreateHtmlBody(mailMessage.Body, attachments, sentStreams));
+                    }
                 } else {
                     // With both texts, plain is the main body and HTML an alternate view.
                     mailMessage.Body = wrapper.PlainText;
@@ -462,8 +466,13 @@ namespace App.Mailing
                         resource = null;
                     }
                 } else {
-                    //should be a file (on disk)
-                    resource = new LinkedResource(att, MimeMapping.GetMimeMapping(att));
+                    //should be a file (on disk); a missing one closes the files opened before it
+                    try {
+                        resource = new LinkedResource(att, MimeMapping.GetMimeMapping(att));
+                    } catch {
+                        resources.ForEach(r => r.Dispose());
+                        throw;
+                    }
                     resource.ContentType.Name = Path.GetFileName(att);
                 }
 
