@@ -359,7 +359,6 @@ namespace Bridges
 
         public bool TryConnect()
         {
-            this.syncRoot = new object();
             string host;
             int port;
             int loginOperatorId;
@@ -2442,6 +2441,10 @@ namespace Bridges
             {
                 string[] customFieldValues = iUserInfo.GetCustomFieldValuesNoZero();
                 List<ReaderAreaView> list = this.LoadReaderAreaViews(iUserInfo.UserId);
+                if (list == null)
+                {
+                    return false;
+                }
                 IndividualReaderAreasSet.IndividualReaderAreasDataTable individualReaderAreasDataTable = new IndividualReaderAreasSet.IndividualReaderAreasDataTable();
                 foreach (ReaderAreaView current in list)
                 {
@@ -3875,7 +3878,7 @@ namespace Bridges
             {
                 throw new Exception(StringTable.GetString1161() + settingName);
             }
-            byte[] bytes = Encoding.ASCII.GetBytes(text);
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
             return this.SetApplicationSetting(category, settingName, StringTable.GetString1137(), bytes);
         }
 
@@ -3886,7 +3889,7 @@ namespace Bridges
             {
                 return default(T);
             }
-            return JsonConvert.DeserializeObject<T>(Encoding.ASCII.GetString(array));
+            return JsonConvert.DeserializeObject<T>(Encoding.UTF8.GetString(array));
         }
 
         public bool SaveBinarySetting(string category, string SettingName, object SettingObject)

@@ -16,6 +16,7 @@ namespace App.Mailing
             var currentProcess = Process.GetCurrentProcess();
             var l3 = currentProcess.WorkingSet64;
             var l5 = currentProcess.PagedMemorySize64;
+            currentProcess.Dispose();
             // GetTotalMemory(true) forces a collection first, so this call is costly and changes
             // the managed figure it reports.
             var t = string.Format("{0}", (System.GC.GetTotalMemory(true) / (1024.0 * 1024.0)));
