@@ -52,6 +52,12 @@ public class ProtocolTests
             Assert.Equal(FrameStage.LengthTooLong, errors.First());
             Assert.Equal(new[] { "echo hello from a", "echo second ä", "after" }, atA);
 
+            // A negative length is refused as an invalid length and the connection keeps going.
+            Assert.True(first.SendBytes(idA, new byte[] { 1, (byte)'-', (byte)'1', 2 }) && first.SendText(idA, "after -1"));
+            Wait(() => atA.Contains("after -1"));
+            Assert.Equal(FrameStage.InvalidLength, errors.Last());
+            Assert.Equal("after -1", atA.Last());
+
             first.Dispose();
             var again = new List<string>();
             second = Started(new ProtocolServer("127.0.0.1", port), port);

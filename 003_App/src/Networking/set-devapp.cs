@@ -24,6 +24,7 @@ namespace Networking
         private const byte EndByte = 3;
 
         private byte[] payload;
+        private int payloadLength;
         private int lengthIndex;
         private int payloadIndex;
         private ParseState state;
@@ -133,10 +134,12 @@ namespace Networking
         private void ParseLength()
         {
             int length;
-            if (int.TryParse(Encoding.UTF8.GetString(lengthBuffer), out length))
+            if (int.TryParse(Encoding.UTF8.GetString(lengthBuffer), out length) && length >= 0)
             {
                 Reset();
-                payload = new byte[length];
+                // The buffer grows as the payload arrives, not to the length the header claims.
+                payloadLength = length;
+                payload = new byte[Math.Min(length, readBuffer.Length)];
                 state = ParseState.ReadingPayload;
                 return;
             }
@@ -193,7 +196,7 @@ namespace Networking
                 }
                 if (readBuffer[position] == EndByte)
                 {
-                    if (payloadIndex == payload.Length)
+                    if (payloadIndex == payloadLength)
                     {
                         Complete();
                     }
@@ -203,10 +206,14 @@ namespace Networking
                     }
                     return position + 1;
                 }
-                if (payloadIndex >= payload.Length)
+                if (payloadIndex >= payloadLength)
                 {
                     Fail(FrameStage.PayloadTooLong);
                     return position;
+                }
+                if (payloadIndex == payload.Length)
+                {
+                    Array.Resize(ref payload, (int)Math.Min(payloadLength, 2L * payload.Length));
                 }
                 payload[payloadIndex++] = readBuffer[position++];
             }
