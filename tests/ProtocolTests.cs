@@ -79,9 +79,14 @@ public class ProtocolTests
         var objects = new List<string>();
         var clientId = 0;
         var plain = new TcpServer("127.0.0.1", port);
-        plain.ObjectReceived += (o, id) => { lock (objects) objects.Add(id + ":" + string.Join(",", (string[])o)); };
+        var dropped = 0;
+        plain.ObjectReceived += (o, id) => { lock (objects) objects.Add(id + ":" + (o is string[] ? string.Join(",", (string[])o) : o)); };
         plain.ClientConnected += id => clientId = id;
+        plain.ClientDisconnected += id => dropped = id;
         Started(plain, port);
+        // A client that resets before the server accepts it does not stop the server accepting the next one.
+        var gone = new TcpClient("127.0.0.1", port) { LingerState = new LingerOption(true, 0) };
+        gone.Close();
         var client = new ReconnectingClient("127.0.0.1", port);
         var atClient = new List<object>();
         client.DataReceived += (s, stream) => { lock (atClient) atClient.Add(new BinaryFormatter().Deserialize(stream)); };
@@ -89,12 +94,20 @@ public class ProtocolTests
         {
             client.Start();
             Wait(() => client.IsConnected() && clientId != 0);
+            Assert.NotEqual(0, clientId);
             Assert.True(client.SendObject(new[] { "ann", "bob" }) && client.SendObject(new[] { "cy" }));
             Assert.True(plain.SendObject(clientId, new Dictionary<string, int> { { "users", 3 } }));
             Assert.False(plain.SendObject(clientId + 1, 1));
             Wait(() => objects.Count == 2 && atClient.Count == 1);
             Assert.Equal(new[] { clientId + ":ann,bob", clientId + ":cy" }, objects);
             Assert.Equal(3, ((Dictionary<string, int>)atClient[0])["users"]);
+
+            // Only plain values come off the network: another type is refused and its client dropped.
+            var sender = clientId;
+            Assert.True(client.SendObject(new Version(1, 2)));
+            Wait(() => dropped == sender);
+            Assert.Equal(sender, dropped);
+            Assert.Equal(2, objects.Count);
         }
         finally
         {

@@ -361,8 +361,19 @@ namespace Networking
                     }
                     else
                     {
-                        TcpClient client = listener.AcceptTcpClient();
-                        GetRemoteAddress(client);
+                        TcpClient client = null;
+                        try
+                        {
+                            client = listener.AcceptTcpClient();
+                            GetRemoteAddress(client);
+                        }
+                        catch (SocketException ex)
+                        {
+                            // A client that is gone before it is accepted does not stop the server.
+                            Log.Warn("Failed to accept a client: " + ex.Message);
+                            client?.Close();
+                            continue;
+                        }
                         Task task = new Task(() => HandleClient(client));
                         lock (clientTasks)
                         {
@@ -372,14 +383,15 @@ namespace Networking
                     }
                 }
             }
-            catch (SocketException)
+            catch (SocketException ex)
             {
+                Log.Error("Server stopped listening: " + ex.Message);
             }
         }
 
         protected virtual void ReceiveObject(NetworkStream stream, int clientId)
         {
-            object obj = ((IFormatter)new BinaryFormatter()).Deserialize(stream);
+            object obj = ((IFormatter)new BinaryFormatter { Binder = new PlainValueBinder() }).Deserialize(stream);
             lock (eventLock)
             {
                 ObjectReceived?.Invoke(obj, clientId);
@@ -470,6 +482,21 @@ namespace Networking
                 Task.WaitAll(clientTasks.Values.ToArray());
             }
             Log.Debug("Server stopped");
+        }
+
+        // Only plain values come off the network: primitives, strings, decimals, dates and arrays of them
+        // (arrays of these and strings are read without asking the binder); any other type is refused.
+        private class PlainValueBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = typeof(string).Assembly.GetType(typeName);
+                if (type != null && (type.IsPrimitive || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)))
+                {
+                    return type;
+                }
+                throw new SerializationException(string.Format("Type {0} is not accepted from the network", typeName));
+            }
         }
     }
 
