@@ -238,7 +238,7 @@ namespace Networking
         protected Dictionary<int, TcpClient> Clients;
         private Dictionary<TcpClient, Task> clientTasks;
         private int nextClientId = 1;
-        private object clientsLock = new object();
+        protected object clientsLock = new object();
         private object eventLock = new object();
 
         public event ObjectReceivedHandler ObjectReceived;
@@ -414,7 +414,7 @@ namespace Networking
                 }
                 else
                 {
-                    clientId = nextClientId++;
+                    clientId = Interlocked.Increment(ref nextClientId) - 1;
                 }
                 Log.DebugFormat("Client {0} connected", clientId);
                 lock (clientsLock)
@@ -448,7 +448,11 @@ namespace Networking
                 }
                 lock (clientsLock)
                 {
-                    OnClientDisconnected(clientId);
+                    // Dispose has reported the clients it closed, and a client never added was never reported
+                    if (Clients.ContainsKey(clientId))
+                    {
+                        OnClientDisconnected(clientId);
+                    }
                 }
             }
         }
@@ -479,7 +483,12 @@ namespace Networking
             }
             if (clientTasks != null)
             {
-                Task.WaitAll(clientTasks.Values.ToArray());
+                Task[] tasks;
+                lock (clientTasks)
+                {
+                    tasks = clientTasks.Values.ToArray();
+                }
+                Task.WaitAll(tasks);
             }
             Log.Debug("Server stopped");
         }
@@ -795,9 +804,18 @@ namespace Bridges
 
         public bool SendText(int clientId, string text)
         {
-            if (framers.ContainsKey(clientId) && Clients.ContainsKey(clientId))
+            MessageFramer framer = null;
+            // Both maps change only under the clients lock (a client connecting or leaving).
+            lock (clientsLock)
             {
-                byte[] frame = framers[clientId].FrameText(text);
+                if (framers.ContainsKey(clientId) && Clients.ContainsKey(clientId))
+                {
+                    framer = framers[clientId];
+                }
+            }
+            if (framer != null)
+            {
+                byte[] frame = framer.FrameText(text);
                 return SendBytes(clientId, frame, -1);
             }
             return false;
@@ -805,9 +823,14 @@ namespace Bridges
 
         protected override void ReceiveObject(NetworkStream stream, int clientId)
         {
-            if (framers.ContainsKey(clientId))
+            MessageFramer framer;
+            lock (framers)
             {
-                framers[clientId].ReadFrom(stream);
+                framers.TryGetValue(clientId, out framer);
+            }
+            if (framer != null)
+            {
+                framer.ReadFrom(stream);
                 return;
             }
             Log.Warn(string.Format(StringTable.GetString766(), clientId));
@@ -837,13 +860,15 @@ namespace Bridges
         private void OnFrameMessage(object sender, string message)
         {
             MessageFramer framer = sender as MessageFramer;
-            if (framers.ContainsValue(framer))
+            bool known;
+            KeyValuePair<int, MessageFramer> entry;
+            lock (framers)
             {
-                KeyValuePair<int, MessageFramer> entry;
-                lock (framers)
-                {
-                    entry = framers.FirstOrDefault(pair => (object)pair.Value == sender);
-                }
+                known = framers.ContainsValue(framer);
+                entry = framers.FirstOrDefault(pair => (object)pair.Value == sender);
+            }
+            if (known)
+            {
                 int clientId = entry.Key;
                 MessageHandler?.Invoke(clientId, message);
                 return;
