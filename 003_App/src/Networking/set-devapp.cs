@@ -653,6 +653,8 @@ namespace Networking
                 Log.Fatal(string.Format("Connection thread for {0}:{1} stopped unexpectedly", host, port));
                 return;
             }
+            // Dispose may have stopped waiting while this thread slept or connected: close a connection opened after it
+            CloseConnection();
             Log.Debug(string.Format("Connection thread for {0}:{1} stopped", host, port));
         }
 
