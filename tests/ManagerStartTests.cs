@@ -161,6 +161,28 @@ public class ManagerStartTests
             Assert.Equal("Lvl|Day shift", string.Join(";", rows.Select(r => r.Caption + "|" + r.SelectedValue)));
             manager.Form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
             Assert.Equal(new[] { "Lvl|Day shift" }, new App.Notifications.ServerSettings().CardTypeColumnIndexes);
+
+            // Back on the column page the level column moves to Extra, and the mapping page lists its values.
+            for (int page = 0; page < 3; page++)
+            {
+                manager.Form.Controls.OfType<Button>().Single(b => b.Text == "< Back").PerformClick();
+            }
+            var mapper = (ColumnMapper)typeof(CsvImportControl).GetField("_mapper", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(typeof(CsvBaseCtrl).GetField("m_panel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(withHeader));
+            Action<int, Type> assign = (column, field) =>
+            {
+                ComboBox combo = mapper.ComboColumns.Single(c => c.Value == column).Key;
+                typeof(Control).GetMethod("OnEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(combo, new object[] { EventArgs.Empty });
+                combo.SelectedItem = combo.Items.Cast<object>().First(f => f.GetType() == field);
+            };
+            assign(4, typeof(Net2CSVSyncServerMgr.DAOs.CsvNet2NotAssigned));
+            assign(2, typeof(Net2CSVSyncServerMgr.DAOs.CsvNet2AccessLevel));
+            for (int page = 0; page < 3; page++)
+            {
+                manager.Form.Controls.OfType<Button>().Single(b => b.Text == "Next >").PerformClick();
+            }
+            Assert.True(((Control)panel).Visible);
+            Assert.Equal("x", string.Join(";", rows.Select(r => r.Caption)));
         }
     }
 

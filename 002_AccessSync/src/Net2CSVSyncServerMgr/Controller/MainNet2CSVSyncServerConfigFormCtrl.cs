@@ -270,6 +270,9 @@ namespace Net2CSVSyncServerMgr.Controller
                 {
                     m_csvALToMultipleNet2ALsController.MustBeConcealed = !m_alsAssigned;
                 }
+                // Once the licence type is known, the levels of this page reach the mapping page
+                // at once, as on a change of licence type.
+                HandleLicenceTypeChanged();
 
                 //Plate sharing
                 m_licensePlatesAreShared = currCsvColCtrl.CsvContainsDuplicateLicensePlates;
