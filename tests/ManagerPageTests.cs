@@ -105,7 +105,10 @@ public class ManagerPageTests
         page.AllNet2DepNames = new List<string> { Lang.useCsvDep, "Operations", "Sales" };
         page.AllCsvDepNames = new List<string> { "Research and Development East Wing", "Hr", "Sales" };
         page.Activate();
-        Pick(All(Field<CsvDepPanel>(page, "m_panel")).OfType<ChoiceRow>().First(), "Operations");
+        List<ChoiceRow> rows = All(Field<CsvDepPanel>(page, "m_panel")).OfType<ChoiceRow>().ToList();
+        Pick(rows[0], "Operations");
+        // Clearing a choice leaves the row with none.
+        rows[1].SelectedValue = null;
         page.WriteSettings();
         settings.Save();
 
@@ -151,6 +154,11 @@ public class ManagerPageTests
 
         add(rows[0], "Lab");
         add(rows[0], "All hours");
+        add(rows[0], "Working hours");
+        // With every level mapped, the row's list offers none of them again.
+        ComboBox levels = All(rows[0]).OfType<ComboBox>().Single();
+        Raise(levels, "OnEnter");
+        Assert.Equal(new[] { Lang.pleaseSelect }, levels.Items.Cast<string>());
         Assert.False(page.IsValid());
         add(rows[1], "Lab");
         Assert.True(valid);
@@ -160,7 +168,7 @@ public class ManagerPageTests
         page.WriteSettings();
         settings.Save();
 
-        Assert.Equal(new[] { LongName + "|Lab~All hours", "Guest|Working hours" }, new ServerSettings().CardTypeColumnIndexes);
+        Assert.Equal(new[] { LongName + "|Lab~All hours~Working hours", "Guest|Working hours" }, new ServerSettings().CardTypeColumnIndexes);
     }
 
     [Fact]

@@ -76,6 +76,9 @@ namespace AccessSync {
         }
 
         private void CreateControls() {
+            foreach (AccessLevelRow row in mappingControlsList) {
+                row.Dispose();
+            }
             mappingControlsList.Clear();
             panelControls.Controls.Clear();
             DrawingSuspender.B(this);

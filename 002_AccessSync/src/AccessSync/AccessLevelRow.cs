@@ -235,6 +235,9 @@ namespace AccessSync {
                     cmbCsvAccessLevels.Items.Add(csvAccessLevels);
 
                     panelCsvAccessLevels.Controls.Remove(control.EntryPanel);
+                    control.ValueLabel.Dispose();
+                    control.RemoveButton.Dispose();
+                    control.EntryPanel.Dispose();
 
                     panelCsvAccessLevels.Height -= 32;
                     found = true;
@@ -290,7 +293,8 @@ namespace AccessSync {
         private void cmbCsvAccessLevels_Enter(object sender, EventArgs e) {
             if (cmbCsvAccessLevels.Items.Count <= 1) {
                 cmbCsvAccessLevels.Items.Clear();
-                cmbCsvAccessLevels.Items.AddRange(this.SelectedValues.ToArray());
+                // Levels already mapped in this row stay out of the list, so none is added twice.
+                cmbCsvAccessLevels.Items.AddRange(this.SelectedValues.Except(this.GetCsvAccessLevels()).ToArray());
             }
         }
 

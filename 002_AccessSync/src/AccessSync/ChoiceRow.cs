@@ -75,9 +75,9 @@ namespace AccessSync {
         }
 
         /// <summary>
-        /// Leaves the dropdown holding only value, so the full list must be reloaded before another
-        /// pick. Setting index 0 raises SelectedIndexChanged, which stores value as well, since the
-        /// list has one item.
+        /// Leaves the dropdown holding only value (empty for null, none), so the full list must be
+        /// reloaded before another pick. Setting index 0 raises SelectedIndexChanged, which stores
+        /// value as well, since the list has one item.
         /// </summary>
         private void SetValue(string value, bool store) {
             if (store) {
@@ -87,9 +87,11 @@ namespace AccessSync {
             // A row mapped to its own caption gets a disabled dropdown.
             locked = (store && (value == caption));
             cmbItem.Items.Clear();
-            cmbItem.Items.Add(value);
             cmbItem.Enabled = (locked == false);
-            cmbItem.SelectedIndex = 0;
+            if (value != null) {
+                cmbItem.Items.Add(value);
+                cmbItem.SelectedIndex = 0;
+            }
         }
 
         private void cmbItem_SelectedIndexChanged(object sender, System.EventArgs e) {

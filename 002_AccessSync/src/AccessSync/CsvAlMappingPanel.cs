@@ -130,6 +130,9 @@ namespace AccessSync {
                 }
                 row.Left = 0;
                 row.Top = top;
+                // Width is set here as well as on resize, since a rebuild of the same height
+                // raises no resize.
+                row.Width = pnlMain.Width;
                 pnlMain.Controls.Add(row);
                 top = (top + row.Height);
                 // Keeps pnlMain within the 16-bit coordinate range of Windows controls. With
@@ -149,7 +152,7 @@ namespace AccessSync {
         }
         
         /// <summary>
-        /// Rows get their width only here, not when they are created.
+        /// Rows get their width here and when they are created.
         /// </summary>
         private void pnlMain_Resize(object sender, System.EventArgs e) {
             int width = pnlMain.Width;
