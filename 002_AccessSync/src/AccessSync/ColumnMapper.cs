@@ -169,18 +169,20 @@ namespace AccessSync
         /// </summary>
         public bool EditCard(CsvNet2Card card)
         {
-            CardTypeDialog cardDialog = CreateCardDialog(card.CsvColumnIndex);
-            cardDialog.SetCardTypeItems(KeyColumnIndexes);
-            cardDialog.SetExpectMifareCardNos(card.AccessMeansInfo.IsMifareCard);
-            cardDialog.SetExpectMifareCardNosLocked(true);
-            cardDialog.SetExpectHexNumbers(card.AccessMeansInfo.IsInHexFormat);
-            cardDialog.SetExpectHexNumbersLocked(true);
-            cardDialog.SetExpectBytesSwapped(card.AccessMeansInfo.HasBytesReversed);
-            if (cardDialog.ShowDialog() == DialogResult.OK)
+            using (CardTypeDialog cardDialog = CreateCardDialog(card.CsvColumnIndex))
             {
-                card.AccessMeansInfo.CardType = cardDialog.GetCardType();
-                card.AccessMeansInfo.HasBytesReversed = cardDialog.GetExpectBytesSwapped();
-                return true;
+                cardDialog.SetCardTypeItems(KeyColumnIndexes);
+                cardDialog.SetExpectMifareCardNos(card.AccessMeansInfo.IsMifareCard);
+                cardDialog.SetExpectMifareCardNosLocked(true);
+                cardDialog.SetExpectHexNumbers(card.AccessMeansInfo.IsInHexFormat);
+                cardDialog.SetExpectHexNumbersLocked(true);
+                cardDialog.SetExpectBytesSwapped(card.AccessMeansInfo.HasBytesReversed);
+                if (cardDialog.ShowDialog() == DialogResult.OK)
+                {
+                    card.AccessMeansInfo.CardType = cardDialog.GetCardType();
+                    card.AccessMeansInfo.HasBytesReversed = cardDialog.GetExpectBytesSwapped();
+                    return true;
+                }
             }
 
             card.AccessMeansInfo.CardType = default(CardType);
@@ -194,25 +196,29 @@ namespace AccessSync
 
         public bool ConfirmOverwrite(CsvNet2UserField field, String message)
         {
-            ConfirmDialog confirmDialog = CreateConfirmDialog(field.CsvColumnIndex);
-            confirmDialog.SetMessage(message);
-            confirmDialog.SetYesNoMode(true);
-            return confirmDialog.ShowDialog() == DialogResult.Yes;
+            using (ConfirmDialog confirmDialog = CreateConfirmDialog(field.CsvColumnIndex))
+            {
+                confirmDialog.SetMessage(message);
+                confirmDialog.SetYesNoMode(true);
+                return confirmDialog.ShowDialog() == DialogResult.Yes;
+            }
         }
 
         public string PromptChoice(CsvNet2UserField field, String message, List<string> choices)
         {
-            ValueEntryDialog valueDialog = CreateValueDialog(field.CsvColumnIndex);
-            valueDialog.SetChoices(choices);
-            valueDialog.SetMessage(message);
-            valueDialog.SetOkCancelMode(true);
-            // Returns null on Cancel only; any other result returns the entered value.
-            if (valueDialog.ShowDialog() == DialogResult.Cancel)
+            using (ValueEntryDialog valueDialog = CreateValueDialog(field.CsvColumnIndex))
             {
-                return null;
-            }
+                valueDialog.SetChoices(choices);
+                valueDialog.SetMessage(message);
+                valueDialog.SetOkCancelMode(true);
+                // Returns null on Cancel only; any other result returns the entered value.
+                if (valueDialog.ShowDialog() == DialogResult.Cancel)
+                {
+                    return null;
+                }
 
-            return valueDialog.GetValue();
+                return valueDialog.GetValue();
+            }
         }
 
         /// <summary>
@@ -289,16 +295,18 @@ namespace AccessSync
 
         public string PromptText(CsvNet2UserField field, String message, string value)
         {
-            ValueEntryDialog valueDialog = CreateValueDialog(field.CsvColumnIndex);
-            valueDialog.SetMessage(message);
-            valueDialog.SetValue(value);
-            valueDialog.SetOkCancelMode(true);
-            if (valueDialog.ShowDialog() == DialogResult.Cancel)
+            using (ValueEntryDialog valueDialog = CreateValueDialog(field.CsvColumnIndex))
             {
-                return null;
-            }
+                valueDialog.SetMessage(message);
+                valueDialog.SetValue(value);
+                valueDialog.SetOkCancelMode(true);
+                if (valueDialog.ShowDialog() == DialogResult.Cancel)
+                {
+                    return null;
+                }
 
-            return valueDialog.GetValue();
+                return valueDialog.GetValue();
+            }
         }
 
         /// <summary>

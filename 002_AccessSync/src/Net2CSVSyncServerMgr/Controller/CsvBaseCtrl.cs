@@ -715,7 +715,7 @@ namespace Net2CSVSyncServerMgr.Controller
                     }                         
                 }
 
-                surnameCnuf.ErrorMessage = String.Format(Net2CSVSyncServerMgr.Resources.Lang.nonEmpty, colText, fieldText);
+                surnameCnuf.ErrorMessage = String.Format(Net2CSVSyncServerMgr.Resources.Lang.nonEmpty, colText, fieldText, csvColumnNames);
             }
             
             return true;
