@@ -292,10 +292,10 @@ public class ManagerPageTests
         wizard.MainForm.Close();
 
         var mailer = new App.Mailing.Bp();
-        Assert.True(mailer.H());
-        Assert.Equal("127.0.0.1", mailer.j());
-        Assert.Equal("a@localhost;b@localhost", mailer.k());
-        Assert.Equal("secret", mailer.o());
+        Assert.True(mailer.IsMailEnabled());
+        Assert.Equal("127.0.0.1", mailer.GetMailHost());
+        Assert.Equal("a@localhost;b@localhost", mailer.GetMailTo());
+        Assert.Equal("secret", mailer.GetMailPassword());
         var service = new ServerSettings();
         Assert.False(service.UseHashCheck);
         Assert.True(service.CheckForChanges);
@@ -323,6 +323,6 @@ public class ManagerPageTests
         Save(wizard);
         wizard.MainForm.Close();
 
-        Assert.Equal(4096, new App.Mailing.Bp().a());
+        Assert.Equal(4096, new App.Mailing.Bp().GetLogLevel());
     }
 }

@@ -34,47 +34,47 @@ namespace App.Mailing
         private readonly SettingsFile settings = new SettingsFile();
 
         // Mail
-        public string k()
+        public string GetMailTo()
         {
             return settings.GetString(SettingsStoreBase.MailToKey, string.Empty);
         }
 
-        public int l()
+        public int GetMailPort()
         {
             return settings.GetInt(SettingsStoreBase.MailPortKey, 25);
         }
 
-        public string K()
+        public string GetMailFrom()
         {
             return settings.GetString(SettingsStoreBase.MailFromKey, string.Empty);
         }
 
-        public string o()
+        public string GetMailPassword()
         {
             return settings.GetSecret(SettingsStoreBase.MailPasswordKey);
         }
 
-        public string j()
+        public string GetMailHost()
         {
             return settings.GetString(SettingsStoreBase.MailHostKey, "localhost");
         }
 
-        public string P()
+        public string GetMailUser()
         {
             return settings.GetString(SettingsStoreBase.MailUserKey, string.Empty);
         }
 
-        public bool H()
+        public bool IsMailEnabled()
         {
             return settings.GetBool(SettingsStoreBase.MailEnabledKey, false);
         }
 
-        public string L()
+        public string GetMailSubjectPrefix()
         {
             return settings.GetString(SettingsStoreBase.MailSubjectPrefixKey, string.Empty);
         }
 
-        public int a()
+        public int GetLogLevel()
         {
             return settings.GetInt(SettingsStoreBase.LogLevelKey, 0);
         }

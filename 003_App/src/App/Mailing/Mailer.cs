@@ -24,7 +24,7 @@ namespace App.Mailing
         private static readonly ILog log = LogManager.GetLogger(StringTable.cB());
 
         /// <summary>
-        /// Bit tested against config.a() to turn on the detailed per-send debug line.
+        /// Bit tested against config.GetLogLevel() to turn on the detailed per-send debug line.
         /// </summary>
         private const int VerboseMailLogsFlag = 4096;
 
@@ -77,12 +77,12 @@ namespace App.Mailing
         public static bool SendTo(string subject, MailContent wrapper)
         {
             var config = new Bp();
-            var recipientsAddress = config.k();
-            var mailPort = config.l();
-            var senderAddress = config.K();
-            var password = mailPort > 25 ? config.o() : string.Empty;
-            var smtpServerName = config.j();
-            var userName = mailPort > 25 ? config.P() : string.Empty;
+            var recipientsAddress = config.GetMailTo();
+            var mailPort = config.GetMailPort();
+            var senderAddress = config.GetMailFrom();
+            var password = mailPort > 25 ? config.GetMailPassword() : string.Empty;
+            var smtpServerName = config.GetMailHost();
+            var userName = mailPort > 25 ? config.GetMailUser() : string.Empty;
             return SendMail(recipientsAddress, senderAddress, subject, wrapper, userName, password,
                 smtpServerName, mailPort, null, false);
         }
@@ -146,10 +146,10 @@ namespace App.Mailing
             MailContent wrapper, List<string> attachments = null, bool onlyFirstLevelAttachments = false)
         {
             var config = new Bp();
-            var smtpServerName = config.j();
-            var mailPort = config.l();
-            var userName = config.P();
-            var password = config.o();
+            var smtpServerName = config.GetMailHost();
+            var mailPort = config.GetMailPort();
+            var userName = config.GetMailUser();
+            var password = config.GetMailPassword();
             return SendMail(recipientsAddress, senderAddress, subject, wrapper, userName, password,
                 smtpServerName, mailPort, attachments, onlyFirstLevelAttachments);
         }
@@ -158,15 +158,15 @@ namespace App.Mailing
             List<string> attachments = null, bool onlyFirstLevelAttachments = false)
         {
             var config = new Bp();
-            var senderAddress = config.K();
-            var smtpServerName = config.j();
-            var mailPort = config.l();
-            var userName = config.P();
-            var password = config.o();
+            var senderAddress = config.GetMailFrom();
+            var smtpServerName = config.GetMailHost();
+            var mailPort = config.GetMailPort();
+            var userName = config.GetMailUser();
+            var password = config.GetMailPassword();
             // Null or empty recipients fall back to the configured default address.
             if (string.IsNullOrEmpty(recipientsAddress))
             {
-                recipientsAddress = config.k();
+                recipientsAddress = config.GetMailTo();
             }
             return SendMail(recipientsAddress, senderAddress, subject, wrapper, userName, password,
                 smtpServerName, mailPort, attachments, onlyFirstLevelAttachments);
@@ -184,8 +184,8 @@ namespace App.Mailing
             string password, string subject, MailContent wrapper, List<string> attachments = null)
         {
             var config = new Bp();
-            var smtpServerName = config.j();
-            var mailPort = config.l();
+            var smtpServerName = config.GetMailHost();
+            var mailPort = config.GetMailPort();
             return SendMail(recipientsAddress, senderAddress, subject, wrapper, userName, password,
                 smtpServerName, mailPort, attachments, false);
         }
@@ -257,14 +257,14 @@ namespace App.Mailing
         {
             var config = new Bp();
             // With mail disabled, true is returned so callers see the send as succeeded.
-            if (!config.H())
+            if (!config.IsMailEnabled())
             {
                 log.DebugFormat("Emails are disabled in NET2BaseConfig EnableMails:{0}", subject);
                 return true;
             }
 
             // The configured prefix is prepended to every subject sent through this path.
-            var fullSubject = config.L() + subject;
+            var fullSubject = config.GetMailSubjectPrefix() + subject;
             try
             {
                 // Sends are serialized across threads.
@@ -315,7 +315,7 @@ namespace App.Mailing
                         // exception.
                         if (mailMessage.To.Count > 0) {
                             var config = new Bp();
-                            if (((int)config.a() & VerboseMailLogsFlag) == VerboseMailLogsFlag) {
+                            if (((int)config.GetLogLevel() & VerboseMailLogsFlag) == VerboseMailLogsFlag) {
                                 log.DebugFormat("SendMail to {0}, from {1}, body {2}, host {3}, port {4}, " +
                                 " credential domain:[{5}] userName[{6}]",
                                 recipientsAddress, senderAddress, mailMessage.Body, smtpServerName, mailPort,
