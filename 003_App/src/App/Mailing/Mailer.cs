@@ -218,12 +218,12 @@ namespace App.Mailing
             }
         }
 
-        public static bool IsValidEmail(string provider)
+        public static bool IsValidEmail(string mailAddress)
         {
             try
             {
-                var m = new MailAddress(provider);
-                return m.Address == provider;
+                var m = new MailAddress(mailAddress);
+                return m.Address == mailAddress;
             }
             catch
             {
@@ -238,7 +238,7 @@ namespace App.Mailing
         {
             try
             {
-                var m = new MailAddress(mailAddress);
+                new MailAddress(mailAddress);
                 return true;
             }
             catch
@@ -315,7 +315,7 @@ namespace App.Mailing
                         // exception.
                         if (mailMessage.To.Count > 0) {
                             var config = new Bp();
-                            if (((int)config.GetLogLevel() & VerboseMailLogsFlag) == VerboseMailLogsFlag) {
+                            if ((config.GetLogLevel() & VerboseMailLogsFlag) == VerboseMailLogsFlag) {
                                 log.DebugFormat("SendMail to {0}, from {1}, body {2}, host {3}, port {4}, " +
                                 " credential domain:[{5}] userName[{6}]",
                                 recipientsAddress, senderAddress, mailMessage.Body, smtpServerName, mailPort,
