@@ -42,7 +42,7 @@ namespace App.Mailing
             ExportLogFileTo(DefaultLogName);
         }
 
-        public static void ExportLogFileTo(string f)
+        public static void ExportLogFileTo(string logsDirName)
         {
             // Only the first file appender is used; its path is written as the content of the file
             // named by the computed path.
@@ -52,13 +52,13 @@ namespace App.Mailing
                 {
                     try
                     {
-                        var b = GetLogFilePathFor(f);
-                        var directoryName = Path.GetDirectoryName(b);
+                        var logFilePath = GetLogFilePathFor(logsDirName);
+                        var directoryName = Path.GetDirectoryName(logFilePath);
                         if (!Directory.Exists(directoryName))
                         {
                             Directory.CreateDirectory(directoryName);
                         }
-                        File.WriteAllText(b, ((FileAppender)appender).File);
+                        File.WriteAllText(logFilePath, ((FileAppender)appender).File);
                     }
                     catch
                     {
