@@ -1,4 +1,4 @@
-// Types that Source.cs only names in declarations; nothing in the program fills or reads them yet.
+// Types that Declarations.cs only names in declarations; nothing in the program fills or reads them yet.
 namespace Networking
 {
     public class CustomerInfo
