@@ -276,7 +276,7 @@ namespace Net2Base.WebSocket.Server
     public interface IWebSocketSession
     {
 
-        Net2Base.WebSocket.Net.WebSockets.WebSocketContext Context { get; }
+        System.Net.WebSockets.WebSocketContext Context { get; }
 
         string ID { get; }
         WebSocketState ConnectionState { get; }

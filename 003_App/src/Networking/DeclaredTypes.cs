@@ -25,9 +25,3 @@ namespace App.Mailing
     {
     }
 }
-namespace Net2Base.WebSocket.Net.WebSockets
-{
-    public abstract class WebSocketContext
-    {
-    }
-}
