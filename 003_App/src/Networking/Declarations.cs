@@ -6,18 +6,18 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 
 namespace Networking {
-    public delegate void TextReceivedHandler(int operation, string name);
+    public delegate void TextReceivedHandler(int clientId, string message);
     public delegate void FrameMessageHandler(object sender, string message);
     public delegate int ClientIdFactory();
-    public delegate void ClientDisconnectedHandler(int Port);
+    public delegate void ClientDisconnectedHandler(int clientId);
     public delegate void StreamHandler(object sender, System.Net.Sockets.NetworkStream stream);
     public delegate void ConnectionStateHandler(object sender, bool connected);
     public delegate void ProgressChanged(int pct);
     public delegate void ConnectedHandler();
     public delegate bool ReconnectDecisionHandler(int attempt);
-    public delegate void FrameErrorHandler(object sender, byte[] buf, FrameStage command);
-    public delegate void ObjectReceivedHandler(object sender, int value);
-    public delegate void ClientConnectedHandler(int Port);
+    public delegate void FrameErrorHandler(object sender, byte[] data, FrameStage stage);
+    public delegate void ObjectReceivedHandler(object received, int clientId);
+    public delegate void ClientConnectedHandler(int clientId);
     public delegate void ReconnectHandler();
     public delegate void DisconnectedHandler();
     public delegate void AccessEventHandler(DateTime Time,
