@@ -273,7 +273,7 @@ namespace Networking
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
                         NetworkStream stream = client.GetStream();
-                        ((IFormatter)formatter).Serialize(stream, obj);
+                        formatter.Serialize(stream, obj);
                         return true;
                     }
                 }
@@ -391,7 +391,7 @@ namespace Networking
 
         protected virtual void ReceiveObject(NetworkStream stream, int clientId)
         {
-            object obj = ((IFormatter)new BinaryFormatter { Binder = new PlainValueBinder() }).Deserialize(stream);
+            object obj = new BinaryFormatter { Binder = new PlainValueBinder() }.Deserialize(stream);
             lock (eventLock)
             {
                 ObjectReceived?.Invoke(obj, clientId);
@@ -702,7 +702,7 @@ namespace Networking
                 {
                     try
                     {
-                        ((IFormatter)new BinaryFormatter()).Serialize(stream, obj);
+                        new BinaryFormatter().Serialize(stream, obj);
                         return true;
                     }
                     catch (IOException ex)
@@ -867,7 +867,7 @@ namespace Bridges
             lock (framers)
             {
                 known = framers.ContainsValue(framer);
-                entry = framers.FirstOrDefault(pair => (object)pair.Value == sender);
+                entry = framers.FirstOrDefault(pair => pair.Value == sender);
             }
             if (known)
             {
