@@ -10,7 +10,7 @@ namespace Globals
         /// <summary>
         /// The fields joined with the separator, for log lines.
         /// </summary>
-        public string A(string separator)
+        public string Join(string separator)
         {
             return string.Join(separator, this);
         }

@@ -267,7 +267,7 @@ namespace App.Notifications
                                             }
                                             else
                                             {
-                                                ImportLog.A(StringTable.GetString85() + text + StringTable.GetString86() + row.A(StringTable.GetString87()) + StringTable.GetString4());
+                                                ImportLog.A(StringTable.GetString85() + text + StringTable.GetString86() + row.Join(StringTable.GetString87()) + StringTable.GetString4());
                                                 continue;
                                             }
                                         }
@@ -288,7 +288,7 @@ namespace App.Notifications
                         }
                         else
                         {
-                            ImportLog.A(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.A(StringTable.GetString87()) + StringTable.GetString89() + uFP.ToString() + StringTable.GetString90());
+                            ImportLog.A(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.Join(StringTable.GetString87()) + StringTable.GetString89() + uFP.ToString() + StringTable.GetString90());
                             continue;
                         }
                     }
@@ -308,7 +308,7 @@ namespace App.Notifications
                         }
                         else
                         {
-                            ImportLog.A(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.A(StringTable.GetString87()) + StringTable.GetString92());
+                            ImportLog.A(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.Join(StringTable.GetString87()) + StringTable.GetString92());
                             continue;
                         }
                     }
@@ -335,7 +335,7 @@ namespace App.Notifications
                             if (text3.Length > maxFieldLength)
                             {
                                 text4 = text3.Substring(0, maxFieldLength);
-                                ImportLog.A(StringTable.GetString94() + text3 + StringTable.GetString95() + row.A(StringTable.GetString87()) + StringTable.GetString96() + text4);
+                                ImportLog.A(StringTable.GetString94() + text3 + StringTable.GetString95() + row.Join(StringTable.GetString87()) + StringTable.GetString96() + text4);
                             }
                             csvNet2User.AllAccessLevelNames.Add(text4);
                         }
@@ -350,7 +350,7 @@ namespace App.Notifications
                         if (text5.Length > maxFieldLength2)
                         {
                             text6 = text5.Substring(0, maxFieldLength2);
-                            ImportLog.A(StringTable.GetString97() + text5 + StringTable.GetString98() + row.A(StringTable.GetString87()) + StringTable.GetString96() + text6);
+                            ImportLog.A(StringTable.GetString97() + text5 + StringTable.GetString98() + row.Join(StringTable.GetString87()) + StringTable.GetString96() + text6);
                         }
                         csvNet2User.DepartmentName = text6;
                     }
