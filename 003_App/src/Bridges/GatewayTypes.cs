@@ -222,17 +222,6 @@ namespace Bridges
             }
             return timeOfDayOnly ? DateTime.MinValue.Add(value.TimeOfDay) : value;
         }
-
-        // The names the sync service's data access (SyncDataService) calls these reads by.
-        public static bool DS_chkOK(DataSet dataSet, bool allowEmpty) { return HasRows(dataSet, allowEmpty); }
-
-        public static int GetIntOK(DataRow row, int index, int defaultValue) { return GetInt(row, index, defaultValue); }
-
-        public static string GetStrOK(DataRow row, int index, string defaultValue) { return GetString(row, index, defaultValue); }
-
-        public static bool GetBoolOK(DataRow row, int index, bool defaultValue) { return GetBool(row, index, defaultValue); }
-
-        public static DateTime GetDatetimeOK(DataRow row, int index, DateTime defaultValue, bool timeOfDayOnly) { return GetDateTime(row, index, defaultValue, timeOfDayOnly); }
     }
 
     /// <summary>

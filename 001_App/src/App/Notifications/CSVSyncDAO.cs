@@ -31,7 +31,7 @@ namespace App.Notifications
 		{
 			string strRawSQL = StringTable.GetString3() + EscapeSql(departmentName) + StringTable.GetString4();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString5() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
@@ -39,7 +39,7 @@ namespace App.Notifications
 			int n32DepartID = -1;
 			if (resultDS.Tables[0].Rows.Count > 0)
 			{
-				n32DepartID = BasicExtensions.GetIntOK(resultDS.Tables[0].Rows[0], 0, -1);
+				n32DepartID = BasicExtensions.GetInt(resultDS.Tables[0].Rows[0], 0, -1);
 			}
 
 			if (n32DepartID >= 0)
@@ -62,14 +62,14 @@ namespace App.Notifications
 		{
 			string strRawSQL = StringTable.GetString9() + string.Format(StringTable.GetString10(), n32UserID);
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, false))
+			if (!BasicExtensions.HasRows(resultDS, false))
 			{
 				throw new Bridges.GatewayException(string.Format(StringTable.GetString11(), n32UserID) + _DAOStack.GetLastErrorMessage());
 			}
 			System.Data.DataRow row = resultDS.Tables[0].Rows[0];
-			string firstName = BasicExtensions.GetStrOK(row, 0, StringTable.GetString12());
-			string middleName = BasicExtensions.GetStrOK(row, 1, StringTable.GetString12());
-			string surName = BasicExtensions.GetStrOK(row, 2, StringTable.GetString12());
+			string firstName = BasicExtensions.GetString(row, 0, StringTable.GetString12());
+			string middleName = BasicExtensions.GetString(row, 1, StringTable.GetString12());
+			string surName = BasicExtensions.GetString(row, 2, StringTable.GetString12());
 			return GetFormattedUserName(firstName, middleName, surName);
 		}
 
@@ -118,18 +118,18 @@ namespace App.Notifications
 			Dictionary<string, PinOwner> records = new Dictionary<string, PinOwner>();
 			string strRawSQL = StringTable.GetString15();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString16() + _DAOStack.GetLastErrorMessage());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
-				int userID = BasicExtensions.GetIntOK(row, 0, -1);
-				string firstName = BasicExtensions.GetStrOK(row, 1, StringTable.GetString12());
-				string middleName = BasicExtensions.GetStrOK(row, 2, StringTable.GetString12());
-				string surName = BasicExtensions.GetStrOK(row, 3, StringTable.GetString12());
+				int userID = BasicExtensions.GetInt(row, 0, -1);
+				string firstName = BasicExtensions.GetString(row, 1, StringTable.GetString12());
+				string middleName = BasicExtensions.GetString(row, 2, StringTable.GetString12());
+				string surName = BasicExtensions.GetString(row, 3, StringTable.GetString12());
 				string userFullName = GetFormattedUserName(firstName, middleName, surName);
-				string pin = BasicExtensions.GetStrOK(row, 4, StringTable.GetString12());
+				string pin = BasicExtensions.GetString(row, 4, StringTable.GetString12());
 
 				records.Add(pin, new PinOwner(userID, userFullName));
 			}
@@ -145,14 +145,14 @@ namespace App.Notifications
 				+ strExtUserIDfield + StringTable.GetString20() + strExtUserIDfield + StringTable.GetString21();
 
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL, sCompanyName);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString22() + _DAOStack.GetLastErrorMessage());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
 				Net2User user = LoadNet2UserFromDataRow(row);
-				user.AccessLevelID = BasicExtensions.GetIntOK(row, 30, 0);
+				user.AccessLevelID = BasicExtensions.GetInt(row, 30, 0);
 				user.IsHandled = false;
 
 				string propVal = GetUserFullName(user, strExtUserIDfield);
@@ -197,16 +197,16 @@ namespace App.Notifications
 			string strRawSQL = StringTable.GetString28();
 
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString29() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			int n32LastUserId = -1;
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
-				string sCardnumber = BasicExtensions.GetStrOK(row, 1, StringTable.GetString30());
-				int n32CardType = BasicExtensions.GetIntOK(row, 2, 0);
-				int n32UserID = BasicExtensions.GetIntOK(row, 0, 0);
+				string sCardnumber = BasicExtensions.GetString(row, 1, StringTable.GetString30());
+				int n32CardType = BasicExtensions.GetInt(row, 2, 0);
+				int n32UserID = BasicExtensions.GetInt(row, 0, 0);
 
 				dictUserIDCards.Add(sCardnumber, n32UserID);
 
@@ -233,37 +233,37 @@ namespace App.Notifications
 
 		private Net2User LoadNet2UserFromDataRow(System.Data.DataRow row)
 		{
-			return new Net2User(BasicExtensions.GetIntOK(row, 0, -1))
+			return new Net2User(BasicExtensions.GetInt(row, 0, -1))
 			{
-				FirstName = BasicExtensions.GetStrOK(row, 1, StringTable.GetString12()),
-				MiddleName = BasicExtensions.GetStrOK(row, 2, StringTable.GetString12()),
-				Surname = BasicExtensions.GetStrOK(row, 3, StringTable.GetString12()),
-				ExpiryDate = BasicExtensions.GetDatetimeOK(row, 4, DateDefaults.MaxDate(), false),
-				ActivateDate = BasicExtensions.GetDatetimeOK(row, 5, DateDefaults.MinDate(), false),
-				PIN = BasicExtensions.GetStrOK(row, 6, null),
-				AccessLevelName = BasicExtensions.GetStrOK(row, 7, StringTable.GetString12()),
-				DepartmentID = BasicExtensions.GetIntOK(row, 8, 0),
-				DepartmentName = BasicExtensions.GetStrOK(row, 9, StringTable.GetString12()),
-				Telephone = BasicExtensions.GetStrOK(row, 10, StringTable.GetString12()),
-				Extension = BasicExtensions.GetStrOK(row, 11, StringTable.GetString12()),
-				Fax = BasicExtensions.GetStrOK(row, 12, StringTable.GetString12()),
-				Active = BasicExtensions.GetBoolOK(row, 13, false),
-				Field1_100 = BasicExtensions.GetStrOK(row, 14, StringTable.GetString12()),
-				Field2_100 = BasicExtensions.GetStrOK(row, 15, StringTable.GetString12()),
-				Field3_50 = BasicExtensions.GetStrOK(row, 16, StringTable.GetString12()),
-				Field4_50 = BasicExtensions.GetStrOK(row, 17, StringTable.GetString12()),
-				Field5_50 = BasicExtensions.GetStrOK(row, 18, StringTable.GetString12()),
-				Field6_50 = BasicExtensions.GetStrOK(row, 19, StringTable.GetString12()),
-				Field7_50 = BasicExtensions.GetStrOK(row, 20, StringTable.GetString12()),
-				Field8_50 = BasicExtensions.GetStrOK(row, 21, StringTable.GetString12()),
-				Field9_50 = BasicExtensions.GetStrOK(row, 22, StringTable.GetString12()),
-				Field10_50 = BasicExtensions.GetStrOK(row, 23, StringTable.GetString12()),
-				Field11_50 = BasicExtensions.GetStrOK(row, 24, StringTable.GetString12()),
-				Field12_50 = BasicExtensions.GetStrOK(row, 25, StringTable.GetString12()),
-				Field13_Memo = BasicExtensions.GetStrOK(row, 26, StringTable.GetString12()),
-				Field14_50 = BasicExtensions.GetStrOK(row, 27, StringTable.GetString12()),
-				AntiPassbackUser = BasicExtensions.GetBoolOK(row, 28, false),
-				AlarmUser = BasicExtensions.GetBoolOK(row, 29, false),
+				FirstName = BasicExtensions.GetString(row, 1, StringTable.GetString12()),
+				MiddleName = BasicExtensions.GetString(row, 2, StringTable.GetString12()),
+				Surname = BasicExtensions.GetString(row, 3, StringTable.GetString12()),
+				ExpiryDate = BasicExtensions.GetDateTime(row, 4, DateDefaults.MaxDate(), false),
+				ActivateDate = BasicExtensions.GetDateTime(row, 5, DateDefaults.MinDate(), false),
+				PIN = BasicExtensions.GetString(row, 6, null),
+				AccessLevelName = BasicExtensions.GetString(row, 7, StringTable.GetString12()),
+				DepartmentID = BasicExtensions.GetInt(row, 8, 0),
+				DepartmentName = BasicExtensions.GetString(row, 9, StringTable.GetString12()),
+				Telephone = BasicExtensions.GetString(row, 10, StringTable.GetString12()),
+				Extension = BasicExtensions.GetString(row, 11, StringTable.GetString12()),
+				Fax = BasicExtensions.GetString(row, 12, StringTable.GetString12()),
+				Active = BasicExtensions.GetBool(row, 13, false),
+				Field1_100 = BasicExtensions.GetString(row, 14, StringTable.GetString12()),
+				Field2_100 = BasicExtensions.GetString(row, 15, StringTable.GetString12()),
+				Field3_50 = BasicExtensions.GetString(row, 16, StringTable.GetString12()),
+				Field4_50 = BasicExtensions.GetString(row, 17, StringTable.GetString12()),
+				Field5_50 = BasicExtensions.GetString(row, 18, StringTable.GetString12()),
+				Field6_50 = BasicExtensions.GetString(row, 19, StringTable.GetString12()),
+				Field7_50 = BasicExtensions.GetString(row, 20, StringTable.GetString12()),
+				Field8_50 = BasicExtensions.GetString(row, 21, StringTable.GetString12()),
+				Field9_50 = BasicExtensions.GetString(row, 22, StringTable.GetString12()),
+				Field10_50 = BasicExtensions.GetString(row, 23, StringTable.GetString12()),
+				Field11_50 = BasicExtensions.GetString(row, 24, StringTable.GetString12()),
+				Field12_50 = BasicExtensions.GetString(row, 25, StringTable.GetString12()),
+				Field13_Memo = BasicExtensions.GetString(row, 26, StringTable.GetString12()),
+				Field14_50 = BasicExtensions.GetString(row, 27, StringTable.GetString12()),
+				AntiPassbackUser = BasicExtensions.GetBool(row, 28, false),
+				AlarmUser = BasicExtensions.GetBool(row, 29, false),
 				AccessLevelID = -1
 			};
 		}
@@ -299,7 +299,7 @@ namespace App.Notifications
 		{
 			string strRawSQL = StringTable.GetString35() + EscapeSql(strAccessLevelName) + StringTable.GetString4();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString36() + strAccessLevelName + StringTable.GetString37() + _DAOStack.GetLastErrorMessage());
 			}
@@ -307,14 +307,14 @@ namespace App.Notifications
 			if (resultDS.Tables[0].Rows.Count == 0)
 				return -1;
 
-			return BasicExtensions.GetIntOK(resultDS.Tables[0].Rows[0], 0, 0);
+			return BasicExtensions.GetInt(resultDS.Tables[0].Rows[0], 0, 0);
 		}
 
 		public int GetDepartmentId(string strDepartmentName)
 		{
 			string strRawSQL = StringTable.GetString38() + EscapeSql(strDepartmentName) + StringTable.GetString4();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString39() + strDepartmentName + StringTable.GetString37() + _DAOStack.GetLastErrorMessage());
 			}
@@ -322,7 +322,7 @@ namespace App.Notifications
 			if (resultDS.Tables[0].Rows.Count == 0)
 				return -1;
 
-			return BasicExtensions.GetIntOK(resultDS.Tables[0].Rows[0], 0, 0);
+			return BasicExtensions.GetInt(resultDS.Tables[0].Rows[0], 0, 0);
 		}
 
 		public Dictionary<string, int> GetDepartmentIds()
@@ -330,14 +330,14 @@ namespace App.Notifications
 			Dictionary<string, int> records = new Dictionary<string, int>();
 			string strRawSQL = StringTable.GetString40();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString41() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
-				string strDepartmentName = BasicExtensions.GetStrOK(row, 0, StringTable.GetString12());
-				int n32DepartmentID = BasicExtensions.GetIntOK(row, 1, 0);
+				string strDepartmentName = BasicExtensions.GetString(row, 0, StringTable.GetString12());
+				int n32DepartmentID = BasicExtensions.GetInt(row, 1, 0);
 				records.Add(strDepartmentName, n32DepartmentID);
 			}
 			return records;
@@ -348,13 +348,13 @@ namespace App.Notifications
 			List<int> lstUserIDs = new List<int>();
 			string strRawSQL = StringTable.GetString42();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString43() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
-				lstUserIDs.Add(BasicExtensions.GetIntOK(row, 0, -1));
+				lstUserIDs.Add(BasicExtensions.GetInt(row, 0, -1));
 			}
 			return lstUserIDs;
 		}
@@ -374,13 +374,13 @@ namespace App.Notifications
 
 			string strRawSQL = StringTable.GetString45() + strExtUserIDfield + StringTable.GetString46() + access + StringTable.GetString47();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString48() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
-				userIDList.Add(BasicExtensions.GetIntOK(row, 0, -1));
+				userIDList.Add(BasicExtensions.GetInt(row, 0, -1));
 			}
 			return userIDList;
 		}
@@ -391,14 +391,14 @@ namespace App.Notifications
 			string strUserIDs = string.Join(StringTable.GetString49(), userIDs);
 			string strRawSQL = StringTable.GetString50() + strUserIDs + StringTable.GetString51();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString48() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
-				result.Add(BasicExtensions.GetIntOK(row, 0, -1));
+				result.Add(BasicExtensions.GetInt(row, 0, -1));
 			}
 			return result;
 		}
@@ -409,14 +409,14 @@ namespace App.Notifications
 			string strUserIDs = string.Join(StringTable.GetString49(), userIDs);
 			string strRawSQL = StringTable.GetString52() + strUserIDs + StringTable.GetString47();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString53() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
-				result.Add(BasicExtensions.GetStrOK(row, 0, StringTable.GetString12()));
+				result.Add(BasicExtensions.GetString(row, 0, StringTable.GetString12()));
 			}
 			return result;
 		}
@@ -425,7 +425,7 @@ namespace App.Notifications
 		{
 			string strRawSQL = string.Format(StringTable.GetString54(), userID);
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString55() + _DAOStack.GetLastErrorMessage());
 			}
@@ -437,36 +437,36 @@ namespace App.Notifications
 
 			return new Net2User(userID)
 			{
-				FirstName = BasicExtensions.GetStrOK(row, 1, StringTable.GetString12()),
-				MiddleName = BasicExtensions.GetStrOK(row, 2, StringTable.GetString12()),
-				Surname = BasicExtensions.GetStrOK(row, 3, StringTable.GetString12()),
-				ExpiryDate = BasicExtensions.GetDatetimeOK(row, 4, DateDefaults.MaxDate(), false),
-				ActivateDate = BasicExtensions.GetDatetimeOK(row, 5, DateDefaults.MinDate(), false),
-				PIN = BasicExtensions.GetStrOK(row, 6, null),
-				AccessLevelName = BasicExtensions.GetStrOK(row, 7, StringTable.GetString12()),
-				DepartmentID = BasicExtensions.GetIntOK(row, 8, 0),
-				DepartmentName = BasicExtensions.GetStrOK(row, 9, StringTable.GetString12()),
-				Telephone = BasicExtensions.GetStrOK(row, 10, StringTable.GetString12()),
-				Extension = BasicExtensions.GetStrOK(row, 11, StringTable.GetString12()),
-				Fax = BasicExtensions.GetStrOK(row, 12, StringTable.GetString12()),
-				Active = BasicExtensions.GetBoolOK(row, 13, false),
-				Field1_100 = BasicExtensions.GetStrOK(row, 14, StringTable.GetString12()),
-				Field2_100 = BasicExtensions.GetStrOK(row, 15, StringTable.GetString12()),
-				Field3_50 = BasicExtensions.GetStrOK(row, 16, StringTable.GetString12()),
-				Field4_50 = BasicExtensions.GetStrOK(row, 17, StringTable.GetString12()),
-				Field5_50 = BasicExtensions.GetStrOK(row, 18, StringTable.GetString12()),
-				Field6_50 = BasicExtensions.GetStrOK(row, 19, StringTable.GetString12()),
-				Field7_50 = BasicExtensions.GetStrOK(row, 20, StringTable.GetString12()),
-				Field8_50 = BasicExtensions.GetStrOK(row, 21, StringTable.GetString12()),
-				Field9_50 = BasicExtensions.GetStrOK(row, 22, StringTable.GetString12()),
-				Field10_50 = BasicExtensions.GetStrOK(row, 23, StringTable.GetString12()),
-				Field11_50 = BasicExtensions.GetStrOK(row, 24, StringTable.GetString12()),
-				Field12_50 = BasicExtensions.GetStrOK(row, 25, StringTable.GetString12()),
-				Field13_Memo = BasicExtensions.GetStrOK(row, 26, StringTable.GetString12()),
-				Field14_50 = BasicExtensions.GetStrOK(row, 27, StringTable.GetString12()),
-				AntiPassbackUser = BasicExtensions.GetBoolOK(row, 28, false),
-				AlarmUser = BasicExtensions.GetBoolOK(row, 29, false),
-				AccessLevelID = BasicExtensions.GetIntOK(row, 30, 0)
+				FirstName = BasicExtensions.GetString(row, 1, StringTable.GetString12()),
+				MiddleName = BasicExtensions.GetString(row, 2, StringTable.GetString12()),
+				Surname = BasicExtensions.GetString(row, 3, StringTable.GetString12()),
+				ExpiryDate = BasicExtensions.GetDateTime(row, 4, DateDefaults.MaxDate(), false),
+				ActivateDate = BasicExtensions.GetDateTime(row, 5, DateDefaults.MinDate(), false),
+				PIN = BasicExtensions.GetString(row, 6, null),
+				AccessLevelName = BasicExtensions.GetString(row, 7, StringTable.GetString12()),
+				DepartmentID = BasicExtensions.GetInt(row, 8, 0),
+				DepartmentName = BasicExtensions.GetString(row, 9, StringTable.GetString12()),
+				Telephone = BasicExtensions.GetString(row, 10, StringTable.GetString12()),
+				Extension = BasicExtensions.GetString(row, 11, StringTable.GetString12()),
+				Fax = BasicExtensions.GetString(row, 12, StringTable.GetString12()),
+				Active = BasicExtensions.GetBool(row, 13, false),
+				Field1_100 = BasicExtensions.GetString(row, 14, StringTable.GetString12()),
+				Field2_100 = BasicExtensions.GetString(row, 15, StringTable.GetString12()),
+				Field3_50 = BasicExtensions.GetString(row, 16, StringTable.GetString12()),
+				Field4_50 = BasicExtensions.GetString(row, 17, StringTable.GetString12()),
+				Field5_50 = BasicExtensions.GetString(row, 18, StringTable.GetString12()),
+				Field6_50 = BasicExtensions.GetString(row, 19, StringTable.GetString12()),
+				Field7_50 = BasicExtensions.GetString(row, 20, StringTable.GetString12()),
+				Field8_50 = BasicExtensions.GetString(row, 21, StringTable.GetString12()),
+				Field9_50 = BasicExtensions.GetString(row, 22, StringTable.GetString12()),
+				Field10_50 = BasicExtensions.GetString(row, 23, StringTable.GetString12()),
+				Field11_50 = BasicExtensions.GetString(row, 24, StringTable.GetString12()),
+				Field12_50 = BasicExtensions.GetString(row, 25, StringTable.GetString12()),
+				Field13_Memo = BasicExtensions.GetString(row, 26, StringTable.GetString12()),
+				Field14_50 = BasicExtensions.GetString(row, 27, StringTable.GetString12()),
+				AntiPassbackUser = BasicExtensions.GetBool(row, 28, false),
+				AlarmUser = BasicExtensions.GetBool(row, 29, false),
+				AccessLevelID = BasicExtensions.GetInt(row, 30, 0)
 			};
 		}
 
@@ -476,13 +476,13 @@ namespace App.Notifications
 			string strUserIDs = string.Join(StringTable.GetString49(), userIDs);
 			string strRawSQL = StringTable.GetString56() + strUserIDs + StringTable.GetString47();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString48() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
-				result.Add(BasicExtensions.GetIntOK(row, 0, -1));
+				result.Add(BasicExtensions.GetInt(row, 0, -1));
 			}
 			return result;
 		}
@@ -492,13 +492,13 @@ namespace App.Notifications
 			List<int> userIDList = new List<int>();
 			string strRawSQL = StringTable.GetString57() + EscapeSql(strName) + StringTable.GetString58();
 			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL);
-			if (!BasicExtensions.DS_chkOK(resultDS, true))
+			if (!BasicExtensions.HasRows(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString59() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 			foreach (System.Data.DataRow row in resultDS.Tables[0].Rows)
 			{
-				userIDList.Add(BasicExtensions.GetIntOK(row, 0, -1));
+				userIDList.Add(BasicExtensions.GetInt(row, 0, -1));
 			}
 			return userIDList;
 		}
