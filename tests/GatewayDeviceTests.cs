@@ -174,15 +174,15 @@ public class GatewayDeviceTests
         Assert.True(OemGateway.IsSupportedVersion(new[] { 6, 6, 0 }));
         Assert.False(OemGateway.IsSupportedVersion(new[] { 5, 2, 9999 }));
 
-        Assert.Equal(4, gateway.GetDefaultSetting());
+        Assert.Equal(4, gateway.GetPinLength());
         gateway.SetApplicationSetting(StringTable.GetString860(), StringTable.GetString1139(), StringTable.GetString1137(), new byte[] { 6 });
         gateway.SetApplicationSetting(StringTable.GetString860(), StringTable.GetString1136(), StringTable.GetString1137(), new byte[] { 1 });
-        Assert.Equal(6, gateway.GetDefaultSetting());
+        Assert.Equal(6, gateway.GetPinLength());
         Assert.True(gateway.IsAutoLockEnabled());
         Assert.False(gateway.IsAutoUnlockEnabled());
         Assert.True(gateway.ClearApplicationSetting(StringTable.GetString860(), StringTable.GetString1139()));
         Assert.True(gateway.ClearApplicationSetting(StringTable.GetString860(), StringTable.GetString1136()));
-        Assert.Equal(4, gateway.GetDefaultSetting());
+        Assert.Equal(4, gateway.GetPinLength());
         Assert.False(gateway.IsAutoLockEnabled());
 
         var devices = gateway.GetDeviceRecords();

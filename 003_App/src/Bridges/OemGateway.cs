@@ -3670,7 +3670,7 @@ namespace Bridges
             return array[0] == 1;
         }
 
-        public int GetDefaultSetting()
+        public int GetPinLength()
         {
             byte[] array = this.GetApplicationSetting(StringTable.GetString860(), StringTable.GetString1139(), StringTable.GetString1137());
             if (array == null || array.Length == 0)

@@ -363,7 +363,7 @@ namespace App.Notifications
             _dataService = new SyncDataService(m_net2XS);
 
             Net2Base.DAO.UF.SetUIFieldNames(m_net2XS.GetSystemInfoRows(true, true));
-            Net2Base.DAO.UF.SetPINLength(m_net2XS.GetDefaultSetting());
+            Net2Base.DAO.UF.SetPINLength(m_net2XS.GetPinLength());
 
 
             StartMessageThread();
