@@ -1493,18 +1493,18 @@ namespace Bridges
             return false;
         }
 
-        public static int GetCapacityForModel(string deviceTypeDescription)
+        public static int GetMaxFieldLength(string fieldName)
         {
-            string model = deviceTypeDescription != null ? deviceTypeDescription.ToLower() : StringTable.GetString68();
-            if (model == StringTable.GetString908() || model == StringTable.GetString909())
+            string name = fieldName != null ? fieldName.ToLower() : StringTable.GetString68();
+            if (name == StringTable.GetString908() || name == StringTable.GetString909())
             {
                 return 30;
             }
-            if (model == StringTable.GetString910())
+            if (name == StringTable.GetString910())
             {
                 return 10;
             }
-            if (model == StringTable.GetString911() || model == StringTable.GetString912())
+            if (name == StringTable.GetString911() || name == StringTable.GetString912())
             {
                 return 100;
             }
@@ -3270,13 +3270,13 @@ namespace Bridges
             return this.RunQuery(query);
         }
 
-        public int GetCardIdByNumber(string holidayName)
+        public int GetCardIdByNumber(string cardNumber)
         {
-            string query = string.Format(StringTable.GetString1101(), SqlBuilder.Escape(holidayName));
+            string query = string.Format(StringTable.GetString1101(), SqlBuilder.Escape(cardNumber));
             DataSet dataSet = this.RunQuery(query);
             if (dataSet == null || dataSet.Tables.Count < 1 || dataSet.Tables[0].Rows.Count < 1)
             {
-                throw new GatewayException(string.Format(StringTable.GetString1102(), holidayName));
+                throw new GatewayException(string.Format(StringTable.GetString1102(), cardNumber));
             }
             return (int)dataSet.Tables[0].Rows[0][0];
         }
