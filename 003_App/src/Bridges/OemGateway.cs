@@ -977,9 +977,9 @@ namespace Bridges
             }, iServer);
         }
 
-        public static bool IsNewerVersion(int[] shouldBeBelowOrSame, int[] shouldBeAboveOrSame)
+        public static bool IsNewerVersion(int[] shouldBeBelow, int[] shouldBeAbove)
         {
-            return shouldBeAboveOrSame.Length >= 3 && shouldBeBelowOrSame.Length >= 3 && (shouldBeAboveOrSame[0] > shouldBeBelowOrSame[0] || (shouldBeAboveOrSame[0] == shouldBeBelowOrSame[0] && shouldBeAboveOrSame[1] > shouldBeBelowOrSame[1]) || (shouldBeAboveOrSame[0] == shouldBeBelowOrSame[0] && shouldBeAboveOrSame[1] == shouldBeBelowOrSame[1] && shouldBeAboveOrSame[2] > shouldBeBelowOrSame[2]));
+            return shouldBeAbove.Length >= 3 && shouldBeBelow.Length >= 3 && (shouldBeAbove[0] > shouldBeBelow[0] || (shouldBeAbove[0] == shouldBeBelow[0] && shouldBeAbove[1] > shouldBeBelow[1]) || (shouldBeAbove[0] == shouldBeBelow[0] && shouldBeAbove[1] == shouldBeBelow[1] && shouldBeAbove[2] > shouldBeBelow[2]));
         }
 
         public static bool IsVersionAtMost(int[] shouldBeBelowOrSame, int[] shouldBeAboveOrSame)
