@@ -3440,7 +3440,7 @@ namespace Bridges
         {
             this.EnsureConnected();
             string query;
-            if (CardType == 7)
+            if (CardType == (int)Net2Base.DAO.CardType.LicensePlate)
             {
                 query = string.Format(StringTable.GetString1118(), SqlBuilder.Escape(CardNumbers));
             }
@@ -3452,7 +3452,7 @@ namespace Bridges
             if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
             {
                 string kind;
-                if (CardType == 7)
+                if (CardType == (int)Net2Base.DAO.CardType.LicensePlate)
                 {
                     kind = StringTable.GetString1120();
                 }
@@ -3470,7 +3470,7 @@ namespace Bridges
         public bool AddCard(string iCardNumber, int iCardCategory, int iCardHolderID)
         {
             this.EnsureConnected();
-            if (iCardCategory == 7)
+            if (iCardCategory == (int)CardType.LicensePlate)
             {
                 lock (this.syncRoot)
                 {
@@ -3495,7 +3495,7 @@ namespace Bridges
         public bool UpdateCardRecord(string iCardNumber, int iLocalCardHolderID, int iCardCategory, bool iInvalidate)
         {
             this.EnsureConnected();
-            if (iCardCategory == 7)
+            if (iCardCategory == (int)CardType.LicensePlate)
             {
                 string query = StringTable.GetString1123() + string.Format(StringTable.GetString1124(), iLocalCardHolderID);
                 DataSet dataSet = this.RunQuery(query);
@@ -3638,7 +3638,7 @@ namespace Bridges
                         dataRow[StringTable.GetString1126()],
                         dataRow[StringTable.GetString1127()],
                         false,
-                        7
+                        (int)CardType.LicensePlate
                     });
                 }
             }
