@@ -1307,12 +1307,7 @@ namespace Bridges
             this.EnsureConnected();
             lock (this.syncRoot)
             {
-                IAccessLevelDetails accessLevelDetail = this.oemClient.ViewAccessLevelDetail(iAccessLevelId);
-                if (accessLevelDetail != null)
-                {
-                    return accessLevelDetail;
-                }
-                return null;
+                return this.oemClient.ViewAccessLevelDetail(iAccessLevelId);
             }
         }
 
@@ -1759,7 +1754,7 @@ namespace Bridges
 
         public void ControlDoorSimple(int doorIndex, byte modeOnClose, bool addEventRecords)
         {
-            this.ControlDoorAndLog(doorIndex, 0, 0, (int)modeOnClose, addEventRecords);
+            this.ControlDoorAndLog(doorIndex, 0, 0, modeOnClose, addEventRecords);
         }
 
         public bool IsDoorOpen(int doorIndex)
