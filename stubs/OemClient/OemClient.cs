@@ -79,7 +79,7 @@ namespace Paxton.Net2.OemClientLibrary
 
         public bool CanAuthenticate
         {
-            get { return this.Run(() => this.Db() != null, false); }
+            get { return this.Run(() => this.GetConnection() != null, false); }
         }
 
         public bool AdvancedPermissionsEnabled
@@ -249,7 +249,7 @@ namespace Paxton.Net2.OemClientLibrary
         {
             return this.Run(() =>
             {
-                using (SqliteTransaction transaction = this.Db().BeginTransaction())
+                using (SqliteTransaction transaction = this.GetConnection().BeginTransaction())
                 {
                     Require(this.Exec("DELETE FROM Users WHERE UserID = @p0", userId) == 1, "User " + userId + " does not exist.");
                     foreach (string table in new[] { "Cards", "VehicleRegistrations", "UserAccessLevels", "UserReaderAreas", "TemporaryAccess" })
@@ -398,7 +398,7 @@ namespace Paxton.Net2.OemClientLibrary
         {
             return this.Run(() =>
             {
-                using (SqliteTransaction transaction = this.Db().BeginTransaction())
+                using (SqliteTransaction transaction = this.GetConnection().BeginTransaction())
                 {
                     this.Exec("INSERT INTO AccessLevels (AccessLevelName) VALUES (@p0)", name);
                     this.SaveAccessLevelDetails(this.LastId(), details);
@@ -413,7 +413,7 @@ namespace Paxton.Net2.OemClientLibrary
         {
             return this.Run(() =>
             {
-                using (SqliteTransaction transaction = this.Db().BeginTransaction())
+                using (SqliteTransaction transaction = this.GetConnection().BeginTransaction())
                 {
                     this.RequireAccessLevel(accessLevelId);
                     this.Exec("UPDATE AccessLevels SET AccessLevelName = COALESCE(@p1, AccessLevelName) WHERE AccessLevelID = @p0", accessLevelId, name);
@@ -441,7 +441,7 @@ namespace Paxton.Net2.OemClientLibrary
         {
             return this.Run(() =>
             {
-                using (SqliteTransaction transaction = this.Db().BeginTransaction())
+                using (SqliteTransaction transaction = this.GetConnection().BeginTransaction())
                 {
                     this.Exec("INSERT INTO Timezones (TimezoneName) VALUES (@p0)", name);
                     this.SaveTimeslots(this.LastId(), timeslots);
@@ -460,7 +460,7 @@ namespace Paxton.Net2.OemClientLibrary
         {
             return this.Run(() =>
             {
-                using (SqliteTransaction transaction = this.Db().BeginTransaction())
+                using (SqliteTransaction transaction = this.GetConnection().BeginTransaction())
                 {
                     Require(this.Exec("UPDATE Timezones SET TimezoneName = COALESCE(@p1, TimezoneName) WHERE TimezoneID = @p0", timezoneId, name) == 1, "Timezone " + timezoneId + " does not exist.");
                     this.SaveTimeslots(timezoneId, timeslots);
@@ -632,7 +632,7 @@ namespace Paxton.Net2.OemClientLibrary
             return true;
         }
 
-        private SqliteConnection Db()
+        private SqliteConnection GetConnection()
         {
             if (this.connection == null)
             {
@@ -660,7 +660,7 @@ namespace Paxton.Net2.OemClientLibrary
 
         private SqliteCommand Command(string sql, object[] args)
         {
-            SqliteCommand command = this.Db().CreateCommand();
+            SqliteCommand command = this.GetConnection().CreateCommand();
             command.CommandText = sql;
             for (int i = 0; i < args.Length; i++)
             {
@@ -852,7 +852,7 @@ namespace Paxton.Net2.OemClientLibrary
                         values.Add(stream.ToArray());
                     }
                 }
-                using (SqliteTransaction transaction = this.Db().BeginTransaction())
+                using (SqliteTransaction transaction = this.GetConnection().BeginTransaction())
                 {
                     if (isNew)
                     {
