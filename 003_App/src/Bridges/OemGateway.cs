@@ -977,9 +977,9 @@ namespace Bridges
             }, iServer);
         }
 
-        public static bool IsNewerVersion(int[] shouldBeBelowOrSame, int[] shouldBeAboveOrSame)
+        public static bool IsNewerVersion(int[] shouldBeBelow, int[] shouldBeAbove)
         {
-            return shouldBeAboveOrSame.Length >= 3 && shouldBeBelowOrSame.Length >= 3 && (shouldBeAboveOrSame[0] > shouldBeBelowOrSame[0] || (shouldBeAboveOrSame[0] == shouldBeBelowOrSame[0] && shouldBeAboveOrSame[1] > shouldBeBelowOrSame[1]) || (shouldBeAboveOrSame[0] == shouldBeBelowOrSame[0] && shouldBeAboveOrSame[1] == shouldBeBelowOrSame[1] && shouldBeAboveOrSame[2] > shouldBeBelowOrSame[2]));
+            return shouldBeAbove.Length >= 3 && shouldBeBelow.Length >= 3 && (shouldBeAbove[0] > shouldBeBelow[0] || (shouldBeAbove[0] == shouldBeBelow[0] && shouldBeAbove[1] > shouldBeBelow[1]) || (shouldBeAbove[0] == shouldBeBelow[0] && shouldBeAbove[1] == shouldBeBelow[1] && shouldBeAbove[2] > shouldBeBelow[2]));
         }
 
         public static bool IsVersionAtMost(int[] shouldBeBelowOrSame, int[] shouldBeAboveOrSame)
@@ -1307,12 +1307,7 @@ namespace Bridges
             this.EnsureConnected();
             lock (this.syncRoot)
             {
-                IAccessLevelDetails accessLevelDetail = this.oemClient.ViewAccessLevelDetail(iAccessLevelId);
-                if (accessLevelDetail != null)
-                {
-                    return accessLevelDetail;
-                }
-                return null;
+                return this.oemClient.ViewAccessLevelDetail(iAccessLevelId);
             }
         }
 
@@ -1493,18 +1488,18 @@ namespace Bridges
             return false;
         }
 
-        public static int GetCapacityForModel(string deviceTypeDescription)
+        public static int GetMaxFieldLength(string fieldName)
         {
-            string model = deviceTypeDescription != null ? deviceTypeDescription.ToLower() : StringTable.GetString68();
-            if (model == StringTable.GetString908() || model == StringTable.GetString909())
+            string name = fieldName != null ? fieldName.ToLower() : StringTable.GetString68();
+            if (name == StringTable.GetString908() || name == StringTable.GetString909())
             {
                 return 30;
             }
-            if (model == StringTable.GetString910())
+            if (name == StringTable.GetString910())
             {
                 return 10;
             }
-            if (model == StringTable.GetString911() || model == StringTable.GetString912())
+            if (name == StringTable.GetString911() || name == StringTable.GetString912())
             {
                 return 100;
             }
@@ -1759,7 +1754,7 @@ namespace Bridges
 
         public void ControlDoorSimple(int doorIndex, byte modeOnClose, bool addEventRecords)
         {
-            this.ControlDoorAndLog(doorIndex, 0, 0, (int)modeOnClose, addEventRecords);
+            this.ControlDoorAndLog(doorIndex, 0, 0, modeOnClose, addEventRecords);
         }
 
         public bool IsDoorOpen(int doorIndex)
@@ -3270,13 +3265,13 @@ namespace Bridges
             return this.RunQuery(query);
         }
 
-        public int GetCardIdByNumber(string holidayName)
+        public int GetCardIdByNumber(string cardNumber)
         {
-            string query = string.Format(StringTable.GetString1101(), SqlBuilder.Escape(holidayName));
+            string query = string.Format(StringTable.GetString1101(), SqlBuilder.Escape(cardNumber));
             DataSet dataSet = this.RunQuery(query);
             if (dataSet == null || dataSet.Tables.Count < 1 || dataSet.Tables[0].Rows.Count < 1)
             {
-                throw new GatewayException(string.Format(StringTable.GetString1102(), holidayName));
+                throw new GatewayException(string.Format(StringTable.GetString1102(), cardNumber));
             }
             return (int)dataSet.Tables[0].Rows[0][0];
         }
@@ -3440,7 +3435,7 @@ namespace Bridges
         {
             this.EnsureConnected();
             string query;
-            if (CardType == 7)
+            if (CardType == (int)Net2Base.DAO.CardType.LicensePlate)
             {
                 query = string.Format(StringTable.GetString1118(), SqlBuilder.Escape(CardNumbers));
             }
@@ -3452,7 +3447,7 @@ namespace Bridges
             if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
             {
                 string kind;
-                if (CardType == 7)
+                if (CardType == (int)Net2Base.DAO.CardType.LicensePlate)
                 {
                     kind = StringTable.GetString1120();
                 }
@@ -3470,7 +3465,7 @@ namespace Bridges
         public bool AddCard(string iCardNumber, int iCardCategory, int iCardHolderID)
         {
             this.EnsureConnected();
-            if (iCardCategory == 7)
+            if (iCardCategory == (int)CardType.LicensePlate)
             {
                 lock (this.syncRoot)
                 {
@@ -3495,7 +3490,7 @@ namespace Bridges
         public bool UpdateCardRecord(string iCardNumber, int iLocalCardHolderID, int iCardCategory, bool iInvalidate)
         {
             this.EnsureConnected();
-            if (iCardCategory == 7)
+            if (iCardCategory == (int)CardType.LicensePlate)
             {
                 string query = StringTable.GetString1123() + string.Format(StringTable.GetString1124(), iLocalCardHolderID);
                 DataSet dataSet = this.RunQuery(query);
@@ -3638,7 +3633,7 @@ namespace Bridges
                         dataRow[StringTable.GetString1126()],
                         dataRow[StringTable.GetString1127()],
                         false,
-                        7
+                        (int)CardType.LicensePlate
                     });
                 }
             }
@@ -3670,7 +3665,7 @@ namespace Bridges
             return array[0] == 1;
         }
 
-        public int GetDefaultSetting()
+        public int GetPinLength()
         {
             byte[] array = this.GetApplicationSetting(StringTable.GetString860(), StringTable.GetString1139(), StringTable.GetString1137());
             if (array == null || array.Length == 0)

@@ -1,4 +1,4 @@
-// Types that Source.cs only names in declarations; nothing in the program fills or reads them yet.
+// Types that Declarations.cs only names in declarations; nothing in the program fills or reads them yet.
 namespace Networking
 {
     public class CustomerInfo
@@ -22,12 +22,6 @@ namespace Bridges
 namespace App.Mailing
 {
     public class Envelope<TRequest, TResponse> where TRequest : class where TResponse : class
-    {
-    }
-}
-namespace Net2Base.WebSocket.Net.WebSockets
-{
-    public abstract class WebSocketContext
     {
     }
 }
