@@ -6,7 +6,6 @@ namespace App.Notifications
     using Net2Base.DAO;
     using Net2CSVSyncServer.DAOs;
     using A;
-    using a;
     using B;
     using Globals;
     using App.Text;

@@ -643,7 +643,7 @@ namespace App.Notifications
                         fatalCounter = 0;
                     }
                     // our exceptions should not crash the thread
-                    catch (a.ConnectionLostException e)
+                    catch (ConnectionLostException e)
                     {
                         Globals.ImportLog.AddError(StringTable.GetString183() + e.Message + StringTable.GetString184());
                         OnConnectionLost();

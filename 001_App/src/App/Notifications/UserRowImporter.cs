@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading;
 using Globals;
 using App.Text;
-using a;
 using A;
 using log4net;
 

@@ -8,7 +8,6 @@ using System.Drawing;
 
 using Net2MgrBase.Controller;
 using A;
-using a;
 using B;
 using AccessSync;
 using LicenceKind = Globals.ListItemType;

@@ -1,6 +1,6 @@
 using System;
 
-namespace a
+namespace App.Notifications
 {
     /// <summary>
     /// The connection to the access-control server was lost during an import.
