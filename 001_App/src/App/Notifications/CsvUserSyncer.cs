@@ -5,7 +5,6 @@ namespace App.Notifications
     using System.Linq;
     using Net2Base.DAO;
     using Net2CSVSyncServer.DAOs;
-    using A;
     using B;
     using Globals;
     using App.Text;

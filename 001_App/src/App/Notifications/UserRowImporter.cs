@@ -7,7 +7,7 @@ using System.Linq;
 using System.Threading;
 using Globals;
 using App.Text;
-using A;
+using Net2CSVSyncServer.BLL;
 using log4net;
 
 namespace App.Notifications

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using Globals;
-using Net2CSVSyncServer.BLL;
 
-namespace A
+namespace Net2CSVSyncServer.BLL
 {
     /// <summary>
     /// Asked for each field; true leaves the field out of its row.
