@@ -51,12 +51,12 @@ namespace App.Notifications
 
         public char GetReaderDelimiter()
         {
-            return this.Reader.B();
+            return this.Reader.GetCommentChar();
         }
 
         public void SetReaderDelimiter(char value)
         {
-            this.Reader.a(value);
+            this.Reader.SetCommentChar(value);
         }
 
         public char GetDelimiter()
@@ -82,9 +82,9 @@ namespace App.Notifications
         public UserRowImporter()
         {
             this.Reader = new ImportReader();
-            this.Reader.A(new ReaderStartHandler(this.ShouldSkipField));
-            this.Reader.A(new ReaderRowHandler(this.IsRowIgnored));
-            this.Reader.A(new RowFilterHandler(this.OnRowFilter));
+            this.Reader.SetFieldFilter(new ReaderStartHandler(this.ShouldSkipField));
+            this.Reader.SetRowHandler(new ReaderRowHandler(this.IsRowIgnored));
+            this.Reader.SetErrorHandler(new RowFilterHandler(this.OnRowFilter));
             this.FieldsByColumn = new Dictionary<int, UFP>();
             this.KeyColumns = new List<int>();
             this.CardColumns = new Dictionary<int, CsvCardType>();
@@ -99,11 +99,11 @@ namespace App.Notifications
         public virtual void StartImport(string path, string name)
         {
             this.Aborted = false;
-            this.Reader.A(this.FirstDataColumn);
-            this.Reader.A(this.GetDelimiter());
-            this.Reader.A(true);
-            this.Reader.a(true);
-            this.Reader.A(path);
+            this.Reader.SetFirstColumn(this.FirstDataColumn);
+            this.Reader.SetSeparator(this.GetDelimiter());
+            this.Reader.SetTrimFields(true);
+            this.Reader.SetSkipEmptyLines(true);
+            this.Reader.SetPath(path);
             this.SetSourceName(name);
         }
 
@@ -113,7 +113,7 @@ namespace App.Notifications
         /// </summary>
         public List<CsvNet2User> ReadUsers()
         {
-            List<CsvRow> e = this.Reader.D();
+            List<CsvRow> e = this.Reader.ReadRows();
             if (e != null && e.Count > 0 && !this.Aborted)
             {
                 return this.BuildUsers(e);

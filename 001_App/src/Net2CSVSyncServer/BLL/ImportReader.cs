@@ -34,34 +34,34 @@ namespace Net2CSVSyncServer.BLL
         private bool _skipEmptyLines;
         private string _path;
 
-        public void A(ReaderStartHandler handler) { _fieldFilter = handler; }
+        public void SetFieldFilter(ReaderStartHandler handler) { _fieldFilter = handler; }
 
-        public void A(ReaderRowHandler handler) { _rowHandler = handler; }
+        public void SetRowHandler(ReaderRowHandler handler) { _rowHandler = handler; }
 
-        public void A(RowFilterHandler handler) { _errorHandler = handler; }
+        public void SetErrorHandler(RowFilterHandler handler) { _errorHandler = handler; }
 
         /// <summary>
         /// Columns before this index are left out; a negative index keeps all.
         /// </summary>
-        public void A(int firstColumn) { _firstColumn = firstColumn; }
+        public void SetFirstColumn(int firstColumn) { _firstColumn = firstColumn; }
 
-        public void A(char separator) { _separator = separator; }
+        public void SetSeparator(char separator) { _separator = separator; }
 
-        public void A(bool trimFields) { _trimFields = trimFields; }
+        public void SetTrimFields(bool trimFields) { _trimFields = trimFields; }
 
-        public void a(bool skipEmptyLines) { _skipEmptyLines = skipEmptyLines; }
+        public void SetSkipEmptyLines(bool skipEmptyLines) { _skipEmptyLines = skipEmptyLines; }
 
-        public void A(string path) { _path = path; }
+        public void SetPath(string path) { _path = path; }
 
-        public void a(char commentChar) { _commentChar = commentChar; }
+        public void SetCommentChar(char commentChar) { _commentChar = commentChar; }
 
-        public char B() { return _commentChar; }
+        public char GetCommentChar() { return _commentChar; }
 
         /// <summary>
         /// All rows of the file, read with CsvReader. A line that cannot be read is
         /// reported and ends the reading.
         /// </summary>
-        public List<CsvRow> D()
+        public List<CsvRow> ReadRows()
         {
             List<CsvRow> rows = new List<CsvRow>();
             int lineNumber = 0;
