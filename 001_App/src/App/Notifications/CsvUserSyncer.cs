@@ -5,7 +5,7 @@ namespace App.Notifications
     using System.Linq;
     using Net2Base.DAO;
     using Net2CSVSyncServer.DAOs;
-    using B;
+    using AL_MergeHandling;
     using Globals;
     using App.Text;
     using log4net;

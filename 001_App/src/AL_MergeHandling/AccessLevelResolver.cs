@@ -6,7 +6,7 @@ using AL_MergeHandling.DAOs;
 using Bridges;
 using Net2Base.DAO;
 
-namespace B
+namespace AL_MergeHandling
 {
     public interface IAccessLevelResolver
     {
