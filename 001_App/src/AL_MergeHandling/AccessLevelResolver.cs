@@ -13,27 +13,27 @@ namespace AL_MergeHandling
         /// <summary>
         /// The access level for a user's level names, or null when none of them exists.
         /// </summary>
-        AccessLevel A(List<string> accessLevelNames);
+        AccessLevel Resolve(List<string> accessLevelNames);
 
         /// <summary>
         /// Ends the run.
         /// </summary>
-        void A();
+        void EndRun();
     }
 
     /// <summary>
     /// The server's access levels as the resolver needs them.
     /// </summary>
-    public class bq
+    public class AccessLevelSource
     {
         /// <summary>
         /// Prefix of the names of merged access levels.
         /// </summary>
-        public static string iy;
+        public static string MergedNamePrefix;
 
         private readonly OemGateway _gateway;
 
-        public bq(OemGateway gateway)
+        public AccessLevelSource(OemGateway gateway)
         {
             _gateway = gateway;
         }
@@ -89,15 +89,15 @@ namespace AL_MergeHandling
     /// <summary>
     /// Finds the access level for the level names of a user. Without merging it is the first name
     /// that exists; with merging, several names give one level holding all their areas, named
-    /// bq.iy + the names, built once per run.
+    /// AccessLevelSource.MergedNamePrefix + the names, built once per run.
     /// </summary>
     public class AccessLevelResolver : IAccessLevelResolver
     {
-        private readonly bq _source;
+        private readonly AccessLevelSource _source;
         private readonly Dictionary<string, AccessLevel> _merged = new Dictionary<string, AccessLevel>();
         private bool _merge;
 
-        public AccessLevelResolver(bq source)
+        public AccessLevelResolver(AccessLevelSource source)
         {
             _source = source;
         }
@@ -105,13 +105,13 @@ namespace AL_MergeHandling
         /// <summary>
         /// Starts a run, with or without merging.
         /// </summary>
-        public void A(bool merge)
+        public void StartRun(bool merge)
         {
             _merge = merge;
             _merged.Clear();
         }
 
-        AccessLevel IAccessLevelResolver.A(List<string> accessLevelNames)
+        AccessLevel IAccessLevelResolver.Resolve(List<string> accessLevelNames)
         {
             List<string> names = accessLevelNames.Distinct().ToList();
             if (!_merge || names.Count == 1)
@@ -128,7 +128,7 @@ namespace AL_MergeHandling
             }
 
             names.Sort(StringComparer.Ordinal);
-            string mergedName = bq.iy + string.Join("+", names);
+            string mergedName = AccessLevelSource.MergedNamePrefix + string.Join("+", names);
             if (mergedName.Length > UF.AccessLevelName.MaxFieldLength)
             {
                 mergedName = mergedName.Substring(0, UF.AccessLevelName.MaxFieldLength);
@@ -143,7 +143,7 @@ namespace AL_MergeHandling
             return level;
         }
 
-        void IAccessLevelResolver.A()
+        void IAccessLevelResolver.EndRun()
         {
             _merged.Clear();
         }

@@ -205,8 +205,8 @@ namespace App.Notifications
             alarmUserDefault = settings.SkipHeaderRow;
             antiPassbackUserDefault = settings.SendMailOnChange;
 
-            bq resolverSource = new bq(defaults);
-            bq.iy = StringTable.GetString197();
+            AccessLevelSource resolverSource = new AccessLevelSource(defaults);
+            AccessLevelSource.MergedNamePrefix = StringTable.GetString197();
             CardNumbersAndUserIds = new Dictionary<string, int>();
             accessLevelHandling = new AccessLevelResolver(resolverSource);
         }
@@ -867,7 +867,7 @@ namespace App.Notifications
                 // resolved fall back to level 0 and are logged as errors.
                 if (csvUser.AllAccessLevelNames != null && csvUser.AllAccessLevelNames.Count > 0)
                 {
-                    AL_MergeHandling.DAOs.AccessLevel al = ((IAccessLevelResolver)accessLevelHandling).A(csvUser.AllAccessLevelNames);
+                    AL_MergeHandling.DAOs.AccessLevel al = ((IAccessLevelResolver)accessLevelHandling).Resolve(csvUser.AllAccessLevelNames);
                     if (al != null)
                     {
                         csvUser.AccessLevelID = al.AccessLevelId;
@@ -894,14 +894,14 @@ namespace App.Notifications
         /// </summary>
         private void InitializeOperationMode()
         {
-            accessLevelHandling.A(mergeAccessLevels);
+            accessLevelHandling.StartRun(mergeAccessLevels);
         }
 
         private void CloseOperationMode()
         {
             if (mergeAccessLevels)
             {
-                ((IAccessLevelResolver)accessLevelHandling).A();
+                ((IAccessLevelResolver)accessLevelHandling).EndRun();
             }
         }
 
