@@ -66,25 +66,9 @@ namespace Globals
         }
 
         /// <summary>
-        /// A warning about one user or value.
-        /// </summary>
-        public static void A(string text)
-        {
-            AddWarning(text);
-        }
-
-        /// <summary>
-        /// An error about one user or value.
-        /// </summary>
-        public static void B(string text)
-        {
-            AddError(text);
-        }
-
-        /// <summary>
         /// A change made to the server, or a count of them.
         /// </summary>
-        public static void a(string text)
+        public static void AddChange(string text)
         {
             _log.Info(text);
             Add(_changes, text, ref _changeCount);
@@ -103,7 +87,7 @@ namespace Globals
         /// <summary>
         /// Ends a sync run with its summary line.
         /// </summary>
-        public static void d()
+        public static void EndRun()
         {
             lock (_sync)
             {

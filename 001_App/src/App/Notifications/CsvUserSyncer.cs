@@ -162,7 +162,7 @@ namespace App.Notifications
             {
                 if (!string.IsNullOrWhiteSpace(defaultDeptName) && defaultDeptName != StringTable.GetString14())
                 {
-                    ImportLog.A(StringTable.GetString192() + defaultDeptName + StringTable.GetString193());
+                    ImportLog.AddWarning(StringTable.GetString192() + defaultDeptName + StringTable.GetString193());
                     defaultDeptID = dest.GetUserIdByPin(defaultDeptName);
                 }
                 else
@@ -187,7 +187,7 @@ namespace App.Notifications
             {
                 if (!string.IsNullOrEmpty(defaultAccessLevelName))
                 {
-                    ImportLog.A(StringTable.GetString195() + defaultAccessLevelName + StringTable.GetString196());
+                    ImportLog.AddWarning(StringTable.GetString195() + defaultAccessLevelName + StringTable.GetString196());
                 }
                 newDefaultAccessLevelID = 0;
                 defaultAccessLevelName = newDefaultAccessLevelName;
@@ -317,12 +317,12 @@ namespace App.Notifications
                     // Non-short-circuit &; both operands are plain bools, so the result equals &&.
                     if (ignorePinError & doLogging)
                     {
-                        ImportLog.A(StringTable.GetString199() + usr.FullName + StringTable.GetString200());
+                        ImportLog.AddWarning(StringTable.GetString199() + usr.FullName + StringTable.GetString200());
                     }
                     else
                     {
                         dest.RequireAccessLevel(usr.UserID);
-                        ImportLog.A(StringTable.GetString199() + usr.FullName + StringTable.GetString201());
+                        ImportLog.AddWarning(StringTable.GetString199() + usr.FullName + StringTable.GetString201());
                         this.dest.ValidateExistingUser(usr);
                         this.NumberOfUpdates++;
                         this.onErrorCount = 0;
@@ -330,7 +330,7 @@ namespace App.Notifications
                 }
                 else
                 {
-                    ImportLog.B(StringTable.GetString202() + usr.FullName + StringTable.GetString203() + ex.Message + StringTable.GetString118());
+                    ImportLog.AddError(StringTable.GetString202() + usr.FullName + StringTable.GetString203() + ex.Message + StringTable.GetString118());
 
                     onErrorCount++;
                     // Five consecutive failures abort the run; any success resets the counter to
@@ -374,7 +374,7 @@ namespace App.Notifications
                             }
                             else
                             {
-                                ImportLog.A(string.Format(StringTable.GetString217(), cardKind, card, otherUser) + StringTable.GetString218() + usr.FullName + StringTable.GetString6());
+                                ImportLog.AddWarning(string.Format(StringTable.GetString217(), cardKind, card, otherUser) + StringTable.GetString218() + usr.FullName + StringTable.GetString6());
                                 dest.WarnIfCardMissing(cardNumber);
                                 noOfCardsDeleted++;
                                 CardNumbersAndUserIds.Remove(cardNumber);
@@ -386,13 +386,13 @@ namespace App.Notifications
                         CardNumbersAndUserIds.Add(cardNumber, usr.UserID);
                         dest.RequireUserAccess(usr.UserID, cardNumber, (int)card.CardType);
                         noOfCardsProcessedOk++;
-                        ImportLog.a(string.Format(StringTable.GetString219(), cardKind, card, usr.FullName));
+                        ImportLog.AddChange(string.Format(StringTable.GetString219(), cardKind, card, usr.FullName));
                     }
                 }
             }
             catch (Exception ex)
             {
-                ImportLog.B(StringTable.GetString220() + cardKind + StringTable.GetString221() + cardNumber + StringTable.GetString222() + ex.Message + StringTable.GetString118());
+                ImportLog.AddError(StringTable.GetString220() + cardKind + StringTable.GetString221() + cardNumber + StringTable.GetString222() + ex.Message + StringTable.GetString118());
                 cardErrorCount++;
                 if (cardErrorCount > 6)
                 {
@@ -448,7 +448,7 @@ namespace App.Notifications
 
                         if (this.doesPropertiesAreDifferent(ufAndValue.UFProp, oldValue, newValue))
                         {
-                            ImportLog.a(StringTable.GetString205() + usr.FullName + StringTable.GetString206());
+                            ImportLog.AddChange(StringTable.GetString205() + usr.FullName + StringTable.GetString206());
                             return true;
                         }
                     }
@@ -458,12 +458,12 @@ namespace App.Notifications
             // even when the name fields match.
             if (!doNotChangeCardHolderDetails && csvUser.DepartmentID != usr.DepartmentID)
             {
-                ImportLog.a(StringTable.GetString207() + usr.FullName + StringTable.GetString208());
+                ImportLog.AddChange(StringTable.GetString207() + usr.FullName + StringTable.GetString208());
                 return true;
             }
             if (!doNotChangeAccessLevel && csvUser.AccessLevelID != usr.AccessLevelID)
             {
-                ImportLog.a(StringTable.GetString209() + usr.FullName + StringTable.GetString208());
+                ImportLog.AddChange(StringTable.GetString209() + usr.FullName + StringTable.GetString208());
                 return true;
             }
             return false;
@@ -484,7 +484,7 @@ namespace App.Notifications
                         this.dest.WarnIfCardMissing(card.CardNumber);
                         this.noOfCardsDeleted++;
                         string cardKind = card.CardType == CustomCardType ? StringTable.GetString213() : StringTable.GetString224();
-                        ImportLog.a(string.Format(StringTable.GetString225(), cardKind, card, usr.FullName));
+                        ImportLog.AddChange(string.Format(StringTable.GetString225(), cardKind, card, usr.FullName));
                         if (CardNumbersAndUserIds.ContainsKey(card.CardNumber))
                         {
                             CardNumbersAndUserIds.Remove(card.CardNumber);
@@ -565,7 +565,7 @@ namespace App.Notifications
             {
                 if (!notImportingCards)
                 {
-                    ImportLog.a(StringTable.GetString226() + newUser.AccessLevelName + StringTable.GetString227() + this.newDefaultAccessLevelName + StringTable.GetString228() + newUser.FullName + StringTable.GetString229());
+                    ImportLog.AddChange(StringTable.GetString226() + newUser.AccessLevelName + StringTable.GetString227() + this.newDefaultAccessLevelName + StringTable.GetString228() + newUser.FullName + StringTable.GetString229());
                 }
                 newUser.AccessLevelID = 0;
                 newUser.AccessLevelName = this.newDefaultAccessLevelName;
@@ -576,7 +576,7 @@ namespace App.Notifications
             {
                 if (!notImportingCards)
                 {
-                    ImportLog.a(StringTable.GetString230() + this.newDefaultDeptName + StringTable.GetString231() + newUser.DepartmentName + StringTable.GetString228() + newUser.FullName + StringTable.GetString229());
+                    ImportLog.AddChange(StringTable.GetString230() + this.newDefaultDeptName + StringTable.GetString231() + newUser.DepartmentName + StringTable.GetString228() + newUser.FullName + StringTable.GetString229());
                 }
                 newUser.DepartmentID = this.newDefaultDeptID;
                 newUser.DepartmentName = this.newDefaultDeptName;
@@ -646,7 +646,7 @@ namespace App.Notifications
             }
             catch (Exception ex)
             {
-                ImportLog.B(StringTable.GetString232() + csvUser.FullName + StringTable.GetString222() + ex.Message + StringTable.GetString118());
+                ImportLog.AddError(StringTable.GetString232() + csvUser.FullName + StringTable.GetString222() + ex.Message + StringTable.GetString118());
                 this.onErrorCount++;
                 if (this.onErrorCount > 4) // stop it running continuously
                 {
@@ -726,11 +726,11 @@ namespace App.Notifications
                             if (existingUserID > 0)
                             {
                                 ResetPin(existingUserID);
-                                ImportLog.A(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString237());
+                                ImportLog.AddWarning(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString237());
                             }
                             else
                             {
-                                ImportLog.A(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + importOrCsvUser.FullName + StringTable.GetString6());
+                                ImportLog.AddWarning(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + importOrCsvUser.FullName + StringTable.GetString6());
                             }
                             // set the value to blank to prevent error
                             pinField.FieldValue = StringTable.GetString12();
@@ -765,11 +765,11 @@ namespace App.Notifications
                         if (existingUserID > 0)
                         {
                             ResetPin(existingUserID);
-                            ImportLog.A(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString237());
+                            ImportLog.AddWarning(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString237());
                         }
                         else
                         {
-                            ImportLog.A(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString6());
+                            ImportLog.AddWarning(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString6());
                         }
 
                         // set the value to blank to prevent error
@@ -810,7 +810,7 @@ namespace App.Notifications
                 if (!pair.Value.IsHandled)
                 {
                     notCurrentUsers.Add(pair.Value.UserID);
-                    ImportLog.a(StringTable.GetString199() + pair.Value.FullName + StringTable.GetString251());
+                    ImportLog.AddChange(StringTable.GetString199() + pair.Value.FullName + StringTable.GetString251());
                 }
             }
 
@@ -828,7 +828,7 @@ namespace App.Notifications
             }
             else
             {
-                ImportLog.A(string.Format(StringTable.GetString252(), notCurrentUsers.Count) +
+                ImportLog.AddWarning(string.Format(StringTable.GetString252(), notCurrentUsers.Count) +
                             string.Format(StringTable.GetString253(), this.autoAddMaxAllowedDelete));
             }
         }
@@ -852,7 +852,7 @@ namespace App.Notifications
                 else
                 {
                     int newID = this.dest.GetUserIdByPin(csvUser.DepartmentName);
-                    ImportLog.a(StringTable.GetString257() + csvUser.DepartmentName + StringTable.GetString4());
+                    ImportLog.AddChange(StringTable.GetString257() + csvUser.DepartmentName + StringTable.GetString4());
                     this.DepartmentIDsByDepartmentNames.Add(csvUser.DepartmentName, newID);
                     csvUser.DepartmentID = newID;
                 }
@@ -875,7 +875,7 @@ namespace App.Notifications
                     }
                     else
                     {
-                        ImportLog.B(StringTable.GetString258() + csvUser.FullName + StringTable.GetString4());
+                        ImportLog.AddError(StringTable.GetString258() + csvUser.FullName + StringTable.GetString4());
                         csvUser.AccessLevelID = 0;
                         csvUser.AccessLevelName = newDefaultAccessLevelName;
                     }
@@ -969,20 +969,20 @@ namespace App.Notifications
                     this.ClearDBByDepts(usersInDB);
                 }
 
-                ImportLog.a(String.Format(StringTable.GetString261(), this.NumberOfUpdates));
-                ImportLog.a(String.Format(StringTable.GetString262(), this.noOfCardsAdded));
+                ImportLog.AddChange(String.Format(StringTable.GetString261(), this.NumberOfUpdates));
+                ImportLog.AddChange(String.Format(StringTable.GetString262(), this.noOfCardsAdded));
 
                 string nonCurrentUsersString = (this.removedUsersAction == ToggleState.Enabled) ? StringTable.GetString264() : StringTable.GetString263();
-                ImportLog.a(String.Format(StringTable.GetString265(), this.noOfDeletesWithErrors, nonCurrentUsersString));
+                ImportLog.AddChange(String.Format(StringTable.GetString265(), this.noOfDeletesWithErrors, nonCurrentUsersString));
                 if (this.importingStandardCards || this.useCustomCardNumberImport)
                 {
-                    ImportLog.a(String.Format(StringTable.GetString266(), this.noOfCardsProcessedOk));
-                    ImportLog.a(String.Format(StringTable.GetString267(), this.noOfCardsDeleted));
+                    ImportLog.AddChange(String.Format(StringTable.GetString266(), this.noOfCardsProcessedOk));
+                    ImportLog.AddChange(String.Format(StringTable.GetString267(), this.noOfCardsDeleted));
                 }
             }
             catch (Exception ex)
             {
-                ImportLog.B(StringTable.GetString268() + ex.Message);
+                ImportLog.AddError(StringTable.GetString268() + ex.Message);
             }
             finally
             {
@@ -990,7 +990,7 @@ namespace App.Notifications
                 {
                     this.CloseOperationMode();
                 }
-                ImportLog.d();
+                ImportLog.EndRun();
             }
         }
 
@@ -1028,7 +1028,7 @@ namespace App.Notifications
                         newUser = this.AddUserAndCardsThrowExIfUsersInvalid(csvUser);
                         if (newUser == null)
                         {
-                            ImportLog.a(StringTable.GetString246() + csvUser.FullName + StringTable.GetString247());
+                            ImportLog.AddChange(StringTable.GetString246() + csvUser.FullName + StringTable.GetString247());
                         }
                         else
                         {
@@ -1044,7 +1044,7 @@ namespace App.Notifications
                         // New users get their cards through AddCards only. DeleteCards is not
                         // needed because they start with none.
                         this.AddCards(csvUser, newUser);
-                        ImportLog.a(logString + StringTable.GetString249() + csvUser.FullName + StringTable.GetString250());
+                        ImportLog.AddChange(logString + StringTable.GetString249() + csvUser.FullName + StringTable.GetString250());
                     }
                 }
             }
@@ -1089,7 +1089,7 @@ namespace App.Notifications
                 }
                 if (countUsersPendingCheck >= this.autoAddMaxAllowedDelete)
                 {
-                    ImportLog.A(String.Format(StringTable.GetString254(), countUsersPendingCheck) +
+                    ImportLog.AddWarning(String.Format(StringTable.GetString254(), countUsersPendingCheck) +
                                 String.Format(StringTable.GetString255(), this.autoAddMaxAllowedDelete));
                     return;
                 }
@@ -1102,7 +1102,7 @@ namespace App.Notifications
                 {
                     this.FlagNewUsersInactiveCards(pair.Value);
                     this.noOfDeletesWithErrors++;
-                    ImportLog.a(StringTable.GetString199() + pair.Value.FullName + StringTable.GetString256());
+                    ImportLog.AddChange(StringTable.GetString199() + pair.Value.FullName + StringTable.GetString256());
                 }
             }
         }

@@ -266,7 +266,7 @@ namespace App.Notifications
                                             }
                                             else
                                             {
-                                                ImportLog.A(StringTable.GetString85() + text + StringTable.GetString86() + row.A(StringTable.GetString87()) + StringTable.GetString4());
+                                                ImportLog.AddWarning(StringTable.GetString85() + text + StringTable.GetString86() + row.A(StringTable.GetString87()) + StringTable.GetString4());
                                                 continue;
                                             }
                                         }
@@ -282,12 +282,12 @@ namespace App.Notifications
                             csvNet2User.AllUserFieldValues.Add(uFPAndValue);
                             if (uFPAndValue.HasWarning)
                             {
-                                ImportLog.A(uFPAndValue.LengthConstraintWarning);
+                                ImportLog.AddWarning(uFPAndValue.LengthConstraintWarning);
                             }
                         }
                         else
                         {
-                            ImportLog.A(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.A(StringTable.GetString87()) + StringTable.GetString89() + uFP.ToString() + StringTable.GetString90());
+                            ImportLog.AddWarning(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.A(StringTable.GetString87()) + StringTable.GetString89() + uFP.ToString() + StringTable.GetString90());
                             continue;
                         }
                     }
@@ -307,7 +307,7 @@ namespace App.Notifications
                         }
                         else
                         {
-                            ImportLog.A(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.A(StringTable.GetString87()) + StringTable.GetString92());
+                            ImportLog.AddWarning(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.A(StringTable.GetString87()) + StringTable.GetString92());
                             continue;
                         }
                     }
@@ -334,7 +334,7 @@ namespace App.Notifications
                             if (text3.Length > maxFieldLength)
                             {
                                 text4 = text3.Substring(0, maxFieldLength);
-                                ImportLog.A(StringTable.GetString94() + text3 + StringTable.GetString95() + row.A(StringTable.GetString87()) + StringTable.GetString96() + text4);
+                                ImportLog.AddWarning(StringTable.GetString94() + text3 + StringTable.GetString95() + row.A(StringTable.GetString87()) + StringTable.GetString96() + text4);
                             }
                             csvNet2User.AllAccessLevelNames.Add(text4);
                         }
@@ -349,7 +349,7 @@ namespace App.Notifications
                         if (text5.Length > maxFieldLength2)
                         {
                             text6 = text5.Substring(0, maxFieldLength2);
-                            ImportLog.A(StringTable.GetString97() + text5 + StringTable.GetString98() + row.A(StringTable.GetString87()) + StringTable.GetString96() + text6);
+                            ImportLog.AddWarning(StringTable.GetString97() + text5 + StringTable.GetString98() + row.A(StringTable.GetString87()) + StringTable.GetString96() + text6);
                         }
                         csvNet2User.DepartmentName = text6;
                     }
@@ -414,7 +414,7 @@ namespace App.Notifications
                 }
                 else
                 {
-                    ImportLog.A(string.Format(StringTable.GetString73(), csvNet2User));
+                    ImportLog.AddWarning(string.Format(StringTable.GetString73(), csvNet2User));
                 }
             }
             return list;
@@ -484,14 +484,14 @@ namespace App.Notifications
                     }
                     else
                     {
-                        ImportLog.A(string.Format(StringTable.GetString74(), num));
+                        ImportLog.AddWarning(string.Format(StringTable.GetString74(), num));
                         PaxtonCard result = null;
                         return result;
                     }
                 }
                 else
                 {
-                    ImportLog.A(StringTable.GetString75() + array[0]);
+                    ImportLog.AddWarning(StringTable.GetString75() + array[0]);
                     PaxtonCard result = null;
                     return result;
                 }
@@ -533,7 +533,7 @@ namespace App.Notifications
                 {
                     if (value.Length < 3 || value.Length > 11)
                     {
-                        ImportLog.A(StringTable.GetString76() + value + StringTable.GetString4());
+                        ImportLog.AddWarning(StringTable.GetString76() + value + StringTable.GetString4());
                         PaxtonCard result = null;
                         return result;
                     }
@@ -545,7 +545,7 @@ namespace App.Notifications
                     // Numbers that are not fobs must be 3 to 8 characters long.
                     if (value.Length < 3 || value.Length > 8)
                     {
-                        ImportLog.A(StringTable.GetString77() + value + StringTable.GetString4());
+                        ImportLog.AddWarning(StringTable.GetString77() + value + StringTable.GetString4());
                         PaxtonCard result = null;
                         return result;
                     }
@@ -583,7 +583,7 @@ namespace App.Notifications
                 {
                     if (d < DateDefaults.g())
                     {
-                        ImportLog.B(StringTable.GetString78() + value + StringTable.GetString81());
+                        ImportLog.AddError(StringTable.GetString78() + value + StringTable.GetString81());
                         d = DateDefaults.G();
                     }
                     return d;
@@ -606,7 +606,7 @@ namespace App.Notifications
 
                 }
             }
-            ImportLog.B(StringTable.GetString78() + value + StringTable.GetString82() + cultureInfoName + StringTable.GetString83() + field.FieldName + StringTable.GetString62() + this.GetSourceName() + StringTable.GetString6());
+            ImportLog.AddError(StringTable.GetString78() + value + StringTable.GetString82() + cultureInfoName + StringTable.GetString83() + field.FieldName + StringTable.GetString62() + this.GetSourceName() + StringTable.GetString6());
             return field.FieldName == UF.ExpiryDate.FieldName ? DateDefaults.G() : DateDefaults.g();
         }
 
@@ -673,7 +673,7 @@ namespace App.Notifications
         /// </summary>
         protected bool RaiseRowFilter(string message)
         {
-            ImportLog.B(StringTable.GetString99() + message + StringTable.GetString100() + this.GetSourceName() + StringTable.GetString4());
+            ImportLog.AddError(StringTable.GetString99() + message + StringTable.GetString100() + this.GetSourceName() + StringTable.GetString4());
             this.Aborted = true;
             return this.rowFilter != null && this.rowFilter(this, message);
         }
