@@ -26,21 +26,5 @@ namespace Globals
         {
             return MaxDate();
         }
-
-        /// <summary>
-        /// Expiry of a user whose expiry date is blank: never.
-        /// </summary>
-        public static DateTime G()
-        {
-            return MaxDate();
-        }
-
-        /// <summary>
-        /// Earliest activation date accepted from a file.
-        /// </summary>
-        public static DateTime g()
-        {
-            return MinDate();
-        }
     }
 }

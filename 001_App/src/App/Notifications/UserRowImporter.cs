@@ -565,9 +565,9 @@ namespace App.Notifications
         }
 
         /// <summary>
-        /// A blank or early expiry date becomes the G() default. A blank or early activation date
-        /// becomes g(). A date that fails to parse is logged and gets the same default as a blank
-        /// one.
+        /// A blank or early expiry date becomes the DefaultExpiryDate() default. A blank or early
+        /// activation date becomes MinDate(). A date that fails to parse is logged and gets the same
+        /// default as a blank one.
         /// </summary>
         private object ParseDate(UFP field, string value)
         {
@@ -576,15 +576,15 @@ namespace App.Notifications
             {
                 if (string.IsNullOrWhiteSpace(value))
                 {
-                    return DateDefaults.G();
+                    return DateDefaults.DefaultExpiryDate();
                 }
                 DateTime d;
                 if (DateTime.TryParse(value, new System.Globalization.CultureInfo(cultureInfoName), System.Globalization.DateTimeStyles.None, out d))
                 {
-                    if (d < DateDefaults.g())
+                    if (d < DateDefaults.MinDate())
                     {
                         ImportLog.AddError(StringTable.GetString78() + value + StringTable.GetString81());
-                        d = DateDefaults.G();
+                        d = DateDefaults.DefaultExpiryDate();
                     }
                     return d;
                 }
@@ -593,13 +593,13 @@ namespace App.Notifications
             {
                 if (field.FieldName == UF.ActivateDate.FieldName)
                 {
-                    DateTime actDate = DateDefaults.g();
-                    // A blank value leaves actDate at its g() default, so blanks pass this check.
+                    DateTime actDate = DateDefaults.MinDate();
+                    // A blank value leaves actDate at its MinDate() default, so blanks pass this check.
                     if (string.IsNullOrWhiteSpace(value) || DateTime.TryParse(value, new System.Globalization.CultureInfo(cultureInfoName), System.Globalization.DateTimeStyles.None, out actDate))
                     {
-                        if (actDate < DateDefaults.g())
+                        if (actDate < DateDefaults.MinDate())
                         {
-                            actDate = DateDefaults.g();
+                            actDate = DateDefaults.MinDate();
                         }
                         return actDate;
                     }
@@ -607,7 +607,7 @@ namespace App.Notifications
                 }
             }
             ImportLog.AddError(StringTable.GetString78() + value + StringTable.GetString82() + cultureInfoName + StringTable.GetString83() + field.FieldName + StringTable.GetString62() + this.GetSourceName() + StringTable.GetString6());
-            return field.FieldName == UF.ExpiryDate.FieldName ? DateDefaults.G() : DateDefaults.g();
+            return field.FieldName == UF.ExpiryDate.FieldName ? DateDefaults.DefaultExpiryDate() : DateDefaults.MinDate();
         }
 
         /// <summary>
