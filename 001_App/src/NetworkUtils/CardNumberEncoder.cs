@@ -4,27 +4,28 @@ using System.Globalization;
 namespace NetworkUtils
 {
     /// <summary>
-    /// Turns a Mifare serial number as written in a file into the card number: A/B read hex,
-    /// a/b decimal; B and b first reverse the order of the four bytes.
+    /// Turns a Mifare serial number as written in a file into the card number: the FromHex ones
+    /// read hex, the FromDecimal ones decimal; the Swapped ones first reverse the order of the four
+    /// bytes.
     /// </summary>
     public static class CardNumberEncoder
     {
-        public static int A(string hex)
+        public static int FromHex(string hex)
         {
             return unchecked((int)uint.Parse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture));
         }
 
-        public static int B(string hex)
+        public static int FromHexSwapped(string hex)
         {
             return Swap(uint.Parse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture));
         }
 
-        public static int a(string number)
+        public static int FromDecimal(string number)
         {
             return unchecked((int)uint.Parse(number, CultureInfo.InvariantCulture));
         }
 
-        public static int b(string number)
+        public static int FromDecimalSwapped(string number)
         {
             return Swap(uint.Parse(number, CultureInfo.InvariantCulture));
         }

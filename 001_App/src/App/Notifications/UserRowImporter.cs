@@ -505,22 +505,22 @@ namespace App.Notifications
                 {
                     if (csvCardType.HasSwappedBytes)
                     {
-                        num2 = CardNumberEncoder.B(value);
+                        num2 = CardNumberEncoder.FromHexSwapped(value);
                     }
                     else
                     {
-                        num2 = CardNumberEncoder.A(value);
+                        num2 = CardNumberEncoder.FromHex(value);
                     }
                 }
                 else
                 {
                     if (csvCardType.HasSwappedBytes)
                     {
-                        num2 = CardNumberEncoder.b(value);
+                        num2 = CardNumberEncoder.FromDecimalSwapped(value);
                     }
                     else
                     {
-                        num2 = CardNumberEncoder.a(value);
+                        num2 = CardNumberEncoder.FromDecimal(value);
                     }
                 }
                 value = num2.ToString();
