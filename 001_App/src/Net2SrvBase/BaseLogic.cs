@@ -9,11 +9,12 @@ namespace Net2SrvBase
     public delegate void SchedulerCallback(object state);
 
     /// <summary>
-    /// One-shot timers: a(ms, callback, state) calls back once after the delay, a(timer) cancels.
+    /// One-shot timers: Schedule(ms, callback, state) calls back once after the delay, Cancel(timer)
+    /// cancels.
     /// </summary>
     public class Scheduler
     {
-        public Timer a(double milliseconds, SchedulerCallback callback, object state)
+        public Timer Schedule(double milliseconds, SchedulerCallback callback, object state)
         {
             Timer timer = new Timer(milliseconds);
             timer.AutoReset = false;
@@ -22,7 +23,7 @@ namespace Net2SrvBase
             return timer;
         }
 
-        public void a(Timer timer)
+        public void Cancel(Timer timer)
         {
             timer.Stop();
             timer.Dispose();

@@ -479,7 +479,7 @@ namespace App.Notifications
             {
                 if(_reconnectTimer!=null)
                 {
-                    m_scheduler.a(_reconnectTimer);
+                    m_scheduler.Cancel(_reconnectTimer);
                     _reconnectTimer = null;
                 }
             }
@@ -493,7 +493,7 @@ namespace App.Notifications
             lock (_reconnectLock)
             {
                 StopReconnectTimer();
-                _reconnectTimer = m_scheduler.a(5000d, new SchedulerCallback(this.OnReconnectTimer), null);
+                _reconnectTimer = m_scheduler.Schedule(5000d, new SchedulerCallback(this.OnReconnectTimer), null);
             }
         }
 
