@@ -717,10 +717,10 @@ namespace App.Notifications
                     // and cleared on this import so the write does not collide.
                     if (PINsAndSyncStatuses.ContainsKey(customCardNumber))
                     {
-                        if (PINsAndSyncStatuses[customCardNumber].A() != usr.UserID)
+                        if (PINsAndSyncStatuses[customCardNumber].GetUserId() != usr.UserID)
                         {
-                            string existingUser = PINsAndSyncStatuses[customCardNumber].a();
-                            int existingUserID = PINsAndSyncStatuses[customCardNumber].A();
+                            string existingUser = PINsAndSyncStatuses[customCardNumber].GetName();
+                            int existingUserID = PINsAndSyncStatuses[customCardNumber].GetUserId();
                             // Non-positive IDs are temporary owners created in this run, so there
                             // is no database user to reset.
                             if (existingUserID > 0)
@@ -758,10 +758,10 @@ namespace App.Notifications
             {
                 if (PINsAndSyncStatuses.ContainsKey(customCardNumber))
                 {
-                    if (usr.UserID != PINsAndSyncStatuses[customCardNumber].A())
+                    if (usr.UserID != PINsAndSyncStatuses[customCardNumber].GetUserId())
                     {
-                        string existingUser = PINsAndSyncStatuses[customCardNumber].a();
-                        int existingUserID = PINsAndSyncStatuses[customCardNumber].A();
+                        string existingUser = PINsAndSyncStatuses[customCardNumber].GetName();
+                        int existingUserID = PINsAndSyncStatuses[customCardNumber].GetUserId();
                         if (existingUserID > 0)
                         {
                             ResetPin(existingUserID);

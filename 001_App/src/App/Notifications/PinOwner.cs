@@ -1,7 +1,7 @@
 namespace App.Notifications
 {
     /// <summary>
-    /// The user holding a PIN: A() is the user ID, a() the name.
+    /// The user holding a PIN: GetUserId() is the user ID, GetName() the name.
     /// </summary>
     public class PinOwner
     {
@@ -14,12 +14,12 @@ namespace App.Notifications
             _name = name;
         }
 
-        public int A()
+        public int GetUserId()
         {
             return _userId;
         }
 
-        public string a()
+        public string GetName()
         {
             return _name;
         }
