@@ -113,7 +113,7 @@ public class ManagerPageTests
         settings.Save();
 
         // Hr keeps its CSV name; Sales, a server department already, maps to itself.
-        Assert.Equal(new[] { "Research and Development East Wing|Operations", "Sales|Sales" }, new ServerSettings().UserFieldColumnIndexes);
+        Assert.Equal(new[] { "Research and Development East Wing|Operations", "Sales|Sales" }, new ServerSettings().DepartmentTranslationList);
     }
 
     [Fact]
@@ -133,7 +133,7 @@ public class ManagerPageTests
         settings.Save();
 
         // Staff, left unpicked, keeps its CSV name in the service.
-        Assert.Equal(new[] { LongName + "|Lab", "Guest|Working hours" }, new ServerSettings().CardTypeColumnIndexes);
+        Assert.Equal(new[] { LongName + "|Lab", "Guest|Working hours" }, new ServerSettings().AccessLevelTranslationList);
     }
 
     [Fact]
@@ -168,7 +168,7 @@ public class ManagerPageTests
         page.WriteSettings();
         settings.Save();
 
-        Assert.Equal(new[] { LongName + "|Lab~All hours~Working hours", "Guest|Working hours" }, new ServerSettings().CardTypeColumnIndexes);
+        Assert.Equal(new[] { LongName + "|Lab~All hours~Working hours", "Guest|Working hours" }, new ServerSettings().AccessLevelTranslationList);
     }
 
     [Fact]
@@ -236,16 +236,16 @@ public class ManagerPageTests
 
         var service = new ServerSettings();
         Assert.Equal(Severity.Warning, service.DisabledUsersAction);
-        Assert.Equal("Barred", service.DefaultAccessLevelText);
+        Assert.Equal("Barred", service.BarredDisabledUsersDepartment);
         Assert.Equal(ToggleState.Enabled, service.RemovedUsersAction);
-        Assert.Equal("Stores", service.DefaultDepartmentText);
+        Assert.Equal("Stores", service.BarredRemovedUsersDepartment);
         // Temporary access and access levels set once exclude each other.
-        Assert.True(service.ConfirmUserRemoval);
-        Assert.False(service.SendWarningReportFlag);
-        Assert.True(service.EnableRemoteUsers);
-        Assert.True(service.SkipHeaderRow);
-        Assert.False(service.SendMailOnChange);
-        Assert.Equal(25, service.KeyColumnIndex);
+        Assert.True(service.IgnoreTempAccessLevels);
+        Assert.False(service.IgnoreAccessLevels);
+        Assert.True(service.AllowLicencePlateSharing);
+        Assert.True(service.AlarmUserDefault);
+        Assert.False(service.AntiPassbackUserDefault);
+        Assert.Equal(25, service.MaxUsersToRemove);
         Assert.Equal("Sales", service.DepartmentDefaultName);
         Assert.Equal("All hours", service.AccessLevelDefaultName);
     }
@@ -297,10 +297,10 @@ public class ManagerPageTests
         Assert.Equal("a@localhost;b@localhost", mailer.k());
         Assert.Equal("secret", mailer.o());
         var service = new ServerSettings();
-        Assert.False(service.UseHashCheck);
-        Assert.True(service.CheckForChanges);
-        Assert.True(service.RunOnStartup);
-        Assert.Equal(7, service.MaxRowsPerBatch);
+        Assert.False(service.SendWarningReport);
+        Assert.True(service.SendErrorReport);
+        Assert.True(service.SendActivityReport);
+        Assert.Equal(7, service.MailReportHour);
     }
 
     [Fact]

@@ -160,7 +160,7 @@ public class ManagerStartTests
             Assert.True(((Control)panel).Visible);
             Assert.Equal("Lvl|Day shift", string.Join(";", rows.Select(r => r.Caption + "|" + r.SelectedValue)));
             manager.Form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
-            Assert.Equal(new[] { "Lvl|Day shift" }, new App.Notifications.ServerSettings().CardTypeColumnIndexes);
+            Assert.Equal(new[] { "Lvl|Day shift" }, new App.Notifications.ServerSettings().AccessLevelTranslationList);
 
             // Back on the column page the level column moves to Extra, and the mapping page lists its values.
             for (int page = 0; page < 3; page++)

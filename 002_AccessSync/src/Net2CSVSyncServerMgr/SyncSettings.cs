@@ -10,8 +10,8 @@ namespace Net2CSVSyncServerMgr
     /// <summary>
     /// The manager's view of the service's settings. Each getter/setter pair goes through the
     /// ServerSettings property whose key the service reads for that value (SyncLogic,
-    /// CsvUserSyncer), so manager and service share one store and one set of keys; the property
-    /// names there do not always tell the role.
+    /// CsvUserSyncer), so manager and service share one store and one set of keys; each property
+    /// there is named after the key it reads.
     /// </summary>
     public class SyncSettings : ServerSettings
     {
@@ -20,22 +20,22 @@ namespace Net2CSVSyncServerMgr
         private static string Shown(string value) => value == NotSetText ? "" : value;
 
         #region CSV source
-        public bool getIsFileOnNetwork() => SendActivityReportFlag;
-        public void setIsFileOnNetwork(bool value) => SendActivityReportFlag = value;
-        public string getNetworkFilePath() => Shown(DepartmentFieldName);
-        public void setNetworkFilePath(string value) => DepartmentFieldName = value;
-        public string getFileName() => Shown(ServiceUserName);
-        public void setFileName(string value) => ServiceUserName = value;
-        public string getCsvUserName() => Shown(AccessLevelFieldName);
-        public void setCsvUserName(string value) => AccessLevelFieldName = value;
-        public string getCsvPassword() => Shown(EncodedAccessLevelTable);
-        public void setCsvPassword(string value) => EncodedAccessLevelTable = value;
-        public string getNetworkFileDomain() => Shown(CardTypeFieldName);
-        public void setNetworkFileDomain(string value) => CardTypeFieldName = value;
-        public int getSyncIntervalSec() => MailIntervalMinutes;
-        public void setSyncIntervalSec(int value) => MailIntervalMinutes = value;
-        public bool getHasHeaderLine() => NotifyOnError;
-        public void setHasHeaderLine(bool value) => NotifyOnError = value;
+        public bool getIsFileOnNetwork() => UseRemoteFolder;
+        public void setIsFileOnNetwork(bool value) => UseRemoteFolder = value;
+        public string getNetworkFilePath() => Shown(RemoteCsvFolder);
+        public void setNetworkFilePath(string value) => RemoteCsvFolder = value;
+        public string getFileName() => Shown(LocalCsvFolder);
+        public void setFileName(string value) => LocalCsvFolder = value;
+        public string getCsvUserName() => Shown(RemoteUserName);
+        public void setCsvUserName(string value) => RemoteUserName = value;
+        public string getCsvPassword() => Shown(RemoteUserPassword);
+        public void setCsvPassword(string value) => RemoteUserPassword = value;
+        public string getNetworkFileDomain() => Shown(RemoteDomain);
+        public void setNetworkFileDomain(string value) => RemoteDomain = value;
+        public int getSyncIntervalSec() => CheckCsvFileInterval;
+        public void setSyncIntervalSec(int value) => CheckCsvFileInterval = value;
+        public bool getHasHeaderLine() => CsvHasHeaderLine;
+        public void setHasHeaderLine(bool value) => CsvHasHeaderLine = value;
         // (char)0, no comment lines, cannot be written to the settings file; a space stands for it,
         // as no line starts with a space once trimmed.
         public char getCommentChar() => CommentCharacter == ' ' ? '\0' : CommentCharacter;
@@ -47,45 +47,45 @@ namespace Net2CSVSyncServerMgr
         #endregion
 
         #region CSV columns by name (file with a header line)
-        public List<string> getKeyColName() => AccessLevelTranslationList;
-        public void setKeyColName(List<string> value) => AccessLevelTranslationList = value;
-        public List<string> getCardColName() => UserFieldColumnNames;
-        public void setCardColName(List<string> value) => UserFieldColumnNames = value;
-        public List<string> getFieldNameCsvColNameRelation() => CardTypeColumnNames;
-        public void setFiledNameCsvColNameRelation(List<string> value) => CardTypeColumnNames = value;
-        public string getDeptColNameInCsv() => Shown(LocalCsvFolderPath);
-        public void setDeptColumnName(string value) => LocalCsvFolderPath = value;
-        public string getAccLevColNameInCsv() => Shown(RemoteCsvFolderPath);
-        public void setAccLevelColumnName(string value) => RemoteCsvFolderPath = value;
-        public string getCsvFilePath() => Shown(UserFieldPrefix);
-        public void setCsvExampleFile(string value) => UserFieldPrefix = value;
+        public List<string> getKeyColName() => KeyColumnNames;
+        public void setKeyColName(List<string> value) => KeyColumnNames = value;
+        public List<string> getCardColName() => CardTypeColumnNames;
+        public void setCardColName(List<string> value) => CardTypeColumnNames = value;
+        public List<string> getFieldNameCsvColNameRelation() => UserFieldColumnNames;
+        public void setFiledNameCsvColNameRelation(List<string> value) => UserFieldColumnNames = value;
+        public string getDeptColNameInCsv() => Shown(DepartmentColumnName);
+        public void setDeptColumnName(string value) => DepartmentColumnName = value;
+        public string getAccLevColNameInCsv() => Shown(AccessLevelColumnName);
+        public void setAccLevelColumnName(string value) => AccessLevelColumnName = value;
+        public string getCsvFilePath() => Shown(LastExampleCsvFileWithHeader);
+        public void setCsvExampleFile(string value) => LastExampleCsvFileWithHeader = value;
         #endregion
 
         #region CSV columns by index (file without a header line)
-        public List<string> getKeyCols() => DepartmentTranslationList;
-        public void setKeyCols(List<string> value) => DepartmentTranslationList = value;
-        public List<string> getCardCols() => KeyColumnIndexes;
-        public void setCardCols(List<string> value) => KeyColumnIndexes = value;
-        public List<string> getFieldNameCsvColIdxRelation() => KeyColumnNames;
-        public void setFieldAndCsvColIdxRelation(List<string> value) => KeyColumnNames = value;
-        public int getDeptColIdxInCsv() => DefaultAccessLevelIndex;
-        public void setDeptColIdxInCsv(int value) => DefaultAccessLevelIndex = value;
-        public int getAccLevColIdxInCsv() => DefaultDepartmentIndex;
-        public void setAccLevColIdxInCsv(int value) => DefaultDepartmentIndex = value;
-        public int getNumCsvColumns() => MailReportHourOfDay;
-        public void setNumCsvColumns(int value) => MailReportHourOfDay = value;
-        public string getCsvFilePathNoHeader() => Shown(KeyFieldPrefix);
-        public void setCsvExampleFileNoHeader(string value) => KeyFieldPrefix = value;
+        public List<string> getKeyCols() => KeyColumnIndexes;
+        public void setKeyCols(List<string> value) => KeyColumnIndexes = value;
+        public List<string> getCardCols() => CardTypeColumnIndexes;
+        public void setCardCols(List<string> value) => CardTypeColumnIndexes = value;
+        public List<string> getFieldNameCsvColIdxRelation() => UserFieldColumnIndexes;
+        public void setFieldAndCsvColIdxRelation(List<string> value) => UserFieldColumnIndexes = value;
+        public int getDeptColIdxInCsv() => DepartmentColumnIndex;
+        public void setDeptColIdxInCsv(int value) => DepartmentColumnIndex = value;
+        public int getAccLevColIdxInCsv() => AccessLevelColumnIndex;
+        public void setAccLevColIdxInCsv(int value) => AccessLevelColumnIndex = value;
+        public int getNumCsvColumns() => NumCsvColumnsDefined;
+        public void setNumCsvColumns(int value) => NumCsvColumnsDefined = value;
+        public string getCsvFilePathNoHeader() => Shown(LastExampleCsvFileNoHeader);
+        public void setCsvExampleFileNoHeader(string value) => LastExampleCsvFileNoHeader = value;
         #endregion
 
         #region Department and access level maps ("csv|dep", "csv|al1~al2")
-        public List<string> getCsvDep2Net2DepRelation() => UserFieldColumnIndexes;
-        public void setCsvDep2Net2DepRelation(List<string> value) => UserFieldColumnIndexes = value;
+        public List<string> getCsvDep2Net2DepRelation() => DepartmentTranslationList;
+        public void setCsvDep2Net2DepRelation(List<string> value) => DepartmentTranslationList = value;
 
         public List<string> CsvNet2CorrespondingAccessLevel
         {
-            get => CardTypeColumnIndexes;
-            set => CardTypeColumnIndexes = value;
+            get => AccessLevelTranslationList;
+            set => AccessLevelTranslationList = value;
         }
 
         public List<string> aV() => CsvNet2CorrespondingAccessLevel;
@@ -96,42 +96,42 @@ namespace Net2CSVSyncServerMgr
         // Disabled users: the service's Error mode updates them as usual, Info deletes them and
         // Warning bars them; each setter that is given true clears the other two.
         public bool ad() => DisabledUsersAction == Severity.Error;
-        public void g(bool ignore) => DisabledUsersBarred = ignore;
+        public void g(bool ignore) => IgnoreDisabledUsers = ignore;
         public bool aG() => DisabledUsersAction == Severity.Info;
-        public void I(bool purge) => BarRemovedUsersFlag = purge;
+        public void I(bool purge) => DeleteDisabledUsers = purge;
         public bool aC() => DisabledUsersAction == Severity.Warning;
-        public void G(bool bar) => SkipDisabledUsers = bar;
-        public string aF() => DefaultAccessLevelText;
-        public void Q(string department) => DefaultAccessLevelText = department;
+        public void G(bool bar) => BarDisabledUsers = bar;
+        public string aF() => BarredDisabledUsersDepartment;
+        public void Q(string department) => BarredDisabledUsersDepartment = department;
 
         // Users no longer in the CSV: deleted, or moved into a department.
-        public bool aE() => !DeleteRemovedUsersFlag;
-        public void H(bool remove) => AllowRemovedUserBar = remove;
-        public bool ae() => DeleteRemovedUsersFlag;
-        public void h(bool bar) => DeleteRemovedUsersFlag = bar;
-        public string af() => DefaultDepartmentText;
-        public void q(string department) => DefaultDepartmentText = department;
+        public bool aE() => !BarRemovedUsers;
+        public void H(bool remove) => DeleteRemovedUsers = remove;
+        public bool ae() => BarRemovedUsers;
+        public void h(bool bar) => BarRemovedUsers = bar;
+        public string af() => BarredRemovedUsersDepartment;
+        public void q(string department) => BarredRemovedUsersDepartment = department;
 
-        public bool ar() => SendWarningReportFlag;
-        public void k(bool syncOnce) => SendWarningReportFlag = syncOnce;
-        public bool aR() => IgnoreTempAccess;
-        public void K(bool ignoreDepartment) => IgnoreTempAccess = ignoreDepartment;
-        public bool ab() => ConfirmUserRemoval;
-        public void f(bool allowTempAccess) => ConfirmUserRemoval = allowTempAccess;
-        public bool aB() => EnableRemoteUsers;
-        public void F(bool shareLicencePlates) => EnableRemoteUsers = shareLicencePlates;
-        public int aH() => KeyColumnIndex;
-        public void F(int maxUsersToRemove) => KeyColumnIndex = maxUsersToRemove;
+        public bool ar() => IgnoreAccessLevels;
+        public void k(bool syncOnce) => IgnoreAccessLevels = syncOnce;
+        public bool aR() => IgnoreDepartments;
+        public void K(bool ignoreDepartment) => IgnoreDepartments = ignoreDepartment;
+        public bool ab() => IgnoreTempAccessLevels;
+        public void f(bool allowTempAccess) => IgnoreTempAccessLevels = allowTempAccess;
+        public bool aB() => AllowLicencePlateSharing;
+        public void F(bool shareLicencePlates) => AllowLicencePlateSharing = shareLicencePlates;
+        public int aH() => MaxUsersToRemove;
+        public void F(int maxUsersToRemove) => MaxUsersToRemove = maxUsersToRemove;
         public string aa() => Shown(DepartmentDefaultName);
         public void p(string department) => DepartmentDefaultName = department;
         public string aA() => Shown(AccessLevelDefaultName);
         public void P(string accessLevel) => AccessLevelDefaultName = accessLevel;
 
         // Defaults for new users' alarm and anti-passback flags.
-        public bool Z() => SkipHeaderRow;
-        public void E(bool alarmUser) => SkipHeaderRow = alarmUser;
-        public bool z() => SendMailOnChange;
-        public void e(bool antiPassbackUser) => SendMailOnChange = antiPassbackUser;
+        public bool Z() => AlarmUserDefault;
+        public void E(bool alarmUser) => AlarmUserDefault = alarmUser;
+        public bool z() => AntiPassbackUserDefault;
+        public void e(bool antiPassbackUser) => AntiPassbackUserDefault = antiPassbackUser;
         #endregion
 
         #region Licence

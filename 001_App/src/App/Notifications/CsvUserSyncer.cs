@@ -117,15 +117,15 @@ namespace App.Notifications
 
             // Taken as the maximum number of users that may be removed in one run; -1 disables the
             // limit.
-            autoAddMaxAllowedDelete = settings.KeyColumnIndex;
+            autoAddMaxAllowedDelete = settings.MaxUsersToRemove;
 
-            ignorePinError = settings.ConfirmUserRemoval;
+            ignorePinError = settings.IgnoreTempAccessLevels;
 
             removedUsersAction = settings.RemovedUsersAction;
 
             disabledUsersAction = settings.DisabledUsersAction;
 
-            keepCustomCardOwners = settings.EnableRemoteUsers;
+            keepCustomCardOwners = settings.AllowLicencePlateSharing;
 
             LoadCardTypeSettings(settings);
 
@@ -133,7 +133,7 @@ namespace App.Notifications
             // stores -1, which CheckAndUpdatedNewlyAddedUser would then assign.
             if (disabledUsersAction == Severity.Warning)
             {
-                newDefaultDeptName = settings.DefaultAccessLevelText;
+                newDefaultDeptName = settings.BarredDisabledUsersDepartment;
                 newDefaultDeptID = dest.ResolveDepartmentId(newDefaultDeptName);
             }
             else
@@ -145,7 +145,7 @@ namespace App.Notifications
             // is enabled; -1 otherwise.
             if (removedUsersAction == ToggleState.Enabled)
             {
-                newCreatedDepartmentName = settings.DefaultDepartmentText;
+                newCreatedDepartmentName = settings.BarredRemovedUsersDepartment;
                 newCreateDepartmentID = dest.ResolveDepartmentId(newCreatedDepartmentName);
             }
             else
@@ -194,16 +194,16 @@ namespace App.Notifications
             }
 
             CustomCardNumField = UF.GetUserFieldPropertyByFieldName(settings.MarkerField) as StrUFP;
-            KeyField = UF.GetUserFieldPropertyByFieldName(settings.ExampleCsvFileName) as StrUFP;
+            KeyField = UF.GetUserFieldPropertyByFieldName(settings.KeyFieldName) as StrUFP;
             // Static assignment shared by every CsvNet2User, so the last constructed syncer sets
             // the key field for all instances.
             CsvNet2User.Net2KeyField = this.KeyField;
 
             mergeAccessLevels = settings.F() == ListItemType.Merged;
-            doNotChangeAccessLevel = settings.SendWarningReportFlag;
-            doNotChangeCardHolderDetails = settings.IgnoreTempAccess;
-            alarmUserDefault = settings.SkipHeaderRow;
-            antiPassbackUserDefault = settings.SendMailOnChange;
+            doNotChangeAccessLevel = settings.IgnoreAccessLevels;
+            doNotChangeCardHolderDetails = settings.IgnoreDepartments;
+            alarmUserDefault = settings.AlarmUserDefault;
+            antiPassbackUserDefault = settings.AntiPassbackUserDefault;
 
             AccessLevelSource resolverSource = new AccessLevelSource(defaults);
             AccessLevelSource.MergedNamePrefix = StringTable.GetString197();
@@ -216,7 +216,7 @@ namespace App.Notifications
             // Each setting is expected to hold six comma-separated parts; anything else is
             // ignored. The second part decides whether custom or standard cards are imported, and
             // both flags can end up true.
-            foreach (string columnSetting in settings.NotifyOnError ? settings.UserFieldColumnNames : settings.KeyColumnIndexes)
+            foreach (string columnSetting in settings.CsvHasHeaderLine ? settings.CardTypeColumnNames : settings.CardTypeColumnIndexes)
             {
                 string[] parts = columnSetting.Split(',');
                 if (parts.Length == 6)

@@ -139,7 +139,7 @@ namespace App.Notifications {
 		/// bool.Parse rejects both give the default, so a bad setting is never reported to the
 		/// caller.
 		/// </summary>
-		public bool RunOnStartup {
+		public bool SendActivityReport {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString271() ) );
@@ -155,7 +155,7 @@ namespace App.Notifications {
 
 
 
-		public bool CheckForChanges {
+		public bool SendErrorReport {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString272() ) );
@@ -175,7 +175,7 @@ namespace App.Notifications {
 		/// Defaults to true when no valid value is stored. No named constant is used for this
 		/// default.
 		/// </summary>
-		public bool UseHashCheck {
+		public bool SendWarningReport {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString273() ) );
@@ -195,7 +195,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Defaults to true when no valid value is stored.
 		/// </summary>
-		public bool LogAllChanges {
+		public bool MailOnAnyModification {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString274() ) );
@@ -215,7 +215,7 @@ namespace App.Notifications {
 		/// Falls back to DefaultMaxRowsPerBatch (20) when the stored text is missing or not an
 		/// integer. No range check is made, so zero or negative values are returned as stored.
 		/// </summary>
-		public int MaxRowsPerBatch {
+		public int MailReportHour {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString275() ) );
@@ -235,7 +235,7 @@ namespace App.Notifications {
 		/// Falls back to DefaultConnectionTimeout (30) on a missing or non-integer value. The unit
 		/// is not fixed here.
 		/// </summary>
-		public int ConnectionTimeout {
+		public int MailReportMinute {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString276() ) );
@@ -251,7 +251,7 @@ namespace App.Notifications {
 
 
 
-		public bool SkipHeaderRow {
+		public bool AlarmUserDefault {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString277() ) );
@@ -267,7 +267,7 @@ namespace App.Notifications {
 
 
 
-		public bool SendMailOnChange {
+		public bool AntiPassbackUserDefault {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString278() ) );
@@ -329,7 +329,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Defaults to false when no valid value is stored.
 		/// </summary>
-		public bool EnableRemoteUsers {
+		public bool AllowLicencePlateSharing {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString281() ) );
@@ -345,7 +345,7 @@ namespace App.Notifications {
 
 
 
-		public bool ConfirmUserRemoval {
+		public bool IgnoreTempAccessLevels {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString282() ) );
@@ -362,21 +362,21 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// When no valid value is stored, this defaults to the opposite of BarRemovedUsersFlag, so
+		/// When no valid value is stored, this defaults to the opposite of DeleteDisabledUsers, so
 		/// the default depends on another setting rather than on a constant.
 		/// </summary>
-		public bool SkipDisabledUsers {
+		public bool BarDisabledUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString283() ) );
 				} catch {
-					return !BarRemovedUsersFlag;
+					return !DeleteDisabledUsers;
 				}
 			}
 			set {
 				SetSetting( StringTable.GetString283(), value.ToString() );
-				// Setting true also writes a fixed value to the keys read by BarRemovedUsersFlag
-				// and DisabledUsersBarred. Choosing one handling of disabled users therefore
+				// Setting true also writes a fixed value to the keys read by DeleteDisabledUsers
+				// and IgnoreDisabledUsers. Choosing one handling of disabled users therefore
 				// rewrites the other two options. Setting false leaves them untouched.
 				if( value ) {
 					SetSetting( StringTable.GetString284(), StringTable.GetString285() );
@@ -390,26 +390,26 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Reports Enabled only when DeleteRemovedUsersFlag is true and Disabled for every other
+		/// Reports Enabled only when BarRemovedUsers is true and Disabled for every other
 		/// stored state.
 		/// </summary>
 		public ToggleState RemovedUsersAction {
 			get {
-				if( DeleteRemovedUsersFlag ) {
+				if( BarRemovedUsers ) {
 					return ToggleState.Enabled;
 				}
 				return ToggleState.Disabled;
 			}
 			set {
-				// Disabled is applied through AllowRemovedUserBar, whose setter also rewrites the
-				// delete key. Enabled is applied through DeleteRemovedUsersFlag, whose setter also
-				// rewrites the bar key. Other ToggleState values change nothing.
+				// Disabled is applied through DeleteRemovedUsers, whose setter also rewrites the
+				// bar key. Enabled is applied through BarRemovedUsers, whose setter also
+				// rewrites the delete key. Other ToggleState values change nothing.
 				switch( value ) {
 					case ToggleState.Disabled:
-						AllowRemovedUserBar = true;
+						DeleteRemovedUsers = true;
 						break;
 					case ToggleState.Enabled:
-						DeleteRemovedUsersFlag = true;
+						BarRemovedUsers = true;
 						break;
 				}
 			}
@@ -420,15 +420,15 @@ namespace App.Notifications {
 
 		/// <summary>
 		/// Maps the three disabled-user options onto one Severity value. The checks run in a fixed
-		/// order: SkipDisabledUsers is tested first and wins over DisabledUsersBarred, and Info is
+		/// order: BarDisabledUsers is tested first and wins over IgnoreDisabledUsers, and Info is
 		/// returned only when neither of them is true.
 		/// </summary>
 		public Severity DisabledUsersAction {
 			get {
-				if( SkipDisabledUsers ) {
+				if( BarDisabledUsers ) {
 					return Severity.Warning;
 				}
-				if( DisabledUsersBarred ) {
+				if( IgnoreDisabledUsers ) {
 					return Severity.Error;
 				}
 				return Severity.Info;
@@ -439,13 +439,13 @@ namespace App.Notifications {
 				// before. Severity values other than the three listed are ignored.
 				switch( value ) {
 					case Severity.Info:
-						BarRemovedUsersFlag = true;
+						DeleteDisabledUsers = true;
 						break;
 					case Severity.Warning:
-						SkipDisabledUsers = true;
+						BarDisabledUsers = true;
 						break;
 					case Severity.Error:
-						DisabledUsersBarred = true;
+						IgnoreDisabledUsers = true;
 						break;
 				}
 			}
@@ -454,7 +454,7 @@ namespace App.Notifications {
 
 
 
-		public bool DisabledUsersBarred {
+		public bool IgnoreDisabledUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString286() ) );
@@ -475,7 +475,7 @@ namespace App.Notifications {
 
 
 
-		public bool AllowRemovedUserBar {
+		public bool DeleteRemovedUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString287() ) );
@@ -486,7 +486,7 @@ namespace App.Notifications {
 			set {
 				SetSetting( StringTable.GetString287(), value.ToString() );
 				// Writing true also writes a fixed value to the key read by
-				// DeleteRemovedUsersFlag, so the two removed-user options are set together.
+				// BarRemovedUsers, so the two removed-user options are set together.
 				if( value ) {
 					SetSetting( StringTable.GetString288(), StringTable.GetString285() );
 				}
@@ -496,7 +496,7 @@ namespace App.Notifications {
 
 
 
-		public bool DeleteRemovedUsersFlag {
+		public bool BarRemovedUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString288() ) );
@@ -506,7 +506,7 @@ namespace App.Notifications {
 			}
 			set {
 				SetSetting( StringTable.GetString288(), value.ToString() );
-				// Writing true also writes a fixed value to the key read by AllowRemovedUserBar.
+				// Writing true also writes a fixed value to the key read by DeleteRemovedUsers.
 				// This mirrors that property's setter.
 				if( value ) {
 					SetSetting( StringTable.GetString287(), StringTable.GetString285() );
@@ -518,7 +518,7 @@ namespace App.Notifications {
 
 
 
-		public string DefaultAccessLevelText {
+		public string BarredDisabledUsersDepartment {
 			get {
 				try {
 					return GetSetting( StringTable.GetString289() );
@@ -533,7 +533,7 @@ namespace App.Notifications {
 
 
 
-		public string DefaultDepartmentText {
+		public string BarredRemovedUsersDepartment {
 			get {
 				try {
 					return GetSetting( StringTable.GetString291() );
@@ -549,7 +549,7 @@ namespace App.Notifications {
 
 
 
-		public bool BarRemovedUsersFlag {
+		public bool DeleteDisabledUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString284() ) );
@@ -559,8 +559,8 @@ namespace App.Notifications {
 			}
 			set {
 				SetSetting( StringTable.GetString284(), value.ToString() );
-				// Writing true also writes a fixed value to the keys read by SkipDisabledUsers and
-				// DisabledUsersBarred.
+				// Writing true also writes a fixed value to the keys read by BarDisabledUsers and
+				// IgnoreDisabledUsers.
 				if( value ) {
 					SetSetting( StringTable.GetString283(), StringTable.GetString285() );
 					SetSetting( StringTable.GetString286(), StringTable.GetString285() );
@@ -574,7 +574,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Falls back to DefaultMailIntervalMinutes (60) when nothing valid is stored.
 		/// </summary>
-		public int MailIntervalMinutes {
+		public int CheckCsvFileInterval {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString292() ) );
@@ -593,7 +593,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// The default of -1 is returned when no valid index is stored.
 		/// </summary>
-		public int KeyColumnIndex {
+		public int MaxUsersToRemove {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString293() ) );
@@ -610,10 +610,9 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// The default of -1 is returned when no valid hour is stored. Values are not checked
-		/// against the 0–23 range.
+		/// The default of -1 is returned when no valid count is stored.
 		/// </summary>
-		public int MailReportHourOfDay {
+		public int NumCsvColumnsDefined {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString294() ) );
@@ -678,7 +677,7 @@ namespace App.Notifications {
 
 
 
-		public string UserFieldPrefix {
+		public string LastExampleCsvFileWithHeader {
 			get {
 				try {
 					return GetSetting( StringTable.GetString297() );
@@ -694,7 +693,7 @@ namespace App.Notifications {
 
 
 
-		public string KeyFieldPrefix {
+		public string LastExampleCsvFileNoHeader {
 			get {
 				try {
 					return GetSetting( StringTable.GetString298() );
@@ -710,7 +709,7 @@ namespace App.Notifications {
 
 
 
-		public string DepartmentFieldName {
+		public string RemoteCsvFolder {
 			get {
 				try {
 					return GetSetting( StringTable.GetString299() );
@@ -726,7 +725,7 @@ namespace App.Notifications {
 
 
 
-		public string ServiceUserName {
+		public string LocalCsvFolder {
 			get {
 				try {
 					return GetSetting( StringTable.GetString300() );
@@ -742,7 +741,7 @@ namespace App.Notifications {
 
 
 
-		public string AccessLevelFieldName {
+		public string RemoteUserName {
 			get {
 				try {
 					return GetSetting( StringTable.GetString301() );
@@ -758,7 +757,7 @@ namespace App.Notifications {
 
 
 
-		public string CardTypeFieldName {
+		public string RemoteDomain {
 			get {
 				try {
 					return GetSetting( StringTable.GetString302() );
@@ -775,11 +774,11 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// The table is held encoded in the store. The getter decodes it and the setter encodes it,
+		/// The password is held encoded in the store. The getter decodes it and the setter encodes it,
 		/// so callers only see plain text. A value that fails to decode falls back to the default
 		/// text.
 		/// </summary>
-		public string EncodedAccessLevelTable {
+		public string RemoteUserPassword {
 			get {
 				try {
 					return TextCodec.Decode( GetSetting( StringTable.GetString303() ) );
@@ -813,9 +812,9 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Falls back to its own default file name when the key cannot be read.
+		/// Falls back to its own default field name when the key cannot be read.
 		/// </summary>
-		public string ExampleCsvFileName {
+		public string KeyFieldName {
 			get {
 				try {
 					return GetSetting( StringTable.GetString306() );
@@ -831,7 +830,7 @@ namespace App.Notifications {
 
 
 
-		public string LocalCsvFolderPath {
+		public string DepartmentColumnName {
 			get {
 				try {
 					return GetSetting( StringTable.GetString308() );
@@ -850,7 +849,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Returns -1 when no valid index is stored.
 		/// </summary>
-		public int DefaultAccessLevelIndex {
+		public int DepartmentColumnIndex {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString309() ) );
@@ -866,7 +865,7 @@ namespace App.Notifications {
 
 
 
-		public string RemoteCsvFolderPath {
+		public string AccessLevelColumnName {
 			get {
 				try {
 					return GetSetting( StringTable.GetString310() );
@@ -885,7 +884,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Returns -1 when no valid index is stored.
 		/// </summary>
-		public int DefaultDepartmentIndex {
+		public int AccessLevelColumnIndex {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString311() ) );
@@ -901,7 +900,7 @@ namespace App.Notifications {
 
 
 
-		public bool NotifyOnError {
+		public bool CsvHasHeaderLine {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString312() ) );
@@ -917,7 +916,7 @@ namespace App.Notifications {
 
 
 
-		public bool SendActivityReportFlag {
+		public bool UseRemoteFolder {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString313() ) );
@@ -934,9 +933,9 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Defaults to true, so sharing is allowed unless it is explicitly turned off.
+		/// Defaults to true when no valid value is stored.
 		/// </summary>
-		public bool AllowLicenceSharing {
+		public bool CheckHashCodesOnly {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString314() ) );
@@ -952,7 +951,7 @@ namespace App.Notifications {
 
 
 
-		public bool IgnoreTempAccess {
+		public bool IgnoreDepartments {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString315() ) );
@@ -968,7 +967,7 @@ namespace App.Notifications {
 
 
 
-		public bool SendWarningReportFlag {
+		public bool IgnoreAccessLevels {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString316() ) );
@@ -1031,7 +1030,7 @@ namespace App.Notifications {
 		/// Each read builds a fresh list from the store, and assigning a list rewrites every entry
 		/// plus the end marker.
 		/// </summary>
-		public List<string> AccessLevelTranslationList {
+		public List<string> KeyColumnNames {
 			get {
 				return ReadList( StringTable.GetString317() );
 			}
@@ -1043,7 +1042,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> DepartmentTranslationList {
+		public List<string> KeyColumnIndexes {
 			get {
 				return ReadList( StringTable.GetString318() );
 			}
@@ -1055,7 +1054,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> KeyColumnNames {
+		public List<string> UserFieldColumnIndexes {
 			get {
 				return ReadList( StringTable.GetString319() );
 			}
@@ -1067,7 +1066,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> CardTypeColumnNames {
+		public List<string> UserFieldColumnNames {
 			get {
 				return ReadList( StringTable.GetString320() );
 			}
@@ -1079,7 +1078,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> UserFieldColumnNames {
+		public List<string> CardTypeColumnNames {
 			get {
 				return ReadList( StringTable.GetString321() );
 			}
@@ -1094,7 +1093,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Indexes are kept as text items, and no check is made that they parse as numbers.
 		/// </summary>
-		public List<string> KeyColumnIndexes {
+		public List<string> CardTypeColumnIndexes {
 			get {
 				return ReadList( StringTable.GetString322() );
 			}
@@ -1106,7 +1105,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> CardTypeColumnIndexes {
+		public List<string> AccessLevelTranslationList {
 			get {
 				return ReadList( StringTable.GetString323() );
 			}
@@ -1118,7 +1117,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> UserFieldColumnIndexes {
+		public List<string> DepartmentTranslationList {
 			get {
 				return ReadList( StringTable.GetString324() );
 			}

@@ -47,7 +47,7 @@ namespace App.Notifications
 
 
         /// <summary>
-        /// Builds the importer that locates columns by header name; used when NotifyOnError is set.
+        /// Builds the importer that locates columns by header name; used when CsvHasHeaderLine is set.
         /// </summary>
         private void CreateColumnImporter()
         {
@@ -55,20 +55,20 @@ namespace App.Notifications
             _importer = new CsvColumnSync();
 
             _importer.SetDelimiter(m_settings.CsvSeparator);
-            _importer.ImportAccessLevelRenames(m_settings.CardTypeColumnIndexes);
-            _importer.ImportFieldRenames(m_settings.UserFieldColumnIndexes);
+            _importer.ImportAccessLevelRenames(m_settings.AccessLevelTranslationList);
+            _importer.ImportFieldRenames(m_settings.DepartmentTranslationList);
             _importer.SetReaderDelimiter(m_settings.CommentCharacter);
 
-            (_importer as CsvColumnSync).SetUfpColumns(m_settings.CardTypeColumnNames);
-            (_importer as CsvColumnSync).ImportAccessLevelRenames(m_settings.UserFieldColumnNames);
-            (_importer as CsvColumnSync).LoadFieldRenames(m_settings.AccessLevelTranslationList);
-            (_importer as CsvColumnSync).SplitFields(m_settings.LocalCsvFolderPath);
-            (_importer as CsvColumnSync).SetSourceName(m_settings.RemoteCsvFolderPath);
+            (_importer as CsvColumnSync).SetUfpColumns(m_settings.UserFieldColumnNames);
+            (_importer as CsvColumnSync).ImportAccessLevelRenames(m_settings.CardTypeColumnNames);
+            (_importer as CsvColumnSync).LoadFieldRenames(m_settings.KeyColumnNames);
+            (_importer as CsvColumnSync).SplitFields(m_settings.DepartmentColumnName);
+            (_importer as CsvColumnSync).SetSourceName(m_settings.AccessLevelColumnName);
 
         }
 
         /// <summary>
-        /// Builds the importer that locates columns by fixed index; used when NotifyOnError is not
+        /// Builds the importer that locates columns by fixed index; used when CsvHasHeaderLine is not
         /// set.
         /// </summary>
         private void CreateIdImporter()
@@ -77,37 +77,37 @@ namespace App.Notifications
             _importer = new IdColumnSync();
 
             _importer.SetDelimiter(m_settings.CsvSeparator);
-            _importer.ImportAccessLevelRenames(m_settings.CardTypeColumnIndexes);
+            _importer.ImportAccessLevelRenames(m_settings.AccessLevelTranslationList);
 
-            _importer.ImportFieldRenames(m_settings.UserFieldColumnIndexes);
+            _importer.ImportFieldRenames(m_settings.DepartmentTranslationList);
             _importer.SetReaderDelimiter(m_settings.CommentCharacter);
 
-            (_importer as IdColumnSync).SetIdUfpMappings(m_settings.KeyColumnNames);
-            (_importer as IdColumnSync).ImportAccessLevelRenames(m_settings.KeyColumnIndexes);
-            (_importer as IdColumnSync).LoadFieldRenames(m_settings.DepartmentTranslationList);
-            (_importer as IdColumnSync).SetSecondaryIndex(m_settings.DefaultAccessLevelIndex);
-            (_importer as IdColumnSync).SetPrimaryIndex(m_settings.DefaultDepartmentIndex);
-            (_importer as IdColumnSync).SetIdColumn(m_settings.MailReportHourOfDay);
+            (_importer as IdColumnSync).SetIdUfpMappings(m_settings.UserFieldColumnIndexes);
+            (_importer as IdColumnSync).ImportAccessLevelRenames(m_settings.CardTypeColumnIndexes);
+            (_importer as IdColumnSync).LoadFieldRenames(m_settings.KeyColumnIndexes);
+            (_importer as IdColumnSync).SetSecondaryIndex(m_settings.DepartmentColumnIndex);
+            (_importer as IdColumnSync).SetPrimaryIndex(m_settings.AccessLevelColumnIndex);
+            (_importer as IdColumnSync).SetIdColumn(m_settings.NumCsvColumnsDefined);
         }
 
         /// <summary>
-        /// Picks the shared-folder watcher when SendActivityReportFlag is set, otherwise the plain
+        /// Picks the shared-folder watcher when UseRemoteFolder is set, otherwise the plain
         /// folder watcher; both feed the same two handlers.
         /// </summary>
         private void StartFileWatcher()
         {
-            if (m_settings.SendActivityReportFlag)
+            if (m_settings.UseRemoteFolder)
             {
                 _fileWatcher = new SharedFolderSync(
-                    m_settings.DepartmentFieldName,
-                    m_settings.AccessLevelFieldName,
-                    m_settings.EncodedAccessLevelTable,
-                    m_settings.CardTypeFieldName,
-                    m_settings.MailIntervalMinutes);
+                    m_settings.RemoteCsvFolder,
+                    m_settings.RemoteUserName,
+                    m_settings.RemoteUserPassword,
+                    m_settings.RemoteDomain,
+                    m_settings.CheckCsvFileInterval);
             }
             else
             {
-                _fileWatcher = new FolderWatcher(m_settings.ServiceUserName);
+                _fileWatcher = new FolderWatcher(m_settings.LocalCsvFolder);
             }
 
             // Handlers are subscribed before StartWatching, because the shared-folder watcher
@@ -133,15 +133,15 @@ namespace App.Notifications
         {
             _log.Info(StringTable.GetString121());
 
-            if (m_settings.SendActivityReportFlag)
+            if (m_settings.UseRemoteFolder)
             {
-                _log.Info( StringTable.GetString122()  + m_settings.DepartmentFieldName + StringTable.GetString123() + m_settings.CardTypeFieldName  + StringTable.GetString124() + string.Format(StringTable.GetString125(), m_settings.MailIntervalMinutes) + StringTable.GetString126() + m_settings.AccessLevelFieldName + StringTable.GetString127());
+                _log.Info( StringTable.GetString122()  + m_settings.RemoteCsvFolder + StringTable.GetString123() + m_settings.RemoteDomain  + StringTable.GetString124() + string.Format(StringTable.GetString125(), m_settings.CheckCsvFileInterval) + StringTable.GetString126() + m_settings.RemoteUserName + StringTable.GetString127());
             }
             else
             {
-                _log.Info(StringTable.GetString128()  + m_settings.ServiceUserName + StringTable.GetString129());
+                _log.Info(StringTable.GetString128()  + m_settings.LocalCsvFolder + StringTable.GetString129());
             }
-            if (m_settings.EnableRemoteUsers)
+            if (m_settings.AllowLicencePlateSharing)
             {
                 _log.Info(StringTable.GetString130());
             }
@@ -154,65 +154,65 @@ namespace App.Notifications
             bool update = false, create = false, delay = false;
 
 
-            if (m_settings.NotifyOnError)
+            if (m_settings.CsvHasHeaderLine)
             {
                 _log.Info(StringTable.GetString132());
-                foreach (string s in m_settings.AccessLevelTranslationList)
+                foreach (string s in m_settings.KeyColumnNames)
                 {
                     _log.Info(StringTable.GetString133() + s + StringTable.GetString4());
                 }
-                foreach (string s in m_settings.UserFieldColumnNames)
+                foreach (string s in m_settings.CardTypeColumnNames)
                 {
                     _log.Info(StringTable.GetString134() + s + StringTable.GetString4());
                     // delay records that at least one entry was listed; only the index-based
                     // branch reads it.
                     delay = true;
                 }
-                foreach (string s in m_settings.CardTypeColumnNames)
+                foreach (string s in m_settings.UserFieldColumnNames)
                 {
                     _log.Info(StringTable.GetString135() + s + StringTable.GetString4());
                 }
-                update = m_settings.RemoteCsvFolderPath != StringTable.GetString12();
-                create = m_settings.LocalCsvFolderPath != StringTable.GetString12();
+                update = m_settings.AccessLevelColumnName != StringTable.GetString12();
+                create = m_settings.DepartmentColumnName != StringTable.GetString12();
                 if (update)
                 {
-                    _log.Info(StringTable.GetString136() + m_settings.RemoteCsvFolderPath + StringTable.GetString4());
+                    _log.Info(StringTable.GetString136() + m_settings.AccessLevelColumnName + StringTable.GetString4());
                 }
                 if (create)
                 {
-                    _log.Info(StringTable.GetString137() + m_settings.LocalCsvFolderPath + StringTable.GetString4());
+                    _log.Info(StringTable.GetString137() + m_settings.DepartmentColumnName + StringTable.GetString4());
                 }
             }
             else
             {
-                _log.Info(string.Format(StringTable.GetString138(), m_settings.MailReportHourOfDay));
+                _log.Info(string.Format(StringTable.GetString138(), m_settings.NumCsvColumnsDefined));
 
-                foreach (string s in m_settings.DepartmentTranslationList)
+                foreach (string s in m_settings.KeyColumnIndexes)
                 {
                     _log.Info(StringTable.GetString133() + s + StringTable.GetString4());
                 }
 
-                foreach (string s in m_settings.KeyColumnIndexes)
+                foreach (string s in m_settings.CardTypeColumnIndexes)
                 {
                     _log.Info(StringTable.GetString134() + s + StringTable.GetString4());
                     delay = true;
                 }
 
-                foreach (string s in m_settings.KeyColumnNames)
+                foreach (string s in m_settings.UserFieldColumnIndexes)
                 {
                     _log.Info(StringTable.GetString135() + s + StringTable.GetString4());
                 }
 
-                update = m_settings.DefaultDepartmentIndex >= 0;
-                create = m_settings.DefaultAccessLevelIndex >= 0;
+                update = m_settings.AccessLevelColumnIndex >= 0;
+                create = m_settings.DepartmentColumnIndex >= 0;
 
                 if (create)
                 {
-                    _log.Info(string.Format(StringTable.GetString139(), m_settings.DefaultAccessLevelIndex));
+                    _log.Info(string.Format(StringTable.GetString139(), m_settings.DepartmentColumnIndex));
                 }
                 if (update)
                 {
-                    _log.Info(string.Format(StringTable.GetString140(), m_settings.DefaultDepartmentIndex));
+                    _log.Info(string.Format(StringTable.GetString140(), m_settings.AccessLevelColumnIndex));
                 }
 
                 if(!delay)
@@ -229,14 +229,14 @@ namespace App.Notifications
                     break;
 
                 case ToggleState.Enabled:
-                    _log.Info(StringTable.GetString142() + m_settings.DefaultDepartmentText);
+                    _log.Info(StringTable.GetString142() + m_settings.BarredRemovedUsersDepartment);
                     break;
             }
 
             switch (m_settings.DisabledUsersAction)
             {
                 case Severity.Warning:
-                    _log.Info(StringTable.GetString144() + m_settings.DefaultAccessLevelText);
+                    _log.Info(StringTable.GetString144() + m_settings.BarredDisabledUsersDepartment);
                     break;
 
                 case Severity.Info:
@@ -253,11 +253,11 @@ namespace App.Notifications
             // index is 0 or more (index mode).
             if (update)
             {
-                if (m_settings.CardTypeColumnIndexes.Count > 0)
+                if (m_settings.AccessLevelTranslationList.Count > 0)
                 {
                     _log.Info(StringTable.GetString147());
 
-                    foreach (string s in m_settings.CardTypeColumnIndexes)
+                    foreach (string s in m_settings.AccessLevelTranslationList)
                     {
                         _log.Info( s ?? StringTable.GetString12());
                     }
@@ -282,12 +282,12 @@ namespace App.Notifications
                 }
             }
 
-            if(m_settings.SendWarningReportFlag)
+            if(m_settings.IgnoreAccessLevels)
             {
                 _log.Info(StringTable.GetString153());
             }
 
-            if (m_settings.ConfirmUserRemoval)
+            if (m_settings.IgnoreTempAccessLevels)
             {
                 _log.Info(StringTable.GetString154());
             }
@@ -296,11 +296,11 @@ namespace App.Notifications
             // index.
             if (create)
             {
-                if (m_settings.UserFieldColumnIndexes.Count > 0)
+                if (m_settings.DepartmentTranslationList.Count > 0)
                 {
                     _log.Info(StringTable.GetString155());
 
-                    foreach (string s in m_settings.UserFieldColumnIndexes)
+                    foreach (string s in m_settings.DepartmentTranslationList)
                     {
                         _log.Info(s ?? StringTable.GetString12());
                     }
@@ -326,7 +326,7 @@ namespace App.Notifications
                 }
             }
 
-            if (m_settings.IgnoreTempAccess)
+            if (m_settings.IgnoreDepartments)
             {
                 _log.Info(StringTable.GetString160());
             }
@@ -371,7 +371,7 @@ namespace App.Notifications
             _syncer = new CsvUserSyncer(m_net2XS, _dataService, m_settings);
 
 
-            if (m_settings.NotifyOnError)
+            if (m_settings.CsvHasHeaderLine)
             {
                 CreateColumnImporter();
             }
@@ -397,16 +397,16 @@ namespace App.Notifications
         {
             if (m_settings.ReportingEnabled())
             {
-                Globals.ImportLog.EnableErrorReports(m_settings.CheckForChanges);
-                Globals.ImportLog.EnableWarningReports(m_settings.UseHashCheck);
-                Globals.ImportLog.EnableInfoReports(m_settings.LogAllChanges);
-                Globals.ImportLog.EnableChangeReports(m_settings.RunOnStartup);
+                Globals.ImportLog.EnableErrorReports(m_settings.SendErrorReport);
+                Globals.ImportLog.EnableWarningReports(m_settings.SendWarningReport);
+                Globals.ImportLog.EnableInfoReports(m_settings.MailOnAnyModification);
+                Globals.ImportLog.EnableChangeReports(m_settings.SendActivityReport);
                 // Change and summary reports follow the same setting.
-                Globals.ImportLog.EnableSummaryReports(m_settings.RunOnStartup);
+                Globals.ImportLog.EnableSummaryReports(m_settings.SendActivityReport);
 
-                if(m_settings.CheckForChanges || m_settings.UseHashCheck || m_settings.LogAllChanges || m_settings.RunOnStartup)
+                if(m_settings.SendErrorReport || m_settings.SendWarningReport || m_settings.MailOnAnyModification || m_settings.SendActivityReport)
                 {
-                    Globals.ImportLog.Initialize(m_settings.MaxRowsPerBatch, m_settings.ConnectionTimeout);
+                    Globals.ImportLog.Initialize(m_settings.MailReportHour, m_settings.MailReportMinute);
                 }
                 else
                 { 

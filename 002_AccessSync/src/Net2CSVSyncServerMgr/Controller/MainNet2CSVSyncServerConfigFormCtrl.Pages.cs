@@ -32,12 +32,12 @@ namespace Net2CSVSyncServerMgr.Controller
 
         /// <summary>
         /// The service keeps its marker and key in these user fields (MarkerField and
-        /// ExampleCsvFileName in its settings), so the CSV pages do not offer them.
+        /// KeyFieldName in its settings), so the CSV pages do not offer them.
         /// </summary>
         private void InitCsvColumnController(CsvBaseCtrl controller)
         {
             controller.UserMarkerFieldName = m_settings.MarkerField;
-            controller.UserKeyFieldName = m_settings.ExampleCsvFileName;
+            controller.UserKeyFieldName = m_settings.KeyFieldName;
             controller.OnValidityChanged += ControllerValidityChanged;
             controller.Init();
         }

@@ -38,23 +38,23 @@ namespace Net2MgrBase.Controller
 
         protected override void LoadSettings()
         {
-            m_activities.Checked = m_settings.LogAllChanges;
-            m_warnings.Checked = m_settings.UseHashCheck;
-            m_errors.Checked = m_settings.CheckForChanges;
-            m_everyChange.Checked = m_settings.RunOnStartup;
+            m_activities.Checked = m_settings.MailOnAnyModification;
+            m_warnings.Checked = m_settings.SendWarningReport;
+            m_errors.Checked = m_settings.SendErrorReport;
+            m_everyChange.Checked = m_settings.SendActivityReport;
             // The service hands these two to ImportLog.Initialize(hour, minute).
-            m_hour.Value = m_settings.MaxRowsPerBatch % 24;
-            m_minute.Value = m_settings.ConnectionTimeout % 60;
+            m_hour.Value = m_settings.MailReportHour % 24;
+            m_minute.Value = m_settings.MailReportMinute % 60;
         }
 
         protected override void StoreSettings()
         {
-            m_settings.LogAllChanges = m_activities.Checked;
-            m_settings.UseHashCheck = m_warnings.Checked;
-            m_settings.CheckForChanges = m_errors.Checked;
-            m_settings.RunOnStartup = m_everyChange.Checked;
-            m_settings.MaxRowsPerBatch = (int)m_hour.Value;
-            m_settings.ConnectionTimeout = (int)m_minute.Value;
+            m_settings.MailOnAnyModification = m_activities.Checked;
+            m_settings.SendWarningReport = m_warnings.Checked;
+            m_settings.SendErrorReport = m_errors.Checked;
+            m_settings.SendActivityReport = m_everyChange.Checked;
+            m_settings.MailReportHour = (int)m_hour.Value;
+            m_settings.MailReportMinute = (int)m_minute.Value;
         }
     }
 }
