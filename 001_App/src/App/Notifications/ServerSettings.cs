@@ -71,29 +71,29 @@ namespace App.Notifications {
 		private const string MailOnAnyModificationKey = "mail_on_any_modification";
 
 
-		private const int DefaultMailIntervalMinutes = 60;
-		private const int DefaultKeyColumnIndex = ( -1 );
+		private const int DefaultCheckCsvFileInterval = 60;
+		private const int DefaultMaxUsersToRemove = ( -1 );
 
-		private const int DefaultMailReportHour = ( -1 );
+		private const int DefaultNumCsvColumnsDefined = ( -1 );
 
-		private const bool DefaultAllowRemovedUserBar = true;
+		private const bool DefaultDeleteRemovedUsers = true;
 
-		private const bool DefaultConfirmUserRemoval = false;
+		private const bool DefaultIgnoreTempAccessLevels = false;
 
-		private const bool DefaultDeleteRemovedUsers = false;
+		private const bool DefaultBarRemovedUsers = false;
 
-		private const bool DefaultIgnoreTempAccess = false;
+		private const bool DefaultIgnoreDepartments = false;
 
-		private const bool DefaultBarRemovedUsers = true;
+		private const bool DefaultDeleteDisabledUsers = true;
 
-		private const bool DefaultRunOnStartup = false;
-		private const bool DefaultCheckForChanges = true;
+		private const bool DefaultSendActivityReport = false;
+		private const bool DefaultSendErrorReport = true;
 
-		private const bool DefaultDisabledUsersBarred = false;
+		private const bool DefaultIgnoreDisabledUsers = false;
 
-		private const bool DefaultSkipHeaderRow = false;
+		private const bool DefaultAlarmUser = false;
 
-		private const bool DefaultSendMailOnChange = false;
+		private const bool DefaultAntiPassbackUser = false;
 
 		private const string UserField5Name = "Field5_50";
 		private const string UserField6Name = "Field6_50";
@@ -105,9 +105,9 @@ namespace App.Notifications {
 		private const char DefaultCommentChar = '#';
 
 
-		private const int DefaultMaxRowsPerBatch = 20;
+		private const int DefaultMailReportHour = 20;
 
-		private const int DefaultConnectionTimeout = 30;
+		private const int DefaultMailReportMinute = 30;
 
 
 
@@ -144,7 +144,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString271() ) );
 				} catch {
-					return DefaultRunOnStartup;
+					return DefaultSendActivityReport;
 				}
 			}
 			set {
@@ -160,7 +160,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString272() ) );
 				} catch {
-					return DefaultCheckForChanges;
+					return DefaultSendErrorReport;
 				}
 			}
 			set {
@@ -212,7 +212,7 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Falls back to DefaultMaxRowsPerBatch (20) when the stored text is missing or not an
+		/// Falls back to DefaultMailReportHour (20) when the stored text is missing or not an
 		/// integer. No range check is made, so zero or negative values are returned as stored.
 		/// </summary>
 		public int MailReportHour {
@@ -220,7 +220,7 @@ namespace App.Notifications {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString275() ) );
 				} catch {
-					return DefaultMaxRowsPerBatch;
+					return DefaultMailReportHour;
 				}
 			}
 			set {
@@ -232,15 +232,14 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Falls back to DefaultConnectionTimeout (30) on a missing or non-integer value. The unit
-		/// is not fixed here.
+		/// Falls back to DefaultMailReportMinute (30) on a missing or non-integer value.
 		/// </summary>
 		public int MailReportMinute {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString276() ) );
 				} catch {
-					return DefaultConnectionTimeout;
+					return DefaultMailReportMinute;
 				}
 			}
 			set {
@@ -256,7 +255,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString277() ) );
 				} catch {
-					return DefaultSkipHeaderRow;
+					return DefaultAlarmUser;
 				}
 			}
 			set {
@@ -272,7 +271,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString278() ) );
 				} catch {
-					return DefaultSendMailOnChange;
+					return DefaultAntiPassbackUser;
 				}
 			}
 			set {
@@ -350,7 +349,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString282() ) );
 				} catch {
-					return DefaultConfirmUserRemoval;
+					return DefaultIgnoreTempAccessLevels;
 				}
 			}
 			set {
@@ -459,7 +458,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString286() ) );
 				} catch {
-					return DefaultDisabledUsersBarred;
+					return DefaultIgnoreDisabledUsers;
 				}
 			}
 			set {
@@ -480,7 +479,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString287() ) );
 				} catch {
-					return DefaultAllowRemovedUserBar;
+					return DefaultDeleteRemovedUsers;
 				}
 			}
 			set {
@@ -501,7 +500,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString288() ) );
 				} catch {
-					return DefaultDeleteRemovedUsers;
+					return DefaultBarRemovedUsers;
 				}
 			}
 			set {
@@ -554,7 +553,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString284() ) );
 				} catch {
-					return DefaultBarRemovedUsers;
+					return DefaultDeleteDisabledUsers;
 				}
 			}
 			set {
@@ -572,14 +571,14 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Falls back to DefaultMailIntervalMinutes (60) when nothing valid is stored.
+		/// Falls back to DefaultCheckCsvFileInterval (60) when nothing valid is stored.
 		/// </summary>
 		public int CheckCsvFileInterval {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString292() ) );
 				} catch {
-					return DefaultMailIntervalMinutes;
+					return DefaultCheckCsvFileInterval;
 				}
 			}
 			set {
@@ -598,7 +597,7 @@ namespace App.Notifications {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString293() ) );
 				} catch {
-					return DefaultKeyColumnIndex;
+					return DefaultMaxUsersToRemove;
 				}
 			}
 			set {
@@ -617,7 +616,7 @@ namespace App.Notifications {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString294() ) );
 				} catch {
-					return DefaultMailReportHour;
+					return DefaultNumCsvColumnsDefined;
 				}
 			}
 			set {
@@ -956,7 +955,7 @@ namespace App.Notifications {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString315() ) );
 				} catch {
-					return DefaultIgnoreTempAccess;
+					return DefaultIgnoreDepartments;
 				}
 			}
 			set {
