@@ -30,7 +30,7 @@ namespace App.Notifications
 
 		public override int GetId()
 		{
-			return KindPlain;
+			return KindStop;
 		}
 
 		public override string GetLabel()

@@ -33,7 +33,7 @@ namespace App.Notifications
 
 		public override int GetId()
 		{
-			return KindTwelve;
+			return KindFile;
 		}
 
 		public override string GetLabel()

@@ -626,15 +626,15 @@ namespace App.Notifications
 
                         switch (mess.GetId())
                         {
-                            case 1:
+                            case SyncTarget.KindStop:
                                 _running = false;
                                 break;
 
-                            case 11:
+                            case SyncTarget.KindResume:
                                 Resume();
                                 break;
 
-                            case 12:
+                            case SyncTarget.KindFile:
                                 this.ProcessFile((PairTarget)mess);
                                 break;
                         }

@@ -6,7 +6,7 @@ namespace App.Notifications
 	{
 		public override int GetId()
 		{
-			return KindEleven;
+			return KindResume;
 		}
 
 		public override string GetLabel()
