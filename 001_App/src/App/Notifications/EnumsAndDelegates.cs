@@ -28,7 +28,7 @@ namespace App.Notifications
 
     public delegate void NotificationHandler(object sender, string message);
 
-    public delegate void DetailedNotificationHandler(object sender, string command, string message);
+    public delegate void DetailedNotificationHandler(object sender, string sourcePath, string copyPath);
 
     #endregion
 }

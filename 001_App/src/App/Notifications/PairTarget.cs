@@ -4,31 +4,31 @@ namespace App.Notifications
 {
 	internal class PairTarget : SyncTarget
 	{
-		private string first;
-		private string second;
+		private string copyPath;
+		private string sourcePath;
 
-		public string GetFirst()
+		public string GetCopyPath()
 		{
-			return first;
+			return copyPath;
 		}
-		private void SetFirst(string value)
+		private void SetCopyPath(string value)
 		{
-			first = value;
-		}
-
-		public string GetSecond()
-		{
-			return second;
-		}
-		private void SetSecond(string value)
-		{
-			second = value;
+			copyPath = value;
 		}
 
-		public PairTarget(string strSecond, string strFirst)
+		public string GetSourcePath()
 		{
-			SetSecond(strSecond);
-			SetFirst(strFirst);
+			return sourcePath;
+		}
+		private void SetSourcePath(string value)
+		{
+			sourcePath = value;
+		}
+
+		public PairTarget(string strSourcePath, string strCopyPath)
+		{
+			SetSourcePath(strSourcePath);
+			SetCopyPath(strCopyPath);
 		}
 
 		public override int GetId()

@@ -443,9 +443,9 @@ namespace App.Notifications
         /// Raised on the watcher's thread; enqueuing hands the file to the worker, so imports never
         /// run at the same time.
         /// </summary>
-        private void OnFileReady(object sender, string path, string name)
+        private void OnFileReady(object sender, string sourcePath, string copyPath)
         {
-            _messageQueue.Enqueue(new PairTarget(path, name));
+            _messageQueue.Enqueue(new PairTarget(sourcePath, copyPath));
         }
 
         /// <summary>
@@ -572,11 +572,11 @@ namespace App.Notifications
 
                 if (_suspended)
                 {
-                    Globals.ImportLog.AddWarning(StringTable.GetString175() + target.GetSecond() + StringTable.GetString176());
+                    Globals.ImportLog.AddWarning(StringTable.GetString175() + target.GetSourcePath() + StringTable.GetString176());
                     return;
                 }
 
-                _importer.StartImport(target.GetFirst(), target.GetSecond());
+                _importer.StartImport(target.GetCopyPath(), target.GetSourcePath());
                 List<CsvNet2User> m = _importer.ReadUsers();
 
                 if (m != null)
@@ -585,19 +585,19 @@ namespace App.Notifications
                 }
                 else
                 {
-                    Globals.ImportLog.AddWarning(StringTable.GetString177() + target.GetSecond() + StringTable.GetString178());
+                    Globals.ImportLog.AddWarning(StringTable.GetString177() + target.GetSourcePath() + StringTable.GetString178());
                 }
             }
             catch (Exception e) when (e is SyncException || e is Globals.InvalidValueException || e is FormatException)
             {
                 // we do not want to re-throw in this case
-                Globals.ImportLog.AddError(StringTable.GetString179() + target.GetSecond() + StringTable.GetString27() + e.Message + StringTable.GetString6());
+                Globals.ImportLog.AddError(StringTable.GetString179() + target.GetSourcePath() + StringTable.GetString27() + e.Message + StringTable.GetString6());
             }
             finally
             {
-                _log.Debug(StringTable.GetString180() + target.GetFirst() + StringTable.GetString6());
+                _log.Debug(StringTable.GetString180() + target.GetCopyPath() + StringTable.GetString6());
                 Globals.ImportLog.Flush();
-                File.Delete(target.GetFirst());
+                File.Delete(target.GetCopyPath());
             }
         }
 
