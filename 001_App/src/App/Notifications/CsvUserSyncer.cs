@@ -155,15 +155,15 @@ namespace App.Notifications
 
             defaultDeptName = settings.DepartmentDefaultName;
             defaultDeptID = dest.GetDepartmentId(defaultDeptName);
-            // If the default department name is unknown, a non-blank name is looked up a second
-            // time and logged, while a blank or unset name leaves 0, which orderByDepartment reads
+            // If the default department name is unknown, a non-blank name is added as a department
+            // and logged, while a blank or unset name leaves 0, which orderByDepartment reads
             // as "no default".
             if (defaultDeptID == -1)
             {
                 if (!string.IsNullOrWhiteSpace(defaultDeptName) && defaultDeptName != StringTable.GetString14())
                 {
                     ImportLog.AddWarning(StringTable.GetString192() + defaultDeptName + StringTable.GetString193());
-                    defaultDeptID = dest.GetUserIdByPin(defaultDeptName);
+                    defaultDeptID = dest.AddDepartment(defaultDeptName);
                 }
                 else
                 {
@@ -298,21 +298,21 @@ namespace App.Notifications
         }
 
         /// <summary>
-        /// On failure for a user whose ID is valid, the write is retried once after
-        /// RequireAccessLevel unless ignorePinError is set and logging is on. An error from the
-        /// retry propagates. For invalid IDs, the fifth consecutive failure aborts the run.
+        /// On failure for a user with temporary access, the write is retried once after
+        /// RevokeTemporaryAccess unless ignorePinError is set and logging is on. An error from the
+        /// retry propagates. For other users, the fifth consecutive failure aborts the run.
         /// </summary>
         private void DAL_UpdateExistingUser(Net2User usr, bool doLogging = true)
         {
             try
             {
-                this.dest.ValidateExistingUser(usr);
+                this.dest.UpdateUser(usr);
                 this.NumberOfUpdates++;
                 this.onErrorCount = 0;
             }
             catch (Exception ex)
             {
-                if (this.dest.IsValidId(usr.UserID))
+                if (this.dest.HasTemporaryAccess(usr.UserID))
                 {
                     // Non-short-circuit &; both operands are plain bools, so the result equals &&.
                     if (ignorePinError & doLogging)
@@ -321,9 +321,9 @@ namespace App.Notifications
                     }
                     else
                     {
-                        dest.RequireAccessLevel(usr.UserID);
+                        dest.RevokeTemporaryAccess(usr.UserID);
                         ImportLog.AddWarning(StringTable.GetString199() + usr.FullName + StringTable.GetString201());
-                        this.dest.ValidateExistingUser(usr);
+                        this.dest.UpdateUser(usr);
                         this.NumberOfUpdates++;
                         this.onErrorCount = 0;
                     }
@@ -375,7 +375,7 @@ namespace App.Notifications
                             else
                             {
                                 ImportLog.AddWarning(string.Format(StringTable.GetString217(), cardKind, card, otherUser) + StringTable.GetString218() + usr.FullName + StringTable.GetString6());
-                                dest.WarnIfCardMissing(cardNumber);
+                                dest.DeleteCard(cardNumber);
                                 noOfCardsDeleted++;
                                 CardNumbersAndUserIds.Remove(cardNumber);
                             }
@@ -384,7 +384,7 @@ namespace App.Notifications
                     else
                     {
                         CardNumbersAndUserIds.Add(cardNumber, usr.UserID);
-                        dest.RequireUserAccess(usr.UserID, cardNumber, (int)card.CardType);
+                        dest.AddCard(usr.UserID, cardNumber, (int)card.CardType);
                         noOfCardsProcessedOk++;
                         ImportLog.AddChange(string.Format(StringTable.GetString219(), cardKind, card, usr.FullName));
                     }
@@ -481,7 +481,7 @@ namespace App.Notifications
                 {
                     if (!csvUser.AllAccessMeans.Exists(c2 => c2.EqualsExact(card)))
                     {
-                        this.dest.WarnIfCardMissing(card.CardNumber);
+                        this.dest.DeleteCard(card.CardNumber);
                         this.noOfCardsDeleted++;
                         string cardKind = card.CardType == CustomCardType ? StringTable.GetString213() : StringTable.GetString224();
                         ImportLog.AddChange(string.Format(StringTable.GetString225(), cardKind, card, usr.FullName));
@@ -637,7 +637,7 @@ namespace App.Notifications
 
             try
             {
-                this.dest.ValidateNewUser(newUser);
+                this.dest.AddUser(newUser);
              
                 this.noOfCardsAdded++;
                 this.onErrorCount = 0;
@@ -820,10 +820,10 @@ namespace App.Notifications
             {
                 foreach (int user in notCurrentUsers)
                 {
-                    // Counted before RequireUser; the counter is reported as the number of removed
+                    // Counted before DeleteUser; the counter is reported as the number of removed
                     // users.
                     this.noOfDeletesWithErrors++;
-                    this.dest.RequireUser(user);
+                    this.dest.DeleteUser(user);
                 }
             }
             else
@@ -851,7 +851,7 @@ namespace App.Notifications
                 }
                 else
                 {
-                    int newID = this.dest.GetUserIdByPin(csvUser.DepartmentName);
+                    int newID = this.dest.AddDepartment(csvUser.DepartmentName);
                     ImportLog.AddChange(StringTable.GetString257() + csvUser.DepartmentName + StringTable.GetString4());
                     this.DepartmentIDsByDepartmentNames.Add(csvUser.DepartmentName, newID);
                     csvUser.DepartmentID = newID;

@@ -22,9 +22,9 @@ namespace App.Notifications
 			_DAOStack = stack;
 		}
 
-		public bool IsValidId(int n32ID)
+		public bool HasTemporaryAccess(int n32UserID)
 		{
-			return _DAOStack.HasTemporaryAccess(n32ID);
+			return _DAOStack.HasTemporaryAccess(n32UserID);
 		}
 
 		public int ResolveDepartmentId(string departmentName)
@@ -47,14 +47,14 @@ namespace App.Notifications
 
 			log.InfoFormat(StringTable.GetString7(), departmentName);
 
-			return GetUserIdByPin(departmentName);
+			return AddDepartment(departmentName);
 		}
 
-		public void RequireAccessLevel(int n32AccessLevelID)
+		public void RevokeTemporaryAccess(int n32UserID)
 		{
-			if (!_DAOStack.RevokeTemporaryAccess(n32AccessLevelID))
+			if (!_DAOStack.RevokeTemporaryAccess(n32UserID))
 			{
-				throw new Bridges.GatewayException(string.Format(StringTable.GetString8(), n32AccessLevelID, _DAOStack.GetLastErrorMessage()));
+				throw new Bridges.GatewayException(string.Format(StringTable.GetString8(), n32UserID, _DAOStack.GetLastErrorMessage()));
 			}
 		}
 
@@ -136,15 +136,15 @@ namespace App.Notifications
 			return records;
 		}
 
-		public Dictionary<string, Net2User> GetUsersByKeys(string strExtUserIDfield, string sCompanyID, string sCompanyName)
+		public Dictionary<string, Net2User> GetUsersByKeys(string strExtUserIDfield, string sMarkerField, string sMarkerValue)
 		{
 			Dictionary<string, Net2User> records = new Dictionary<string, Net2User>();
 
 			// The field names are columns of UF's field list (CsvUserSyncer); the value goes as a parameter.
-			string strRawSQL = StringTable.GetString17() + sCompanyID + StringTable.GetString18() + StringTable.GetString19()
+			string strRawSQL = StringTable.GetString17() + sMarkerField + StringTable.GetString18() + StringTable.GetString19()
 				+ strExtUserIDfield + StringTable.GetString20() + strExtUserIDfield + StringTable.GetString21();
 
-			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL, sCompanyName);
+			System.Data.DataSet resultDS = _DAOStack.RunQuery(strRawSQL, sMarkerValue);
 			if (!BasicExtensions.DS_chkOK(resultDS, true))
 			{
 				throw new Bridges.GatewayException(StringTable.GetString22() + _DAOStack.GetLastErrorMessage());
@@ -155,7 +155,7 @@ namespace App.Notifications
 				user.AccessLevelID = BasicExtensions.GetIntOK(row, 30, 0);
 				user.IsHandled = false;
 
-				string propVal = GetUserFullName(user, strExtUserIDfield);
+				string propVal = GetPropertyValue(user, strExtUserIDfield);
 				if (propVal != null)
 				{
 					records.Add(propVal, user);
@@ -168,15 +168,15 @@ namespace App.Notifications
 			return records;
 		}
 
-		public void RequireUserAccess(int n32AccessLevel, string sCardnumber, int cardType)
+		public void AddCard(int n32UserID, string sCardnumber, int cardType)
 		{
-			if (!_DAOStack.AddCard(sCardnumber, cardType, n32AccessLevel))
+			if (!_DAOStack.AddCard(sCardnumber, cardType, n32UserID))
 			{
-				throw new Bridges.GatewayException(string.Format(StringTable.GetString24(), new object[] { sCardnumber, cardType, n32AccessLevel, _DAOStack.GetLastErrorMessage() }));
+				throw new Bridges.GatewayException(string.Format(StringTable.GetString24(), new object[] { sCardnumber, cardType, n32UserID, _DAOStack.GetLastErrorMessage() }));
 			}
 		}
 
-		public void RequireUser(int n32UserID)
+		public void DeleteUser(int n32UserID)
 		{
 			if (!_DAOStack.PurgeUser(n32UserID))
 			{
@@ -184,7 +184,7 @@ namespace App.Notifications
 			}
 		}
 
-		public void WarnIfCardMissing(string sCardnumber)
+		public void DeleteCard(string sCardnumber)
 		{
 			if (!_DAOStack.DeleteCardByNumber(sCardnumber))
 			{
@@ -219,7 +219,7 @@ namespace App.Notifications
 			}
 		}
 
-		private string GetUserFullName(Net2User user, string propName)
+		private string GetPropertyValue(Net2User user, string propName)
 		{
 			// Get the property information based on the specified property name.
 			PropertyInfo propertyInfo = user.GetType().GetProperty(propName, BindingFlags.Public | BindingFlags.Instance);
@@ -268,24 +268,24 @@ namespace App.Notifications
 			};
 		}
 
-		public void ValidateNewUser(Net2User D)
+		public void AddUser(Net2User user)
 		{
-			if (_DAOStack.AddUserRecordWithFields(D.AccessLevelID, D.DepartmentID, D.AntiPassbackUser, D.AlarmUser, D.FirstName, D.MiddleName, D.Surname, D.Telephone, D.Extension, D.PIN, D.ActivateDate, D.Active, D.Fax, D.ExpiryDate, D.CustomFields) < 0)
+			if (_DAOStack.AddUserRecordWithFields(user.AccessLevelID, user.DepartmentID, user.AntiPassbackUser, user.AlarmUser, user.FirstName, user.MiddleName, user.Surname, user.Telephone, user.Extension, user.PIN, user.ActivateDate, user.Active, user.Fax, user.ExpiryDate, user.CustomFields) < 0)
 			{
-				throw new Bridges.GatewayException(StringTable.GetString31() + D.ToString() + StringTable.GetString32() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString31() + user.ToString() + StringTable.GetString32() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
-			D.UserID = _DAOStack.GetLastCreatedUserId();
+			user.UserID = _DAOStack.GetLastCreatedUserId();
 		}
 
-		public void ValidateExistingUser(Net2User D)
+		public void UpdateUser(Net2User user)
 		{
-			if (!_DAOStack.UpdateUserByLevel(D.UserID, D.AccessLevelID, D.DepartmentID, D.AntiPassbackUser, D.AlarmUser, D.FirstName, D.MiddleName, D.Surname, D.Telephone, D.Extension, D.PIN, D.ActivateDate, D.Active, D.Fax, D.ExpiryDate, D.CustomFields))
+			if (!_DAOStack.UpdateUserByLevel(user.UserID, user.AccessLevelID, user.DepartmentID, user.AntiPassbackUser, user.AlarmUser, user.FirstName, user.MiddleName, user.Surname, user.Telephone, user.Extension, user.PIN, user.ActivateDate, user.Active, user.Fax, user.ExpiryDate, user.CustomFields))
 			{
-				throw new Bridges.GatewayException(StringTable.GetString33() + D.ToString() + StringTable.GetString32() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
+				throw new Bridges.GatewayException(StringTable.GetString33() + user.ToString() + StringTable.GetString32() + _DAOStack.GetLastErrorMessage() + StringTable.GetString6());
 			}
 		}
 
-		public int GetUserIdByPin(string strDepartmentName)
+		public int AddDepartment(string strDepartmentName)
 		{
 			if (!_DAOStack.AddDepartment(strDepartmentName))
 			{
@@ -363,7 +363,7 @@ namespace App.Notifications
 		{
 			foreach (int userID in GetUserIdsByCodes(keyValues, strExtUserIDfield))
 			{
-				RequireUser(userID);
+				DeleteUser(userID);
 			}
 		}
 
