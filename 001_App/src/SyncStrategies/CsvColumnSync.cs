@@ -23,14 +23,14 @@ namespace SyncStrategies
         {
         }
 
-        public void SetUfpColumns(List<string> e)
+        public void SetUfpColumns(List<string> mappings)
         {
-            ParseFieldMappings(e);
+            ParseFieldMappings(mappings);
         }
 
-        public void ImportAccessLevelRenames(List<string> e)
+        public void SetCardTypeColumns(List<string> cardTypes)
         {
-            ParseCardTypes(e);
+            ParseCardTypes(cardTypes);
         }
 
         private List<string> GetKeyColumnNames()
@@ -38,9 +38,9 @@ namespace SyncStrategies
             return _keyColumnNames;
         }
 
-        public void LoadFieldRenames(List<string> e)
+        public void SetKeyColumnNames(List<string> names)
         {
-            _keyColumnNames = e;
+            _keyColumnNames = names;
         }
 
         private string GetAccessLevelColumnName()
@@ -48,9 +48,9 @@ namespace SyncStrategies
             return _accessLevelColumnName;
         }
 
-        public void SetSourceName(string e)
+        public void SetAccessLevelColumnName(string name)
         {
-            _accessLevelColumnName = e;
+            _accessLevelColumnName = name;
         }
 
         private string GetDepartmentColumnName()
@@ -58,9 +58,9 @@ namespace SyncStrategies
             return _departmentColumnName;
         }
 
-        public void SplitFields(string e)
+        public void SetDepartmentColumnName(string name)
         {
-            _departmentColumnName = e;
+            _departmentColumnName = name;
         }
 
         /// <summary>
@@ -68,25 +68,25 @@ namespace SyncStrategies
         /// three flags compared to a fixed marker; anything else fails the whole setup. Duplicate
         /// names throw from Dictionary.Add.
         /// </summary>
-        private void ParseCardTypes(List<string> e)
+        private void ParseCardTypes(List<string> cardTypes)
         {
             _cardTypesByName.Clear();
 
-            foreach (string s in e)
+            foreach (string s in cardTypes)
             {
                 string[] z = s.Split(',');
 
                 if (z.Length == 6)
                 {
-                    string cardtype = z[0];
+                    string columnName = z[0];
                     string cardTypeInt = z[1];
 
-                    bool platic = z[2] == StringTable.GetString339();
-                    bool barcode = z[3] == StringTable.GetString339();
-                    bool pin = z[4] == StringTable.GetString339();
+                    bool isMifare = z[2] == StringTable.GetString339();
+                    bool hasSwappedBytes = z[3] == StringTable.GetString339();
+                    bool hasHexFormat = z[4] == StringTable.GetString339();
 
-                    Net2CSVSyncServer.DAOs.CsvCardType ct = new Net2CSVSyncServer.DAOs.CsvCardType((CardType)int.Parse(cardTypeInt), platic, pin, barcode);
-                    _cardTypesByName.Add(cardtype, ct);
+                    Net2CSVSyncServer.DAOs.CsvCardType ct = new Net2CSVSyncServer.DAOs.CsvCardType((CardType)int.Parse(cardTypeInt), isMifare, hasHexFormat, hasSwappedBytes);
+                    _cardTypesByName.Add(columnName, ct);
 
                 }
                 else
@@ -103,11 +103,11 @@ namespace SyncStrategies
         /// Entries look like key:propname, with an optional ",option" part that sets inversion on
         /// bool fields or the culture name on date fields.
         /// </summary>
-        private void ParseFieldMappings(List<string> e)
+        private void ParseFieldMappings(List<string> mappings)
         {
             _fieldsByName.Clear();
 
-            foreach (string s in e)
+            foreach (string s in mappings)
             {
                 // mapping rule format is : col_id:propname(,bool option parameter)
                 string k, v;
@@ -145,15 +145,15 @@ namespace SyncStrategies
         }
 
         /// <summary>
-        /// Uses the row to rebuild the column maps and never ignores it. A row shorter than the
-        /// number of mapped fields is rejected.
+        /// Uses the header row to rebuild the column maps and never keeps it as data. A row shorter
+        /// than the number of mapped fields is rejected.
         /// </summary>
-        protected override bool IsRowIgnored(object e, Globals.CsvRow f)
+        protected override bool IsDataRow(object sender, Globals.CsvRow row)
         {
-            if (f.Count < _fieldsByName.Count)
+            if (row.Count < _fieldsByName.Count)
             {
                 throw new SyncException(StringTable.GetString177() + base.GetSourceName() + StringTable.GetString342() +
-                    string.Format(StringTable.GetString343(), _fieldsByName.Count, f.Count)
+                    string.Format(StringTable.GetString343(), _fieldsByName.Count, row.Count)
                     + string.Format(StringTable.GetString344(), base.GetDelimiter()));
             }
 
@@ -162,9 +162,9 @@ namespace SyncStrategies
             KeyColumns.Clear();
             AccessLevelColumn = DepartmentColumn = -1;
 
-            for (int i = 0; i < f.Count; i++)
+            for (int i = 0; i < row.Count; i++)
             {
-                var col = f[i];
+                var col = row[i];
 
                 // A column listed as a key column is only recorded as a key and is not matched
                 // against any other mapping.

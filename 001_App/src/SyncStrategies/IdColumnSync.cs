@@ -13,41 +13,41 @@ namespace SyncStrategies
     public class IdColumnSync : UserRowImporter
     {
         /// <summary>
-        /// Returns the expected column count stored by SetIdColumn, not a delimiter.
+        /// Returns the expected column count stored by SetColumnCount.
         /// </summary>
-        public int GetReaderDelimiter()
+        public int GetColumnCount()
         {
             return _columnCount;
         }
 
-        public void SetIdColumn(int e)
+        public void SetColumnCount(int count)
         {
-            _columnCount = e;
+            _columnCount = count;
         }
 
-        public void SetIdUfpMappings(List<string> e)
+        public void SetIdUfpMappings(List<string> mappings)
         {
-            ParseFieldMappings(e);
+            ParseFieldMappings(mappings);
         }
 
-        public void ImportAccessLevelRenames(List<string> e)
+        public void SetCardTypeColumns(List<string> cardTypes)
         {
-            ParseCardTypes(e);
+            ParseCardTypes(cardTypes);
         }
 
-        public void LoadFieldRenames(List<string> e)
+        public void SetKeyColumns(List<string> columns)
         {
-            ParseKeyColumns(e);
+            ParseKeyColumns(columns);
         }
 
-        public void SetSecondaryIndex(int e)
+        public void SetDepartmentColumn(int column)
         {
-            DepartmentColumn = e;
+            DepartmentColumn = column;
         }
 
-        public void SetPrimaryIndex(int e)
+        public void SetAccessLevelColumn(int column)
         {
-            AccessLevelColumn = e;
+            AccessLevelColumn = column;
         }
 
         private int _columnCount;
@@ -59,12 +59,12 @@ namespace SyncStrategies
         /// <summary>
         /// Always returns true once the column count matches; a row with any other count throws.
         /// </summary>
-        protected override bool IsRowIgnored(object e, Globals.CsvRow f)
+        protected override bool IsDataRow(object sender, Globals.CsvRow row)
         {
-            if (f.Count != GetReaderDelimiter())
+            if (row.Count != GetColumnCount())
             {
                 throw new SyncException(StringTable.GetString346() + GetSourceName() + StringTable.GetString347() +
-                    string.Format(StringTable.GetString343(), GetReaderDelimiter(), f.Count) + string.Format(StringTable.GetString344(), base.GetDelimiter()));
+                    string.Format(StringTable.GetString343(), GetColumnCount(), row.Count) + string.Format(StringTable.GetString344(), base.GetDelimiter()));
             }
 
             return true;
@@ -74,17 +74,17 @@ namespace SyncStrategies
         /// Entries that are not integers are only warned about, but if no valid index remains,
         /// setup fails.
         /// </summary>
-        private void ParseKeyColumns(List<string> e)
+        private void ParseKeyColumns(List<string> columns)
         {
             KeyColumns.Clear();
 
-            foreach (string s in e)
+            foreach (string s in columns)
             {
-                int indexToIgnore;
+                int keyColumn;
 
-                if (int.TryParse(s, out indexToIgnore))
+                if (int.TryParse(s, out keyColumn))
                 {
-                    KeyColumns.Add(indexToIgnore);
+                    KeyColumns.Add(keyColumn);
                 }
                 else
                 {
@@ -102,26 +102,26 @@ namespace SyncStrategies
         /// Same 6-part format as the name-based importer, but the first part must be an integer
         /// column index; int.Parse throws otherwise.
         /// </summary>
-        private void ParseCardTypes(List<string> e)
+        private void ParseCardTypes(List<string> cardTypes)
         {
             CardColumns.Clear();
 
-            foreach (string s in e)
+            foreach (string s in cardTypes)
             {
                 string[] z = s.Split(',');
 
                 if (z.Length == 6)
                 {
-                    int cardtype = int.Parse(z[0]);
+                    int column = int.Parse(z[0]);
                     string cardTypeInt = z[1];
 
-                    bool platic = z[2] == StringTable.GetString339();
-                    bool barcode = z[3] == StringTable.GetString339();
-                    bool pin = z[4] == StringTable.GetString339();
+                    bool isMifare = z[2] == StringTable.GetString339();
+                    bool hasSwappedBytes = z[3] == StringTable.GetString339();
+                    bool hasHexFormat = z[4] == StringTable.GetString339();
 
-                    Net2CSVSyncServer.DAOs.CsvCardType ct = new Net2CSVSyncServer.DAOs.CsvCardType((CardType)int.Parse(cardTypeInt), platic, pin, barcode);
+                    Net2CSVSyncServer.DAOs.CsvCardType ct = new Net2CSVSyncServer.DAOs.CsvCardType((CardType)int.Parse(cardTypeInt), isMifare, hasHexFormat, hasSwappedBytes);
 
-                    CardColumns.Add(cardtype, ct);
+                    CardColumns.Add(column, ct);
 
                 }
                 else
@@ -132,11 +132,11 @@ namespace SyncStrategies
             }
         }
 
-        private void ParseFieldMappings(List<string> e)
+        private void ParseFieldMappings(List<string> mappings)
         {
             FieldsByColumn.Clear();
 
-            foreach (string s in e)
+            foreach (string s in mappings)
             {
                 // mapping rule format is : col_id:propname(,bool option parameter)
                 string k, v;

@@ -55,15 +55,15 @@ namespace App.Notifications
             _importer = new CsvColumnSync();
 
             _importer.SetDelimiter(m_settings.CsvSeparator);
-            _importer.ImportAccessLevelRenames(m_settings.AccessLevelTranslationList);
-            _importer.ImportFieldRenames(m_settings.DepartmentTranslationList);
-            _importer.SetReaderDelimiter(m_settings.CommentCharacter);
+            _importer.LoadAccessLevelRenames(m_settings.AccessLevelTranslationList);
+            _importer.LoadDepartmentRenames(m_settings.DepartmentTranslationList);
+            _importer.SetCommentChar(m_settings.CommentCharacter);
 
             (_importer as CsvColumnSync).SetUfpColumns(m_settings.UserFieldColumnNames);
-            (_importer as CsvColumnSync).ImportAccessLevelRenames(m_settings.CardTypeColumnNames);
-            (_importer as CsvColumnSync).LoadFieldRenames(m_settings.KeyColumnNames);
-            (_importer as CsvColumnSync).SplitFields(m_settings.DepartmentColumnName);
-            (_importer as CsvColumnSync).SetSourceName(m_settings.AccessLevelColumnName);
+            (_importer as CsvColumnSync).SetCardTypeColumns(m_settings.CardTypeColumnNames);
+            (_importer as CsvColumnSync).SetKeyColumnNames(m_settings.KeyColumnNames);
+            (_importer as CsvColumnSync).SetDepartmentColumnName(m_settings.DepartmentColumnName);
+            (_importer as CsvColumnSync).SetAccessLevelColumnName(m_settings.AccessLevelColumnName);
 
         }
 
@@ -77,17 +77,17 @@ namespace App.Notifications
             _importer = new IdColumnSync();
 
             _importer.SetDelimiter(m_settings.CsvSeparator);
-            _importer.ImportAccessLevelRenames(m_settings.AccessLevelTranslationList);
+            _importer.LoadAccessLevelRenames(m_settings.AccessLevelTranslationList);
 
-            _importer.ImportFieldRenames(m_settings.DepartmentTranslationList);
-            _importer.SetReaderDelimiter(m_settings.CommentCharacter);
+            _importer.LoadDepartmentRenames(m_settings.DepartmentTranslationList);
+            _importer.SetCommentChar(m_settings.CommentCharacter);
 
             (_importer as IdColumnSync).SetIdUfpMappings(m_settings.UserFieldColumnIndexes);
-            (_importer as IdColumnSync).ImportAccessLevelRenames(m_settings.CardTypeColumnIndexes);
-            (_importer as IdColumnSync).LoadFieldRenames(m_settings.KeyColumnIndexes);
-            (_importer as IdColumnSync).SetSecondaryIndex(m_settings.DepartmentColumnIndex);
-            (_importer as IdColumnSync).SetPrimaryIndex(m_settings.AccessLevelColumnIndex);
-            (_importer as IdColumnSync).SetIdColumn(m_settings.NumCsvColumnsDefined);
+            (_importer as IdColumnSync).SetCardTypeColumns(m_settings.CardTypeColumnIndexes);
+            (_importer as IdColumnSync).SetKeyColumns(m_settings.KeyColumnIndexes);
+            (_importer as IdColumnSync).SetDepartmentColumn(m_settings.DepartmentColumnIndex);
+            (_importer as IdColumnSync).SetAccessLevelColumn(m_settings.AccessLevelColumnIndex);
+            (_importer as IdColumnSync).SetColumnCount(m_settings.NumCsvColumnsDefined);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace App.Notifications
         protected List<int> KeyColumns;
         protected Dictionary<int, UFP> FieldsByColumn;
         protected Dictionary<int, CsvCardType> CardColumns;
-        protected Dictionary<string, string> FieldRenames;
+        protected Dictionary<string, string> DepartmentRenames;
         protected Dictionary<string, string> AccessLevelRenames;
         /// <summary>
         /// The -1 default matches no real column index, so without configuration no column is
@@ -39,22 +39,12 @@ namespace App.Notifications
         private RowFilterHandler rowFilter;
         protected static readonly ILog Log = LogManager.GetLogger(StringTable.GetString101());
 
-        public void ImportFieldRenames(List<string> renames)
-        {
-            this.LoadFieldRenames(renames);
-        }
-
-        public void ImportAccessLevelRenames(List<string> renames)
-        {
-            this.LoadAccessLevelRenames(renames);
-        }
-
-        public char GetReaderDelimiter()
+        public char GetCommentChar()
         {
             return this.Reader.GetCommentChar();
         }
 
-        public void SetReaderDelimiter(char value)
+        public void SetCommentChar(char value)
         {
             this.Reader.SetCommentChar(value);
         }
@@ -83,13 +73,13 @@ namespace App.Notifications
         {
             this.Reader = new ImportReader();
             this.Reader.SetFieldFilter(new ReaderStartHandler(this.ShouldSkipField));
-            this.Reader.SetRowHandler(new ReaderRowHandler(this.IsRowIgnored));
+            this.Reader.SetRowHandler(new ReaderRowHandler(this.IsDataRow));
             this.Reader.SetErrorHandler(new RowFilterHandler(this.OnRowFilter));
             this.FieldsByColumn = new Dictionary<int, UFP>();
             this.KeyColumns = new List<int>();
             this.CardColumns = new Dictionary<int, CsvCardType>();
             this.AccessLevelRenames = new Dictionary<string, string>();
-            this.FieldRenames = new Dictionary<string, string>();
+            this.DepartmentRenames = new Dictionary<string, string>();
         }
 
         /// <summary>
@@ -143,17 +133,17 @@ namespace App.Notifications
         /// Dictionary.Add throws on a repeated key, so a duplicate old name in the list stops the
         /// load. The entries added before it are kept, because Clear ran first.
         /// </summary>
-        protected void LoadFieldRenames(List<string> renames)
+        public void LoadDepartmentRenames(List<string> renames)
         {
-            this.FieldRenames.Clear();
+            this.DepartmentRenames.Clear();
             foreach (string current in renames)
             {
                 this.SplitPair(current, out string key, out string value);
-                this.FieldRenames.Add(key, value);
+                this.DepartmentRenames.Add(key, value);
             }
         }
 
-        protected void LoadAccessLevelRenames(List<string> renames)
+        public void LoadAccessLevelRenames(List<string> renames)
         {
             this.AccessLevelRenames.Clear();
             foreach (string current in renames)
@@ -341,9 +331,9 @@ namespace App.Notifications
                     }
                     if (this.IsDepartmentColumn(i))
                     {
-                        // The department name goes through the field renames, not the access-level
-                        // renames.
-                        string text5 = this.MapFieldRename(row[i]);
+                        // The department name goes through the department renames, not the
+                        // access-level renames.
+                        string text5 = this.MapDepartmentName(row[i]);
                         int maxFieldLength2 = UF.DepartmentName.MaxFieldLength;
                         string text6 = text5;
                         if (text5.Length > maxFieldLength2)
@@ -642,16 +632,16 @@ namespace App.Notifications
             throw new InvalidValueException(StringTable.GetString4() + value + StringTable.GetString84());
         }
 
-        private string MapFieldRename(string value)
+        private string MapDepartmentName(string value)
         {
-            if (this.FieldRenames.ContainsKey(value))
+            if (this.DepartmentRenames.ContainsKey(value))
             {
-                return this.FieldRenames[value];
+                return this.DepartmentRenames[value];
             }
             return value;
         }
 
-        protected virtual bool IsRowIgnored(object sender, CsvRow row)
+        protected virtual bool IsDataRow(object sender, CsvRow row)
         {
             return false;
         }
