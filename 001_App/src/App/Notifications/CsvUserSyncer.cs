@@ -19,7 +19,7 @@ namespace App.Notifications
     {
         private static readonly ILog logger = LogManager.GetLogger(StringTable.GetString269());
 
-        private static string CUSTOM_CARD_NUM_STR = StringTable.GetString270();
+        private static string MarkerValue = StringTable.GetString270();
 
         private const CardType CustomCardType = (CardType)7;
 
@@ -27,7 +27,7 @@ namespace App.Notifications
 
         private StrUFP KeyField;
 
-        private StrUFP CustomCardNumField;
+        private StrUFP MarkerField;
 
         private Severity disabledUsersAction;
 
@@ -37,17 +37,17 @@ namespace App.Notifications
 
         private Dictionary<string, int> DepartmentIDsByDepartmentNames;
         
-        private Dictionary<string, PinOwner> PINsAndSyncStatuses;
+        private Dictionary<string, PinOwner> PinOwners;
 
         private AccessLevelResolver accessLevelHandling;
 
-        private int newDefaultDeptID;
+        private int barredDisabledDeptID;
 
-        private int newCreateDepartmentID;
+        private int barredRemovedDeptID;
 
-        private string newCreatedDepartmentName;
+        private string barredRemovedDeptName;
 
-        private string newDefaultDeptName;
+        private string barredDisabledDeptName;
 
         private string newDefaultAccessLevelName;
 
@@ -57,13 +57,13 @@ namespace App.Notifications
 
         private int NumberOfUpdates;
 
-        private int noOfCardsAdded;
+        private int noOfUsersAdded;
 
         private int noOfCardsProcessedOk;
 
         private int noOfCardsDeleted;
 
-        private int noOfDeletesWithErrors;
+        private int noOfUsersRemoved;
 
         private int defaultDeptID;
 
@@ -77,7 +77,7 @@ namespace App.Notifications
 
         private bool doNotChangeAccessLevel;
 
-        private bool ignorePinError;
+        private bool ignoreTempAccessLevels;
 
         private bool doNotChangeCardHolderDetails;
 
@@ -95,13 +95,13 @@ namespace App.Notifications
 
         private SyncDataService dest;
 
-        private Bridges.OemGateway defaults;
+        private Bridges.OemGateway gateway;
 
         /// <summary>
-        /// -1 means no deletion limit; ClearDB and ClearDBByDepts both skip the limit check in that
-        /// case.
+        /// -1 means no deletion limit; DeleteRemovedUsers and MoveRemovedUsers both skip the limit
+        /// check in that case.
         /// </summary>
-        private int autoAddMaxAllowedDelete = -1;
+        private int maxUsersToRemove = -1;
 
         /// <summary>
         /// Placeholder owner IDs for PINs of users not yet in the database count down from -10, so
@@ -109,17 +109,17 @@ namespace App.Notifications
         /// </summary>
         private int tempUserPinSeed = -10;
 
-        public CsvUserSyncer(Bridges.OemGateway defaults, SyncDataService dataService, ServerSettings settings)
+        public CsvUserSyncer(Bridges.OemGateway gateway, SyncDataService dataService, ServerSettings settings)
         {
             dest = dataService;
 
-            this.defaults = defaults;
+            this.gateway = gateway;
 
             // Taken as the maximum number of users that may be removed in one run; -1 disables the
             // limit.
-            autoAddMaxAllowedDelete = settings.MaxUsersToRemove;
+            maxUsersToRemove = settings.MaxUsersToRemove;
 
-            ignorePinError = settings.IgnoreTempAccessLevels;
+            ignoreTempAccessLevels = settings.IgnoreTempAccessLevels;
 
             removedUsersAction = settings.RemovedUsersAction;
 
@@ -130,33 +130,33 @@ namespace App.Notifications
             LoadCardTypeSettings(settings);
 
             // A separate default department is resolved only for the Warning mode; any other mode
-            // stores -1, which CheckAndUpdatedNewlyAddedUser would then assign.
+            // stores -1, which BarDisabledUser would then assign.
             if (disabledUsersAction == Severity.Warning)
             {
-                newDefaultDeptName = settings.BarredDisabledUsersDepartment;
-                newDefaultDeptID = dest.ResolveDepartmentId(newDefaultDeptName);
+                barredDisabledDeptName = settings.BarredDisabledUsersDepartment;
+                barredDisabledDeptID = dest.ResolveDepartmentId(barredDisabledDeptName);
             }
             else
             {
-                newDefaultDeptID = -1;
+                barredDisabledDeptID = -1;
             }
 
             // The department that removed users are moved into is resolved only when that action
             // is enabled; -1 otherwise.
             if (removedUsersAction == ToggleState.Enabled)
             {
-                newCreatedDepartmentName = settings.BarredRemovedUsersDepartment;
-                newCreateDepartmentID = dest.ResolveDepartmentId(newCreatedDepartmentName);
+                barredRemovedDeptName = settings.BarredRemovedUsersDepartment;
+                barredRemovedDeptID = dest.ResolveDepartmentId(barredRemovedDeptName);
             }
             else
             {
-                newCreateDepartmentID = -1;
+                barredRemovedDeptID = -1;
             }
 
             defaultDeptName = settings.DepartmentDefaultName;
             defaultDeptID = dest.GetDepartmentId(defaultDeptName);
             // If the default department name is unknown, a non-blank name is added as a department
-            // and logged, while a blank or unset name leaves 0, which orderByDepartment reads
+            // and logged, while a blank or unset name leaves 0, which ResolveDepartments reads
             // as "no default".
             if (defaultDeptID == -1)
             {
@@ -171,9 +171,9 @@ namespace App.Notifications
                 }
             }
 
-            newDefaultAccessLevelName = defaults.GetAccessLevelName(0);
+            newDefaultAccessLevelName = gateway.GetAccessLevelName(0);
 
-            ignorePins = defaults.IsAutoUnlockEnabled();
+            ignorePins = gateway.IsAutoUnlockEnabled();
             if (ignorePins)
             {
                 logger.Info(StringTable.GetString194());
@@ -193,7 +193,7 @@ namespace App.Notifications
                 defaultAccessLevelName = newDefaultAccessLevelName;
             }
 
-            CustomCardNumField = UF.GetUserFieldPropertyByFieldName(settings.MarkerField) as StrUFP;
+            MarkerField = UF.GetUserFieldPropertyByFieldName(settings.MarkerField) as StrUFP;
             KeyField = UF.GetUserFieldPropertyByFieldName(settings.KeyFieldName) as StrUFP;
             // Static assignment shared by every CsvNet2User, so the last constructed syncer sets
             // the key field for all instances.
@@ -205,7 +205,7 @@ namespace App.Notifications
             alarmUserDefault = settings.AlarmUserDefault;
             antiPassbackUserDefault = settings.AntiPassbackUserDefault;
 
-            AccessLevelSource resolverSource = new AccessLevelSource(defaults);
+            AccessLevelSource resolverSource = new AccessLevelSource(gateway);
             AccessLevelSource.MergedNamePrefix = StringTable.GetString197();
             CardNumbersAndUserIds = new Dictionary<string, int>();
             accessLevelHandling = new AccessLevelResolver(resolverSource);
@@ -299,8 +299,8 @@ namespace App.Notifications
 
         /// <summary>
         /// On failure for a user with temporary access, the write is retried once after
-        /// RevokeTemporaryAccess unless ignorePinError is set and logging is on. An error from the
-        /// retry propagates. For other users, the fifth consecutive failure aborts the run.
+        /// RevokeTemporaryAccess unless ignoreTempAccessLevels is set and logging is on. An error from
+        /// the retry propagates. For other users, the fifth consecutive failure aborts the run.
         /// </summary>
         private void DAL_UpdateExistingUser(Net2User usr, bool doLogging = true)
         {
@@ -315,7 +315,7 @@ namespace App.Notifications
                 if (this.dest.HasTemporaryAccess(usr.UserID))
                 {
                     // Non-short-circuit &; both operands are plain bools, so the result equals &&.
-                    if (ignorePinError & doLogging)
+                    if (ignoreTempAccessLevels & doLogging)
                     {
                         ImportLog.AddWarning(StringTable.GetString199() + usr.FullName + StringTable.GetString200());
                     }
@@ -454,7 +454,7 @@ namespace App.Notifications
                     }
                 }
             }
-            // The ID comparisons catch changes made by orderByDepartment and orderByAccessLevel
+            // The ID comparisons catch changes made by ResolveDepartments and ResolveAccessLevels
             // even when the name fields match.
             if (!doNotChangeCardHolderDetails && csvUser.DepartmentID != usr.DepartmentID)
             {
@@ -543,13 +543,13 @@ namespace App.Notifications
         /// Moves a user missing from the file into the removed-users department with access level 0
         /// but keeps them active. Failures are not logged as user errors.
         /// </summary>
-        private void FlagNewUsersInactiveCards(Net2User newUser)
+        private void MoveToRemovedUsersDepartment(Net2User newUser)
         {
             newUser.Active = true;
             newUser.AccessLevelID = 0;
             newUser.AccessLevelName = newDefaultAccessLevelName;
-            newUser.DepartmentID = newCreateDepartmentID;
-            newUser.DepartmentName = newCreatedDepartmentName;
+            newUser.DepartmentID = barredRemovedDeptID;
+            newUser.DepartmentName = barredRemovedDeptName;
             this.DAL_UpdateExistingUser(newUser, false);
         }
 
@@ -557,7 +557,7 @@ namespace App.Notifications
         /// Forces access level 0 and the Warning-mode default department, then writes once if
         /// anything changed. notImportingCards only suppresses the change log lines.
         /// </summary>
-        private void CheckAndUpdatedNewlyAddedUser(CsvNet2User importOrCsvUser, Net2User newUser, bool notImportingCards)
+        private void BarDisabledUser(CsvNet2User importOrCsvUser, Net2User newUser, bool notImportingCards)
         {
             bool performUpdate = false;
 
@@ -572,14 +572,14 @@ namespace App.Notifications
                 performUpdate = true;
             }
 
-            if (newUser.DepartmentID != this.newDefaultDeptID)
+            if (newUser.DepartmentID != this.barredDisabledDeptID)
             {
                 if (!notImportingCards)
                 {
-                    ImportLog.AddChange(StringTable.GetString230() + this.newDefaultDeptName + StringTable.GetString231() + newUser.DepartmentName + StringTable.GetString228() + newUser.FullName + StringTable.GetString229());
+                    ImportLog.AddChange(StringTable.GetString230() + this.barredDisabledDeptName + StringTable.GetString231() + newUser.DepartmentName + StringTable.GetString228() + newUser.FullName + StringTable.GetString229());
                 }
-                newUser.DepartmentID = this.newDefaultDeptID;
-                newUser.DepartmentName = this.newDefaultDeptName;
+                newUser.DepartmentID = this.barredDisabledDeptID;
+                newUser.DepartmentName = this.barredDisabledDeptName;
                 performUpdate = true;
             }
            
@@ -594,13 +594,13 @@ namespace App.Notifications
 
         /// <summary>
         /// Handling of an inactive file user depends on the mode. Warning parks them, Error updates
-        /// them normally, and any other mode marks them for removal by ClearDB.
+        /// them normally, and any other mode marks them for removal by DeleteRemovedUsers.
         /// </summary>
-        private void deleteUserFromList(CsvNet2User csvUser, Net2User usr)
+        private void HandleDisabledUser(CsvNet2User csvUser, Net2User usr)
         {
             if (disabledUsersAction == Severity.Warning)
             {
-                this.CheckAndUpdatedNewlyAddedUser(csvUser, usr, false);
+                this.BarDisabledUser(csvUser, usr, false);
             }
             else if (disabledUsersAction == Severity.Error)
             {
@@ -608,7 +608,7 @@ namespace App.Notifications
             }
             else
             {
-                // Unhandled and inactive make ClearDB count this user for deletion.
+                // Unhandled and inactive make DeleteRemovedUsers count this user for deletion.
                 usr.IsHandled = false;
                 usr.Active = false;
             }
@@ -629,7 +629,7 @@ namespace App.Notifications
             // The key and marker fields are written so the next run's GetUsersByKeys finds this
             // user again.
             newUser.SetRawValueByFieldName(csvUser.KeyValue, KeyField);
-            newUser.SetRawValueByFieldName(CUSTOM_CARD_NUM_STR, this.CustomCardNumField);
+            newUser.SetRawValueByFieldName(MarkerValue, this.MarkerField);
 
             // Runs before the insert, so UserID may still be non-positive here and a temporary
             // owner ID is used.
@@ -639,7 +639,7 @@ namespace App.Notifications
             {
                 this.dest.AddUser(newUser);
              
-                this.noOfCardsAdded++;
+                this.noOfUsersAdded++;
                 this.onErrorCount = 0;
 
                 return newUser;
@@ -656,14 +656,14 @@ namespace App.Notifications
             }
         }
 
-        private Net2User AddUserAndCardsThrowExIfUsersInvalid(CsvNet2User importOrCsvUser)
+        private Net2User AddDisabledUser(CsvNet2User importOrCsvUser)
         {
             if (disabledUsersAction == Severity.Warning)
             {
                 Net2User newUser = this.AddNewUserToDB(importOrCsvUser);
                 if (newUser != null)
                 {
-                    CheckAndUpdatedNewlyAddedUser(importOrCsvUser, newUser, true);
+                    BarDisabledUser(importOrCsvUser, newUser, true);
                 }
                 return newUser;
             }
@@ -680,7 +680,7 @@ namespace App.Notifications
         {
             Net2User usr = dest.GetNet2User(userId);
             usr.PIN = StringTable.GetString12();
-            defaults.UpdateUserByLevel(
+            gateway.UpdateUserByLevel(
                 usr.UserID,
                 usr.AccessLevelID,
                 usr.DepartmentID,
@@ -699,7 +699,7 @@ namespace App.Notifications
                 usr.CustomFields);
         }
 
-        private void CheckCustomCardNumberUsageInDB(CsvNet2User importOrCsvUser, Net2User usr)
+        private void CheckPinUsage(CsvNet2User importOrCsvUser, Net2User usr)
         {
             if (ignorePins)
             {
@@ -710,27 +710,27 @@ namespace App.Notifications
             UFPAndValue pinField = importOrCsvUser.AllUserFieldValues.FirstOrDefault(t => t.UFProp.FieldName == StringTable.GetString352());
             if (pinField != null)
             {
-                string customCardNumber = pinField.FieldValue as string;
-                if (customCardNumber != StringTable.GetString12())
+                string pin = pinField.FieldValue as string;
+                if (pin != StringTable.GetString12())
                 {
                     // A PIN held by another user is taken from them when that owner has a real ID,
                     // and cleared on this import so the write does not collide.
-                    if (PINsAndSyncStatuses.ContainsKey(customCardNumber))
+                    if (PinOwners.ContainsKey(pin))
                     {
-                        if (PINsAndSyncStatuses[customCardNumber].GetUserId() != usr.UserID)
+                        if (PinOwners[pin].GetUserId() != usr.UserID)
                         {
-                            string existingUser = PINsAndSyncStatuses[customCardNumber].GetName();
-                            int existingUserID = PINsAndSyncStatuses[customCardNumber].GetUserId();
+                            string existingUser = PinOwners[pin].GetName();
+                            int existingUserID = PinOwners[pin].GetUserId();
                             // Non-positive IDs are temporary owners created in this run, so there
                             // is no database user to reset.
                             if (existingUserID > 0)
                             {
                                 ResetPin(existingUserID);
-                                ImportLog.AddWarning(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString237());
+                                ImportLog.AddWarning(StringTable.GetString234() + pin + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString237());
                             }
                             else
                             {
-                                ImportLog.AddWarning(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + importOrCsvUser.FullName + StringTable.GetString6());
+                                ImportLog.AddWarning(StringTable.GetString234() + pin + StringTable.GetString235() + existingUser + StringTable.GetString236() + importOrCsvUser.FullName + StringTable.GetString6());
                             }
                             // set the value to blank to prevent error
                             pinField.FieldValue = StringTable.GetString12();
@@ -740,7 +740,7 @@ namespace App.Notifications
                     else
                     {
                         logger.Debug(StringTable.GetString238() + MaskedPin + StringTable.GetString239() + usr.FullName + StringTable.GetString240() + importOrCsvUser.FullName + StringTable.GetString241() + string.Format(StringTable.GetString242(), usr.UserID));
-                        PINsAndSyncStatuses.Add(customCardNumber, new PinOwner(usr.UserID, usr.FullName));
+                        PinOwners.Add(pin, new PinOwner(usr.UserID, usr.FullName));
                     }
                 }
             }
@@ -752,24 +752,24 @@ namespace App.Notifications
             {
                 return;
             }
-            string customCardNumber = usr.PIN;
+            string pin = usr.PIN;
 
-            if (!String.IsNullOrEmpty(customCardNumber))
+            if (!String.IsNullOrEmpty(pin))
             {
-                if (PINsAndSyncStatuses.ContainsKey(customCardNumber))
+                if (PinOwners.ContainsKey(pin))
                 {
-                    if (usr.UserID != PINsAndSyncStatuses[customCardNumber].GetUserId())
+                    if (usr.UserID != PinOwners[pin].GetUserId())
                     {
-                        string existingUser = PINsAndSyncStatuses[customCardNumber].GetName();
-                        int existingUserID = PINsAndSyncStatuses[customCardNumber].GetUserId();
+                        string existingUser = PinOwners[pin].GetName();
+                        int existingUserID = PinOwners[pin].GetUserId();
                         if (existingUserID > 0)
                         {
                             ResetPin(existingUserID);
-                            ImportLog.AddWarning(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString237());
+                            ImportLog.AddWarning(StringTable.GetString234() + pin + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString237());
                         }
                         else
                         {
-                            ImportLog.AddWarning(StringTable.GetString234() + customCardNumber + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString6());
+                            ImportLog.AddWarning(StringTable.GetString234() + pin + StringTable.GetString235() + existingUser + StringTable.GetString236() + usr.FullName + StringTable.GetString6());
                         }
 
                         // set the value to blank to prevent error
@@ -784,12 +784,12 @@ namespace App.Notifications
                     if (usr.UserID < 0)
                     {
                         logger.DebugFormat(StringTable.GetString243(), MaskedPin, usr.FullName, this.tempUserPinSeed);
-                        PINsAndSyncStatuses.Add(customCardNumber, new PinOwner(this.tempUserPinSeed--, usr.FullName));
+                        PinOwners.Add(pin, new PinOwner(this.tempUserPinSeed--, usr.FullName));
                     }
                     else
                     {
                         logger.DebugFormat(StringTable.GetString244(), MaskedPin, usr.FullName, usr.UserID);
-                        PINsAndSyncStatuses.Add(customCardNumber, new PinOwner(usr.UserID, usr.FullName));
+                        PinOwners.Add(pin, new PinOwner(usr.UserID, usr.FullName));
                     }
 
                 }
@@ -797,11 +797,11 @@ namespace App.Notifications
         }
 
         /// <summary>
-        /// Deletes users not handled in this run (deleteUserFromList leaves disabled users
+        /// Deletes users not handled in this run (HandleDisabledUser leaves disabled users
         /// unhandled). Nothing is deleted when the count reaches the limit, so an incomplete file
         /// cannot wipe the database.
         /// </summary>
-        private void ClearDB(Dictionary<string, Net2User> usersInDB)
+        private void DeleteRemovedUsers(Dictionary<string, Net2User> usersInDB)
         {
             List<int> notCurrentUsers = new List<int>();
 
@@ -816,24 +816,24 @@ namespace App.Notifications
 
             // Strict <: a count equal to the limit is refused, e.g. a limit of 10 allows at most 9
             // deletions.
-            if (notCurrentUsers.Count < this.autoAddMaxAllowedDelete || this.autoAddMaxAllowedDelete == -1)
+            if (notCurrentUsers.Count < this.maxUsersToRemove || this.maxUsersToRemove == -1)
             {
                 foreach (int user in notCurrentUsers)
                 {
                     // Counted before DeleteUser; the counter is reported as the number of removed
                     // users.
-                    this.noOfDeletesWithErrors++;
+                    this.noOfUsersRemoved++;
                     this.dest.DeleteUser(user);
                 }
             }
             else
             {
                 ImportLog.AddWarning(string.Format(StringTable.GetString252(), notCurrentUsers.Count) +
-                            string.Format(StringTable.GetString253(), this.autoAddMaxAllowedDelete));
+                            string.Format(StringTable.GetString253(), this.maxUsersToRemove));
             }
         }
 
-        private void orderByDepartment(List<CsvNet2User> fileUsersList)
+        private void ResolveDepartments(List<CsvNet2User> fileUsersList)
         {
             foreach (CsvNet2User csvUser in fileUsersList)
             {
@@ -859,7 +859,7 @@ namespace App.Notifications
             }
         }
 
-        private void orderByAccessLevel(List<CsvNet2User> fileUsersList)
+        private void ResolveAccessLevels(List<CsvNet2User> fileUsersList)
         {
             foreach (CsvNet2User csvUser in fileUsersList)
             {
@@ -912,12 +912,12 @@ namespace App.Notifications
         public void RunSync(List<CsvNet2User> fileUsersList)
         {
             // Set once the mode is opened, so CloseOperationMode runs after a failure too.
-            bool pollinginprogress = false;
+            bool runStarted = false;
             this.NumberOfUpdates = 0;
-            this.noOfCardsAdded = 0;
+            this.noOfUsersAdded = 0;
             this.noOfCardsProcessedOk = 0;
             this.noOfCardsDeleted = 0;
-            this.noOfDeletesWithErrors = 0;
+            this.noOfUsersRemoved = 0;
             this.onErrorCount = 0;
             this.cardErrorCount = 0;
             // Per-run state is reset here because the syncer instance is reused between runs.
@@ -928,11 +928,11 @@ namespace App.Notifications
                 logger.Debug(string.Format(StringTable.GetString259(), fileUsersList.Count()));
 
                 this.InitializeOperationMode();
-                pollinginprogress = true;
+                runStarted = true;
 
                 DepartmentIDsByDepartmentNames = this.dest.GetDepartmentIds();
 
-                Dictionary<string, Net2User> usersInDB = this.dest.GetUsersByKeys(KeyField.FieldName, CustomCardNumField.FieldName, CUSTOM_CARD_NUM_STR);
+                Dictionary<string, Net2User> usersInDB = this.dest.GetUsersByKeys(KeyField.FieldName, MarkerField.FieldName, MarkerValue);
 
                 logger.Debug(string.Format(StringTable.GetString260(), usersInDB.Count));
 
@@ -940,40 +940,40 @@ namespace App.Notifications
                 // enough.
                 if (this.ignorePins)
                 {
-                    PINsAndSyncStatuses = new Dictionary<string, PinOwner>();
+                    PinOwners = new Dictionary<string, PinOwner>();
                 }
                 else
                 {
-                    PINsAndSyncStatuses = this.dest.GetUserIdsByPin();
+                    PinOwners = this.dest.GetUserIdsByPin();
                 }
 
                 // Cards must be attached before users are processed; CheckForDiffCard and
                 // DeleteCards read usr.AllCards.
-                this.AddUFsAndCards(usersInDB);
+                this.AttachCards(usersInDB);
 
                 // Department and access level IDs are resolved before comparisons so
                 // CheckForDiffUFs sees final IDs.
-                this.orderByDepartment(fileUsersList);
-                this.orderByAccessLevel(fileUsersList);
+                this.ResolveDepartments(fileUsersList);
+                this.ResolveAccessLevels(fileUsersList);
 
                 this.processTheFileUsers(fileUsersList, usersInDB);
 
                 // The default action deletes users; the alternative moves them into a department,
-                // which enforces the limit with >= (the same behaviour as ClearDB).
+                // which enforces the limit with >= (the same behaviour as DeleteRemovedUsers).
                 if (this.removedUsersAction == default(ToggleState))
                 {
-                    this.ClearDB(usersInDB);
+                    this.DeleteRemovedUsers(usersInDB);
                 }
                 else
                 {
-                    this.ClearDBByDepts(usersInDB);
+                    this.MoveRemovedUsers(usersInDB);
                 }
 
                 ImportLog.AddChange(String.Format(StringTable.GetString261(), this.NumberOfUpdates));
-                ImportLog.AddChange(String.Format(StringTable.GetString262(), this.noOfCardsAdded));
+                ImportLog.AddChange(String.Format(StringTable.GetString262(), this.noOfUsersAdded));
 
                 string nonCurrentUsersString = (this.removedUsersAction == ToggleState.Enabled) ? StringTable.GetString264() : StringTable.GetString263();
-                ImportLog.AddChange(String.Format(StringTable.GetString265(), this.noOfDeletesWithErrors, nonCurrentUsersString));
+                ImportLog.AddChange(String.Format(StringTable.GetString265(), this.noOfUsersRemoved, nonCurrentUsersString));
                 if (this.importingStandardCards || this.useCustomCardNumberImport)
                 {
                     ImportLog.AddChange(String.Format(StringTable.GetString266(), this.noOfCardsProcessedOk));
@@ -986,7 +986,7 @@ namespace App.Notifications
             }
             finally
             {
-                if (pollinginprogress)
+                if (runStarted)
                 {
                     this.CloseOperationMode();
                 }
@@ -1003,10 +1003,10 @@ namespace App.Notifications
                 if (usersInDB.ContainsKey(csvUser.KeyValue))
                 {
                     Net2User foundUser = usersInDB[csvUser.KeyValue];
-                    this.CheckCustomCardNumberUsageInDB(csvUser, foundUser);
+                    this.CheckPinUsage(csvUser, foundUser);
                     if (!csvUser.Active)
                     {
-                        this.deleteUserFromList(csvUser, foundUser);
+                        this.HandleDisabledUser(csvUser, foundUser);
                     }
                     else
                     {
@@ -1025,7 +1025,7 @@ namespace App.Notifications
                     string logString = StringTable.GetString245();
                     if (!csvUser.Active)
                     {
-                        newUser = this.AddUserAndCardsThrowExIfUsersInvalid(csvUser);
+                        newUser = this.AddDisabledUser(csvUser);
                         if (newUser == null)
                         {
                             ImportLog.AddChange(StringTable.GetString246() + csvUser.FullName + StringTable.GetString247());
@@ -1053,7 +1053,7 @@ namespace App.Notifications
         /// <summary>
         /// Add all the cards, in order to make the comparisons easier for the rest of the service
         /// </summary>
-        private void AddUFsAndCards(Dictionary<string, Net2User> usersInDB)
+        private void AttachCards(Dictionary<string, Net2User> usersInDB)
         {
             Dictionary<int, List<PaxtonCard>> usersAndCardsDic = new Dictionary<int, List<PaxtonCard>>();
 
@@ -1073,24 +1073,24 @@ namespace App.Notifications
             }
         }
 
-        private void ClearDBByDepts(Dictionary<string, Net2User> usersInDB)
+        private void MoveRemovedUsers(Dictionary<string, Net2User> usersInDB)
         {
             // A limit of -1 skips the count. Otherwise reaching the limit moves nobody; users
             // already in the target department are not counted.
-            if (this.autoAddMaxAllowedDelete != -1)
+            if (this.maxUsersToRemove != -1)
             {
                 int countUsersPendingCheck = 0;
                 foreach (KeyValuePair<string, Net2User> pair in usersInDB)
                 {
-                    if (!pair.Value.IsHandled && pair.Value.DepartmentID != this.newCreateDepartmentID)
+                    if (!pair.Value.IsHandled && pair.Value.DepartmentID != this.barredRemovedDeptID)
                     {
                         countUsersPendingCheck++;
                     }
                 }
-                if (countUsersPendingCheck >= this.autoAddMaxAllowedDelete)
+                if (countUsersPendingCheck >= this.maxUsersToRemove)
                 {
                     ImportLog.AddWarning(String.Format(StringTable.GetString254(), countUsersPendingCheck) +
-                                String.Format(StringTable.GetString255(), this.autoAddMaxAllowedDelete));
+                                String.Format(StringTable.GetString255(), this.maxUsersToRemove));
                     return;
                 }
             }
@@ -1098,10 +1098,10 @@ namespace App.Notifications
             foreach (KeyValuePair<string, Net2User> pair in usersInDB)
             {
                 // Users already in the target department are not moved again or counted.
-                if (!pair.Value.IsHandled && pair.Value.DepartmentID != this.newCreateDepartmentID)
+                if (!pair.Value.IsHandled && pair.Value.DepartmentID != this.barredRemovedDeptID)
                 {
-                    this.FlagNewUsersInactiveCards(pair.Value);
-                    this.noOfDeletesWithErrors++;
+                    this.MoveToRemovedUsersDepartment(pair.Value);
+                    this.noOfUsersRemoved++;
                     ImportLog.AddChange(StringTable.GetString199() + pair.Value.FullName + StringTable.GetString256());
                 }
             }
