@@ -21,7 +21,7 @@ namespace App.Notifications
 
         private static string MarkerValue = StringTable.GetString270();
 
-        private const CardType CustomCardType = (CardType)7;
+        private const CardType CustomCardType = CardType.LicensePlate;
 
         private const string MaskedPin = "****";
 
