@@ -149,9 +149,9 @@ namespace App.Notifications
 
             _log.Info( string.Format (StringTable.GetString131(),m_settings.CsvSeparator));
 
-            // update and create are set here and read again further down, so the later sections
-            // depend on which branch below ran.
-            bool update = false, create = false, delay = false;
+            // hasAccessLevelColumn and hasDepartmentColumn are set here and read again further
+            // down, so the later sections depend on which branch below ran.
+            bool hasAccessLevelColumn = false, hasDepartmentColumn = false, hasCardColumns = false;
 
 
             if (m_settings.CsvHasHeaderLine)
@@ -164,21 +164,21 @@ namespace App.Notifications
                 foreach (string s in m_settings.CardTypeColumnNames)
                 {
                     _log.Info(StringTable.GetString134() + s + StringTable.GetString4());
-                    // delay records that at least one entry was listed; only the index-based
-                    // branch reads it.
-                    delay = true;
+                    // hasCardColumns records that at least one entry was listed; only the
+                    // index-based branch reads it.
+                    hasCardColumns = true;
                 }
                 foreach (string s in m_settings.UserFieldColumnNames)
                 {
                     _log.Info(StringTable.GetString135() + s + StringTable.GetString4());
                 }
-                update = m_settings.AccessLevelColumnName != StringTable.GetString12();
-                create = m_settings.DepartmentColumnName != StringTable.GetString12();
-                if (update)
+                hasAccessLevelColumn = m_settings.AccessLevelColumnName != StringTable.GetString12();
+                hasDepartmentColumn = m_settings.DepartmentColumnName != StringTable.GetString12();
+                if (hasAccessLevelColumn)
                 {
                     _log.Info(StringTable.GetString136() + m_settings.AccessLevelColumnName + StringTable.GetString4());
                 }
-                if (create)
+                if (hasDepartmentColumn)
                 {
                     _log.Info(StringTable.GetString137() + m_settings.DepartmentColumnName + StringTable.GetString4());
                 }
@@ -195,7 +195,7 @@ namespace App.Notifications
                 foreach (string s in m_settings.CardTypeColumnIndexes)
                 {
                     _log.Info(StringTable.GetString134() + s + StringTable.GetString4());
-                    delay = true;
+                    hasCardColumns = true;
                 }
 
                 foreach (string s in m_settings.UserFieldColumnIndexes)
@@ -203,19 +203,19 @@ namespace App.Notifications
                     _log.Info(StringTable.GetString135() + s + StringTable.GetString4());
                 }
 
-                update = m_settings.AccessLevelColumnIndex >= 0;
-                create = m_settings.DepartmentColumnIndex >= 0;
+                hasAccessLevelColumn = m_settings.AccessLevelColumnIndex >= 0;
+                hasDepartmentColumn = m_settings.DepartmentColumnIndex >= 0;
 
-                if (create)
+                if (hasDepartmentColumn)
                 {
                     _log.Info(string.Format(StringTable.GetString139(), m_settings.DepartmentColumnIndex));
                 }
-                if (update)
+                if (hasAccessLevelColumn)
                 {
                     _log.Info(string.Format(StringTable.GetString140(), m_settings.AccessLevelColumnIndex));
                 }
 
-                if(!delay)
+                if(!hasCardColumns)
                 {
                     _log.Info(StringTable.GetString141());
                 }
@@ -249,9 +249,9 @@ namespace App.Notifications
             }
 
 
-            // update is true when a remote folder path is set (name mode) or a default department
-            // index is 0 or more (index mode).
-            if (update)
+            // hasAccessLevelColumn is true when an access level column name is set (name mode) or
+            // an access level column index is 0 or more (index mode).
+            if (hasAccessLevelColumn)
             {
                 if (m_settings.AccessLevelTranslationList.Count > 0)
                 {
@@ -271,10 +271,10 @@ namespace App.Notifications
             }
             else
             {
-                string mwfc = m_settings.AccessLevelDefaultName;
-                if (mwfc != StringTable.GetString12())
+                string defaultName = m_settings.AccessLevelDefaultName;
+                if (defaultName != StringTable.GetString12())
                 {
-                    _log.Info(StringTable.GetString150() + mwfc + StringTable.GetString151());
+                    _log.Info(StringTable.GetString150() + defaultName + StringTable.GetString151());
                 }
                 else
                 {
@@ -292,9 +292,9 @@ namespace App.Notifications
                 _log.Info(StringTable.GetString154());
             }
 
-            // create mirrors update, using the local folder path or the default access level
-            // index.
-            if (create)
+            // hasDepartmentColumn mirrors hasAccessLevelColumn, using the department column name
+            // or index.
+            if (hasDepartmentColumn)
             {
                 if (m_settings.DepartmentTranslationList.Count > 0)
                 {
@@ -314,11 +314,11 @@ namespace App.Notifications
             }
             else
             {
-                string mwfc = m_settings.DepartmentDefaultName;
+                string defaultName = m_settings.DepartmentDefaultName;
 
-                if (mwfc != StringTable.GetString12())
+                if (defaultName != StringTable.GetString12())
                 {
-                    _log.Info(StringTable.GetString158() + mwfc + StringTable.GetString151());
+                    _log.Info(StringTable.GetString158() + defaultName + StringTable.GetString151());
                 }
                 else
                 {
