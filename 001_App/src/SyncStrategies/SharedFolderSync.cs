@@ -77,7 +77,7 @@ namespace SyncStrategies
             _transferTimer.Enabled = true;
         }
 
-        private void OnTransferTimer(object c, System.Timers.ElapsedEventArgs d)
+        private void OnTransferTimer(object sender, System.Timers.ElapsedEventArgs e)
         {
             try
             {

@@ -196,10 +196,9 @@ namespace App.Notifications
 
         protected void RenameOtherFiles(string[] files, string keep)
         {
-            string[] array = files;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < files.Length; i++)
             {
-                string text = array[i];
+                string text = files[i];
                 if (text != keep)
                 {
                     this.ChangeFileExtension(text, StringTable.GetString111());
@@ -211,10 +210,9 @@ namespace App.Notifications
         {
             DateTime dateTime = DateTime.MinValue;
             string result = StringTable.GetString12();
-            string[] array = files;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < files.Length; i++)
             {
-                string text = array[i];
+                string text = files[i];
                 DateTime creationTime = File.GetCreationTime(text);
                 if (creationTime > dateTime)
                 {

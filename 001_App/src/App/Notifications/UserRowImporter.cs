@@ -103,10 +103,10 @@ namespace App.Notifications
         /// </summary>
         public List<CsvNet2User> ReadUsers()
         {
-            List<CsvRow> e = this.Reader.ReadRows();
-            if (e != null && e.Count > 0 && !this.Aborted)
+            List<CsvRow> rows = this.Reader.ReadRows();
+            if (rows != null && rows.Count > 0 && !this.Aborted)
             {
-                return this.BuildUsers(e);
+                return this.BuildUsers(rows);
             }
             return null;
         }
@@ -117,16 +117,16 @@ namespace App.Notifications
         /// </summary>
         protected void SplitPair(string pair, out string key, out string value)
         {
-            string[] h = pair.Split(new char[]
+            string[] parts = pair.Split(new char[]
             {
                 '|'
             });
-            if (h.Length != 2)
+            if (parts.Length != 2)
             {
                 throw new SyncException(StringTable.GetString61() + pair + StringTable.GetString62() + this.GetSourceName() + StringTable.GetString6());
             }
-            key = h[0];
-            value = h[1];
+            key = parts[0];
+            value = parts[1];
         }
 
         /// <summary>
@@ -314,10 +314,9 @@ namespace App.Notifications
                         string text2 = this.MapAccessLevelName(row[i]);
                         int maxFieldLength = UF.AccessLevelName.MaxFieldLength;
                         List<string> array = this.SplitFields(text2);
-                        List<string> array2 = array;
-                        for (int j = 0; j < array2.Count; j++)
+                        for (int j = 0; j < array.Count; j++)
                         {
-                            string text3 = array2[j];
+                            string text3 = array[j];
                             string text4 = text3;
                             // Each level name longer than the AccessLevelName limit is cut to that
                             // limit and still added, with a warning in the import log.
@@ -475,15 +474,13 @@ namespace App.Notifications
                     else
                     {
                         ImportLog.AddWarning(string.Format(StringTable.GetString74(), num));
-                        PaxtonCard result = null;
-                        return result;
+                        return null;
                     }
                 }
                 else
                 {
                     ImportLog.AddWarning(StringTable.GetString75() + array[0]);
-                    PaxtonCard result = null;
-                    return result;
+                    return null;
                 }
             }
             int num2 = 0;
@@ -524,8 +521,7 @@ namespace App.Notifications
                     if (value.Length < 3 || value.Length > 11)
                     {
                         ImportLog.AddWarning(StringTable.GetString76() + value + StringTable.GetString4());
-                        PaxtonCard result = null;
-                        return result;
+                        return null;
                     }
                     value = value.ToUpper();
                     cardType = CardType.FOB;
@@ -536,8 +532,7 @@ namespace App.Notifications
                     if (value.Length < 3 || value.Length > 8)
                     {
                         ImportLog.AddWarning(StringTable.GetString77() + value + StringTable.GetString4());
-                        PaxtonCard result = null;
-                        return result;
+                        return null;
                     }
                 }
             }
@@ -609,20 +604,18 @@ namespace App.Notifications
             if (!string.IsNullOrWhiteSpace(value))
             {
                 string[] trueValues = BoolStrValues.TrueValues.ToArray();
-                string[] array = trueValues;
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < trueValues.Length; i++)
                 {
-                    string strA = array[i];
+                    string strA = trueValues[i];
                     if (string.Equals(strA, value, StringComparison.OrdinalIgnoreCase))
                     {
                         return true;
                     }
                 }
                 string[] falseValues = BoolStrValues.FalseValues.ToArray();
-                string[] array2 = falseValues;
-                for (int j = 0; j < array2.Length; j++)
+                for (int j = 0; j < falseValues.Length; j++)
                 {
-                    string strA2 = array2[j];
+                    string strA2 = falseValues[j];
                     if (string.Equals(strA2, value, StringComparison.OrdinalIgnoreCase))
                     {
                         return false;
