@@ -577,11 +577,11 @@ namespace App.Notifications
                 }
 
                 _importer.StartImport(target.GetCopyPath(), target.GetSourcePath());
-                List<CsvNet2User> m = _importer.ReadUsers();
+                List<CsvNet2User> users = _importer.ReadUsers();
 
-                if (m != null)
+                if (users != null)
                 {
-                    _syncer.RunSync(m);
+                    _syncer.RunSync(users);
                 }
                 else
                 {
