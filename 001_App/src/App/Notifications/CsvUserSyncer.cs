@@ -79,7 +79,7 @@ namespace App.Notifications
 
         private bool ignoreTempAccessLevels;
 
-        private bool doNotChangeCardHolderDetails;
+        private bool doNotChangeDepartment;
 
         private bool alarmUserDefault;
 
@@ -201,7 +201,7 @@ namespace App.Notifications
 
             mergeAccessLevels = settings.F() == ListItemType.Merged;
             doNotChangeAccessLevel = settings.IgnoreAccessLevels;
-            doNotChangeCardHolderDetails = settings.IgnoreDepartments;
+            doNotChangeDepartment = settings.IgnoreDepartments;
             alarmUserDefault = settings.AlarmUserDefault;
             antiPassbackUserDefault = settings.AntiPassbackUserDefault;
 
@@ -275,7 +275,7 @@ namespace App.Notifications
             // update the found user with the new user's details
             foreach (UFPAndValue ufAndValue in importedUser.AllUserFieldValues)
             {
-                if (!(this.doNotChangeCardHolderDetails &&
+                if (!(this.doNotChangeDepartment &&
                       ufAndValue.UFProp.FieldName.Equals(UF.DepartmentName.FieldName)))
                 {
                     if (!(this.doNotChangeAccessLevel &&
@@ -290,7 +290,7 @@ namespace App.Notifications
             {
                 existingUser.AccessLevelID = importedUser.AccessLevelID;
             }
-            if (!this.doNotChangeCardHolderDetails)
+            if (!this.doNotChangeDepartment)
             {
                 existingUser.DepartmentID = importedUser.DepartmentID;
             }
@@ -437,7 +437,7 @@ namespace App.Notifications
         {
             foreach (UFPAndValue ufAndValue in csvUser.AllUserFieldValues)
             {
-                if (!(this.doNotChangeCardHolderDetails &&
+                if (!(this.doNotChangeDepartment &&
                 ufAndValue.UFProp.FieldName.Equals(UF.DepartmentName.FieldName)))
                 {
                     if (!(this.doNotChangeAccessLevel &&
@@ -456,7 +456,7 @@ namespace App.Notifications
             }
             // The ID comparisons catch changes made by ResolveDepartments and ResolveAccessLevels
             // even when the name fields match.
-            if (!doNotChangeCardHolderDetails && csvUser.DepartmentID != usr.DepartmentID)
+            if (!doNotChangeDepartment && csvUser.DepartmentID != usr.DepartmentID)
             {
                 ImportLog.AddChange(StringTable.GetString207() + usr.FullName + StringTable.GetString208());
                 return true;
