@@ -71,29 +71,29 @@ namespace App.Notifications {
 		private const string MailOnAnyModificationKey = "mail_on_any_modification";
 
 
-		private const int DefaultMailIntervalMinutes = 60;
-		private const int DefaultKeyColumnIndex = ( -1 );
+		private const int DefaultCheckCsvFileInterval = 60;
+		private const int DefaultMaxUsersToRemove = ( -1 );
 
-		private const int DefaultMailReportHour = ( -1 );
+		private const int DefaultNumCsvColumnsDefined = ( -1 );
 
-		private const bool DefaultAllowRemovedUserBar = true;
+		private const bool DefaultDeleteRemovedUsers = true;
 
-		private const bool DefaultConfirmUserRemoval = false;
+		private const bool DefaultIgnoreTempAccessLevels = false;
 
-		private const bool DefaultDeleteRemovedUsers = false;
+		private const bool DefaultBarRemovedUsers = false;
 
-		private const bool DefaultIgnoreTempAccess = false;
+		private const bool DefaultIgnoreDepartments = false;
 
-		private const bool DefaultBarRemovedUsers = true;
+		private const bool DefaultDeleteDisabledUsers = true;
 
-		private const bool DefaultRunOnStartup = false;
-		private const bool DefaultCheckForChanges = true;
+		private const bool DefaultSendActivityReport = false;
+		private const bool DefaultSendErrorReport = true;
 
-		private const bool DefaultDisabledUsersBarred = false;
+		private const bool DefaultIgnoreDisabledUsers = false;
 
-		private const bool DefaultSkipHeaderRow = false;
+		private const bool DefaultAlarmUser = false;
 
-		private const bool DefaultSendMailOnChange = false;
+		private const bool DefaultAntiPassbackUser = false;
 
 		private const string UserField5Name = "Field5_50";
 		private const string UserField6Name = "Field6_50";
@@ -105,9 +105,9 @@ namespace App.Notifications {
 		private const char DefaultCommentChar = '#';
 
 
-		private const int DefaultMaxRowsPerBatch = 20;
+		private const int DefaultMailReportHour = 20;
 
-		private const int DefaultConnectionTimeout = 30;
+		private const int DefaultMailReportMinute = 30;
 
 
 
@@ -139,12 +139,12 @@ namespace App.Notifications {
 		/// bool.Parse rejects both give the default, so a bad setting is never reported to the
 		/// caller.
 		/// </summary>
-		public bool RunOnStartup {
+		public bool SendActivityReport {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString271() ) );
 				} catch {
-					return DefaultRunOnStartup;
+					return DefaultSendActivityReport;
 				}
 			}
 			set {
@@ -155,12 +155,12 @@ namespace App.Notifications {
 
 
 
-		public bool CheckForChanges {
+		public bool SendErrorReport {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString272() ) );
 				} catch {
-					return DefaultCheckForChanges;
+					return DefaultSendErrorReport;
 				}
 			}
 			set {
@@ -175,7 +175,7 @@ namespace App.Notifications {
 		/// Defaults to true when no valid value is stored. No named constant is used for this
 		/// default.
 		/// </summary>
-		public bool UseHashCheck {
+		public bool SendWarningReport {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString273() ) );
@@ -195,7 +195,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Defaults to true when no valid value is stored.
 		/// </summary>
-		public bool LogAllChanges {
+		public bool MailOnAnyModification {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString274() ) );
@@ -212,15 +212,15 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Falls back to DefaultMaxRowsPerBatch (20) when the stored text is missing or not an
+		/// Falls back to DefaultMailReportHour (20) when the stored text is missing or not an
 		/// integer. No range check is made, so zero or negative values are returned as stored.
 		/// </summary>
-		public int MaxRowsPerBatch {
+		public int MailReportHour {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString275() ) );
 				} catch {
-					return DefaultMaxRowsPerBatch;
+					return DefaultMailReportHour;
 				}
 			}
 			set {
@@ -232,15 +232,14 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Falls back to DefaultConnectionTimeout (30) on a missing or non-integer value. The unit
-		/// is not fixed here.
+		/// Falls back to DefaultMailReportMinute (30) on a missing or non-integer value.
 		/// </summary>
-		public int ConnectionTimeout {
+		public int MailReportMinute {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString276() ) );
 				} catch {
-					return DefaultConnectionTimeout;
+					return DefaultMailReportMinute;
 				}
 			}
 			set {
@@ -251,12 +250,12 @@ namespace App.Notifications {
 
 
 
-		public bool SkipHeaderRow {
+		public bool AlarmUserDefault {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString277() ) );
 				} catch {
-					return DefaultSkipHeaderRow;
+					return DefaultAlarmUser;
 				}
 			}
 			set {
@@ -267,12 +266,12 @@ namespace App.Notifications {
 
 
 
-		public bool SendMailOnChange {
+		public bool AntiPassbackUserDefault {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString278() ) );
 				} catch {
-					return DefaultSendMailOnChange;
+					return DefaultAntiPassbackUser;
 				}
 			}
 			set {
@@ -329,7 +328,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Defaults to false when no valid value is stored.
 		/// </summary>
-		public bool EnableRemoteUsers {
+		public bool AllowLicencePlateSharing {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString281() ) );
@@ -345,12 +344,12 @@ namespace App.Notifications {
 
 
 
-		public bool ConfirmUserRemoval {
+		public bool IgnoreTempAccessLevels {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString282() ) );
 				} catch {
-					return DefaultConfirmUserRemoval;
+					return DefaultIgnoreTempAccessLevels;
 				}
 			}
 			set {
@@ -362,21 +361,21 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// When no valid value is stored, this defaults to the opposite of BarRemovedUsersFlag, so
+		/// When no valid value is stored, this defaults to the opposite of DeleteDisabledUsers, so
 		/// the default depends on another setting rather than on a constant.
 		/// </summary>
-		public bool SkipDisabledUsers {
+		public bool BarDisabledUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString283() ) );
 				} catch {
-					return !BarRemovedUsersFlag;
+					return !DeleteDisabledUsers;
 				}
 			}
 			set {
 				SetSetting( StringTable.GetString283(), value.ToString() );
-				// Setting true also writes a fixed value to the keys read by BarRemovedUsersFlag
-				// and DisabledUsersBarred. Choosing one handling of disabled users therefore
+				// Setting true also writes a fixed value to the keys read by DeleteDisabledUsers
+				// and IgnoreDisabledUsers. Choosing one handling of disabled users therefore
 				// rewrites the other two options. Setting false leaves them untouched.
 				if( value ) {
 					SetSetting( StringTable.GetString284(), StringTable.GetString285() );
@@ -390,26 +389,26 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Reports Enabled only when DeleteRemovedUsersFlag is true and Disabled for every other
+		/// Reports Enabled only when BarRemovedUsers is true and Disabled for every other
 		/// stored state.
 		/// </summary>
 		public ToggleState RemovedUsersAction {
 			get {
-				if( DeleteRemovedUsersFlag ) {
+				if( BarRemovedUsers ) {
 					return ToggleState.Enabled;
 				}
 				return ToggleState.Disabled;
 			}
 			set {
-				// Disabled is applied through AllowRemovedUserBar, whose setter also rewrites the
-				// delete key. Enabled is applied through DeleteRemovedUsersFlag, whose setter also
-				// rewrites the bar key. Other ToggleState values change nothing.
+				// Disabled is applied through DeleteRemovedUsers, whose setter also rewrites the
+				// bar key. Enabled is applied through BarRemovedUsers, whose setter also
+				// rewrites the delete key. Other ToggleState values change nothing.
 				switch( value ) {
 					case ToggleState.Disabled:
-						AllowRemovedUserBar = true;
+						DeleteRemovedUsers = true;
 						break;
 					case ToggleState.Enabled:
-						DeleteRemovedUsersFlag = true;
+						BarRemovedUsers = true;
 						break;
 				}
 			}
@@ -420,15 +419,15 @@ namespace App.Notifications {
 
 		/// <summary>
 		/// Maps the three disabled-user options onto one Severity value. The checks run in a fixed
-		/// order: SkipDisabledUsers is tested first and wins over DisabledUsersBarred, and Info is
+		/// order: BarDisabledUsers is tested first and wins over IgnoreDisabledUsers, and Info is
 		/// returned only when neither of them is true.
 		/// </summary>
 		public Severity DisabledUsersAction {
 			get {
-				if( SkipDisabledUsers ) {
+				if( BarDisabledUsers ) {
 					return Severity.Warning;
 				}
-				if( DisabledUsersBarred ) {
+				if( IgnoreDisabledUsers ) {
 					return Severity.Error;
 				}
 				return Severity.Info;
@@ -439,13 +438,13 @@ namespace App.Notifications {
 				// before. Severity values other than the three listed are ignored.
 				switch( value ) {
 					case Severity.Info:
-						BarRemovedUsersFlag = true;
+						DeleteDisabledUsers = true;
 						break;
 					case Severity.Warning:
-						SkipDisabledUsers = true;
+						BarDisabledUsers = true;
 						break;
 					case Severity.Error:
-						DisabledUsersBarred = true;
+						IgnoreDisabledUsers = true;
 						break;
 				}
 			}
@@ -454,12 +453,12 @@ namespace App.Notifications {
 
 
 
-		public bool DisabledUsersBarred {
+		public bool IgnoreDisabledUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString286() ) );
 				} catch {
-					return DefaultDisabledUsersBarred;
+					return DefaultIgnoreDisabledUsers;
 				}
 			}
 			set {
@@ -475,18 +474,18 @@ namespace App.Notifications {
 
 
 
-		public bool AllowRemovedUserBar {
+		public bool DeleteRemovedUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString287() ) );
 				} catch {
-					return DefaultAllowRemovedUserBar;
+					return DefaultDeleteRemovedUsers;
 				}
 			}
 			set {
 				SetSetting( StringTable.GetString287(), value.ToString() );
 				// Writing true also writes a fixed value to the key read by
-				// DeleteRemovedUsersFlag, so the two removed-user options are set together.
+				// BarRemovedUsers, so the two removed-user options are set together.
 				if( value ) {
 					SetSetting( StringTable.GetString288(), StringTable.GetString285() );
 				}
@@ -496,17 +495,17 @@ namespace App.Notifications {
 
 
 
-		public bool DeleteRemovedUsersFlag {
+		public bool BarRemovedUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString288() ) );
 				} catch {
-					return DefaultDeleteRemovedUsers;
+					return DefaultBarRemovedUsers;
 				}
 			}
 			set {
 				SetSetting( StringTable.GetString288(), value.ToString() );
-				// Writing true also writes a fixed value to the key read by AllowRemovedUserBar.
+				// Writing true also writes a fixed value to the key read by DeleteRemovedUsers.
 				// This mirrors that property's setter.
 				if( value ) {
 					SetSetting( StringTable.GetString287(), StringTable.GetString285() );
@@ -518,7 +517,7 @@ namespace App.Notifications {
 
 
 
-		public string DefaultAccessLevelText {
+		public string BarredDisabledUsersDepartment {
 			get {
 				try {
 					return GetSetting( StringTable.GetString289() );
@@ -533,7 +532,7 @@ namespace App.Notifications {
 
 
 
-		public string DefaultDepartmentText {
+		public string BarredRemovedUsersDepartment {
 			get {
 				try {
 					return GetSetting( StringTable.GetString291() );
@@ -549,18 +548,18 @@ namespace App.Notifications {
 
 
 
-		public bool BarRemovedUsersFlag {
+		public bool DeleteDisabledUsers {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString284() ) );
 				} catch {
-					return DefaultBarRemovedUsers;
+					return DefaultDeleteDisabledUsers;
 				}
 			}
 			set {
 				SetSetting( StringTable.GetString284(), value.ToString() );
-				// Writing true also writes a fixed value to the keys read by SkipDisabledUsers and
-				// DisabledUsersBarred.
+				// Writing true also writes a fixed value to the keys read by BarDisabledUsers and
+				// IgnoreDisabledUsers.
 				if( value ) {
 					SetSetting( StringTable.GetString283(), StringTable.GetString285() );
 					SetSetting( StringTable.GetString286(), StringTable.GetString285() );
@@ -572,14 +571,14 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Falls back to DefaultMailIntervalMinutes (60) when nothing valid is stored.
+		/// Falls back to DefaultCheckCsvFileInterval (60) when nothing valid is stored.
 		/// </summary>
-		public int MailIntervalMinutes {
+		public int CheckCsvFileInterval {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString292() ) );
 				} catch {
-					return DefaultMailIntervalMinutes;
+					return DefaultCheckCsvFileInterval;
 				}
 			}
 			set {
@@ -593,12 +592,12 @@ namespace App.Notifications {
 		/// <summary>
 		/// The default of -1 is returned when no valid index is stored.
 		/// </summary>
-		public int KeyColumnIndex {
+		public int MaxUsersToRemove {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString293() ) );
 				} catch {
-					return DefaultKeyColumnIndex;
+					return DefaultMaxUsersToRemove;
 				}
 			}
 			set {
@@ -610,15 +609,14 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// The default of -1 is returned when no valid hour is stored. Values are not checked
-		/// against the 0–23 range.
+		/// The default of -1 is returned when no valid count is stored.
 		/// </summary>
-		public int MailReportHourOfDay {
+		public int NumCsvColumnsDefined {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString294() ) );
 				} catch {
-					return DefaultMailReportHour;
+					return DefaultNumCsvColumnsDefined;
 				}
 			}
 			set {
@@ -678,7 +676,7 @@ namespace App.Notifications {
 
 
 
-		public string UserFieldPrefix {
+		public string LastExampleCsvFileWithHeader {
 			get {
 				try {
 					return GetSetting( StringTable.GetString297() );
@@ -694,7 +692,7 @@ namespace App.Notifications {
 
 
 
-		public string KeyFieldPrefix {
+		public string LastExampleCsvFileNoHeader {
 			get {
 				try {
 					return GetSetting( StringTable.GetString298() );
@@ -710,7 +708,7 @@ namespace App.Notifications {
 
 
 
-		public string DepartmentFieldName {
+		public string RemoteCsvFolder {
 			get {
 				try {
 					return GetSetting( StringTable.GetString299() );
@@ -726,7 +724,7 @@ namespace App.Notifications {
 
 
 
-		public string ServiceUserName {
+		public string LocalCsvFolder {
 			get {
 				try {
 					return GetSetting( StringTable.GetString300() );
@@ -742,7 +740,7 @@ namespace App.Notifications {
 
 
 
-		public string AccessLevelFieldName {
+		public string RemoteUserName {
 			get {
 				try {
 					return GetSetting( StringTable.GetString301() );
@@ -758,7 +756,7 @@ namespace App.Notifications {
 
 
 
-		public string CardTypeFieldName {
+		public string RemoteDomain {
 			get {
 				try {
 					return GetSetting( StringTable.GetString302() );
@@ -775,11 +773,11 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// The table is held encoded in the store. The getter decodes it and the setter encodes it,
+		/// The password is held encoded in the store. The getter decodes it and the setter encodes it,
 		/// so callers only see plain text. A value that fails to decode falls back to the default
 		/// text.
 		/// </summary>
-		public string EncodedAccessLevelTable {
+		public string RemoteUserPassword {
 			get {
 				try {
 					return TextCodec.Decode( GetSetting( StringTable.GetString303() ) );
@@ -813,9 +811,9 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Falls back to its own default file name when the key cannot be read.
+		/// Falls back to its own default field name when the key cannot be read.
 		/// </summary>
-		public string ExampleCsvFileName {
+		public string KeyFieldName {
 			get {
 				try {
 					return GetSetting( StringTable.GetString306() );
@@ -831,7 +829,7 @@ namespace App.Notifications {
 
 
 
-		public string LocalCsvFolderPath {
+		public string DepartmentColumnName {
 			get {
 				try {
 					return GetSetting( StringTable.GetString308() );
@@ -850,7 +848,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Returns -1 when no valid index is stored.
 		/// </summary>
-		public int DefaultAccessLevelIndex {
+		public int DepartmentColumnIndex {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString309() ) );
@@ -866,7 +864,7 @@ namespace App.Notifications {
 
 
 
-		public string RemoteCsvFolderPath {
+		public string AccessLevelColumnName {
 			get {
 				try {
 					return GetSetting( StringTable.GetString310() );
@@ -885,7 +883,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Returns -1 when no valid index is stored.
 		/// </summary>
-		public int DefaultDepartmentIndex {
+		public int AccessLevelColumnIndex {
 			get {
 				try {
 					return int.Parse( GetSetting( StringTable.GetString311() ) );
@@ -901,7 +899,7 @@ namespace App.Notifications {
 
 
 
-		public bool NotifyOnError {
+		public bool CsvHasHeaderLine {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString312() ) );
@@ -917,7 +915,7 @@ namespace App.Notifications {
 
 
 
-		public bool SendActivityReportFlag {
+		public bool UseRemoteFolder {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString313() ) );
@@ -934,9 +932,9 @@ namespace App.Notifications {
 
 
 		/// <summary>
-		/// Defaults to true, so sharing is allowed unless it is explicitly turned off.
+		/// Defaults to true when no valid value is stored.
 		/// </summary>
-		public bool AllowLicenceSharing {
+		public bool CheckHashCodesOnly {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString314() ) );
@@ -952,12 +950,12 @@ namespace App.Notifications {
 
 
 
-		public bool IgnoreTempAccess {
+		public bool IgnoreDepartments {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString315() ) );
 				} catch {
-					return DefaultIgnoreTempAccess;
+					return DefaultIgnoreDepartments;
 				}
 			}
 			set {
@@ -968,7 +966,7 @@ namespace App.Notifications {
 
 
 
-		public bool SendWarningReportFlag {
+		public bool IgnoreAccessLevels {
 			get {
 				try {
 					return bool.Parse( GetSetting( StringTable.GetString316() ) );
@@ -1031,7 +1029,7 @@ namespace App.Notifications {
 		/// Each read builds a fresh list from the store, and assigning a list rewrites every entry
 		/// plus the end marker.
 		/// </summary>
-		public List<string> AccessLevelTranslationList {
+		public List<string> KeyColumnNames {
 			get {
 				return ReadList( StringTable.GetString317() );
 			}
@@ -1043,7 +1041,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> DepartmentTranslationList {
+		public List<string> KeyColumnIndexes {
 			get {
 				return ReadList( StringTable.GetString318() );
 			}
@@ -1055,7 +1053,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> KeyColumnNames {
+		public List<string> UserFieldColumnIndexes {
 			get {
 				return ReadList( StringTable.GetString319() );
 			}
@@ -1067,7 +1065,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> CardTypeColumnNames {
+		public List<string> UserFieldColumnNames {
 			get {
 				return ReadList( StringTable.GetString320() );
 			}
@@ -1079,7 +1077,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> UserFieldColumnNames {
+		public List<string> CardTypeColumnNames {
 			get {
 				return ReadList( StringTable.GetString321() );
 			}
@@ -1094,7 +1092,7 @@ namespace App.Notifications {
 		/// <summary>
 		/// Indexes are kept as text items, and no check is made that they parse as numbers.
 		/// </summary>
-		public List<string> KeyColumnIndexes {
+		public List<string> CardTypeColumnIndexes {
 			get {
 				return ReadList( StringTable.GetString322() );
 			}
@@ -1106,7 +1104,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> CardTypeColumnIndexes {
+		public List<string> AccessLevelTranslationList {
 			get {
 				return ReadList( StringTable.GetString323() );
 			}
@@ -1118,7 +1116,7 @@ namespace App.Notifications {
 
 
 
-		public List<string> UserFieldColumnIndexes {
+		public List<string> DepartmentTranslationList {
 			get {
 				return ReadList( StringTable.GetString324() );
 			}

@@ -7,8 +7,7 @@ using System.Linq;
 using System.Threading;
 using Globals;
 using App.Text;
-using a;
-using A;
+using Net2CSVSyncServer.BLL;
 using log4net;
 
 namespace App.Notifications
@@ -23,7 +22,7 @@ namespace App.Notifications
         protected List<int> KeyColumns;
         protected Dictionary<int, UFP> FieldsByColumn;
         protected Dictionary<int, CsvCardType> CardColumns;
-        protected Dictionary<string, string> FieldRenames;
+        protected Dictionary<string, string> DepartmentRenames;
         protected Dictionary<string, string> AccessLevelRenames;
         /// <summary>
         /// The -1 default matches no real column index, so without configuration no column is
@@ -40,24 +39,14 @@ namespace App.Notifications
         private RowFilterHandler rowFilter;
         protected static readonly ILog Log = LogManager.GetLogger(StringTable.GetString101());
 
-        public void ImportFieldRenames(List<string> renames)
+        public char GetCommentChar()
         {
-            this.LoadFieldRenames(renames);
+            return this.Reader.GetCommentChar();
         }
 
-        public void ImportAccessLevelRenames(List<string> renames)
+        public void SetCommentChar(char value)
         {
-            this.LoadAccessLevelRenames(renames);
-        }
-
-        public char GetReaderDelimiter()
-        {
-            return this.Reader.B();
-        }
-
-        public void SetReaderDelimiter(char value)
-        {
-            this.Reader.a(value);
+            this.Reader.SetCommentChar(value);
         }
 
         public char GetDelimiter()
@@ -83,14 +72,14 @@ namespace App.Notifications
         public UserRowImporter()
         {
             this.Reader = new ImportReader();
-            this.Reader.A(new ReaderStartHandler(this.ShouldSkipField));
-            this.Reader.A(new ReaderRowHandler(this.IsRowIgnored));
-            this.Reader.A(new RowFilterHandler(this.OnRowFilter));
+            this.Reader.SetFieldFilter(new ReaderStartHandler(this.ShouldSkipField));
+            this.Reader.SetRowHandler(new ReaderRowHandler(this.IsDataRow));
+            this.Reader.SetErrorHandler(new RowFilterHandler(this.OnRowFilter));
             this.FieldsByColumn = new Dictionary<int, UFP>();
             this.KeyColumns = new List<int>();
             this.CardColumns = new Dictionary<int, CsvCardType>();
             this.AccessLevelRenames = new Dictionary<string, string>();
-            this.FieldRenames = new Dictionary<string, string>();
+            this.DepartmentRenames = new Dictionary<string, string>();
         }
 
         /// <summary>
@@ -100,11 +89,11 @@ namespace App.Notifications
         public virtual void StartImport(string path, string name)
         {
             this.Aborted = false;
-            this.Reader.A(this.FirstDataColumn);
-            this.Reader.A(this.GetDelimiter());
-            this.Reader.A(true);
-            this.Reader.a(true);
-            this.Reader.A(path);
+            this.Reader.SetFirstColumn(this.FirstDataColumn);
+            this.Reader.SetSeparator(this.GetDelimiter());
+            this.Reader.SetTrimFields(true);
+            this.Reader.SetSkipEmptyLines(true);
+            this.Reader.SetPath(path);
             this.SetSourceName(name);
         }
 
@@ -114,10 +103,10 @@ namespace App.Notifications
         /// </summary>
         public List<CsvNet2User> ReadUsers()
         {
-            List<CsvRow> e = this.Reader.D();
-            if (e != null && e.Count > 0 && !this.Aborted)
+            List<CsvRow> rows = this.Reader.ReadRows();
+            if (rows != null && rows.Count > 0 && !this.Aborted)
             {
-                return this.BuildUsers(e);
+                return this.BuildUsers(rows);
             }
             return null;
         }
@@ -128,33 +117,33 @@ namespace App.Notifications
         /// </summary>
         protected void SplitPair(string pair, out string key, out string value)
         {
-            string[] h = pair.Split(new char[]
+            string[] parts = pair.Split(new char[]
             {
                 '|'
             });
-            if (h.Length != 2)
+            if (parts.Length != 2)
             {
                 throw new SyncException(StringTable.GetString61() + pair + StringTable.GetString62() + this.GetSourceName() + StringTable.GetString6());
             }
-            key = h[0];
-            value = h[1];
+            key = parts[0];
+            value = parts[1];
         }
 
         /// <summary>
         /// Dictionary.Add throws on a repeated key, so a duplicate old name in the list stops the
         /// load. The entries added before it are kept, because Clear ran first.
         /// </summary>
-        protected void LoadFieldRenames(List<string> renames)
+        public void LoadDepartmentRenames(List<string> renames)
         {
-            this.FieldRenames.Clear();
+            this.DepartmentRenames.Clear();
             foreach (string current in renames)
             {
                 this.SplitPair(current, out string key, out string value);
-                this.FieldRenames.Add(key, value);
+                this.DepartmentRenames.Add(key, value);
             }
         }
 
-        protected void LoadAccessLevelRenames(List<string> renames)
+        public void LoadAccessLevelRenames(List<string> renames)
         {
             this.AccessLevelRenames.Clear();
             foreach (string current in renames)
@@ -267,7 +256,7 @@ namespace App.Notifications
                                             }
                                             else
                                             {
-                                                ImportLog.A(StringTable.GetString85() + text + StringTable.GetString86() + row.Join(StringTable.GetString87()) + StringTable.GetString4());
+                                                ImportLog.AddWarning(StringTable.GetString85() + text + StringTable.GetString86() + row.Join(StringTable.GetString87()) + StringTable.GetString4());
                                                 continue;
                                             }
                                         }
@@ -283,12 +272,12 @@ namespace App.Notifications
                             csvNet2User.AllUserFieldValues.Add(uFPAndValue);
                             if (uFPAndValue.HasWarning)
                             {
-                                ImportLog.A(uFPAndValue.LengthConstraintWarning);
+                                ImportLog.AddWarning(uFPAndValue.LengthConstraintWarning);
                             }
                         }
                         else
                         {
-                            ImportLog.A(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.Join(StringTable.GetString87()) + StringTable.GetString89() + uFP.ToString() + StringTable.GetString90());
+                            ImportLog.AddWarning(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.Join(StringTable.GetString87()) + StringTable.GetString89() + uFP.ToString() + StringTable.GetString90());
                             continue;
                         }
                     }
@@ -308,7 +297,7 @@ namespace App.Notifications
                         }
                         else
                         {
-                            ImportLog.A(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.Join(StringTable.GetString87()) + StringTable.GetString92());
+                            ImportLog.AddWarning(StringTable.GetString78() + row[i] + StringTable.GetString88() + row.Join(StringTable.GetString87()) + StringTable.GetString92());
                             continue;
                         }
                     }
@@ -325,32 +314,31 @@ namespace App.Notifications
                         string text2 = this.MapAccessLevelName(row[i]);
                         int maxFieldLength = UF.AccessLevelName.MaxFieldLength;
                         List<string> array = this.SplitFields(text2);
-                        List<string> array2 = array;
-                        for (int j = 0; j < array2.Count; j++)
+                        for (int j = 0; j < array.Count; j++)
                         {
-                            string text3 = array2[j];
+                            string text3 = array[j];
                             string text4 = text3;
                             // Each level name longer than the AccessLevelName limit is cut to that
                             // limit and still added, with a warning in the import log.
                             if (text3.Length > maxFieldLength)
                             {
                                 text4 = text3.Substring(0, maxFieldLength);
-                                ImportLog.A(StringTable.GetString94() + text3 + StringTable.GetString95() + row.Join(StringTable.GetString87()) + StringTable.GetString96() + text4);
+                                ImportLog.AddWarning(StringTable.GetString94() + text3 + StringTable.GetString95() + row.Join(StringTable.GetString87()) + StringTable.GetString96() + text4);
                             }
                             csvNet2User.AllAccessLevelNames.Add(text4);
                         }
                     }
                     if (this.IsDepartmentColumn(i))
                     {
-                        // The department name goes through the field renames, not the access-level
-                        // renames.
-                        string text5 = this.MapFieldRename(row[i]);
+                        // The department name goes through the department renames, not the
+                        // access-level renames.
+                        string text5 = this.MapDepartmentName(row[i]);
                         int maxFieldLength2 = UF.DepartmentName.MaxFieldLength;
                         string text6 = text5;
                         if (text5.Length > maxFieldLength2)
                         {
                             text6 = text5.Substring(0, maxFieldLength2);
-                            ImportLog.A(StringTable.GetString97() + text5 + StringTable.GetString98() + row.Join(StringTable.GetString87()) + StringTable.GetString96() + text6);
+                            ImportLog.AddWarning(StringTable.GetString97() + text5 + StringTable.GetString98() + row.Join(StringTable.GetString87()) + StringTable.GetString96() + text6);
                         }
                         csvNet2User.DepartmentName = text6;
                     }
@@ -415,7 +403,7 @@ namespace App.Notifications
                 }
                 else
                 {
-                    ImportLog.A(string.Format(StringTable.GetString73(), csvNet2User));
+                    ImportLog.AddWarning(string.Format(StringTable.GetString73(), csvNet2User));
                 }
             }
             return list;
@@ -485,16 +473,14 @@ namespace App.Notifications
                     }
                     else
                     {
-                        ImportLog.A(string.Format(StringTable.GetString74(), num));
-                        PaxtonCard result = null;
-                        return result;
+                        ImportLog.AddWarning(string.Format(StringTable.GetString74(), num));
+                        return null;
                     }
                 }
                 else
                 {
-                    ImportLog.A(StringTable.GetString75() + array[0]);
-                    PaxtonCard result = null;
-                    return result;
+                    ImportLog.AddWarning(StringTable.GetString75() + array[0]);
+                    return null;
                 }
             }
             int num2 = 0;
@@ -506,22 +492,22 @@ namespace App.Notifications
                 {
                     if (csvCardType.HasSwappedBytes)
                     {
-                        num2 = CardNumberEncoder.B(value);
+                        num2 = CardNumberEncoder.FromHexSwapped(value);
                     }
                     else
                     {
-                        num2 = CardNumberEncoder.A(value);
+                        num2 = CardNumberEncoder.FromHex(value);
                     }
                 }
                 else
                 {
                     if (csvCardType.HasSwappedBytes)
                     {
-                        num2 = CardNumberEncoder.b(value);
+                        num2 = CardNumberEncoder.FromDecimalSwapped(value);
                     }
                     else
                     {
-                        num2 = CardNumberEncoder.a(value);
+                        num2 = CardNumberEncoder.FromDecimal(value);
                     }
                 }
                 value = num2.ToString();
@@ -534,9 +520,8 @@ namespace App.Notifications
                 {
                     if (value.Length < 3 || value.Length > 11)
                     {
-                        ImportLog.A(StringTable.GetString76() + value + StringTable.GetString4());
-                        PaxtonCard result = null;
-                        return result;
+                        ImportLog.AddWarning(StringTable.GetString76() + value + StringTable.GetString4());
+                        return null;
                     }
                     value = value.ToUpper();
                     cardType = CardType.FOB;
@@ -546,9 +531,8 @@ namespace App.Notifications
                     // Numbers that are not fobs must be 3 to 8 characters long.
                     if (value.Length < 3 || value.Length > 8)
                     {
-                        ImportLog.A(StringTable.GetString77() + value + StringTable.GetString4());
-                        PaxtonCard result = null;
-                        return result;
+                        ImportLog.AddWarning(StringTable.GetString77() + value + StringTable.GetString4());
+                        return null;
                     }
                 }
             }
@@ -566,9 +550,9 @@ namespace App.Notifications
         }
 
         /// <summary>
-        /// A blank or early expiry date becomes the G() default. A blank or early activation date
-        /// becomes g(). A date that fails to parse is logged and gets the same default as a blank
-        /// one.
+        /// A blank or early expiry date becomes the DefaultExpiryDate() default. A blank or early
+        /// activation date becomes MinDate(). A date that fails to parse is logged and gets the same
+        /// default as a blank one.
         /// </summary>
         private object ParseDate(UFP field, string value)
         {
@@ -577,15 +561,15 @@ namespace App.Notifications
             {
                 if (string.IsNullOrWhiteSpace(value))
                 {
-                    return DateDefaults.G();
+                    return DateDefaults.DefaultExpiryDate();
                 }
                 DateTime d;
                 if (DateTime.TryParse(value, new System.Globalization.CultureInfo(cultureInfoName), System.Globalization.DateTimeStyles.None, out d))
                 {
-                    if (d < DateDefaults.g())
+                    if (d < DateDefaults.MinDate())
                     {
-                        ImportLog.B(StringTable.GetString78() + value + StringTable.GetString81());
-                        d = DateDefaults.G();
+                        ImportLog.AddError(StringTable.GetString78() + value + StringTable.GetString81());
+                        d = DateDefaults.DefaultExpiryDate();
                     }
                     return d;
                 }
@@ -594,21 +578,21 @@ namespace App.Notifications
             {
                 if (field.FieldName == UF.ActivateDate.FieldName)
                 {
-                    DateTime actDate = DateDefaults.g();
-                    // A blank value leaves actDate at its g() default, so blanks pass this check.
+                    DateTime actDate = DateDefaults.MinDate();
+                    // A blank value leaves actDate at its MinDate() default, so blanks pass this check.
                     if (string.IsNullOrWhiteSpace(value) || DateTime.TryParse(value, new System.Globalization.CultureInfo(cultureInfoName), System.Globalization.DateTimeStyles.None, out actDate))
                     {
-                        if (actDate < DateDefaults.g())
+                        if (actDate < DateDefaults.MinDate())
                         {
-                            actDate = DateDefaults.g();
+                            actDate = DateDefaults.MinDate();
                         }
                         return actDate;
                     }
 
                 }
             }
-            ImportLog.B(StringTable.GetString78() + value + StringTable.GetString82() + cultureInfoName + StringTable.GetString83() + field.FieldName + StringTable.GetString62() + this.GetSourceName() + StringTable.GetString6());
-            return field.FieldName == UF.ExpiryDate.FieldName ? DateDefaults.G() : DateDefaults.g();
+            ImportLog.AddError(StringTable.GetString78() + value + StringTable.GetString82() + cultureInfoName + StringTable.GetString83() + field.FieldName + StringTable.GetString62() + this.GetSourceName() + StringTable.GetString6());
+            return field.FieldName == UF.ExpiryDate.FieldName ? DateDefaults.DefaultExpiryDate() : DateDefaults.MinDate();
         }
 
         /// <summary>
@@ -620,20 +604,18 @@ namespace App.Notifications
             if (!string.IsNullOrWhiteSpace(value))
             {
                 string[] trueValues = BoolStrValues.TrueValues.ToArray();
-                string[] array = trueValues;
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < trueValues.Length; i++)
                 {
-                    string strA = array[i];
+                    string strA = trueValues[i];
                     if (string.Equals(strA, value, StringComparison.OrdinalIgnoreCase))
                     {
                         return true;
                     }
                 }
                 string[] falseValues = BoolStrValues.FalseValues.ToArray();
-                string[] array2 = falseValues;
-                for (int j = 0; j < array2.Length; j++)
+                for (int j = 0; j < falseValues.Length; j++)
                 {
-                    string strA2 = array2[j];
+                    string strA2 = falseValues[j];
                     if (string.Equals(strA2, value, StringComparison.OrdinalIgnoreCase))
                     {
                         return false;
@@ -643,16 +625,16 @@ namespace App.Notifications
             throw new InvalidValueException(StringTable.GetString4() + value + StringTable.GetString84());
         }
 
-        private string MapFieldRename(string value)
+        private string MapDepartmentName(string value)
         {
-            if (this.FieldRenames.ContainsKey(value))
+            if (this.DepartmentRenames.ContainsKey(value))
             {
-                return this.FieldRenames[value];
+                return this.DepartmentRenames[value];
             }
             return value;
         }
 
-        protected virtual bool IsRowIgnored(object sender, CsvRow row)
+        protected virtual bool IsDataRow(object sender, CsvRow row)
         {
             return false;
         }
@@ -674,7 +656,7 @@ namespace App.Notifications
         /// </summary>
         protected bool RaiseRowFilter(string message)
         {
-            ImportLog.B(StringTable.GetString99() + message + StringTable.GetString100() + this.GetSourceName() + StringTable.GetString4());
+            ImportLog.AddError(StringTable.GetString99() + message + StringTable.GetString100() + this.GetSourceName() + StringTable.GetString4());
             this.Aborted = true;
             return this.rowFilter != null && this.rowFilter(this, message);
         }
