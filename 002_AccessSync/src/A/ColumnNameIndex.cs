@@ -16,7 +16,6 @@ namespace A
 
         public int GetIndex() => Index;
         public string GetName() => Name;
-        public int A() => Index;
 
         public override string ToString() => Name;
     }

@@ -87,7 +87,7 @@ namespace AccessSync
         {
             // When nothing is selected, the default CardType is returned rather than failing.
             var item = cmbCardType.SelectedItem as ColumnNameIndex;
-            if (item != null) { return (CardType)item.A(); }
+            if (item != null) { return (CardType)item.GetIndex(); }
             return default(CardType);
         }
 
@@ -100,7 +100,7 @@ namespace AccessSync
             foreach (ColumnNameIndex item in cmbCardType.Items)
             {
                 // The first matching item wins when several share a value.
-                if (item.A() == (int)cardType)
+                if (item.GetIndex() == (int)cardType)
                 {
                     cmbCardType.SelectedItem = item;
                     break;

@@ -402,7 +402,7 @@ namespace AccessSync
         {
             foreach (ColumnNameIndex item in key.CsvKeyColumnNameIndexes)
             {
-                if (item.A() == columnIndex)
+                if (item.GetIndex() == columnIndex)
                 {
                     return true;
                 }
