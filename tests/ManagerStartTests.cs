@@ -146,7 +146,7 @@ public class ManagerStartTests
             Assert.Contains(UF.AllEditableStringFields, f => f.UIFieldName == "Badge");
 
             CsvWithHeaderCtrl withHeader = manager.Pages.OfType<CsvWithHeaderCtrl>().Single();
-            var cardTypes = (List<A.ColumnNameIndex>)typeof(CsvBaseCtrl).GetField("m_allCardTypes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(withHeader);
+            var cardTypes = (List<Net2CSVSyncServerMgr.DAOs.ColumnNameIndex>)typeof(CsvBaseCtrl).GetField("m_allCardTypes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(withHeader);
             Assert.NotEmpty(cardTypes);
 
             // Next on to the access-level page, which shows the stored mapping, and Save keeps it.

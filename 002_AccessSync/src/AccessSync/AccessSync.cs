@@ -29,7 +29,7 @@ namespace AccessSync
         /// Bindings, Rows and UserFields are set-only, so a caller cannot read them back through
         /// this interface and must keep its own copies.
         /// </summary>
-        List<A.ColumnNameIndex> Bindings { set; }
+        List<ColumnNameIndex> Bindings { set; }
         List<Globals.CsvRow> Rows { set; }
         event NameChangedHandler NameChanged;
         event UserFieldChangedHandler UserFieldChanged;

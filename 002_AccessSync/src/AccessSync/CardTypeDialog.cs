@@ -1,7 +1,7 @@
 namespace AccessSync
 {
-    using A;
     using Net2Base.DAO;
+    using Net2CSVSyncServerMgr.DAOs;
     using Net2CSVSyncServerMgr.Resources;
     using System;
     using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using A;
 using Net2CSVSyncServerMgr.DAOs;
 using System;
 using Net2Base.DAO;

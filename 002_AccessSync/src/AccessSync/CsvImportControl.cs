@@ -6,7 +6,6 @@ namespace AccessSync
     using System.Windows.Forms;
     using Net2CSVSyncServerMgr.DAOs;
     using Net2CSVSyncServerMgr.Resources;
-    using A;
     using Globals;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Net2CSVSyncServerMgr.DAOs;
 using Net2CSVSyncServerMgr.Resources;
-using A;
 using Globals;
 namespace AccessSync
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Net2MgrBase.Controller;
-using A;
 using a;
 using B;
 using AccessSync;

@@ -12,7 +12,6 @@ using Net2Base.Generic;
 using Net2MgrBase.Controller;
 
 using Net2CSVSyncServer.BLL;
-using A;
 using Globals;
 using Net2CSVSyncServerMgr.DAOs;
 using Net2CSVSyncServer.DAOs;

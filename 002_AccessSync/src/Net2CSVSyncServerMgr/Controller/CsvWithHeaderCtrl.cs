@@ -7,7 +7,6 @@ using System;
 using Net2Base.Generic;
 using Net2MgrBase.Controller;
 using System.Windows.Forms;
-using A;
 using Globals;
 
 namespace Net2CSVSyncServerMgr.Controller {

@@ -5,7 +5,6 @@ using Net2CSVSyncServerMgr.DAOs;
 using System.Collections.Generic;
 using Net2MgrBase.Controller;
 using System.Windows.Forms;
-using A;
 using Globals;
 
 namespace Net2CSVSyncServerMgr.Controller {

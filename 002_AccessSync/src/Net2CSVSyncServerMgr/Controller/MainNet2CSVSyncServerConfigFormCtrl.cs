@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Security.Principal;
 using System.Windows.Forms;
-using A;
+using Net2CSVSyncServerMgr.DAOs;
 using SettingsBase2 = Globals.SettingsStoreBase;
 
 namespace Net2CSVSyncServerMgr.Controller

@@ -1,4 +1,3 @@
-using A;
 using Net2Base;
 using Net2Base.DAO;
 using System.Collections.Generic;

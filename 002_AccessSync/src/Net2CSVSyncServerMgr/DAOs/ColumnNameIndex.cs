@@ -1,4 +1,4 @@
-namespace A
+namespace Net2CSVSyncServerMgr.DAOs
 {
     /// <summary>
     /// A CSV column (or card type) by index and name; the name is what a combo box shows.
