@@ -18,7 +18,7 @@ public class ManagerStartTests
     static ManagerStartTests()
     {
         // The manager's start answers the missing art lookup; the tests skip that start.
-        MethodInfo answer = typeof(B.ControllerBase).GetMethod("AnswerMissingResource", BindingFlags.NonPublic | BindingFlags.Static);
+        MethodInfo answer = typeof(ControllerBase).GetMethod("AnswerMissingResource", BindingFlags.NonPublic | BindingFlags.Static);
         AppDomain.CurrentDomain.ResourceResolve += (ResolveEventHandler)Delegate.CreateDelegate(typeof(ResolveEventHandler), answer);
     }
 

@@ -1,4 +1,3 @@
-using B;
 using Net2Base.Generic;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using B;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using B;
 using Net2CSVSyncServerMgr.Controller;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]

@@ -111,8 +111,8 @@ namespace AccessSync {
         
         private void BuildRows() {
             rows.Clear();
-            global::B.DrawingSuspender.B(this);
-            global::B.DrawingSuspender.A(pnlMain);
+            DrawingSuspender.B(this);
+            DrawingSuspender.A(pnlMain);
             // Rows start with just the first option; OnRowEntered loads the full list when a
             // dropdown is entered.
             System.Collections.Generic.List<string> initialOptions = new System.Collections.Generic.List<string>() {allOptions[0]};
@@ -144,7 +144,7 @@ namespace AccessSync {
                 }
             }
             pnlMain.Height = (top + 3);
-            global::B.DrawingSuspender.b(this);
+            DrawingSuspender.b(this);
         }
         
         private void OnRowEntered(object sender, System.EventArgs e) {

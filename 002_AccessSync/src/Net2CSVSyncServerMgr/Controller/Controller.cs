@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Net2MgrBase.Controller;
-using a;
-using B;
 using AccessSync;
 using LicenceKind = Globals.ListItemType;
 using SettingsBase2 = Globals.SettingsStoreBase;

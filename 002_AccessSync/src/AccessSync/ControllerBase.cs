@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 
-namespace B
+namespace AccessSync
 {
     /// <summary>
     /// Start of the manager: runs the main form of the wizard a factory creates. The art is not

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace B
+namespace AccessSync
 {
     /// <summary>
     /// Shortens a label text with an ellipsis so it fits a given width.

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace B
+namespace AccessSync
 {
     /// <summary>
     /// Stops layout while a panel's rows are rebuilt: B suspends, A empties a container, b resumes.
