@@ -80,8 +80,8 @@ namespace AccessSync {
             }
             mappingControlsList.Clear();
             panelControls.Controls.Clear();
-            DrawingSuspender.B(this);
-            DrawingSuspender.A(panelControls);
+            DrawingSuspender.Suspend(this);
+            DrawingSuspender.ClearControls(panelControls);
 
             int top = 3;
             string first = this.csvAccessLevels[0];
@@ -113,7 +113,7 @@ namespace AccessSync {
                 m.SelectionChanged += new EventHandler(row_SelectionChanged);
             }
             panelControls.Height = top + 3;
-            DrawingSuspender.b(this);
+            DrawingSuspender.Resume(this);
         }
 
         private bool IsValid() {

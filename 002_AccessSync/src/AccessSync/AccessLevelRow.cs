@@ -133,7 +133,7 @@ namespace AccessSync {
         private void SetEmployeeStatus(string status) {
             this.employeeN2EmploymentStatus = status;
 
-            lblEmployeeN2Status.Text = TextFormatter.A(lblEmployeeN2Status, status, lblEmployeeN2Status.Width, null);
+            lblEmployeeN2Status.Text = TextFormatter.FitToWidth(lblEmployeeN2Status, status, lblEmployeeN2Status.Width, null);
         }
 
         private void AddNet2CsvAccessLevels() {
@@ -298,7 +298,7 @@ namespace AccessSync {
         }
 
         private void lblEmployeeN2Status_Resize(object sender, EventArgs e) {
-            lblEmployeeN2Status.Text = TextFormatter.A(lblEmployeeN2Status, employeeN2EmploymentStatus, lblEmployeeN2Status.Width, null);
+            lblEmployeeN2Status.Text = TextFormatter.FitToWidth(lblEmployeeN2Status, employeeN2EmploymentStatus, lblEmployeeN2Status.Width, null);
         }
 
         #endregion Private Methods

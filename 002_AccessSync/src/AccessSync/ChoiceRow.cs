@@ -35,7 +35,7 @@ namespace AccessSync {
                 caption = value;
                 // The raw caption is kept for resizes, for the lock test in SetValue and as the
                 // key the panels save; only the label shows it shortened.
-                lblLhs.Text = TextFormatter.A(lblLhs, value, 203, null);
+                lblLhs.Text = TextFormatter.FitToWidth(lblLhs, value, 203, null);
             }
         }
 
@@ -113,7 +113,7 @@ namespace AccessSync {
         }
 
         private void lblLhs_Resize(object sender, System.EventArgs e) {
-            lblLhs.Text = TextFormatter.A(lblLhs, caption, lblLhs.Width, null);
+            lblLhs.Text = TextFormatter.FitToWidth(lblLhs, caption, lblLhs.Width, null);
         }
 
         protected override void Dispose(bool disposing) {

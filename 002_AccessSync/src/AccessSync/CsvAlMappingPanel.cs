@@ -111,8 +111,8 @@ namespace AccessSync {
         
         private void BuildRows() {
             rows.Clear();
-            DrawingSuspender.B(this);
-            DrawingSuspender.A(pnlMain);
+            DrawingSuspender.Suspend(this);
+            DrawingSuspender.ClearControls(pnlMain);
             // Rows start with just the first option; OnRowEntered loads the full list when a
             // dropdown is entered.
             System.Collections.Generic.List<string> initialOptions = new System.Collections.Generic.List<string>() {allOptions[0]};
@@ -144,7 +144,7 @@ namespace AccessSync {
                 }
             }
             pnlMain.Height = (top + 3);
-            DrawingSuspender.b(this);
+            DrawingSuspender.Resume(this);
         }
         
         private void OnRowEntered(object sender, System.EventArgs e) {

@@ -109,8 +109,8 @@ namespace AccessSync {
 
         private void BuildRows() {
             rows.Clear();
-            DrawingSuspender.B(this);
-            DrawingSuspender.A(pnlMain);
+            DrawingSuspender.Suspend(this);
+            DrawingSuspender.ClearControls(pnlMain);
             System.Collections.Generic.List<string> initialOptions = new System.Collections.Generic.List<string>() {allOptions[0]};
             int top = 3;
             string selection = null;
@@ -144,7 +144,7 @@ namespace AccessSync {
                 top = (top + row.Height);
             }
             pnlMain.Height = (top + 3);
-            DrawingSuspender.b(this);
+            DrawingSuspender.Resume(this);
         }
 
         private void OnRowEntered(object sender, System.EventArgs e) {

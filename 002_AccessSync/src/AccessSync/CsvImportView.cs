@@ -218,8 +218,8 @@ namespace AccessSync
         {
             // Drawing stays suspended while the controls are cleared and rebuilt, so the panel
             // does not repaint once per added row.
-            DrawingSuspender.B(_tlFieldMappingsPanel);
-            DrawingSuspender.A(_tlFieldMappingsPanel);
+            DrawingSuspender.Suspend(_tlFieldMappingsPanel);
+            DrawingSuspender.ClearControls(_tlFieldMappingsPanel);
             using (new ActivationScope())
             {
                 // Both mapper collections are cleared before the new rows are built, so entries
@@ -244,7 +244,7 @@ namespace AccessSync
                 }
                 // Drawing resumes before pnlMessages is positioned, so the position uses the
                 // panel's height after its rows were added.
-                DrawingSuspender.b(_tlFieldMappingsPanel);
+                DrawingSuspender.Resume(_tlFieldMappingsPanel);
                 // Puts the message panel one pixel below the bottom of the column rows, using the
                 // same rule as the resize handler.
                 pnlMessages.Top = _tlFieldMappingsPanel.Height + _tlFieldMappingsPanel.Top + 1;

@@ -3,17 +3,18 @@ using System.Windows.Forms;
 namespace AccessSync
 {
     /// <summary>
-    /// Stops layout while a panel's rows are rebuilt: B suspends, A empties a container, b resumes.
+    /// Stops layout while a panel's rows are rebuilt: Suspend stops it, ClearControls empties a
+    /// container, Resume starts it again.
     /// </summary>
     public static class DrawingSuspender
     {
-        public static void B(Control control)
+        public static void Suspend(Control control)
         {
             control.SuspendLayout();
         }
 
         // Removed controls are disposed, so rebuilding a page does not leak window handles.
-        public static void A(Control container)
+        public static void ClearControls(Control container)
         {
             while (container.Controls.Count > 0)
             {
@@ -23,7 +24,7 @@ namespace AccessSync
             }
         }
 
-        public static void b(Control control)
+        public static void Resume(Control control)
         {
             control.ResumeLayout(true);
             control.Invalidate(true);

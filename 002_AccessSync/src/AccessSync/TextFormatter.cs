@@ -11,7 +11,7 @@ namespace AccessSync
         private const string Ellipsis = "...";
 
         /// <param name="font">Font to measure with; null means the label's own font.</param>
-        public static string A(Label label, string text, int width, object font)
+        public static string FitToWidth(Label label, string text, int width, object font)
         {
             if (string.IsNullOrEmpty(text))
             {
