@@ -208,8 +208,8 @@ public class ManagerPageTests
     {
         Stand.Fresh();
         var settings = new SyncSettings();
-        settings.p("Sales");
-        settings.P("Lab");
+        settings.setDefaultDepartment("Sales");
+        settings.setDefaultAccessLevel("Lab");
         var page = new SpecialSettingsCtrl(new Form(), settings, new ToolTip());
         page.Init();
         page.SetDepartments(new List<string> { "Barred", "Sales", "Stores" });

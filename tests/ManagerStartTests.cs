@@ -115,7 +115,7 @@ public class ManagerStartTests
         store.setFiledNameCsvColNameRelation(new List<string> { "First|FirstName" });
         store.setDeptColumnName("Dept");
         store.setAccLevelColumnName("AL");
-        store.D(new List<string> { "Lvl|Day shift" });
+        store.CsvNet2CorrespondingAccessLevel = new List<string> { "Lvl|Day shift" };
         store.CurrentLicenceType = (Globals.ListItemType)2;
         store.Save();
         using (var manager = new Manager())

@@ -87,51 +87,48 @@ namespace Net2CSVSyncServerMgr
             get => CardTypeColumnIndexes;
             set => CardTypeColumnIndexes = value;
         }
-
-        public List<string> aV() => CsvNet2CorrespondingAccessLevel;
-        public void D(List<string> value) => CsvNet2CorrespondingAccessLevel = value;
         #endregion
 
         #region Special settings
         // Disabled users: the service's Error mode updates them as usual, Info deletes them and
         // Warning bars them; each setter that is given true clears the other two.
-        public bool ad() => DisabledUsersAction == Severity.Error;
-        public void g(bool ignore) => DisabledUsersBarred = ignore;
-        public bool aG() => DisabledUsersAction == Severity.Info;
-        public void I(bool purge) => BarRemovedUsersFlag = purge;
-        public bool aC() => DisabledUsersAction == Severity.Warning;
-        public void G(bool bar) => SkipDisabledUsers = bar;
-        public string aF() => DefaultAccessLevelText;
-        public void Q(string department) => DefaultAccessLevelText = department;
+        public bool getIgnoreDisabledUsers() => DisabledUsersAction == Severity.Error;
+        public void setIgnoreDisabledUsers(bool ignore) => DisabledUsersBarred = ignore;
+        public bool getDeleteDisabledUsers() => DisabledUsersAction == Severity.Info;
+        public void setDeleteDisabledUsers(bool purge) => BarRemovedUsersFlag = purge;
+        public bool getBarDisabledUsers() => DisabledUsersAction == Severity.Warning;
+        public void setBarDisabledUsers(bool bar) => SkipDisabledUsers = bar;
+        public string getBarredDisabledUsersDepartment() => DefaultAccessLevelText;
+        public void setBarredDisabledUsersDepartment(string department) => DefaultAccessLevelText = department;
 
         // Users no longer in the CSV: deleted, or moved into a department.
-        public bool aE() => !DeleteRemovedUsersFlag;
-        public void H(bool remove) => AllowRemovedUserBar = remove;
-        public bool ae() => DeleteRemovedUsersFlag;
-        public void h(bool bar) => DeleteRemovedUsersFlag = bar;
-        public string af() => DefaultDepartmentText;
-        public void q(string department) => DefaultDepartmentText = department;
+        public bool getDeleteRemovedUsers() => !DeleteRemovedUsersFlag;
+        public void setDeleteRemovedUsers(bool remove) => AllowRemovedUserBar = remove;
+        public bool getBarRemovedUsers() => DeleteRemovedUsersFlag;
+        public void setBarRemovedUsers(bool bar) => DeleteRemovedUsersFlag = bar;
+        public string getBarredRemovedUsersDepartment() => DefaultDepartmentText;
+        public void setBarredRemovedUsersDepartment(string department) => DefaultDepartmentText = department;
 
-        public bool ar() => SendWarningReportFlag;
-        public void k(bool syncOnce) => SendWarningReportFlag = syncOnce;
-        public bool aR() => IgnoreTempAccess;
-        public void K(bool ignoreDepartment) => IgnoreTempAccess = ignoreDepartment;
-        public bool ab() => ConfirmUserRemoval;
-        public void f(bool allowTempAccess) => ConfirmUserRemoval = allowTempAccess;
-        public bool aB() => EnableRemoteUsers;
-        public void F(bool shareLicencePlates) => EnableRemoteUsers = shareLicencePlates;
-        public int aH() => KeyColumnIndex;
-        public void F(int maxUsersToRemove) => KeyColumnIndex = maxUsersToRemove;
-        public string aa() => Shown(DepartmentDefaultName);
-        public void p(string department) => DepartmentDefaultName = department;
-        public string aA() => Shown(AccessLevelDefaultName);
-        public void P(string accessLevel) => AccessLevelDefaultName = accessLevel;
+        public bool getSyncAccessLevelsOnce() => SendWarningReportFlag;
+        public void setSyncAccessLevelsOnce(bool syncOnce) => SendWarningReportFlag = syncOnce;
+        public bool getIgnoreDepartment() => IgnoreTempAccess;
+        public void setIgnoreDepartment(bool ignoreDepartment) => IgnoreTempAccess = ignoreDepartment;
+        public bool getAllowTempAccessLevels() => ConfirmUserRemoval;
+        public void setAllowTempAccessLevels(bool allowTempAccess) => ConfirmUserRemoval = allowTempAccess;
+        public bool getLicencePlateSharing() => EnableRemoteUsers;
+        public void setLicencePlateSharing(bool shareLicencePlates) => EnableRemoteUsers = shareLicencePlates;
+        public int getMaxUsersToRemove() => KeyColumnIndex;
+        public void setMaxUsersToRemove(int maxUsersToRemove) => KeyColumnIndex = maxUsersToRemove;
+        public string getDefaultDepartment() => Shown(DepartmentDefaultName);
+        public void setDefaultDepartment(string department) => DepartmentDefaultName = department;
+        public string getDefaultAccessLevel() => Shown(AccessLevelDefaultName);
+        public void setDefaultAccessLevel(string accessLevel) => AccessLevelDefaultName = accessLevel;
 
         // Defaults for new users' alarm and anti-passback flags.
-        public bool Z() => SkipHeaderRow;
-        public void E(bool alarmUser) => SkipHeaderRow = alarmUser;
-        public bool z() => SendMailOnChange;
-        public void e(bool antiPassbackUser) => SendMailOnChange = antiPassbackUser;
+        public bool getAlarmUserDefault() => SkipHeaderRow;
+        public void setAlarmUserDefault(bool alarmUser) => SkipHeaderRow = alarmUser;
+        public bool getAntiPassbackUserDefault() => SendMailOnChange;
+        public void setAntiPassbackUserDefault(bool antiPassbackUser) => SendMailOnChange = antiPassbackUser;
         #endregion
 
         #region Licence

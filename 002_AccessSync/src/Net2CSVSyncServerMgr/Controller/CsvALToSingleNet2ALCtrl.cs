@@ -74,9 +74,9 @@ namespace Net2CSVSyncServerMgr.Controller
         /// </summary>
         private Dictionary<string, string> GetSelectedNet2ALsByCsvAL()
         {
-            List<string> lstSavedALsByDepName = m_settings.aV();
+            List<string> lstSavedALsByCsvAL = m_settings.CsvNet2CorrespondingAccessLevel;
             Dictionary<string, string> dicNet2ALsByCsvAL = new Dictionary<string, string>();
-            foreach (string itemBinding in lstSavedALsByDepName)
+            foreach (string itemBinding in lstSavedALsByCsvAL)
             {
                 string[] net2AlByCsvAL = itemBinding.Split('|');
                 if (net2AlByCsvAL.Length == 2)
@@ -126,17 +126,17 @@ namespace Net2CSVSyncServerMgr.Controller
                 return;
 
             Dictionary<string, string> dicNet2ALsByCsvAL = m_panel.ValueMap; //return current selection
-            List<string> lstSavedALsByDepName = new List<string>();
+            List<string> lstSavedALsByCsvAL = new List<string>();
             m_logger.Debug("CsvALToSingleNet2ALCtrl() saving:");
             foreach (KeyValuePair<string, string> item in dicNet2ALsByCsvAL)
             {
                 // Writes a single level per CSV name, so any further '~' levels saved earlier are
                 // lost once this page saves.
                 string tmp = item.Key + "|" + item.Value;
-                lstSavedALsByDepName.Add(tmp);
+                lstSavedALsByCsvAL.Add(tmp);
                 m_logger.Debug(tmp);
             }
-            m_settings.D(lstSavedALsByDepName);
+            m_settings.CsvNet2CorrespondingAccessLevel = lstSavedALsByCsvAL;
         }
         //I_Controller end---
     }

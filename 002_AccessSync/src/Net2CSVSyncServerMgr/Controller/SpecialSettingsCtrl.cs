@@ -53,26 +53,26 @@ namespace Net2CSVSyncServerMgr.Controller
 
         public void Init()
         {
-            m_panel.SelectPurgeDisabled(m_settings.aG());
-            m_panel.SelectBarDisabled(m_settings.aC());
-            m_panel.SelectIgnoreDisabled(m_settings.ad());
+            m_panel.SelectPurgeDisabled(m_settings.getDeleteDisabledUsers());
+            m_panel.SelectBarDisabled(m_settings.getBarDisabledUsers());
+            m_panel.SelectIgnoreDisabled(m_settings.getIgnoreDisabledUsers());
 
-            m_panel.SetBarredUserDepartment(m_settings.aF());
-            m_panel.SelectRemoveNotPresent(m_settings.aE());
-            m_panel.SelectBarNotPresent(m_settings.ae());
+            m_panel.SetBarredUserDepartment(m_settings.getBarredDisabledUsersDepartment());
+            m_panel.SelectRemoveNotPresent(m_settings.getDeleteRemovedUsers());
+            m_panel.SelectBarNotPresent(m_settings.getBarRemovedUsers());
 
-            m_panel.SetBarredRemovedDepartment(m_settings.af());
-            m_panel.SetSyncOnceChecked(m_settings.ar());
+            m_panel.SetBarredRemovedDepartment(m_settings.getBarredRemovedUsersDepartment());
+            m_panel.SetSyncOnceChecked(m_settings.getSyncAccessLevelsOnce());
 
-            m_panel.SetIgnoreDepartmentChecked(m_settings.aR());
-            m_panel.SelectUpperFlag(m_settings.Z());
+            m_panel.SetIgnoreDepartmentChecked(m_settings.getIgnoreDepartment());
+            m_panel.SelectUpperFlag(m_settings.getAlarmUserDefault());
 
-            m_panel.SelectLowerFlag(m_settings.z());
-            m_panel.SetTempAccessChecked(m_settings.ab());
+            m_panel.SelectLowerFlag(m_settings.getAntiPassbackUserDefault());
+            m_panel.SetTempAccessChecked(m_settings.getAllowTempAccessLevels());
 
-            m_panel.SetMaxUsersToRemove(m_settings.aH());
+            m_panel.SetMaxUsersToRemove(m_settings.getMaxUsersToRemove());
 
-            m_panel.SetLicencePlateSharing(m_settings.aB());
+            m_panel.SetLicencePlateSharing(m_settings.getLicencePlateSharing());
         }
 
         /// <summary>
@@ -83,13 +83,13 @@ namespace Net2CSVSyncServerMgr.Controller
         {
             m_panel.LoadBarredDepartments(lstDepartmentNames);
             m_panel.LoadDefaultDepartments(lstDepartmentNames);
-            m_panel.SetDefaultDepartment(m_settings.aa());
+            m_panel.SetDefaultDepartment(m_settings.getDefaultDepartment());
         }
 
         public void SetAccessLevels(List<string> lstAccessLevelNames)
         {
             m_panel.LoadDefaultAccessLevels(lstAccessLevelNames);
-            m_panel.SetDefaultAccessLevel(m_settings.aA());
+            m_panel.SetDefaultAccessLevel(m_settings.getDefaultAccessLevel());
         }
         #endregion I_SpecialSettingsCtrl
 
@@ -124,22 +124,22 @@ namespace Net2CSVSyncServerMgr.Controller
             // Any of these differences marks the page as changed. The department names are
             // compared with Equals, so the panel getters must not return null.
             bool IsChanged =
-                ((m_panel.IsIgnoreDisabledSelected() != m_settings.ad()) ||
-                (m_panel.PurgeDisabledSelected() != m_settings.aG()) ||
-                (m_panel.IsSyncOnceChecked() != m_settings.ar()) ||
-                (m_panel.IsIgnoreDepartmentChecked() != m_settings.aR()) ||
-                (m_panel.IsUpperTrueSelected() != m_settings.Z()) ||
-                (m_panel.IsLowerTrueSelected() != m_settings.z()) ||
-                (m_panel.IsRemoveNotPresentSelected() != m_settings.aE()) ||
-                (m_panel.IsBarNotPresentSelected() != m_settings.ae()) ||
-                (m_panel.IsBarDisabledSelected() != m_settings.aC()) ||
-                (!m_panel.GetBarredRemovedDepartment().Equals(m_settings.af())) ||
-                (!m_panel.GetBarredUserDepartment().Equals(m_settings.aF())) ||
-                (m_panel.IsTempAccessChecked() != m_settings.ab()) ||
-                (m_panel.GetMaxUsersToRemove() != m_settings.aH()) ||
-                (m_panel.IsLicencePlateSharing() != m_settings.aB()) ||
-                (m_panel.GetDefaultAccessLevel() != m_settings.aA()) ||
-                (m_panel.GetDefaultDepartment() != m_settings.aa()));
+                ((m_panel.IsIgnoreDisabledSelected() != m_settings.getIgnoreDisabledUsers()) ||
+                (m_panel.PurgeDisabledSelected() != m_settings.getDeleteDisabledUsers()) ||
+                (m_panel.IsSyncOnceChecked() != m_settings.getSyncAccessLevelsOnce()) ||
+                (m_panel.IsIgnoreDepartmentChecked() != m_settings.getIgnoreDepartment()) ||
+                (m_panel.IsUpperTrueSelected() != m_settings.getAlarmUserDefault()) ||
+                (m_panel.IsLowerTrueSelected() != m_settings.getAntiPassbackUserDefault()) ||
+                (m_panel.IsRemoveNotPresentSelected() != m_settings.getDeleteRemovedUsers()) ||
+                (m_panel.IsBarNotPresentSelected() != m_settings.getBarRemovedUsers()) ||
+                (m_panel.IsBarDisabledSelected() != m_settings.getBarDisabledUsers()) ||
+                (!m_panel.GetBarredRemovedDepartment().Equals(m_settings.getBarredRemovedUsersDepartment())) ||
+                (!m_panel.GetBarredUserDepartment().Equals(m_settings.getBarredDisabledUsersDepartment())) ||
+                (m_panel.IsTempAccessChecked() != m_settings.getAllowTempAccessLevels()) ||
+                (m_panel.GetMaxUsersToRemove() != m_settings.getMaxUsersToRemove()) ||
+                (m_panel.IsLicencePlateSharing() != m_settings.getLicencePlateSharing()) ||
+                (m_panel.GetDefaultAccessLevel() != m_settings.getDefaultAccessLevel()) ||
+                (m_panel.GetDefaultDepartment() != m_settings.getDefaultDepartment()));
             m_logger.DebugFormat("IsChanged(): {0}.", IsChanged);
             return IsChanged;
         }
@@ -150,27 +150,25 @@ namespace Net2CSVSyncServerMgr.Controller
 
             // Each panel value is written to its own setter; the log line below reads them back in
             // the same order so the saved result can be checked.
-            m_settings.g(m_panel.IsIgnoreDisabledSelected());
-            m_settings.I(m_panel.PurgeDisabledSelected());
-            m_settings.k(m_panel.IsSyncOnceChecked());
-            m_settings.K(m_panel.IsIgnoreDepartmentChecked());
-            m_settings.E(m_panel.IsUpperTrueSelected());
-            m_settings.e(m_panel.IsLowerTrueSelected());
-            m_settings.H(m_panel.IsRemoveNotPresentSelected());
-            m_settings.h(m_panel.IsBarNotPresentSelected());
-            m_settings.G(m_panel.IsBarDisabledSelected());
-            m_settings.Q(m_panel.GetBarredUserDepartment());
-            m_settings.q(m_panel.GetBarredRemovedDepartment());
-            m_settings.f(m_panel.IsTempAccessChecked());
-            m_settings.F(m_panel.IsLicencePlateSharing());
-            // Same setter name as the line above, but the argument type picks a different
-            // overload: a bool sets plate sharing and a number sets the user removal limit.
-            m_settings.F(m_panel.GetMaxUsersToRemove());
-            m_settings.p(m_panel.GetDefaultDepartment());
-            m_settings.P(m_panel.GetDefaultAccessLevel());
+            m_settings.setIgnoreDisabledUsers(m_panel.IsIgnoreDisabledSelected());
+            m_settings.setDeleteDisabledUsers(m_panel.PurgeDisabledSelected());
+            m_settings.setSyncAccessLevelsOnce(m_panel.IsSyncOnceChecked());
+            m_settings.setIgnoreDepartment(m_panel.IsIgnoreDepartmentChecked());
+            m_settings.setAlarmUserDefault(m_panel.IsUpperTrueSelected());
+            m_settings.setAntiPassbackUserDefault(m_panel.IsLowerTrueSelected());
+            m_settings.setDeleteRemovedUsers(m_panel.IsRemoveNotPresentSelected());
+            m_settings.setBarRemovedUsers(m_panel.IsBarNotPresentSelected());
+            m_settings.setBarDisabledUsers(m_panel.IsBarDisabledSelected());
+            m_settings.setBarredDisabledUsersDepartment(m_panel.GetBarredUserDepartment());
+            m_settings.setBarredRemovedUsersDepartment(m_panel.GetBarredRemovedDepartment());
+            m_settings.setAllowTempAccessLevels(m_panel.IsTempAccessChecked());
+            m_settings.setLicencePlateSharing(m_panel.IsLicencePlateSharing());
+            m_settings.setMaxUsersToRemove(m_panel.GetMaxUsersToRemove());
+            m_settings.setDefaultDepartment(m_panel.GetDefaultDepartment());
+            m_settings.setDefaultAccessLevel(m_panel.GetDefaultAccessLevel());
 
             m_logger.DebugFormat("WriteSettings(): ignore disabled users: {0}, delete disabled users: {1}, sync AL once: {2}, sync DEP once: {3}, alarmUserDefault: {4}, antiPbUserDefault: {5}, delete removed users: {6}, bar removed users: {7}, bar disabled users: {8}, barred disabled dep: '{9}', barred removed dep: '{10}', allow Temporary Access Levels: {11},allow lp sharing: {12}, max users to remove: {13},default department name: '{14}',default access level name: '{15}'.",
-                m_settings.ad(), m_settings.aG(), m_settings.ar(), m_settings.aR(), m_settings.Z(), m_settings.z(), m_settings.aE(), m_settings.ae(), m_settings.aC(), m_settings.aF(), m_settings.af(), m_settings.ab(), m_settings.aB(), m_settings.aH(), m_settings.aa(), m_settings.aA());
+                m_settings.getIgnoreDisabledUsers(), m_settings.getDeleteDisabledUsers(), m_settings.getSyncAccessLevelsOnce(), m_settings.getIgnoreDepartment(), m_settings.getAlarmUserDefault(), m_settings.getAntiPassbackUserDefault(), m_settings.getDeleteRemovedUsers(), m_settings.getBarRemovedUsers(), m_settings.getBarDisabledUsers(), m_settings.getBarredDisabledUsersDepartment(), m_settings.getBarredRemovedUsersDepartment(), m_settings.getAllowTempAccessLevels(), m_settings.getLicencePlateSharing(), m_settings.getMaxUsersToRemove(), m_settings.getDefaultDepartment(), m_settings.getDefaultAccessLevel());
         }
         #endregion //I_Controller
     }
