@@ -107,12 +107,12 @@ public class ManagerStartTests
         string sample = Path.Combine(Stand.Fresh(), "sample.csv");
         File.WriteAllText(sample, "Key;First;Extra;Dept;AL\nK1;Ann;x;Sales;Lvl\n");
         var store = new SyncSettings();
-        store.setFileName(Path.GetDirectoryName(sample));
+        store.setLocalFolder(Path.GetDirectoryName(sample));
         store.setHasHeaderLine(true);
         store.setCsvExampleFile(sample);
         store.setCsvSeparator(';');
         store.setKeyColName(new List<string> { "Key" });
-        store.setFiledNameCsvColNameRelation(new List<string> { "First|FirstName" });
+        store.setFieldNameCsvColNameRelation(new List<string> { "First|FirstName" });
         store.setDeptColumnName("Dept");
         store.setAccLevelColumnName("AL");
         store.CsvNet2CorrespondingAccessLevel = new List<string> { "Lvl|Day shift" };

@@ -22,10 +22,10 @@ namespace Net2CSVSyncServerMgr
         #region CSV source
         public bool getIsFileOnNetwork() => SendActivityReportFlag;
         public void setIsFileOnNetwork(bool value) => SendActivityReportFlag = value;
-        public string getNetworkFilePath() => Shown(DepartmentFieldName);
-        public void setNetworkFilePath(string value) => DepartmentFieldName = value;
-        public string getFileName() => Shown(ServiceUserName);
-        public void setFileName(string value) => ServiceUserName = value;
+        public string getNetworkFolder() => Shown(DepartmentFieldName);
+        public void setNetworkFolder(string value) => DepartmentFieldName = value;
+        public string getLocalFolder() => Shown(ServiceUserName);
+        public void setLocalFolder(string value) => ServiceUserName = value;
         public string getCsvUserName() => Shown(AccessLevelFieldName);
         public void setCsvUserName(string value) => AccessLevelFieldName = value;
         public string getCsvPassword() => Shown(EncodedAccessLevelTable);
@@ -52,12 +52,12 @@ namespace Net2CSVSyncServerMgr
         public List<string> getCardColName() => UserFieldColumnNames;
         public void setCardColName(List<string> value) => UserFieldColumnNames = value;
         public List<string> getFieldNameCsvColNameRelation() => CardTypeColumnNames;
-        public void setFiledNameCsvColNameRelation(List<string> value) => CardTypeColumnNames = value;
-        public string getDeptColNameInCsv() => Shown(LocalCsvFolderPath);
+        public void setFieldNameCsvColNameRelation(List<string> value) => CardTypeColumnNames = value;
+        public string getDeptColumnName() => Shown(LocalCsvFolderPath);
         public void setDeptColumnName(string value) => LocalCsvFolderPath = value;
-        public string getAccLevColNameInCsv() => Shown(RemoteCsvFolderPath);
+        public string getAccLevelColumnName() => Shown(RemoteCsvFolderPath);
         public void setAccLevelColumnName(string value) => RemoteCsvFolderPath = value;
-        public string getCsvFilePath() => Shown(UserFieldPrefix);
+        public string getCsvExampleFile() => Shown(UserFieldPrefix);
         public void setCsvExampleFile(string value) => UserFieldPrefix = value;
         #endregion
 
@@ -67,14 +67,14 @@ namespace Net2CSVSyncServerMgr
         public List<string> getCardCols() => KeyColumnIndexes;
         public void setCardCols(List<string> value) => KeyColumnIndexes = value;
         public List<string> getFieldNameCsvColIdxRelation() => KeyColumnNames;
-        public void setFieldAndCsvColIdxRelation(List<string> value) => KeyColumnNames = value;
+        public void setFieldNameCsvColIdxRelation(List<string> value) => KeyColumnNames = value;
         public int getDeptColIdxInCsv() => DefaultAccessLevelIndex;
         public void setDeptColIdxInCsv(int value) => DefaultAccessLevelIndex = value;
         public int getAccLevColIdxInCsv() => DefaultDepartmentIndex;
         public void setAccLevColIdxInCsv(int value) => DefaultDepartmentIndex = value;
         public int getNumCsvColumns() => MailReportHourOfDay;
         public void setNumCsvColumns(int value) => MailReportHourOfDay = value;
-        public string getCsvFilePathNoHeader() => Shown(KeyFieldPrefix);
+        public string getCsvExampleFileNoHeader() => Shown(KeyFieldPrefix);
         public void setCsvExampleFileNoHeader(string value) => KeyFieldPrefix = value;
         #endregion
 

@@ -38,7 +38,7 @@ namespace Net2CSVSyncServerMgr.Controller {
     }
     public void Init() {
       m_panel.setSyncIntervalSec(m_settings.getSyncIntervalSec());
-      m_panel.setSourceFilePath(m_settings.getIsFileOnNetwork() ? m_settings.getNetworkFilePath() : m_settings.getFileName());
+      m_panel.setSourceFilePath(m_settings.getIsFileOnNetwork() ? m_settings.getNetworkFolder() : m_settings.getLocalFolder());
       m_panel.setUserName(m_settings.getCsvUserName());
       m_panel.setPassword(m_settings.getCsvPassword());
       m_panel.setNetworkPath(m_settings.getNetworkFileDomain());
@@ -88,14 +88,14 @@ namespace Net2CSVSyncServerMgr.Controller {
       // written back for them.
       if (newPathIsOnServer) {
         isChanged = (m_settings.getSyncIntervalSec() != m_panel.getSyncIntervalSec() ||
-                    m_settings.getNetworkFilePath() != m_panel.CsvFilePath() ||
+                    m_settings.getNetworkFolder() != m_panel.CsvFilePath() ||
                     m_settings.getCsvUserName() != m_panel.getUserName() ||
                     m_settings.getCsvPassword() != m_panel.getPassword() ||
                     m_settings.getNetworkFileDomain() != m_panel.getNetworkPath() ||
                     newPathIsOnServer != isOnServer)
                     || isChanged;
       } else {
-        isChanged = m_settings.getFileName() != m_panel.CsvFilePath()
+        isChanged = m_settings.getLocalFolder() != m_panel.CsvFilePath()
                    || isChanged;
       }
 
@@ -124,7 +124,7 @@ namespace Net2CSVSyncServerMgr.Controller {
       // unchanged, so switching back to a share keeps them.
       if (m_panel.CsvFilePath().StartsWith("\\\\")) {
         m_settings.setIsFileOnNetwork(true);
-        m_settings.setNetworkFilePath(m_panel.CsvFilePath());
+        m_settings.setNetworkFolder(m_panel.CsvFilePath());
         m_settings.setCsvUserName(m_panel.getUserName());
         m_settings.setCsvPassword(m_panel.getPassword());
 
@@ -137,7 +137,7 @@ namespace Net2CSVSyncServerMgr.Controller {
           String.Format("comment char: '{0}'.", m_panel.getCommentChar()));
       } else {
         m_settings.setIsFileOnNetwork(false);
-        m_settings.setFileName(m_panel.CsvFilePath());
+        m_settings.setLocalFolder(m_panel.CsvFilePath());
 
         m_logger.Debug("Write settings: Using a *local* folder: '" + m_panel.CsvFilePath() + "', " +
           String.Format("has header line: {0}, ", m_panel.CsvHasHeaderLine()) +

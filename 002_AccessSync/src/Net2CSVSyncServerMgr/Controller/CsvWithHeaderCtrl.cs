@@ -50,7 +50,7 @@ namespace Net2CSVSyncServerMgr.Controller {
 
     protected override void AssignDepartmentCsvColumnFromSettings() {
 
-      string depColName = m_settings.getDeptColNameInCsv();
+      string depColName = m_settings.getDeptColumnName();
       int depCsvColIdx = GetCsvColIndexByCsvColName(depColName);
       // -1 means the stored name is empty or not in the current header. A message is logged only
       // for a non-empty name, and the field stays unassigned.
@@ -74,7 +74,7 @@ namespace Net2CSVSyncServerMgr.Controller {
 
     protected override void AssignAccessLevelCsvColumnFromSettings() {
 
-      string acclevColName = m_settings.getAccLevColNameInCsv();
+      string acclevColName = m_settings.getAccLevelColumnName();
       int acclevCsvColIdx = GetCsvColIndexByCsvColName(acclevColName);
       if (acclevCsvColIdx == -1) {
         if (acclevColName != "") { 
@@ -119,16 +119,16 @@ namespace Net2CSVSyncServerMgr.Controller {
              IsDifferent(m_settings.getKeyColName(),
                          keyColNames) ||
              m_settings.getCsvSeparator() != m_sepCharUsed ||
-             m_settings.getDeptColNameInCsv() != csvDepCol ||
-             m_settings.getAccLevColNameInCsv() != csvAccLevCol ||
-             m_settings.getCsvFilePath() != m_panel.Title;
+             m_settings.getDeptColumnName() != csvDepCol ||
+             m_settings.getAccLevelColumnName() != csvAccLevCol ||
+             m_settings.getCsvExampleFile() != m_panel.Title;
     }
 
     protected override string GetKeyFieldByIndex(int colIdx) {
       return GetCsvColNameByIndex(colIdx);
     }
     protected override string GetExampleFileFromSettings() {
-      return m_settings.getCsvFilePath();
+      return m_settings.getCsvExampleFile();
     }
 
     public void WriteSettings() {
@@ -146,7 +146,7 @@ namespace Net2CSVSyncServerMgr.Controller {
 
       m_settings.setKeyColName(keyColNames);
       m_settings.setCardColName(cardColNames);
-      m_settings.setFiledNameCsvColNameRelation(fieldNamesCsvColumNames);
+      m_settings.setFieldNameCsvColNameRelation(fieldNamesCsvColumNames);
 
       m_settings.setCsvSeparator(m_sepCharUsed);
       m_settings.setAccLevelColumnName(csvAccLevCol);

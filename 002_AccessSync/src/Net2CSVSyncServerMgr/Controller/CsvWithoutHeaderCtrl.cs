@@ -104,7 +104,7 @@ namespace Net2CSVSyncServerMgr.Controller {
              m_settings.getDeptColIdxInCsv() !=  csvDepCol ||
              m_settings.getAccLevColIdxInCsv() != csvAccLevCol ||
              m_settings.getNumCsvColumns() != settingsNumCsvCols ||
-             m_settings.getCsvFilePathNoHeader() != m_panel.Title;
+             m_settings.getCsvExampleFileNoHeader() != m_panel.Title;
     }
 
     protected override string GetKeyFieldByIndex(int colIdx) {
@@ -112,7 +112,7 @@ namespace Net2CSVSyncServerMgr.Controller {
     }
 
     protected override string GetExampleFileFromSettings() {
-      return m_settings.getCsvFilePathNoHeader();
+      return m_settings.getCsvExampleFileNoHeader();
     }
 
     public void WriteSettings() {
@@ -131,7 +131,7 @@ namespace Net2CSVSyncServerMgr.Controller {
 
       m_settings.setCardCols(cardColNames);
       m_settings.setKeyCols(keyColNames);
-      m_settings.setFieldAndCsvColIdxRelation(fieldNamesCsvColumNames);
+      m_settings.setFieldNameCsvColIdxRelation(fieldNamesCsvColumNames);
 
       m_settings.setCsvSeparator(m_sepCharUsed);
       m_settings.setAccLevColIdxInCsv(csvAccLevCol);
