@@ -191,7 +191,7 @@ public class ManagerCsvTests
     private CsvBaseCtrl MapColumns(Manager manager, bool header, bool swappedBytes)
     {
         manager.Press("Next >");
-        manager.CsvSettings.setSourceFilePath(inbox);
+        manager.CsvSettings.setCsvFolder(inbox);
         manager.CsvSettings.setCsvHasHeaderLine(header);
         manager.Press("Next >");
         CsvBaseCtrl page = header ? (CsvBaseCtrl)manager.Page<CsvWithHeaderCtrl>() : manager.Page<CsvWithoutHeaderCtrl>();
@@ -230,11 +230,11 @@ public class ManagerCsvTests
             manager.Press("Next >");
             CsvSettingsPanel panel = manager.CsvSettings;
             Assert.True(panel.Visible);
-            panel.setSourceFilePath(@"\\127.0.0.1\share");
+            panel.setCsvFolder(@"\\127.0.0.1\share");
             Assert.True(((GroupBox)Field(panel, "gbCredentials")).Enabled);
             panel.setUserName("svc");
             panel.setPassword("pa$$");
-            panel.setNetworkPath("CORP");
+            panel.setDomain("CORP");
             panel.setSyncIntervalSec(120);
             panel.setCsvHasHeaderLine(true);
             panel.setCommentChar('!');
@@ -261,7 +261,7 @@ public class ManagerCsvTests
 
         using (var manager = new Manager())
         {
-            Assert.Equal(home, manager.CsvSettings.CsvFilePath());
+            Assert.Equal(home, manager.CsvSettings.CsvFolder());
             Assert.Equal('\0', manager.CsvSettings.getCommentChar());
             Assert.True(manager.CsvSettings.CsvHasHeaderLine());
         }
@@ -384,7 +384,7 @@ public class ManagerCsvTests
             manager.Press("Next >");
             CsvSettingsPanel panel = manager.CsvSettings;
             Assert.Equal(new[] { "", "", "", "" }, new[] { "tbUrnPath", "tbUser", "tbPassword", "tbDomain" }.Select(f => ((Control)Field(panel, f)).Text));
-            panel.setSourceFilePath(@"\\127.0.0.1\share");
+            panel.setCsvFolder(@"\\127.0.0.1\share");
             manager.Press("Next >");
             manager.Press("Save");
         }
@@ -406,7 +406,7 @@ public class ManagerCsvTests
         using (var manager = new Manager())
         {
             manager.Press("Next >");
-            manager.CsvSettings.setSourceFilePath(inbox);
+            manager.CsvSettings.setCsvFolder(inbox);
             manager.CsvSettings.setCsvHasHeaderLine(true);
             manager.Press("Next >");
             CsvBaseCtrl page = manager.Page<CsvWithHeaderCtrl>();

@@ -66,9 +66,9 @@ namespace AccessSync
         /// Disabling the credentials group also disables the read interval, because gbTiming sits
         /// inside gbCredentials.
         /// </summary>
-        public void SetIsoCert(bool a)
+        public void SetCredentialsDisabled(bool disabled)
         {
-            ApplyCredentialsDisabled(a);
+            ApplyCredentialsDisabled(disabled);
         }
 
         public void setCsvHasHeaderLine(bool value)
@@ -153,12 +153,12 @@ namespace AccessSync
         }
 
         // hier kommen die CSV Einstellungen
-        public string CsvFilePath()
+        public string CsvFolder()
         {
             return tbUrnPath.Text;
         }
 
-        public void setSourceFilePath(string value)
+        public void setCsvFolder(string value)
         {
             tbUrnPath.Text = value;
         }
@@ -183,12 +183,12 @@ namespace AccessSync
             tbPassword.Text = value;
         }
 
-        public string getNetworkPath()
+        public string getDomain()
         {
             return tbDomain.Text;
         }
 
-        public void setNetworkPath(string value)
+        public void setDomain(string value)
         {
             tbDomain.Text = value;
         }
@@ -196,27 +196,27 @@ namespace AccessSync
         private char ReadRemarkChar()
         {
 
-            string mayContain = tbRemarkChar.Text;
+            string remarkText = tbRemarkChar.Text;
 
             // An empty box or an unchecked remark option both yield '\0', so callers treat '\0' as
             // "no remark lines"; the length test guards the index below.
-            if (mayContain.Length > 0 && GetMayContainRemarks())
+            if (remarkText.Length > 0 && GetMayContainRemarks())
             {
-                return mayContain[0];
+                return remarkText[0];
             }
 
             return '\0';
         }
 
-        private void ApplyRemarkChar(char mC)
+        private void ApplyRemarkChar(char remarkChar)
         {
             // '\0' is the inverse of ReadRemarkChar and unchecks the box. The enabled states are
             // set here too because CheckedChanged fires only when Checked actually changes.
-            cbMayContainRemarks.Checked = mC != '\0';
+            cbMayContainRemarks.Checked = remarkChar != '\0';
             lblChar.Enabled = cbMayContainRemarks.Checked;
             lblRemark.Enabled = cbMayContainRemarks.Checked;
             tbRemarkChar.Enabled = cbMayContainRemarks.Checked;
-            tbRemarkChar.Text = mC.ToString();
+            tbRemarkChar.Text = remarkChar.ToString();
         }
 
         /// <summary>

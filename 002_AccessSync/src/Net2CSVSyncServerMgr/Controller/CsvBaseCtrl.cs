@@ -65,7 +65,7 @@ namespace Net2CSVSyncServerMgr.Controller
         {
         }
 
-        public string CsvFilePath
+        public string CsvFolder
         {
             get { return m_panel.Description; }
             set { m_panel.Description = value; }

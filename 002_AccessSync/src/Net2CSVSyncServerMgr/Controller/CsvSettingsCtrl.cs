@@ -22,7 +22,7 @@ namespace Net2CSVSyncServerMgr.Controller {
     private bool m_activated = false;
 
     public bool CsvHasHeaderLine { get { return m_panel.CsvHasHeaderLine(); } }
-    public string CsvFilePath { get { return m_panel.CsvFilePath(); } }
+    public string CsvFolder { get { return m_panel.CsvFolder(); } }
     public char CsvCommentChar { get => m_panel.getCommentChar(); set => m_panel.setCommentChar(value); }
 
     public bool MustBeConcealed { get; set; }
@@ -38,10 +38,10 @@ namespace Net2CSVSyncServerMgr.Controller {
     }
     public void Init() {
       m_panel.setSyncIntervalSec(m_settings.getSyncIntervalSec());
-      m_panel.setSourceFilePath(m_settings.getIsFileOnNetwork() ? m_settings.getNetworkFolder() : m_settings.getLocalFolder());
+      m_panel.setCsvFolder(m_settings.getIsFileOnNetwork() ? m_settings.getNetworkFolder() : m_settings.getLocalFolder());
       m_panel.setUserName(m_settings.getCsvUserName());
       m_panel.setPassword(m_settings.getCsvPassword());
-      m_panel.setNetworkPath(m_settings.getNetworkFileDomain());
+      m_panel.setDomain(m_settings.getNetworkFileDomain());
       m_panel.setCsvHasHeaderLine(m_settings.getHasHeaderLine());
       m_panel.setCommentChar(m_settings.getCommentChar());
       // A comment char of 0 means no custom comment char is in use.
@@ -60,13 +60,13 @@ namespace Net2CSVSyncServerMgr.Controller {
       if (MustBeConcealed) { return true; }
 
       bool isValid = true;
-      if (String.IsNullOrWhiteSpace(m_panel.CsvFilePath())) { isValid = false; }
+      if (String.IsNullOrWhiteSpace(m_panel.CsvFolder())) { isValid = false; }
 
-      m_logger.Debug(String.Format("Path supplied: '{0}' Valid: {1}.", m_panel.CsvFilePath(), isValid));
+      m_logger.Debug(String.Format("Path supplied: '{0}' Valid: {1}.", m_panel.CsvFolder(), isValid));
 
       // The flag passed here follows the same "\\" prefix test, so it is true for local paths
       // only.
-      m_panel.SetIsoCert(!m_panel.CsvFilePath().StartsWith("\\\\"));
+      m_panel.SetCredentialsDisabled(!m_panel.CsvFolder().StartsWith("\\\\"));
       return isValid;
     }
 
@@ -75,7 +75,7 @@ namespace Net2CSVSyncServerMgr.Controller {
       if (MustBeConcealed || !m_activated) { return false; }
 
       bool isOnServer = m_settings.getIsFileOnNetwork();
-      bool newPathIsOnServer = m_panel.CsvFilePath().StartsWith("\\\\");
+      bool newPathIsOnServer = m_panel.CsvFolder().StartsWith("\\\\");
 
       // Header line, comment char and the local/network switch are compared for both kinds of
       // path.
@@ -88,14 +88,14 @@ namespace Net2CSVSyncServerMgr.Controller {
       // written back for them.
       if (newPathIsOnServer) {
         isChanged = (m_settings.getSyncIntervalSec() != m_panel.getSyncIntervalSec() ||
-                    m_settings.getNetworkFolder() != m_panel.CsvFilePath() ||
+                    m_settings.getNetworkFolder() != m_panel.CsvFolder() ||
                     m_settings.getCsvUserName() != m_panel.getUserName() ||
                     m_settings.getCsvPassword() != m_panel.getPassword() ||
-                    m_settings.getNetworkFileDomain() != m_panel.getNetworkPath() ||
+                    m_settings.getNetworkFileDomain() != m_panel.getDomain() ||
                     newPathIsOnServer != isOnServer)
                     || isChanged;
       } else {
-        isChanged = m_settings.getLocalFolder() != m_panel.CsvFilePath()
+        isChanged = m_settings.getLocalFolder() != m_panel.CsvFolder()
                    || isChanged;
       }
 
@@ -122,24 +122,24 @@ namespace Net2CSVSyncServerMgr.Controller {
 
       // For a local path, the stored network path, credentials, domain and interval are left
       // unchanged, so switching back to a share keeps them.
-      if (m_panel.CsvFilePath().StartsWith("\\\\")) {
+      if (m_panel.CsvFolder().StartsWith("\\\\")) {
         m_settings.setIsFileOnNetwork(true);
-        m_settings.setNetworkFolder(m_panel.CsvFilePath());
+        m_settings.setNetworkFolder(m_panel.CsvFolder());
         m_settings.setCsvUserName(m_panel.getUserName());
         m_settings.setCsvPassword(m_panel.getPassword());
 
-        m_settings.setNetworkFileDomain(m_panel.getNetworkPath());
+        m_settings.setNetworkFileDomain(m_panel.getDomain());
         m_settings.setSyncIntervalSec(m_panel.getSyncIntervalSec());
 
-        m_logger.Debug("Write settings: Using a *remote* folder: '" + m_panel.CsvFilePath() + "', user name: '" + m_panel.getUserName() + "', " +
-          String.Format("remote domain: '{0}', interval: {1} sec, ", m_panel.getNetworkPath(), m_panel.getSyncIntervalSec()) +
+        m_logger.Debug("Write settings: Using a *remote* folder: '" + m_panel.CsvFolder() + "', user name: '" + m_panel.getUserName() + "', " +
+          String.Format("remote domain: '{0}', interval: {1} sec, ", m_panel.getDomain(), m_panel.getSyncIntervalSec()) +
           String.Format("has header line: {0}, ", m_panel.CsvHasHeaderLine()) +
           String.Format("comment char: '{0}'.", m_panel.getCommentChar()));
       } else {
         m_settings.setIsFileOnNetwork(false);
-        m_settings.setLocalFolder(m_panel.CsvFilePath());
+        m_settings.setLocalFolder(m_panel.CsvFolder());
 
-        m_logger.Debug("Write settings: Using a *local* folder: '" + m_panel.CsvFilePath() + "', " +
+        m_logger.Debug("Write settings: Using a *local* folder: '" + m_panel.CsvFolder() + "', " +
           String.Format("has header line: {0}, ", m_panel.CsvHasHeaderLine()) +
           String.Format("comment char: '{0}'.", m_panel.getCommentChar()));
       }

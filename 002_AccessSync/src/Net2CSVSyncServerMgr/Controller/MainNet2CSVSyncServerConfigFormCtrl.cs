@@ -224,8 +224,8 @@ namespace Net2CSVSyncServerMgr.Controller
                 // handle CSVPath
                 m_csvWithHeaderController.MustBeConcealed = !m_csvSettingController.CsvHasHeaderLine;
                 m_csvWithoutHeaderController.MustBeConcealed = m_csvSettingController.CsvHasHeaderLine;
-                m_csvWithHeaderController.CsvFilePath = m_csvSettingController.CsvFilePath;
-                m_csvWithoutHeaderController.CsvFilePath = m_csvSettingController.CsvFilePath;
+                m_csvWithHeaderController.CsvFolder = m_csvSettingController.CsvFolder;
+                m_csvWithoutHeaderController.CsvFolder = m_csvSettingController.CsvFolder;
                 m_csvWithHeaderController.CommentChar = m_csvSettingController.CsvCommentChar;
                 m_csvWithoutHeaderController.CommentChar = m_csvSettingController.CsvCommentChar;
             }
