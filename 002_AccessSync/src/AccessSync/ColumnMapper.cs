@@ -21,8 +21,8 @@ namespace AccessSync
         private Panel panel;
         private ToolTip toolTip;
         private List<CsvNet2UserField> userFields;
-        private List<ColumnNameIndex> keyColumnIndexes;
-        private string caption = StringTable.GetString73();
+        private List<ColumnNameIndex> cardTypes;
+        private string initialFolder = StringTable.GetString73();
 
         public event ControlCollectionProvider ControlsProvider;
 
@@ -34,16 +34,16 @@ namespace AccessSync
             set { userFields = value; }
         }
 
-        public List<ColumnNameIndex> KeyColumnIndexes
+        public List<ColumnNameIndex> CardTypes
         {
-            get { return keyColumnIndexes; }
-            set { keyColumnIndexes = value; }
+            get { return cardTypes; }
+            set { cardTypes = value; }
         }
 
-        public string Caption
+        public string InitialFolder
         {
-            get { return caption; }
-            set { caption = value; }
+            get { return initialFolder; }
+            set { initialFolder = value; }
         }
 
         public ColumnMapper(Panel panel, ToolTip toolTip)
@@ -170,7 +170,7 @@ namespace AccessSync
         {
             using (CardTypeDialog cardDialog = CreateCardDialog(card.CsvColumnIndex))
             {
-                cardDialog.SetCardTypeItems(KeyColumnIndexes);
+                cardDialog.SetCardTypeItems(CardTypes);
                 cardDialog.SetExpectMifareCardNos(card.AccessMeansInfo.IsMifareCard);
                 cardDialog.SetExpectMifareCardNosLocked(true);
                 cardDialog.SetExpectHexNumbers(card.AccessMeansInfo.IsInHexFormat);
@@ -193,7 +193,7 @@ namespace AccessSync
             return false;
         }
 
-        public bool ConfirmOverwrite(CsvNet2UserField field, String message)
+        public bool Confirm(CsvNet2UserField field, String message)
         {
             using (ConfirmDialog confirmDialog = CreateConfirmDialog(field.CsvColumnIndex))
             {

@@ -47,7 +47,7 @@ namespace AccessSync
         /// <summary>
         /// Text shown in the CSV file label.
         /// </summary>
-        public string Title { get => lblCsvFile.Text; set => SetFileLabelText(value); }
+        public string ExampleFile { get => lblCsvFile.Text; set => SetFileLabelText(value); }
 
         public void SetFileLabelText(string text)
         {
@@ -62,17 +62,17 @@ namespace AccessSync
         /// <summary>
         /// Folder the open file dialog starts in.
         /// </summary>
-        public string Description { get => _mapper.Caption; set => SetFilePath(value); }
+        public string InitialFolder { get => _mapper.InitialFolder; set => SetInitialFolder(value); }
 
-        public void SetFilePath(string path)
+        public void SetInitialFolder(string path)
         {
-            _mapper.Caption = path;
+            _mapper.InitialFolder = path;
         }
 
-        public List<ColumnNameIndex> Bindings
+        public List<ColumnNameIndex> CardTypes
         {
-            get => _mapper.KeyColumnIndexes;
-            set => _mapper.KeyColumnIndexes = value;
+            get => _mapper.CardTypes;
+            set => _mapper.CardTypes = value;
         }
 
         public List<CsvNet2UserField> UserFields
@@ -102,15 +102,15 @@ namespace AccessSync
         public CsvImportControl(ToolTip toolTip1)
         {
             InitializeComponent();
-            GoUiRelated(toolTip1);
+            ApplyLanguage(toolTip1);
             // The mapper is created after InitializeComponent because it needs pnlMessages.
-            // GoUiRelated touches only designer controls, so it can run before the mapper exists.
+            // ApplyLanguage touches only designer controls, so it can run before the mapper exists.
             _mapper = new ColumnMapper(pnlMessages, toolTip1);
             _mapper.ControlsProvider += GetPreviewControls;
             _mapper.ColumnChanged += OnColumnChanged;
         }
 
-        public void Flush()
+        public void ClearRows()
         {
             // Clears both the data rows and the header row, so the next file needs both to be set
             // again before the preview is rebuilt.
@@ -118,22 +118,22 @@ namespace AccessSync
             _headerRow = null;
         }
 
-        public bool ValidateCard(CsvNet2Card card)
+        public bool EditCard(CsvNet2Card card)
         {
             return _mapper.EditCard(card);
         }
 
-        public bool ValidateField(CsvNet2UserField field, string value)
+        public bool Confirm(CsvNet2UserField field, string question)
         {
-            return _mapper.ConfirmOverwrite(field, value);
+            return _mapper.Confirm(field, question);
         }
 
-        public string FormatField(CsvNet2UserField field, string value, List<string> choices)
+        public string PromptChoice(CsvNet2UserField field, string message, List<string> choices)
         {
-            return _mapper.PromptChoice(field, value, choices);
+            return _mapper.PromptChoice(field, message, choices);
         }
 
-        public void Reload()
+        public void ClearMessages()
         {
             _mapper.ClearPanel();
         }
@@ -143,17 +143,17 @@ namespace AccessSync
             return _tlFieldMappingsPanel.Controls;
         }
 
-        public void OpenFile(
-            string strFieldName,
-            bool bSaveInPersdata,
-            bool bCheckedState,
-            bool bEnabled)
+        public void AddMessage(
+            string message,
+            bool isInfo,
+            bool isError,
+            bool isWarning)
         {
             _mapper.AddMessage(
-                strFieldName,
-                bSaveInPersdata,
-                bCheckedState,
-                bEnabled);
+                message,
+                isInfo,
+                isError,
+                isWarning);
         }
 
         #endregion
@@ -167,7 +167,7 @@ namespace AccessSync
         private void BtnOpenCsvClick(object sender, System.EventArgs e)
         {
             _openFileDialog1.DefaultExt = ResourceStrings.StringTable.GetString222();
-            _openFileDialog1.InitialDirectory = Description;
+            _openFileDialog1.InitialDirectory = InitialFolder;
             _openFileDialog1.FileName = ResourceStrings.StringTable.GetString41();
             if(_openFileDialog1.ShowDialog() == DialogResult.OK)
                 NameChanged?.Invoke(this, _openFileDialog1.FileName);
@@ -177,7 +177,7 @@ namespace AccessSync
         /// Keeps the message panel one pixel below the column rows whenever the group box is
         /// resized.
         /// </summary>
-        private void PnlPanel4TopResize(object sender, System.EventArgs e)
+        private void GrpFieldMappingsResize(object sender, System.EventArgs e)
         {
 
             // For example, a flow panel with Top 0 and Height 120 gives 121.
@@ -186,14 +186,14 @@ namespace AccessSync
             _mapper?.LayoutMessages(fpPosY);
         }
 
-        private void OnColumnChanged(object sender, CsvNet2UserField oldField, CsvNet2UserField newField)
+        private void OnColumnChanged(object sender, CsvNet2UserField newField, CsvNet2UserField previousField)
         {
-            UserFieldChanged?.Invoke(this, oldField, newField);
+            UserFieldChanged?.Invoke(this, newField, previousField);
         }
 
         #endregion
 
-        private void GoUiRelated(ToolTip toolTip1)
+        private void ApplyLanguage(ToolTip toolTip1)
         {
             grpFieldMappings.Text = Lang.hdrWithHeader;
             _openFileDialog1.Title = Lang.dlgOpenCsvFile;
@@ -212,7 +212,7 @@ namespace AccessSync
             // triggers the build later.
             _csvRows = value;
             if(_headerRow != null)
-               BuiltUiControls();
+               BuildUiControls();
         }
 
         /// <summary>
@@ -224,13 +224,13 @@ namespace AccessSync
             _headerRow = hdr;
             // Mirror of SetCsvFileTable: the build runs only once the data rows are also present.
             if(_csvRows != null)
-                BuiltUiControls();
+                BuildUiControls();
         }
 
         /// <summary>
         /// Fill in the Csv file nd the mapping menus
         /// </summary>
-        private void BuiltUiControls()
+        private void BuildUiControls()
         {
             // Columns are built before the combo boxes are refreshed, so the refresh sees the new
             // rows.
@@ -330,7 +330,7 @@ namespace AccessSync
             grpFieldMappings.TabIndex = 35;
             grpFieldMappings.TabStop = false;
             grpFieldMappings.Text = ResourceStrings.StringTable.GetString64();
-            grpFieldMappings.Resize += PnlPanel4TopResize;
+            grpFieldMappings.Resize += GrpFieldMappingsResize;
             // 
             // pnlFieldMappings
             // 

@@ -36,7 +36,7 @@ namespace AccessSync
         /// <summary>
         /// Text shown in the CSV file label.
         /// </summary>
-        public string Title { get => lblCsvFile.Text; set => SetFileLabelText(value); }
+        public string ExampleFile { get => lblCsvFile.Text; set => SetFileLabelText(value); }
 
         public void SetFileLabelText(string text)
         {
@@ -51,11 +51,11 @@ namespace AccessSync
         /// <summary>
         /// Folder the open file dialog starts in.
         /// </summary>
-        public string Description { get => _mapper.Caption; set => SetFilePath(value); }
+        public string InitialFolder { get => _mapper.InitialFolder; set => SetInitialFolder(value); }
 
-        public void SetFilePath(string path)
+        public void SetInitialFolder(string path)
         {
-            _mapper.Caption = path;
+            _mapper.InitialFolder = path;
         }
 
         public List<CsvNet2UserField> UserFields
@@ -63,10 +63,10 @@ namespace AccessSync
             set => _mapper.UserFields = value;
         }
 
-        public List<ColumnNameIndex> Bindings
+        public List<ColumnNameIndex> CardTypes
         {
-            get => _mapper.KeyColumnIndexes;
-            set => _mapper.KeyColumnIndexes = value;
+            get => _mapper.CardTypes;
+            set => _mapper.CardTypes = value;
         }
         #endregion
 
@@ -95,33 +95,33 @@ namespace AccessSync
             _mapper = new ColumnMapper(pnlMessages, toolTip1);
             _mapper.ControlsProvider += GetPreviewControls;
             _mapper.ColumnChanged += OnColumnChanged;
-            GoUiRelated(toolTip1);
+            ApplyLanguage(toolTip1);
         }
 
         /// <summary>
         /// Does nothing here: this view keeps no header row, and _csvRows is replaced on the next
         /// Rows assignment.
         /// </summary>
-        public void Flush()
+        public void ClearRows()
         {
         }
 
-        public bool ValidateCard(CsvNet2Card card)
+        public bool EditCard(CsvNet2Card card)
         {
             return _mapper.EditCard(card);
         }
 
-        public bool ValidateField(CsvNet2UserField field, string value)
+        public bool Confirm(CsvNet2UserField field, string question)
         {
-            return _mapper.ConfirmOverwrite(field, value);
+            return _mapper.Confirm(field, question);
         }
 
-        public string FormatField(CsvNet2UserField field, string value, List<string> choices)
+        public string PromptChoice(CsvNet2UserField field, string message, List<string> choices)
         {
-            return _mapper.PromptChoice(field, value, choices);
+            return _mapper.PromptChoice(field, message, choices);
         }
 
-        public void Reload()
+        public void ClearMessages()
         {
             _mapper.ClearPanel();
         }
@@ -131,17 +131,17 @@ namespace AccessSync
             return _tlFieldMappingsPanel.Controls;
         }
 
-        public void OpenFile(
-            string strFieldName,
-            bool bSaveInPersdata,
-            bool bCheckedState,
-            bool bEnabled)
+        public void AddMessage(
+            string message,
+            bool isInfo,
+            bool isError,
+            bool isWarning)
         {
             _mapper.AddMessage(
-                strFieldName,
-                bSaveInPersdata,
-                bCheckedState,
-                bEnabled);
+                message,
+                isInfo,
+                isError,
+                isWarning);
         }
 
         #endregion
@@ -155,7 +155,7 @@ namespace AccessSync
         private void BtnOpenCsvClick(object sender, System.EventArgs e)
         {
             _openFileDialog1.DefaultExt           = ResourceStrings.StringTable.GetString222();
-            _openFileDialog1.InitialDirectory     = Description;
+            _openFileDialog1.InitialDirectory     = InitialFolder;
             _openFileDialog1.FileName             = ResourceStrings.StringTable.GetString41();
             if(_openFileDialog1.ShowDialog() == DialogResult.OK)
                 NameChanged?.Invoke(this, _openFileDialog1.FileName);
@@ -165,7 +165,7 @@ namespace AccessSync
         /// Keeps the message panel one pixel below the column rows whenever the group box is
         /// resized.
         /// </summary>
-        private void PnlPanel4TopResize(object sender, System.EventArgs e)
+        private void GrpFieldMappingsResize(object sender, System.EventArgs e)
         {
             // For example, a flow panel with Top 0 and Height 120 gives 121.
             var fpPosY = _tlFieldMappingsPanel.Height + _tlFieldMappingsPanel.Top + 1;
@@ -173,13 +173,13 @@ namespace AccessSync
             _mapper?.LayoutMessages(fpPosY);
         }
 
-        private void OnColumnChanged(object sender, CsvNet2UserField oldField, CsvNet2UserField newField)
+        private void OnColumnChanged(object sender, CsvNet2UserField newField, CsvNet2UserField previousField)
         {
-            UserFieldChanged?.Invoke(this, oldField, newField);
+            UserFieldChanged?.Invoke(this, newField, previousField);
         }
         #endregion
 
-        private void GoUiRelated(ToolTip toolTip1)
+        private void ApplyLanguage(ToolTip toolTip1)
         {
             grpFieldMappings.Text = Lang.hdrWithHeader;
             _openFileDialog1.Title = Lang.dlgOpenCsvFile;
@@ -197,13 +197,13 @@ namespace AccessSync
             // Setting the table always rebuilds the preview, because this view does not wait for a
             // header row.
             _csvRows = value;
-            BuiltUiControls();
+            BuildUiControls();
         }
 
         /// <summary>
         /// Fill in the Csv file nd the mapping menus
         /// </summary>
-        private void BuiltUiControls()
+        private void BuildUiControls()
         {
             // Columns are built before the combo boxes are refreshed, so the refresh sees the new
             // rows.
@@ -315,7 +315,7 @@ namespace AccessSync
             grpFieldMappings.TabIndex = 38;
             grpFieldMappings.TabStop = false;
             grpFieldMappings.Text = ResourceStrings.StringTable.GetString64();
-            grpFieldMappings.Resize += PnlPanel4TopResize;
+            grpFieldMappings.Resize += GrpFieldMappingsResize;
             // 
             // pnlFieldMappings
             // 

@@ -29,7 +29,7 @@ namespace Net2CSVSyncServerMgr.Controller
             set
             {
                 m_allCardTypes = value;
-                m_panel?.Bindings = value;
+                m_panel?.CardTypes = value;
             }
         }
         
@@ -67,8 +67,8 @@ namespace Net2CSVSyncServerMgr.Controller
 
         public string CsvFolder
         {
-            get { return m_panel.Description; }
-            set { m_panel.Description = value; }
+            get { return m_panel.InitialFolder; }
+            set { m_panel.InitialFolder = value; }
         }
         
         public bool CsvContainsDuplicateLicensePlates
@@ -462,7 +462,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 if (csKeyIdx == -1)
                 {
                     m_logger.Info("Key column: '" + curSetting + "' is not " +
-                        "present in example CSV file: '" + m_panel.Title + "'");
+                        "present in example CSV file: '" + m_panel.ExampleFile + "'");
                 }
                 else
                 {
@@ -487,7 +487,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 if (!IsValidCsvColumnIndex(csCardOrLPIdx))
                 {
                     m_logger.Info("Card/licenceplate col: '" + csvCardColName + "' is not " +
-                    "present in the current example csvFile: '" + m_panel.Title + "'");
+                    "present in the current example csvFile: '" + m_panel.ExampleFile + "'");
                 }
                 else
                 {
@@ -539,7 +539,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         if(csvColumnName != "")
                         {
                             m_logger.Info("Column: '" + csvColumnName + "' " +
-                                "is NOT present in example CSV file: " + m_panel.Title);
+                                "is NOT present in example CSV file: " + m_panel.ExampleFile);
                         }
                     }
                     else
@@ -581,13 +581,13 @@ namespace Net2CSVSyncServerMgr.Controller
             //Ask for details  Zalleren card or alternate, 8-digit or 10-digit card, reversed or not reversed
             if (cnuf is CsvNet2Card && !(cnuf as CsvNet2Card).AccessMeansInfo.IsCardTypeEncoded)
             {
-                m_panel.ValidateCard(cnuf as CsvNet2Card);                
+                m_panel.EditCard(cnuf as CsvNet2Card);                
             }
             //Ask for details  Boolean values assigned, Invert them?
             else if (cnuf is CsvNet2BoolField)
             {
                 string questionstr = Net2CSVSyncServerMgr.Resources.Lang.inverseValue;
-                (cnuf as CsvNet2BoolField).InvertBoolValue = m_panel.ValidateField(cnuf, questionstr);
+                (cnuf as CsvNet2BoolField).InvertBoolValue = m_panel.Confirm(cnuf, questionstr);
             }
             //Ask for details - Datetime values assigned,dateformat?
             else if (cnuf is CsvNet2DateField)
@@ -613,7 +613,7 @@ namespace Net2CSVSyncServerMgr.Controller
             {
                 string questionStr = String.Format(Net2CSVSyncServerMgr.Resources.Lang.correctDateFormat, lstCINames[0]);
 
-                if (m_panel.ValidateField(cndf, questionStr))
+                if (m_panel.Confirm(cndf, questionStr))
                 {
                     cndf.CultureInfoName = lstCINames[0];
                 }
@@ -627,7 +627,7 @@ namespace Net2CSVSyncServerMgr.Controller
             else //Present as a radiogroup, and the application should select the right one
             {
                 string questionStr = Net2CSVSyncServerMgr.Resources.Lang.selectRightDateFormat;
-                String selectedValue = m_panel.FormatField(cndf, questionStr, lstCINames);
+                String selectedValue = m_panel.PromptChoice(cndf, questionStr, lstCINames);
 
                 if (selectedValue == null)
                 {
@@ -724,7 +724,7 @@ namespace Net2CSVSyncServerMgr.Controller
         {
             try
             {
-                m_panel.Flush();
+                m_panel.ClearRows();
                 m_lstCsvDataRows.Clear();
 
                 m_numColsExpected = -1;
@@ -1565,12 +1565,12 @@ namespace Net2CSVSyncServerMgr.Controller
 
         protected bool UpdateDetailsPanel()
         {
-            m_panel.Reload();
+            m_panel.ClearMessages();
             
             // With no data rows only the prompt to open a sample file is shown.
             if (m_lstCsvDataRows.Count == 0)
             {
-                m_panel.OpenFile(Net2CSVSyncServerMgr.Resources.Lang.openSampleCsv, false, true, false);
+                m_panel.AddMessage(Net2CSVSyncServerMgr.Resources.Lang.openSampleCsv, false, true, false);
                 return false;
             }
 
@@ -1582,14 +1582,14 @@ namespace Net2CSVSyncServerMgr.Controller
             {
                 if (curField.HasCsvNet2RelationError) // The csvcolumn indexes were related FAULTY -> they all were reset
                 {
-                    m_panel.OpenFile(curField.ErrorMessage, false, true, false);
+                    m_panel.AddMessage(curField.ErrorMessage, false, true, false);
                     ret = false;
                 }                
                 else if (curField.IsAssigned || curField is CsvNet2Key) // Key is the only CNUF that can be valid while unnassigned.
                 {
                     if (curField.HasWarning)
                     {
-                        m_panel.OpenFile(curField.WarningMessage, false, false, true);
+                        m_panel.AddMessage(curField.WarningMessage, false, false, true);
                     }
 
                     string columnName = GetNullSaveColumnName(curField.CsvColumnIndex, "UpdateDetailsPanel");
@@ -1602,7 +1602,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         {
                             string ciFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.dateTemplate, cndf.CultureInfoName, columnName);
                             
-                            m_panel.OpenFile(ciFormat, oddLabelRow, false, false);
+                            m_panel.AddMessage(ciFormat, oddLabelRow, false, false);
                             oddLabelRow = !oddLabelRow;
                         }
                     }
@@ -1615,12 +1615,12 @@ namespace Net2CSVSyncServerMgr.Controller
                         if (cnbf.InvertBoolValue)
                         {
                             boolAttr = String.Format(Net2CSVSyncServerMgr.Resources.Lang.invertedBool, columnName, cnbf.Net2DisplayName);
-                            m_panel.OpenFile(boolAttr, oddLabelRow, false, false);
+                            m_panel.AddMessage(boolAttr, oddLabelRow, false, false);
                         }
                         else
                         {
                             boolAttr = String.Format(Net2CSVSyncServerMgr.Resources.Lang.boolAsIs, columnName, cnbf.Net2DisplayName);
-                            m_panel.OpenFile(boolAttr, oddLabelRow, false, false);
+                            m_panel.AddMessage(boolAttr, oddLabelRow, false, false);
                         }
                         oddLabelRow = !oddLabelRow;
                     }
@@ -1653,28 +1653,28 @@ namespace Net2CSVSyncServerMgr.Controller
                             cardFormat += Net2CSVSyncServerMgr.Resources.Lang.inNumericFormat;
                         }
 
-                        m_panel.OpenFile(cardFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(cardFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                     else if (curField is CsvNet2LicencePlate)
                     {
                         string lpFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.isLPValue, columnName);
 
-                        m_panel.OpenFile(lpFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(lpFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                     else if(curField is CsvNet2AccessLevel)
                     {
                         string accessLvlFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.isAccessLevel, columnName);
                         
-                        m_panel.OpenFile(accessLvlFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(accessLvlFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                     else if(curField is CsvNet2Department)
                     {
                         string departmentFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.isDepartment, columnName);
                         
-                        m_panel.OpenFile(departmentFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(departmentFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                     else if(curField is CsvNet2Key)
@@ -1685,7 +1685,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         string hasHave = allKeyColumns.Count > 1 ? Net2CSVSyncServerMgr.Resources.Lang.columnPlural : Net2CSVSyncServerMgr.Resources.Lang.column;
                         
                         string noKeyValueFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.isKeyValue, hasHave, keyCols);
-                        m_panel.OpenFile(noKeyValueFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(noKeyValueFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                 }
@@ -1795,10 +1795,10 @@ namespace Net2CSVSyncServerMgr.Controller
             
             if(!String.IsNullOrEmpty(firstFilePath) && File.Exists(firstFilePath))
             {
-                m_panel.Reload();
+                m_panel.ClearMessages();
                 if (ParseAndHandleCsvFile(firstFilePath))
                 {
-                    m_panel.Title = firstFilePath;
+                    m_panel.ExampleFile = firstFilePath;
                     return true;
                 }
             }
@@ -1822,7 +1822,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 m_numColsExpected = -1;
             }
 
-            m_panel.Title = fileName;
+            m_panel.ExampleFile = fileName;
             m_panel.Rows = m_lstCsvDataRows;
 
             UpdateDetailsPanel();

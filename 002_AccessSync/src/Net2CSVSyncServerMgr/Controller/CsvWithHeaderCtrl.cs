@@ -58,7 +58,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (depColName != "") { 
           m_logger.Info("Department col name: '" + 
             depColName + "' is not present in the current example csvFile: '" + 
-            m_panel.Title + "'");
+            m_panel.ExampleFile + "'");
         }
         return;
       }
@@ -80,7 +80,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (acclevColName != "") { 
           m_logger.Info("Access col name: '" + 
             acclevColName + "' is not present in the current example csvFile: '" + 
-            m_panel.Title + "'");
+            m_panel.ExampleFile + "'");
         }
         return;
       }
@@ -121,7 +121,7 @@ namespace Net2CSVSyncServerMgr.Controller {
              m_settings.getCsvSeparator() != m_sepCharUsed ||
              m_settings.getDeptColumnName() != csvDepCol ||
              m_settings.getAccLevelColumnName() != csvAccLevCol ||
-             m_settings.getCsvExampleFile() != m_panel.Title;
+             m_settings.getCsvExampleFile() != m_panel.ExampleFile;
     }
 
     protected override string GetKeyFieldByIndex(int colIdx) {
@@ -153,8 +153,8 @@ namespace Net2CSVSyncServerMgr.Controller {
       m_settings.setDeptColumnName(csvDepCol);
 
       //just save example file for later comparisons
-      m_logger.Debug("Example file used: '" + m_panel.Title + "'");
-      m_settings.setCsvExampleFile(m_panel.Title);
+      m_logger.Debug("Example file used: '" + m_panel.ExampleFile + "'");
+      m_settings.setCsvExampleFile(m_panel.ExampleFile);
 
       foreach (string keyField in keyColNames) {
         m_logger.Debug("Key: '" + keyField + "'");

@@ -48,7 +48,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (depCsvColIdx != -1) {
           m_logger.Info(
             string.Format("Department col index: '{0}' is not present in the current example csvFile: '{1}'",
-              depCsvColIdx, m_panel.Title));
+              depCsvColIdx, m_panel.ExampleFile));
         }
         return ;
       }
@@ -66,7 +66,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (acclevCsvColIdx != -1) {
           m_logger.Info(
             string.Format("Access col index: '{0}' is not present in the current example csvFile: '{1}'",
-              acclevCsvColIdx, m_panel.Title));
+              acclevCsvColIdx, m_panel.ExampleFile));
         }
         return ;
       }
@@ -104,7 +104,7 @@ namespace Net2CSVSyncServerMgr.Controller {
              m_settings.getDeptColIdxInCsv() !=  csvDepCol ||
              m_settings.getAccLevColIdxInCsv() != csvAccLevCol ||
              m_settings.getNumCsvColumns() != settingsNumCsvCols ||
-             m_settings.getCsvExampleFileNoHeader() != m_panel.Title;
+             m_settings.getCsvExampleFileNoHeader() != m_panel.ExampleFile;
     }
 
     protected override string GetKeyFieldByIndex(int colIdx) {
@@ -141,8 +141,8 @@ namespace Net2CSVSyncServerMgr.Controller {
       m_settings.setNumCsvColumns(settingsNumCsvCols);
 
       //just save example file for later comparisons
-      m_logger.Debug("Example file used: '" + m_panel.Title + "'");
-      m_settings.setCsvExampleFileNoHeader(m_panel.Title);
+      m_logger.Debug("Example file used: '" + m_panel.ExampleFile + "'");
+      m_settings.setCsvExampleFileNoHeader(m_panel.ExampleFile);
 
       foreach (string keyField in keyColNames) {
         m_logger.Debug("Key: '" + keyField + "'");
