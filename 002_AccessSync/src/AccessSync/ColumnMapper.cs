@@ -54,15 +54,15 @@ namespace AccessSync
 
         public CardTypeDialog CreateCardDialog(int columnIndex)
         {
-            CardTypeDialog ci = new CardTypeDialog(toolTip);
-            PositionDialog(columnIndex, ci);
-            return ci;
+            CardTypeDialog cardDialog = new CardTypeDialog(toolTip);
+            PositionDialog(columnIndex, cardDialog);
+            return cardDialog;
         }
 
         public void ClearPanel()
         {
             panel.Controls.Clear();
-            panel.Height = 5;
+            panel.Height = MessageMargin;
         }
 
         /// <summary>
@@ -91,11 +91,11 @@ namespace AccessSync
             listBox.Location = new Point(5, 25);
             listBox.Width = 170;
             listBox.Height = 99;
-            int num = listBox.Top + listBox.Height + 3;
+            int comboTop = listBox.Top + listBox.Height + 3;
             ComboBox comboBox = new ComboBox
             {
                 DropDownStyle = ComboBoxStyle.DropDownList,
-                Location = new Point(5, num),
+                Location = new Point(5, comboTop),
                 Width = 170
             };
             comboBox.Enter += ComboBox_Enter;
@@ -126,13 +126,13 @@ namespace AccessSync
             foreach (KeyValuePair<ComboBox, int> kvp in ComboColumns)
             {
                 ComboBox comboBox = kvp.Key;
-                int num = kvp.Value;
+                int columnIndex = kvp.Value;
                 comboBox.Items.Clear();
                 CsvNet2UserField csvNet2UserField =
-                    UserFields.FirstOrDefault(c => c.CsvColumnIndex == num);
+                    UserFields.FirstOrDefault(c => c.CsvColumnIndex == columnIndex);
                 if (csvNet2UserField == null)
                 {
-                    if (IsKeyColumn(key, num))
+                    if (IsKeyColumn(key, columnIndex))
                     {
                         comboBox.Items.Add(key);
                     }
@@ -228,9 +228,9 @@ namespace AccessSync
         {
             int width = panel.Width;
             int height = panel.Height;
-            AutoHeightLabel cL = CreateMessageLabel(height, width, message, isInfo, isError, isWarning);
-            panel.Controls.Add(cL);
-            panel.Height = height + cL.Height + 5;
+            AutoHeightLabel label = CreateMessageLabel(height, width, message, isInfo, isError, isWarning);
+            panel.Controls.Add(label);
+            panel.Height = height + label.Height + MessageSpacing;
         }
 
         /// <summary>
@@ -240,24 +240,24 @@ namespace AccessSync
         public void LayoutMessages(int top)
         {
             panel.Top = top;
-            int num = 5;
+            int labelTop = MessageMargin;
             foreach (Control control in panel.Controls)
             {
                 if (control is AutoHeightLabel)
                 {
-                    control.Top = num;
-                    num = num + control.Height + 5;
+                    control.Top = labelTop;
+                    labelTop = labelTop + control.Height + MessageSpacing;
                 }
             }
 
-            panel.Height = num;
+            panel.Height = labelTop;
         }
 
         private AutoHeightLabel CreateMessageLabel(int top, int width, String message, bool isInfo, bool isError, bool isWarning)
         {
             AutoHeightLabel result = new AutoHeightLabel
             {
-                Left = 5,
+                Left = MessageMargin,
                 Top = top,
                 Width = width - 10,
                 Font = new Font(StringTable.GetString7(), 12f, FontStyle.Regular, GraphicsUnit.Point, 0),
@@ -316,22 +316,22 @@ namespace AccessSync
         private void ComboBox_Enter(object sender, EventArgs e)
         {
             ComboBox comboBox = sender as ComboBox;
-            CsvNet2UserField csvNet2UserField = comboBox.SelectedItem as CsvNet2UserField;
-            comboBox.Tag = csvNet2UserField;
+            CsvNet2UserField currentField = comboBox.SelectedItem as CsvNet2UserField;
+            comboBox.Tag = currentField;
             comboBox.Items.Clear();
-            foreach (CsvNet2UserField csvNet2UserField2 in UserFields)
+            foreach (CsvNet2UserField field in UserFields)
             {
-               if (csvNet2UserField2.Net2FieldReference.Equals(csvNet2UserField.Net2FieldReference))
+               if (field.Net2FieldReference.Equals(currentField.Net2FieldReference))
                 {
-                    comboBox.Items.Add(csvNet2UserField);
+                    comboBox.Items.Add(currentField);
                     continue;
                 }
 
                if (AssignedFields.FirstOrDefault(c => {
-                       return c.Net2FieldReference.Equals(csvNet2UserField2.Net2FieldReference);
+                       return c.Net2FieldReference.Equals(field.Net2FieldReference);
                    })== null)
                {
-                   comboBox.Items.Add(csvNet2UserField2);
+                   comboBox.Items.Add(field);
                }
             }
 
@@ -339,7 +339,7 @@ namespace AccessSync
             // SelectedIndexChanged; the flag makes the handler skip that one event so the rebuild
             // is not taken as a user choice.
             suppressSelectionChange = true;
-            comboBox.SelectedItem = csvNet2UserField;
+            comboBox.SelectedItem = currentField;
         }
 
         private void ComboBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -351,50 +351,50 @@ namespace AccessSync
             }
 
             ComboBox comboBox = sender as ComboBox;
-            CsvNet2UserField csvNet2UserField = comboBox.Tag as CsvNet2UserField;
-            CsvNet2UserField csvNet2UserField2 = comboBox.SelectedItem as CsvNet2UserField;
+            CsvNet2UserField previousField = comboBox.Tag as CsvNet2UserField;
+            CsvNet2UserField newField = comboBox.SelectedItem as CsvNet2UserField;
             // A null Tag means the combo was never entered, as with the selection made by
             // RefreshComboBoxes.
-            if (csvNet2UserField == null || csvNet2UserField == csvNet2UserField2)
+            if (previousField == null || previousField == newField)
             {
                 return;
             }
 
             // The newly chosen field takes over this combo's column index; the old field keeps its
             // index, except a key, below.
-            csvNet2UserField2.CsvColumnIndex = ComboColumns[comboBox];
-            if (csvNet2UserField2 is CsvNet2NotAssigned)
+            newField.CsvColumnIndex = ComboColumns[comboBox];
+            if (newField is CsvNet2NotAssigned)
             {
                 // The old field is freed so other combos offer it again; key and not-assigned were
                 // never in AssignedFields.
-                if (!(csvNet2UserField is CsvNet2NotAssigned) && !(csvNet2UserField is CsvNet2Key))
+                if (!(previousField is CsvNet2NotAssigned) && !(previousField is CsvNet2Key))
                 {
-                    AssignedFields.Remove(csvNet2UserField);
+                    AssignedFields.Remove(previousField);
                 }
             }
-            else if (csvNet2UserField2 != csvNet2UserField)
+            else if (newField != previousField)
             {
-                if (!(csvNet2UserField is CsvNet2NotAssigned) && !(csvNet2UserField is CsvNet2Key))
+                if (!(previousField is CsvNet2NotAssigned) && !(previousField is CsvNet2Key))
                 {
-                    AssignedFields.Remove(csvNet2UserField);
+                    AssignedFields.Remove(previousField);
                 }
 
-                if (!(csvNet2UserField2 is CsvNet2Key))
+                if (!(newField is CsvNet2Key))
                 {
-                    AssignedFields.Add(csvNet2UserField2);
+                    AssignedFields.Add(newField);
                 }
             }
 
-            comboBox.Tag = csvNet2UserField2;
+            comboBox.Tag = newField;
             // A key field that is replaced takes the new field's column index, which is this
             // combo's column.
-            if (csvNet2UserField is CsvNet2Key)
+            if (previousField is CsvNet2Key)
             {
-                csvNet2UserField.CsvColumnIndex = csvNet2UserField2.CsvColumnIndex;
+                previousField.CsvColumnIndex = newField.CsvColumnIndex;
             }
 
             // Handlers get the new field first and the previous field second.
-            ColumnChanged?.Invoke(this, csvNet2UserField2, csvNet2UserField);
+            ColumnChanged?.Invoke(this, newField, previousField);
         }
 
         private bool IsKeyColumn(CsvNet2Key key, int columnIndex)
@@ -428,13 +428,13 @@ namespace AccessSync
         /// Finds the row label whose Tag equals the column index and opens the dialog just below
         /// that row's panel, centred on it. Only controls of exactly type Panel and Label match.
         /// Example: dialog width 400, panel width 180, offset (400 - 180) / 2 = 110, so the dialog
-        /// starts 110 px left of the panel. If no label matches, num stays -1 and point stays (0,
-        /// 0).
+        /// starts 110 px left of the panel. If no label matches, rowWidth stays -1 and point stays
+        /// (0, 0).
         /// </summary>
         private void PositionDialog(int columnIndex, Form dialog)
         {
             Point point = default(Point);
-            int num = -1;
+            int rowWidth = -1;
             foreach (Control item in ControlsProvider())
             {
                 if (item.GetType() == typeof(Panel))
@@ -443,24 +443,24 @@ namespace AccessSync
                     {
                         if (control.GetType() == typeof(Label) && (int)control.Tag == columnIndex)
                         {
-                            Point point2 = new Point(0, item.Height);
-                            point = control.PointToScreen(point2);
-                            num = item.Width;
+                            Point belowRow = new Point(0, item.Height);
+                            point = control.PointToScreen(belowRow);
+                            rowWidth = item.Width;
                             break;
                         }
                     }
                 }
 
-                if (num != -1)
+                if (rowWidth != -1)
                 {
                     break;
                 }
             }
 
             dialog.StartPosition = FormStartPosition.Manual;
-            int num2 = (dialog.Width - num) / 2;
+            int offset = (dialog.Width - rowWidth) / 2;
             dialog.Top = point.Y;
-            dialog.Left = point.X - num2;
+            dialog.Left = point.X - offset;
         }
     }
 }
