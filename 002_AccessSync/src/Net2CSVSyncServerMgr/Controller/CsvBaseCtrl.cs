@@ -79,7 +79,7 @@ namespace Net2CSVSyncServerMgr.Controller
         /// <summary>
         /// Raises the event with m_valid, not the argument, so callers set m_valid first.
         /// </summary>
-        protected void CallOnvalidtyChanged(bool valid)
+        protected void CallOnValidityChanged(bool valid)
         {
             OnValidityChanged?.Invoke(this, m_valid);
         }
@@ -359,7 +359,7 @@ namespace Net2CSVSyncServerMgr.Controller
             m_panel.Rows = m_lstCsvDataRows;
 
             UpdateDetailsPanel();
-            CallOnvalidtyChanged(m_valid);
+            CallOnValidityChanged(m_valid);
         }
         
          
@@ -442,8 +442,7 @@ namespace Net2CSVSyncServerMgr.Controller
         protected bool IsValidCsvColumnIndex(int colIdx) {
             // Valid only when the index lies inside the first data row; with no data rows no index
             // is valid.
-            bool isValid = (m_lstCsvDataRows.Count > 0) && (m_lstCsvDataRows[0].Count > colIdx) && (colIdx >= 0);
-            return isValid;
+            return (m_lstCsvDataRows.Count > 0) && (m_lstCsvDataRows[0].Count > colIdx) && (colIdx >= 0);
         }
 
 
@@ -601,7 +600,7 @@ namespace Net2CSVSyncServerMgr.Controller
         {            
             List<string> lstCINames = GetCultureInfoByDate(cndf);
 
-            string columnName = GetNullSaveColumnName(cndf.CsvColumnIndex, "AskAndSetDateFormat");
+            string columnName = GetNullSafeColumnName(cndf.CsvColumnIndex, "AskAndSetDateFormat");
 
             if (lstCINames == null || lstCINames.Count == 0) //none of the current culture formats yielded an acceptable conversion result
             {
@@ -820,7 +819,6 @@ namespace Net2CSVSyncServerMgr.Controller
         {
             isHexFormat = false;
             isMifareCard = false;
-            bool res = true;
 
             // Order matters: an all-digit value is treated as decimal before hex, so "12345678" is
             // never read as hex, and only values that are neither digits nor hex digits reach the
@@ -844,7 +842,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 throw new Exception("'" + card + "' can't be translated to a licenceplate"); //already tested
             }
 
-            return res;
+            return true;
         }
 
         protected bool IsLicencePlate(string value)
@@ -905,8 +903,7 @@ namespace Net2CSVSyncServerMgr.Controller
             string key = GetKeyFieldByIndex(cnuf.CsvColumnIndex);
             // Licence plates are saved as card settings with CardType.Any and four "N" flags,
             // which is how AssignCardLicencePlateCsvColumnFromSettings tells them apart.
-            string val = string.Format("{0},{1},N,N,N,N", key, (int)CardType.Any);
-            return val;
+            return string.Format("{0},{1},N,N,N,N", key, (int)CardType.Any);
         }
 
         protected string GetCardSetting(CsvNet2Card cnc)
@@ -918,10 +915,8 @@ namespace Net2CSVSyncServerMgr.Controller
 
             string key = GetKeyFieldByIndex(cnc.CsvColumnIndex);
             // Field order must match ReadCardInfo: type, Mifare, reversed, hex, encoded.
-            string val = string.Format("{0},{1},{2},{3},{4},{5}",
+            return string.Format("{0},{1},{2},{3},{4},{5}",
                 key, (int)cnc.AccessMeansInfo.CardType, isMifare, hasReversedBytes, isInHex, isEncoded);
-
-            return val;
         }
 
         private string ColumnsToReadableString(List<string> colNames)
@@ -961,7 +956,7 @@ namespace Net2CSVSyncServerMgr.Controller
             bool isHexFormat = false;            
             string strValue = "not set";
 
-            string columnName = GetNullSaveColumnName(cnuf.CsvColumnIndex, "CheckCardContent");
+            string columnName = GetNullSafeColumnName(cnuf.CsvColumnIndex, "CheckCardContent");
 
             HashSet<string> uniqueCards = new HashSet<string>();
 
@@ -1030,7 +1025,7 @@ namespace Net2CSVSyncServerMgr.Controller
 
             int csvColumnIdx = cnlp.CsvColumnIndex;
             cnlp.WarningMessage = "";
-            String columnName = GetNullSaveColumnName(cnlp.CsvColumnIndex, "CheckLicencePlateContent");
+            String columnName = GetNullSafeColumnName(cnlp.CsvColumnIndex, "CheckLicencePlateContent");
 
             HashSet<string> uniqueLp = new HashSet<string>();
             // We present the user with a LPformat input control and loop through lines of values, until 'all' have been converted to a proper format
@@ -1197,33 +1192,6 @@ namespace Net2CSVSyncServerMgr.Controller
         }
 
 
-        private bool ListDiffer<T>(List<T> lst1, List<T> lst2)
-        {
-            if ((lst1 != null && lst2 == null)  || (lst1 == null && lst2 != null))
-            {
-                return true;
-            }
-            else if(lst1 == null && lst2 == null)
-            {
-                return false;
-            }
-
-            if (lst1.Count != lst2.Count)
-            {
-                return true;
-            }
-
-            foreach (T item in lst1)
-            {
-                if (!lst2.Contains(item))
-                {
-                    return true;
-                }
-            }
-
-            return false;
-        }
-
         //Determine the culture info string that is 'shared' by all dates of our 'allDatesFound'
         private List<string> GetCommonCultureInfo(List<List<string>> lstAllCIsFound)
         {
@@ -1276,7 +1244,7 @@ namespace Net2CSVSyncServerMgr.Controller
                     // A date's culture list is stored only when it differs from the previous
                     // stored one, so runs of dates with identical lists add a single entry to
                     // intersect.
-                    if (lstCISsForDate.Count > 0 && ListDiffer(lstCINames, lstCISsForDate))
+                    if (lstCISsForDate.Count > 0 && IsDifferent(lstCINames, lstCISsForDate))
                     {
                         lstCINames = lstCISsForDate;
                         lstAllCIsFound.Add(lstCISsForDate);
@@ -1285,9 +1253,7 @@ namespace Net2CSVSyncServerMgr.Controller
             }
 
             //Determine the culture strings shared by all dates found
-            List<string> res = GetCommonCultureInfo(lstAllCIsFound);
-
-            return res;
+            return GetCommonCultureInfo(lstAllCIsFound);
         }
 
         //Can the format within this date-assigned column be succesfully be parsed? -> each row should be a parsable date
@@ -1301,7 +1267,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 return true;
             }
 
-            String columnName = GetNullSaveColumnName(cndf.CsvColumnIndex, "CheckDateContent");
+            String columnName = GetNullSafeColumnName(cndf.CsvColumnIndex, "CheckDateContent");
             List<string> lstCINames = GetCultureInfoByDate(cndf);
 
             // Null means no non-empty value in the column parsed as a date; an empty list means
@@ -1341,7 +1307,7 @@ namespace Net2CSVSyncServerMgr.Controller
             int csvColumnIdx = cnpf.CsvColumnIndex;
             int maxPINLength = UF.PIN.MaxLength;
 
-            string columnName = GetNullSaveColumnName(cnpf.CsvColumnIndex, "CheckPINContent");
+            string columnName = GetNullSafeColumnName(cnpf.CsvColumnIndex, "CheckPINContent");
 
             // We loop through all csv rows, pickeing out the pin and see wether they match the requirements
             for (int rowIdx = 0; rowIdx < m_lstCsvDataRows.Count; rowIdx++)
@@ -1368,7 +1334,7 @@ namespace Net2CSVSyncServerMgr.Controller
         private bool CheckBooleanContent(CsvNet2BoolField cnbf)
         {
             int csvColumnIdx = cnbf.CsvColumnIndex;
-            string columnName = GetNullSaveColumnName(cnbf.CsvColumnIndex, "CheckBooleanContent");
+            string columnName = GetNullSafeColumnName(cnbf.CsvColumnIndex, "CheckBooleanContent");
         
             // We loop through all csv rows, pickeing out the boolean value and see wether they match the requirements
             for (int rowIdx = 0; rowIdx < m_lstCsvDataRows.Count; rowIdx++)
@@ -1592,7 +1558,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         m_panel.AddMessage(curField.WarningMessage, false, false, true);
                     }
 
-                    string columnName = GetNullSaveColumnName(curField.CsvColumnIndex, "UpdateDetailsPanel");
+                    string columnName = GetNullSafeColumnName(curField.CsvColumnIndex, "UpdateDetailsPanel");
 
                     if (curField is CsvNet2DateField)
                     {
@@ -1698,7 +1664,7 @@ namespace Net2CSVSyncServerMgr.Controller
         /// Always returns text, using a marker string and an error log when the index has no column
         /// name.
         /// </summary>
-        private string GetNullSaveColumnName(int idx, string function)
+        private string GetNullSafeColumnName(int idx, string function)
         {
             string columnName = GetCsvColNameByIndex(idx);
 
@@ -1764,9 +1730,9 @@ namespace Net2CSVSyncServerMgr.Controller
             ClearPreviousCnuf(lastCnuf); //-> it shortly happened that the access level type was reset, then the HasError property would show the Key was not valid anymore.            
             SetKeyFieldIfAppropriate(cnuf);
             SetColumnName(cnuf);
-            bool checkForKeyColumn = CheckColumnContent(cnuf);
+            bool columnContentIsValid = CheckColumnContent(cnuf);
 
-            if (checkForKeyColumn)
+            if (columnContentIsValid)
             {
                 // Parameters are asked for only when the column content passed its check.
                 AskForParameters(cnuf);
@@ -1777,14 +1743,14 @@ namespace Net2CSVSyncServerMgr.Controller
 
             // Single & makes UpdateDetailsPanel run even when an earlier check failed, so the
             // panel always refreshes.
-            bool newvalidity = checkForKeyColumn & keyColumnIsValid & firstNameSurnameAreAssigned & UpdateDetailsPanel();
+            bool newvalidity = columnContentIsValid & keyColumnIsValid & firstNameSurnameAreAssigned & UpdateDetailsPanel();
 
             // The event fires only when validity actually changes, unlike file loads which always
             // fire it.
             if (m_valid != newvalidity)
             {
                 m_valid = newvalidity;
-                CallOnvalidtyChanged(newvalidity);
+                CallOnValidityChanged(newvalidity);
             }
         }
 
@@ -1826,7 +1792,7 @@ namespace Net2CSVSyncServerMgr.Controller
             m_panel.Rows = m_lstCsvDataRows;
 
             UpdateDetailsPanel();
-            CallOnvalidtyChanged(m_valid);
+            CallOnValidityChanged(m_valid);
         }        
 
         protected abstract void RemoveInvalidSettings();

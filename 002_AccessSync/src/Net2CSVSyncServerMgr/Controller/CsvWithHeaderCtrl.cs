@@ -85,11 +85,11 @@ namespace Net2CSVSyncServerMgr.Controller {
         return;
       }
 
-      var depCnuf =
+      var alCnuf =
       m_allCnufList.First(x => x is CsvNet2AccessLevel) as CsvNet2AccessLevel;
 
-      depCnuf.CsvColumnName = acclevColName;
-      depCnuf.CsvColumnIndex = acclevCsvColIdx;
+      alCnuf.CsvColumnName = acclevColName;
+      alCnuf.CsvColumnIndex = acclevCsvColIdx;
     }
 
 

@@ -71,10 +71,10 @@ namespace Net2CSVSyncServerMgr.Controller {
         return ;
       }
 
-      var depCnuf =
+      var alCnuf =
         m_allCnufList.First(x => x is CsvNet2AccessLevel) as CsvNet2AccessLevel;
 
-      depCnuf.CsvColumnIndex = acclevCsvColIdx;
+      alCnuf.CsvColumnIndex = acclevCsvColIdx;
     }
 
     public bool IsValid() {
@@ -208,7 +208,7 @@ namespace Net2CSVSyncServerMgr.Controller {
       }
     }
 
-    protected override void SetColumnName(CsvNet2UserField ccnr) {}
+    protected override void SetColumnName(CsvNet2UserField cnuf) {}
     protected override int GetCsvColIndexByCsvColName(string csvColumnName) {
       if (string.IsNullOrEmpty(csvColumnName)) { return -1; }
       // Column "names" are decimal index strings here, so a non-numeric name makes Int32.Parse
