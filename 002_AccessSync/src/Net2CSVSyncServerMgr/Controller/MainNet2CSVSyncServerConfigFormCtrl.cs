@@ -86,7 +86,7 @@ namespace Net2CSVSyncServerMgr.Controller
             m_reportSelectionController.Init();
             // Starting visibility comes from the stored settings, so a saved mail-off state hides
             // the page before any event fires.
-            m_reportSelectionController.MustBeConcealed = !((SettingsBase2)m_settings).ReportingEnabled();
+            m_reportSelectionController.MustBeConcealed = !m_settings.ReportingEnabled();
             return m_reportSelectionController;
         }
 
@@ -171,9 +171,9 @@ namespace Net2CSVSyncServerMgr.Controller
             m_csvWithHeaderController.UserFieldsReady(); // set user fiels list and update UI cb lists
             m_csvWithoutHeaderController.UserFieldsReady(); // set user fiels list and update UI cb lists
 
-            Dictionary<CardType, string> dicCardTypeByDisplayName = m_net2.GetCardTypeLabels();
+            Dictionary<CardType, string> dicDisplayNameByCardType = m_net2.GetCardTypeLabels();
             List<ColumnNameIndex> lstCsvCardType = new List<ColumnNameIndex>();
-            foreach (KeyValuePair<CardType, string> kvpair in dicCardTypeByDisplayName)
+            foreach (KeyValuePair<CardType, string> kvpair in dicDisplayNameByCardType)
             {
                 // Ignore the "DeletedCard" card type.
                 if (kvpair.Key != CardType.DeletedCard) lstCsvCardType.Add(new ColumnNameIndex((int)kvpair.Key, kvpair.Value));
@@ -213,8 +213,8 @@ namespace Net2CSVSyncServerMgr.Controller
             {
                 isValidNow = isValidNow && itemController.IsValid();
             }
-            ((SettingsBase2)m_settings).SetValid(isValidNow);
-            ((SettingsBase2)m_settings).Save();
+            m_settings.SetValid(isValidNow);
+            m_settings.Save();
         }
 
         protected override void OnBeforeDeactivateCurrentPage(I_Controller controller)
