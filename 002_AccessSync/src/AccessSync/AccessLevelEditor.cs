@@ -9,9 +9,9 @@ namespace AccessSync {
 
         public event FlagChangedHandler AccessLevelChanged;
 
-        private List<string> csvAccessLevels = null;
         private List<string> net2AccessLevels = null;
-        private Dictionary<string, List<string>> net2CsvAccessLevelMapping = null;
+        private List<string> csvAccessLevels = null;
+        private Dictionary<string, List<string>> csvNet2AccessLevelMapping = null;
 
         private List<AccessLevelRow> mappingControlsList = new List<AccessLevelRow>();
 
@@ -35,7 +35,7 @@ namespace AccessSync {
 
         #region Private Methods
 
-        private bool EqualLists(List<String> l1, List<String> l2) {
+        private bool ListsDiffer(List<String> l1, List<String> l2) {
             if (l1 == null) {
                 return true;
             }
@@ -53,25 +53,25 @@ namespace AccessSync {
         }
 
         private void SetCsvAccessLevels(List<string> csvAccessLevels) {
-            if (this.EqualLists(this.net2AccessLevels, csvAccessLevels)) {
-                this.net2AccessLevels = csvAccessLevels;
+            if (this.ListsDiffer(this.csvAccessLevels, csvAccessLevels)) {
+                this.csvAccessLevels = csvAccessLevels;
 
-                if (this.net2CsvAccessLevelMapping != null) {
+                if (this.csvNet2AccessLevelMapping != null) {
                     this.CreateControls();
                 }
             }
         }
 
-        private Dictionary<string, List<string>> GetNet2CsvAccessLevelMapping() {
+        private Dictionary<string, List<string>> GetCsvNet2AccessLevelMapping() {
 
-            net2CsvAccessLevelMapping.Clear();
+            csvNet2AccessLevelMapping.Clear();
             foreach (AccessLevelRow control in mappingControlsList) {
 
-                string net2AccessLevel = control.Caption;
-                List<string> csvAccessLevels = control.Options;
-                net2CsvAccessLevelMapping.Add(net2AccessLevel, csvAccessLevels);
+                string csvAccessLevel = control.Caption;
+                List<string> net2AccessLevels = control.SelectedValues;
+                csvNet2AccessLevelMapping.Add(csvAccessLevel, net2AccessLevels);
             }
-            return net2CsvAccessLevelMapping;
+            return csvNet2AccessLevelMapping;
         }
 
         private void CreateControls() {
@@ -84,33 +84,33 @@ namespace AccessSync {
             DrawingSuspender.ClearControls(panelControls);
 
             int top = 3;
-            string first = this.csvAccessLevels[0];
-            foreach (string net2AccessLevel in this.net2AccessLevels) {
-                AccessLevelRow m = new AccessLevelRow();
+            string first = this.net2AccessLevels[0];
+            foreach (string csvAccessLevel in this.csvAccessLevels) {
+                AccessLevelRow row = new AccessLevelRow();
 
-                m.Key = first;
-                m.Caption = net2AccessLevel;
+                row.Placeholder = first;
+                row.Caption = csvAccessLevel;
 
-                m.SelectedValues = csvAccessLevels;
+                row.Options = net2AccessLevels;
 
-                if (this.net2CsvAccessLevelMapping.ContainsKey(net2AccessLevel)) {
-                    List<string> mapping = this.net2CsvAccessLevelMapping[net2AccessLevel];
-                    m.Options = mapping;
+                if (this.csvNet2AccessLevelMapping.ContainsKey(csvAccessLevel)) {
+                    List<string> mapping = this.csvNet2AccessLevelMapping[csvAccessLevel];
+                    row.SelectedValues = mapping;
                 }
                 else {
-                    m.Options = new List<string>();
+                    row.SelectedValues = new List<string>();
                 }
 
-                mappingControlsList.Add(m);
+                mappingControlsList.Add(row);
 
-                m.RowResized += new CellChangedHandler(OnReorder);
+                row.RowResized += new CellChangedHandler(OnReorder);
 
-                m.Left = 0;
-                m.Top = top;
-                panelControls.Controls.Add(m);
-                top += m.Height;
+                row.Left = 0;
+                row.Top = top;
+                panelControls.Controls.Add(row);
+                top += row.Height;
 
-                m.SelectionChanged += new EventHandler(row_SelectionChanged);
+                row.SelectionChanged += new EventHandler(row_SelectionChanged);
             }
             panelControls.Height = top + 3;
             DrawingSuspender.Resume(this);
@@ -141,14 +141,14 @@ namespace AccessSync {
 
         private void OnReorder(AccessLevelRow sender, int oldHeight, int height) {
             int delta = height - oldHeight;
-            bool location = false;
+            bool belowSender = false;
             foreach (AccessLevelRow control in this.mappingControlsList) {
-                if (location) {
+                if (belowSender) {
                     control.Top += delta;
                 }
 
                 if (control == sender) {
-                    location = true;
+                    belowSender = true;
                 }
             }
 
@@ -173,13 +173,13 @@ namespace AccessSync {
 
         #region Public Properties
 
-        public List<string> HeaderNames {
+        public List<string> Options {
             set {
-                this.csvAccessLevels = value;
+                this.net2AccessLevels = value;
             }
         }
 
-        public List<string> SelectedItems {
+        public List<string> RowNames {
             set {
                 this.SetCsvAccessLevels(value);
             }
@@ -193,12 +193,12 @@ namespace AccessSync {
 
         public Dictionary<string, List<string>> ItemValues {
             get {
-                return this.GetNet2CsvAccessLevelMapping();
+                return this.GetCsvNet2AccessLevelMapping();
             }
             set {
-                this.net2CsvAccessLevelMapping = value;
+                this.csvNet2AccessLevelMapping = value;
 
-                if (net2AccessLevels != null) {
+                if (csvAccessLevels != null) {
                     this.CreateControls();
                 }
             }

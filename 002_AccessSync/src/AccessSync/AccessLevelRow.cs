@@ -12,19 +12,19 @@ namespace AccessSync {
 
         private class RowEntry {
 
-            private string csvAccessLevel;
+            private string net2AccessLevel;
             private Label labelName;
             private Button deleteButton;
             private Panel panel;
 
             #region Constructor
 
-            public RowEntry(Button deleteButton, Label label, Panel panel, string csvAccessLevel) {
+            public RowEntry(Button deleteButton, Label label, Panel panel, string net2AccessLevel) {
 
                 this.ValueLabel = label;
                 this.RemoveButton = deleteButton;
                 this.EntryPanel = panel;
-                this.Value = csvAccessLevel;
+                this.Value = net2AccessLevel;
             }
 
             #endregion Constructor
@@ -33,10 +33,10 @@ namespace AccessSync {
 
             public string Value {
                 get {
-                    return this.csvAccessLevel;
+                    return this.net2AccessLevel;
                 }
                 set {
-                    this.csvAccessLevel = value;
+                    this.net2AccessLevel = value;
                 }
             }
 
@@ -70,10 +70,10 @@ namespace AccessSync {
             #endregion Public Properties
         }
 
-        private string net2AccessLevel;
-        private List<string> csvAccessLevels;
-        private string employeeN2EmploymentStatus;
-        private List<string> net2CsvAccessLevelMapping;
+        private string placeholder;
+        private List<string> net2AccessLevels;
+        private string caption;
+        private List<string> storedNet2AccessLevels;
 
         private List<RowEntry> mappingControlList = new List<RowEntry>();
         private bool color = true;
@@ -83,7 +83,7 @@ namespace AccessSync {
         public AccessLevelRow() {
             InitializeComponent();
 
-            panelCsvAccessLevels.Height = 0;
+            panelNet2AccessLevels.Height = 0;
             panelNet2CsvAccessLevelHandling.Height = 0;
             this.Height = 46;
         }
@@ -92,58 +92,58 @@ namespace AccessSync {
 
         #region Private Methods
 
-        private List<string> GetCsvAccessLevels() {
+        private List<string> GetMappedNet2AccessLevels() {
 
-            List<string> csvAccessLevels = new List<string>();
+            List<string> mappedLevels = new List<string>();
             foreach (RowEntry control in mappingControlList) {
 
-                csvAccessLevels.Add(control.Value);
+                mappedLevels.Add(control.Value);
             }
-            return csvAccessLevels;
+            return mappedLevels;
         }
 
-        private void SetNet2AccessLevel(string net2AL) {
+        private void SetPlaceholder(string placeholder) {
 
-            this.net2AccessLevel = net2AL;
+            this.placeholder = placeholder;
 
-            cmbCsvAccessLevels.Items.Clear();
-            cmbCsvAccessLevels.Items.Add(net2AL);
-            cmbCsvAccessLevels.SelectedIndex = 0;
+            cmbNet2AccessLevels.Items.Clear();
+            cmbNet2AccessLevels.Items.Add(placeholder);
+            cmbNet2AccessLevels.SelectedIndex = 0;
         }
 
-        private bool HasCsvAccessLevelMappings() {
+        private bool HasMappings() {
             return mappingControlList.Count > 0;
         }
 
-        private void SetNet2CsvAccessLevels(List<string> net2CsvAccessLevels) {
-            this.net2CsvAccessLevelMapping = net2CsvAccessLevels;
+        private void SetStoredNet2AccessLevels(List<string> mappedLevels) {
+            this.storedNet2AccessLevels = mappedLevels;
 
-            if (net2CsvAccessLevels.Count > 0) {
-                cmbCsvAccessLevels.Items.Clear();
-                cmbCsvAccessLevels.Items.AddRange(this.SelectedValues.ToArray());
+            if (mappedLevels.Count > 0) {
+                cmbNet2AccessLevels.Items.Clear();
+                cmbNet2AccessLevels.Items.AddRange(this.Options.ToArray());
 
-                if (this.employeeN2EmploymentStatus != null) {
-                    if (cmbCsvAccessLevels.Items.Count > 0) {
-                        this.AddNet2CsvAccessLevels();
+                if (this.caption != null) {
+                    if (cmbNet2AccessLevels.Items.Count > 0) {
+                        this.AddStoredNet2AccessLevels();
                     }
                 }
             }
         }
 
-        private void SetEmployeeStatus(string status) {
-            this.employeeN2EmploymentStatus = status;
+        private void SetCaption(string caption) {
+            this.caption = caption;
 
-            lblEmployeeN2Status.Text = TextFormatter.FitToWidth(lblEmployeeN2Status, status, lblEmployeeN2Status.Width, null);
+            lblCaption.Text = TextFormatter.FitToWidth(lblCaption, caption, lblCaption.Width, null);
         }
 
-        private void AddNet2CsvAccessLevels() {
+        private void AddStoredNet2AccessLevels() {
 
-            List<string> mappedCsvAccessLevels;
+            List<string> mappedNet2AccessLevels;
 
-            foreach (string str in this.SelectedValues) {
-                if (str.Equals(employeeN2EmploymentStatus)) {
-                    cmbCsvAccessLevels.Enabled = false;
-                    cmbCsvAccessLevels.SelectedItem = str;
+            foreach (string str in this.Options) {
+                if (str.Equals(caption)) {
+                    cmbNet2AccessLevels.Enabled = false;
+                    cmbNet2AccessLevels.SelectedItem = str;
                     btnAdd.Enabled = false;
 
                     AddMappingControl(str, false);
@@ -151,40 +151,40 @@ namespace AccessSync {
                 }
             }
 
-            mappedCsvAccessLevels = new List<string>();
-            foreach (string str in this.SelectedValues) {
-                if (net2CsvAccessLevelMapping.Contains(str)) {
-                    mappedCsvAccessLevels.Add(str);
+            mappedNet2AccessLevels = new List<string>();
+            foreach (string str in this.Options) {
+                if (storedNet2AccessLevels.Contains(str)) {
+                    mappedNet2AccessLevels.Add(str);
                 }
             }
 
-            foreach (var mappedCsvAccessLevel in mappedCsvAccessLevels) {
-                AddMappingControl(mappedCsvAccessLevel, true);
+            foreach (var mappedNet2AccessLevel in mappedNet2AccessLevels) {
+                AddMappingControl(mappedNet2AccessLevel, true);
             }
         }
 
-        private void AddMappingControl(string csvAccessLevels, bool showClose) {
+        private void AddMappingControl(string net2AccessLevel, bool showClose) {
             int oldHeight = this.Height;
-            int panelY = panelCsvAccessLevels.Height;
+            int panelY = panelNet2AccessLevels.Height;
 
             Panel rowPanel = new Panel();
-            rowPanel.Width = panelCsvAccessLevels.Width;
+            rowPanel.Width = panelNet2AccessLevels.Width;
             rowPanel.Height = 32;
             rowPanel.Location = new Point(0, panelY);
             rowPanel.BackColor = color ? Color.White : Color.FloralWhite;
             rowPanel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             color = !color;
 
-            int x = panelCsvAccessLevels.Width - 340;
+            int x = panelNet2AccessLevels.Width - 340;
             Label label = new Label();
-            label.Text = csvAccessLevels;
+            label.Text = net2AccessLevel;
             label.AutoSize = false;
             label.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             label.Location = new Point(x, 6);
             label.Size = new System.Drawing.Size(296, 19);
             rowPanel.Controls.Add(label);
 
-            panelCsvAccessLevels.Controls.Add(rowPanel);
+            panelNet2AccessLevels.Controls.Add(rowPanel);
 
             NoFocusButton buttonClose = null;
             if (showClose) {
@@ -197,21 +197,21 @@ namespace AccessSync {
                 buttonClose.Click += new EventHandler(DeleteMapping);
                 rowPanel.Controls.Add(buttonClose);
 
-                cmbCsvAccessLevels.Items.Remove(csvAccessLevels);
-                cmbCsvAccessLevels.SelectedIndex = 0;
+                cmbNet2AccessLevels.Items.Remove(net2AccessLevel);
+                cmbNet2AccessLevels.SelectedIndex = 0;
             }
 
-            panelCsvAccessLevels.Height = panelY + rowPanel.Height;
-            if (panelCsvAccessLevels.Height <= 128) {
-                panelNet2CsvAccessLevelHandling.Height = panelCsvAccessLevels.Height;
-                this.Height = panelCsvAccessLevels.Height + panel1.Height + 2;
+            panelNet2AccessLevels.Height = panelY + rowPanel.Height;
+            if (panelNet2AccessLevels.Height <= 128) {
+                panelNet2CsvAccessLevelHandling.Height = panelNet2AccessLevels.Height;
+                this.Height = panelNet2AccessLevels.Height + panel1.Height + 2;
 
                 if (RowResized != null) {
                     RowResized(this, oldHeight, this.Height);
                 }
             }
 
-            mappingControlList.Add(new RowEntry(buttonClose, label, rowPanel, csvAccessLevels));
+            mappingControlList.Add(new RowEntry(buttonClose, label, rowPanel, net2AccessLevel));
 
             if (SelectionChanged != null) {
                 SelectionChanged(this, EventArgs.Empty);
@@ -230,15 +230,15 @@ namespace AccessSync {
                     control.EntryPanel.Controls.Remove(control.RemoveButton);
                     color = control.EntryPanel.BackColor == Color.White;
 
-                    string csvAccessLevels = control.Value;
-                    cmbCsvAccessLevels.Items.Add(csvAccessLevels);
+                    string net2AccessLevel = control.Value;
+                    cmbNet2AccessLevels.Items.Add(net2AccessLevel);
 
-                    panelCsvAccessLevels.Controls.Remove(control.EntryPanel);
+                    panelNet2AccessLevels.Controls.Remove(control.EntryPanel);
                     control.ValueLabel.Dispose();
                     control.RemoveButton.Dispose();
                     control.EntryPanel.Dispose();
 
-                    panelCsvAccessLevels.Height -= 32;
+                    panelNet2AccessLevels.Height -= 32;
                     found = true;
                     foundMapping = control;
                 }
@@ -253,9 +253,9 @@ namespace AccessSync {
                 mappingControlList.Remove(foundMapping);
             }
 
-            if (panelCsvAccessLevels.Height <= 128) {
-                panelNet2CsvAccessLevelHandling.Height = panelCsvAccessLevels.Height;
-                this.Height = panelCsvAccessLevels.Height + panel1.Height + 2;
+            if (panelNet2AccessLevels.Height <= 128) {
+                panelNet2CsvAccessLevelHandling.Height = panelNet2AccessLevels.Height;
+                this.Height = panelNet2AccessLevels.Height + panel1.Height + 2;
 
                 if (RowResized != null) {
                     RowResized(this, oldHeight, this.Height);
@@ -268,15 +268,15 @@ namespace AccessSync {
         }
 
 
-        private void cmbCsvAccessLevels_SelectedIndexChanged(object sender, EventArgs e) {
-            btnAdd.Enabled = this.cmbCsvAccessLevels.SelectedIndex > 0;
+        private void cmbNet2AccessLevels_SelectedIndexChanged(object sender, EventArgs e) {
+            btnAdd.Enabled = this.cmbNet2AccessLevels.SelectedIndex > 0;
         }
 
         private void AddMapping(object sender, EventArgs e) {
-            if (cmbCsvAccessLevels.SelectedIndex > 0 && cmbCsvAccessLevels.Enabled) {
-                string csvAccessLevel = cmbCsvAccessLevels.SelectedItem as string;
+            if (cmbNet2AccessLevels.SelectedIndex > 0 && cmbNet2AccessLevels.Enabled) {
+                string net2AccessLevel = cmbNet2AccessLevels.SelectedItem as string;
 
-                AddMappingControl(csvAccessLevel, true);
+                AddMappingControl(net2AccessLevel, true);
             }
         }
 
@@ -289,16 +289,16 @@ namespace AccessSync {
             btnAdd.BackgroundImageLayout = ImageLayout.Center;
         }
 
-        private void cmbCsvAccessLevels_Enter(object sender, EventArgs e) {
-            if (cmbCsvAccessLevels.Items.Count <= 1) {
-                cmbCsvAccessLevels.Items.Clear();
+        private void cmbNet2AccessLevels_Enter(object sender, EventArgs e) {
+            if (cmbNet2AccessLevels.Items.Count <= 1) {
+                cmbNet2AccessLevels.Items.Clear();
                 // Levels already mapped in this row stay out of the list, so none is added twice.
-                cmbCsvAccessLevels.Items.AddRange(this.SelectedValues.Except(this.GetCsvAccessLevels()).ToArray());
+                cmbNet2AccessLevels.Items.AddRange(this.Options.Except(this.GetMappedNet2AccessLevels()).ToArray());
             }
         }
 
-        private void lblEmployeeN2Status_Resize(object sender, EventArgs e) {
-            lblEmployeeN2Status.Text = TextFormatter.FitToWidth(lblEmployeeN2Status, employeeN2EmploymentStatus, lblEmployeeN2Status.Width, null);
+        private void lblCaption_Resize(object sender, EventArgs e) {
+            lblCaption.Text = TextFormatter.FitToWidth(lblCaption, caption, lblCaption.Width, null);
         }
 
         #endregion Private Methods
@@ -307,49 +307,49 @@ namespace AccessSync {
 
         public string Caption {
             get {
-                return employeeN2EmploymentStatus;
+                return caption;
             }
             set {
-                this.SetEmployeeStatus(value);
+                this.SetCaption(value);
             }
         }
 
-        public string Key {
+        public string Placeholder {
             get {
-                return this.net2AccessLevel;
+                return this.placeholder;
             }
             set {
-                this.SetNet2AccessLevel(value);
-            }
-        }
-
-        public List<string> SelectedValues {
-            get {
-                return this.csvAccessLevels;
-            }
-            set {
-                this.csvAccessLevels = value;
+                this.SetPlaceholder(value);
             }
         }
 
         public List<string> Options {
             get {
-                return this.GetCsvAccessLevels();
+                return this.net2AccessLevels;
             }
             set {
-                this.SetNet2CsvAccessLevels(value);
+                this.net2AccessLevels = value;
+            }
+        }
+
+        public List<string> SelectedValues {
+            get {
+                return this.GetMappedNet2AccessLevels();
+            }
+            set {
+                this.SetStoredNet2AccessLevels(value);
             }
         }
 
         public bool HasSelection {
             get {
-                return cmbCsvAccessLevels.SelectedIndex > 0;
+                return cmbNet2AccessLevels.SelectedIndex > 0;
             }
         }
 
         public bool HasEntries {
             get {
-                return this.HasCsvAccessLevelMappings();
+                return this.HasMappings();
             }
         }
 

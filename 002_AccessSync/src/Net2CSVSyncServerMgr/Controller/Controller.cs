@@ -256,14 +256,14 @@ namespace Net2CSVSyncServerMgr.Controller
         public List<string> AllNet2ALNames { 
             set 
             { 
-                m_panel.HeaderNames = value; 
+                m_panel.Options = value; 
             } 
         }
         public List<string> AllCsvALNames
         {
             set
             {
-                m_panel.SelectedItems = value;
+                m_panel.RowNames = value;
                 // The rows are rebuilt with the stored levels, shown or not.
                 HandleChange(m_panel, m_panel.AllSelected);
             }
