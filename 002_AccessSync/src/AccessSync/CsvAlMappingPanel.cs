@@ -7,13 +7,13 @@ namespace AccessSync {
 
     /// <summary>
     /// One non-clearable ChoiceRow per access level. Options (non-empty) and ValueMap must be set
-    /// before SelectedValues, since BuildRows reads allOptions[0] and valueMap.
+    /// before RowNames, since BuildRows reads allOptions[0] and valueMap.
     /// </summary>
     public class CsvAlMappingPanel : System.Windows.Forms.UserControl {
         
         private System.Collections.Generic.List<string> allOptions;
         
-        private System.Collections.Generic.List<string> rowValues;
+        private System.Collections.Generic.List<string> rowNames;
         
         private System.Collections.Generic.Dictionary<string, string> valueMap;
         
@@ -29,9 +29,9 @@ namespace AccessSync {
         
         private System.Windows.Forms.Panel pnlMain;
         
-        private System.Windows.Forms.Label lblLhs;
+        private System.Windows.Forms.Label lblNet2AL;
         
-        private System.Windows.Forms.Label lblRhs;
+        private System.Windows.Forms.Label lblCsvAL;
         
         public System.Collections.Generic.List<string> Options {
             set {
@@ -39,9 +39,9 @@ namespace AccessSync {
             }
         }
         
-        public System.Collections.Generic.List<string> SelectedValues {
+        public System.Collections.Generic.List<string> RowNames {
             set {
-                this.UpdateValues(value);
+                this.UpdateRowNames(value);
             }
         }
         
@@ -64,8 +64,8 @@ namespace AccessSync {
         private void ApplyLanguage(System.Windows.Forms.ToolTip toolTip) {
             lblHeaderMP.Text = Net2CSVSyncServerMgr.Resources.Lang.lblHeaderMP;
             gbxAl.Text = Net2CSVSyncServerMgr.Resources.Lang.gbxAccessLevelHandling;
-            lblLhs.Text = Net2CSVSyncServerMgr.Resources.Lang.lblNet2AL;
-            lblRhs.Text = Net2CSVSyncServerMgr.Resources.Lang.lblCsvAL;
+            lblNet2AL.Text = Net2CSVSyncServerMgr.Resources.Lang.lblNet2AL;
+            lblCsvAL.Text = Net2CSVSyncServerMgr.Resources.Lang.lblCsvAL;
         }
         
         /// <summary>
@@ -87,9 +87,9 @@ namespace AccessSync {
             return false;
         }
         
-        private void UpdateValues(System.Collections.Generic.List<string> values) {
-            if (this.ListsDiffer(rowValues, values)) {
-                rowValues = values;
+        private void UpdateRowNames(System.Collections.Generic.List<string> names) {
+            if (this.ListsDiffer(rowNames, names)) {
+                rowNames = names;
                 this.BuildRows();
             }
         }
@@ -117,7 +117,7 @@ namespace AccessSync {
             // dropdown is entered.
             System.Collections.Generic.List<string> initialOptions = new System.Collections.Generic.List<string>() {allOptions[0]};
             int top = 3;
-            foreach (string value in rowValues) {
+            foreach (string value in rowNames) {
                 ChoiceRow row = new ChoiceRow(false);
                 row.Options = initialOptions;
                 row.Caption = value;
@@ -174,8 +174,8 @@ namespace AccessSync {
             this.tblPanel = new System.Windows.Forms.Panel();
             this.scrList = new System.Windows.Forms.Panel();
             this.pnlMain = new System.Windows.Forms.Panel();
-            this.lblLhs = new System.Windows.Forms.Label();
-            this.lblRhs = new System.Windows.Forms.Label();
+            this.lblNet2AL = new System.Windows.Forms.Label();
+            this.lblCsvAL = new System.Windows.Forms.Label();
             this.gbxAl.SuspendLayout();
             this.tblPanel.SuspendLayout();
             this.scrList.SuspendLayout();
@@ -210,8 +210,8 @@ namespace AccessSync {
                         | System.Windows.Forms.AnchorStyles.Left) 
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.tblPanel.Controls.Add(this.scrList);
-            this.tblPanel.Controls.Add(this.lblLhs);
-            this.tblPanel.Controls.Add(this.lblRhs);
+            this.tblPanel.Controls.Add(this.lblNet2AL);
+            this.tblPanel.Controls.Add(this.lblCsvAL);
             this.tblPanel.Location = new System.Drawing.Point(3, 26);
             this.tblPanel.Name = App.Text.StringTable.GetString12();
             this.tblPanel.Size = new System.Drawing.Size(561, 309);
@@ -239,28 +239,28 @@ namespace AccessSync {
             this.pnlMain.TabIndex = 2;
             this.pnlMain.Resize += new System.EventHandler(this.pnlMain_Resize);
             //
-            // lblLhs
+            // lblNet2AL
             //
-            this.lblLhs.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.lblLhs.AutoSize = true;
-            this.lblLhs.Font = new System.Drawing.Font(App.Text.StringTable.GetString7(), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lblLhs.Location = new System.Drawing.Point(212, 12);
-            this.lblLhs.Name = App.Text.StringTable.GetString15();
-            this.lblLhs.Size = new System.Drawing.Size(166, 19);
-            this.lblLhs.TabIndex = 1;
-            this.lblLhs.Text = App.Text.StringTable.GetString16();
-            this.lblLhs.UseMnemonic = false;
+            this.lblNet2AL.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.lblNet2AL.AutoSize = true;
+            this.lblNet2AL.Font = new System.Drawing.Font(App.Text.StringTable.GetString7(), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblNet2AL.Location = new System.Drawing.Point(212, 12);
+            this.lblNet2AL.Name = App.Text.StringTable.GetString15();
+            this.lblNet2AL.Size = new System.Drawing.Size(166, 19);
+            this.lblNet2AL.TabIndex = 1;
+            this.lblNet2AL.Text = App.Text.StringTable.GetString16();
+            this.lblNet2AL.UseMnemonic = false;
             //
-            // lblRhs
+            // lblCsvAL
             //
-            this.lblRhs.AutoSize = true;
-            this.lblRhs.Font = new System.Drawing.Font(App.Text.StringTable.GetString7(), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lblRhs.Location = new System.Drawing.Point(12, 12);
-            this.lblRhs.Name = App.Text.StringTable.GetString17();
-            this.lblRhs.Size = new System.Drawing.Size(158, 19);
-            this.lblRhs.TabIndex = 0;
-            this.lblRhs.Text = App.Text.StringTable.GetString18();
-            this.lblRhs.UseMnemonic = false;
+            this.lblCsvAL.AutoSize = true;
+            this.lblCsvAL.Font = new System.Drawing.Font(App.Text.StringTable.GetString7(), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblCsvAL.Location = new System.Drawing.Point(12, 12);
+            this.lblCsvAL.Name = App.Text.StringTable.GetString17();
+            this.lblCsvAL.Size = new System.Drawing.Size(158, 19);
+            this.lblCsvAL.TabIndex = 0;
+            this.lblCsvAL.Text = App.Text.StringTable.GetString18();
+            this.lblCsvAL.UseMnemonic = false;
             //
             // CsvAlMappingPanel
             //

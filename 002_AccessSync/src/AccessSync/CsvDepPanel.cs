@@ -7,13 +7,13 @@ namespace AccessSync {
 
     /// <summary>
     /// One clearable ChoiceRow per department; every row starts with a value. Options (non-empty)
-    /// and ValueMap must be set before SelectedValues.
+    /// and ValueMap must be set before RowNames.
     /// </summary>
     public class CsvDepPanel : System.Windows.Forms.UserControl {
 
         private System.Collections.Generic.List<string> allOptions;
 
-        private System.Collections.Generic.List<string> rowValues;
+        private System.Collections.Generic.List<string> rowNames;
 
         private System.Collections.Generic.Dictionary<string, string> valueMap;
 
@@ -27,9 +27,9 @@ namespace AccessSync {
 
         private System.Windows.Forms.Panel pnlMain;
 
-        private System.Windows.Forms.Label lblLhs;
+        private System.Windows.Forms.Label lblNet2Dep;
 
-        private System.Windows.Forms.Label lblRhs;
+        private System.Windows.Forms.Label lblCsvDep;
 
         private System.Windows.Forms.Panel scrList;
 
@@ -39,9 +39,9 @@ namespace AccessSync {
             }
         }
 
-        public System.Collections.Generic.List<string> SelectedValues {
+        public System.Collections.Generic.List<string> RowNames {
             set {
-                this.UpdateValues(value);
+                this.UpdateRowNames(value);
             }
         }
 
@@ -63,8 +63,8 @@ namespace AccessSync {
 
         private void ApplyLanguage(System.Windows.Forms.ToolTip toolTip) {
             gbxItem.Text = Net2CSVSyncServerMgr.Resources.Lang.gbxDepHandling;
-            lblLhs.Text = Net2CSVSyncServerMgr.Resources.Lang.lblDepName;
-            lblRhs.Text = Net2CSVSyncServerMgr.Resources.Lang.lblCsvDep;
+            lblNet2Dep.Text = Net2CSVSyncServerMgr.Resources.Lang.lblDepName;
+            lblCsvDep.Text = Net2CSVSyncServerMgr.Resources.Lang.lblCsvDep;
             lblHeaderDep.Text = Net2CSVSyncServerMgr.Resources.Lang.lblCsvDepNameHeader;
         }
 
@@ -86,9 +86,9 @@ namespace AccessSync {
             return false;
         }
 
-        private void UpdateValues(System.Collections.Generic.List<string> values) {
-            if (this.ListsDiffer(rowValues, values)) {
-                rowValues = values;
+        private void UpdateRowNames(System.Collections.Generic.List<string> names) {
+            if (this.ListsDiffer(rowNames, names)) {
+                rowNames = names;
                 this.BuildRows();
             }
         }
@@ -117,7 +117,7 @@ namespace AccessSync {
             // Start value: a name already in Options maps to itself and locks, else the saved
             // mapping, else allOptions[0]. With Options [first, Sales], values [Sales, Ops, Hr]
             // and map {Ops: Sales}, rows get Sales (locked), Sales, first.
-            foreach (string value in rowValues) {
+            foreach (string value in rowNames) {
                 if (allOptions.Contains(value)) {
                     selection = value;
                 }
@@ -170,8 +170,8 @@ namespace AccessSync {
             this.tblPanel = new System.Windows.Forms.Panel();
             this.scrList = new System.Windows.Forms.Panel();
             this.pnlMain = new System.Windows.Forms.Panel();
-            this.lblLhs = new System.Windows.Forms.Label();
-            this.lblRhs = new System.Windows.Forms.Label();
+            this.lblNet2Dep = new System.Windows.Forms.Label();
+            this.lblCsvDep = new System.Windows.Forms.Label();
             this.lblHeaderDep = new System.Windows.Forms.Label();
             this.gbxItem.SuspendLayout();
             this.tblPanel.SuspendLayout();
@@ -197,8 +197,8 @@ namespace AccessSync {
                         | System.Windows.Forms.AnchorStyles.Left) 
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.tblPanel.Controls.Add(this.scrList);
-            this.tblPanel.Controls.Add(this.lblLhs);
-            this.tblPanel.Controls.Add(this.lblRhs);
+            this.tblPanel.Controls.Add(this.lblNet2Dep);
+            this.tblPanel.Controls.Add(this.lblCsvDep);
             this.tblPanel.Location = new System.Drawing.Point(3, 26);
             this.tblPanel.Name = App.Text.StringTable.GetString12();
             this.tblPanel.Size = new System.Drawing.Size(561, 309);
@@ -226,28 +226,28 @@ namespace AccessSync {
             this.pnlMain.TabIndex = 2;
             this.pnlMain.Resize += new System.EventHandler(this.pnlMain_Resize);
             //
-            // lblLhs
+            // lblNet2Dep
             //
-            this.lblLhs.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.lblLhs.AutoSize = true;
-            this.lblLhs.Font = new System.Drawing.Font(App.Text.StringTable.GetString7(), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lblLhs.Location = new System.Drawing.Point(212, 12);
-            this.lblLhs.Name = App.Text.StringTable.GetString34();
-            this.lblLhs.Size = new System.Drawing.Size(170, 19);
-            this.lblLhs.TabIndex = 1;
-            this.lblLhs.Text = App.Text.StringTable.GetString35();
-            this.lblLhs.UseMnemonic = false;
+            this.lblNet2Dep.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.lblNet2Dep.AutoSize = true;
+            this.lblNet2Dep.Font = new System.Drawing.Font(App.Text.StringTable.GetString7(), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblNet2Dep.Location = new System.Drawing.Point(212, 12);
+            this.lblNet2Dep.Name = App.Text.StringTable.GetString34();
+            this.lblNet2Dep.Size = new System.Drawing.Size(170, 19);
+            this.lblNet2Dep.TabIndex = 1;
+            this.lblNet2Dep.Text = App.Text.StringTable.GetString35();
+            this.lblNet2Dep.UseMnemonic = false;
             //
-            // lblRhs
+            // lblCsvDep
             //
-            this.lblRhs.AutoSize = true;
-            this.lblRhs.Font = new System.Drawing.Font(App.Text.StringTable.GetString7(), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lblRhs.Location = new System.Drawing.Point(7, 12);
-            this.lblRhs.Name = App.Text.StringTable.GetString36();
-            this.lblRhs.Size = new System.Drawing.Size(162, 19);
-            this.lblRhs.TabIndex = 0;
-            this.lblRhs.Text = App.Text.StringTable.GetString37();
-            this.lblRhs.UseMnemonic = false;
+            this.lblCsvDep.AutoSize = true;
+            this.lblCsvDep.Font = new System.Drawing.Font(App.Text.StringTable.GetString7(), 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblCsvDep.Location = new System.Drawing.Point(7, 12);
+            this.lblCsvDep.Name = App.Text.StringTable.GetString36();
+            this.lblCsvDep.Size = new System.Drawing.Size(162, 19);
+            this.lblCsvDep.TabIndex = 0;
+            this.lblCsvDep.Text = App.Text.StringTable.GetString37();
+            this.lblCsvDep.UseMnemonic = false;
             //
             // lblHeaderDep
             //

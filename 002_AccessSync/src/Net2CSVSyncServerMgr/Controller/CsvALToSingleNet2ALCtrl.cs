@@ -26,7 +26,7 @@ namespace Net2CSVSyncServerMgr.Controller
 
         public List<string> AllCsvALNames
         {
-            set { m_panel.SelectedValues = value; }
+            set { m_panel.RowNames = value; }
         }
 
         public bool MustBeConcealed { get; set; }

@@ -16,7 +16,7 @@ namespace Net2CSVSyncServerMgr.Controller {
     private bool m_activated;
 
     public List<string> AllNet2DepNames { set => m_panel.Options = value; }
-    public List<string> AllCsvDepNames { set => m_panel.SelectedValues = value; }
+    public List<string> AllCsvDepNames { set => m_panel.RowNames = value; }
 
 
     public bool MustBeConcealed { get; set; }
