@@ -227,7 +227,7 @@ public class ManagerPageTests
         panel.SetSyncOnceChecked(true);
         panel.SetTempAccessChecked(true);
         panel.SetLicencePlateSharing(true);
-        panel.SelectUpperFlag(true);
+        panel.SelectAlarmUser(true);
         panel.SetMaxUsersToRemove(25);
         panel.SetDefaultAccessLevel("All hours");
         Assert.True(page.IsChanged());

@@ -11,7 +11,7 @@ namespace AccessSync {
     public class AccessLevelPanel : UserControl {
         public AccessLevelPanel(ToolTip toolTip) {
             this.InitializeComponent();
-            setToolTip(toolTip);
+            assignLanguageStrings(toolTip);
         }
 
         #region --- Set visual control properties ---
@@ -27,7 +27,7 @@ namespace AccessSync {
             }
         }
 
-        private void setToolTip(ToolTip toolTip) {
+        private void assignLanguageStrings(ToolTip toolTip) {
             gbxSync1x.Text = Net2CSVSyncServerMgr.Resources.Lang.gbxSyncAccessLevelsOnce;
             cbxSync1x.Text = Net2CSVSyncServerMgr.Resources.Lang.cbxSyncAccessLevelsOnce;
             gbxAllowTA.Text = Net2CSVSyncServerMgr.Resources.Lang.gbxAllowTempAccessLevel;
@@ -44,10 +44,10 @@ namespace AccessSync {
             gbxLicPlSharing.Text = Net2CSVSyncServerMgr.Resources.Lang.gbxLicenceplateSharing;
             cbxLicPlSharing.Text = Net2CSVSyncServerMgr.Resources.Lang.cbxLicenceplateSharing;
             gbxDefaultFlags.Text = Net2CSVSyncServerMgr.Resources.Lang.gbxDefaultFlags;
-            rbAlaFalse.Text = Net2CSVSyncServerMgr.Resources.Lang.False;
-            rbAlaTrue.Text = Net2CSVSyncServerMgr.Resources.Lang.True;
             rbAntFalse.Text = Net2CSVSyncServerMgr.Resources.Lang.False;
             rbAntTrue.Text = Net2CSVSyncServerMgr.Resources.Lang.True;
+            rbAlaFalse.Text = Net2CSVSyncServerMgr.Resources.Lang.False;
+            rbAlaTrue.Text = Net2CSVSyncServerMgr.Resources.Lang.True;
             lblAntDefUs.Text = Net2CSVSyncServerMgr.Resources.Lang.lblAntiPassbackUser;
             lblAlarmDefUs.Text = Net2CSVSyncServerMgr.Resources.Lang.lblAlarmUser;
             gbxBarred.Text = Net2CSVSyncServerMgr.Resources.Lang.gbxBarredRemovedUsers;
@@ -259,10 +259,10 @@ namespace AccessSync {
         private string barredRemovedDep = ResourceStrings.StringTable.GetString41();
         private string barredUserDep = ResourceStrings.StringTable.GetString41();
         //
-        private void setDefAccDep(string TAG) {
+        private void setDefAccDep(string department) {
             // Unknown names fall back to the first entry, if there is one.
-            if(cmbDefAccDep.Items.Contains(TAG)) {
-                cmbDefAccDep.SelectedItem = TAG;
+            if(cmbDefAccDep.Items.Contains(department)) {
+                cmbDefAccDep.SelectedItem = department;
             } else if(cmbDefAccDep.Items.Count > 0) {
                 cmbDefAccDep.SelectedIndex = 0;
             }
@@ -277,9 +277,9 @@ namespace AccessSync {
             return ResourceStrings.StringTable.GetString41();
         }
         //
-        private void setDefAccLev(string TAG) {
-            if(cmbDefAccLev.Items.Contains(TAG)) {
-                cmbDefAccLev.SelectedItem = TAG;
+        private void setDefAccLev(string accessLevel) {
+            if(cmbDefAccLev.Items.Contains(accessLevel)) {
+                cmbDefAccLev.SelectedItem = accessLevel;
             } else {
                 cmbDefAccLev.SelectedIndex = 0;
             }
@@ -321,12 +321,12 @@ namespace AccessSync {
             lblDefAccLev = new Label();
             cbxSync1x = new CheckBox();
             gbxDefaultFlags = new GroupBox();
-            slgAlarmDefUser = new Panel();
-            rbAlaFalse = new RadioButton();
-            rbAlaTrue = new RadioButton();
             slgAntDefUser = new Panel();
             rbAntFalse = new RadioButton();
             rbAntTrue = new RadioButton();
+            slgAlarmDefUser = new Panel();
+            rbAlaFalse = new RadioButton();
+            rbAlaTrue = new RadioButton();
             lblAntDefUs = new Label();
             lblAlarmDefUs = new Label();
             gbxAllowTA = new GroupBox();
@@ -354,8 +354,8 @@ namespace AccessSync {
             gbxLicPlSharing.SuspendLayout();
             this.gbxSync1x.SuspendLayout();
             gbxDefaultFlags.SuspendLayout();
-            slgAlarmDefUser.SuspendLayout();
             slgAntDefUser.SuspendLayout();
+            slgAlarmDefUser.SuspendLayout();
             gbxAllowTA.SuspendLayout();
             gbxRemove.SuspendLayout();
             gbxBarNoRemDisUser.SuspendLayout();
@@ -565,8 +565,8 @@ namespace AccessSync {
             //
             gbxDefaultFlags.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             gbxDefaultFlags.BackColor = System.Drawing.Color.White;
-            gbxDefaultFlags.Controls.Add(slgAlarmDefUser);
             gbxDefaultFlags.Controls.Add(slgAntDefUser);
+            gbxDefaultFlags.Controls.Add(slgAlarmDefUser);
             gbxDefaultFlags.Controls.Add(lblAntDefUs);
             gbxDefaultFlags.Controls.Add(lblAlarmDefUs);
             gbxDefaultFlags.Location = new System.Drawing.Point(3, 458);
@@ -576,60 +576,26 @@ namespace AccessSync {
             gbxDefaultFlags.TabStop = false;
             gbxDefaultFlags.Text = ResourceStrings.StringTable.GetString164();
             // 
-            // slgAlarmDefUser
-            //
-            slgAlarmDefUser.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            slgAlarmDefUser.Controls.Add(rbAlaFalse);
-            slgAlarmDefUser.Controls.Add(rbAlaTrue);
-            slgAlarmDefUser.Location = new System.Drawing.Point(347, 55);
-            slgAlarmDefUser.Name = ResourceStrings.StringTable.GetString165();
-            slgAlarmDefUser.Size = new System.Drawing.Size(173, 31);
-            slgAlarmDefUser.TabIndex = 73;
-            // 
-            // rbAlaFalse
-            //
-            rbAlaFalse.CheckAlign = System.Drawing.ContentAlignment.MiddleRight;
-            rbAlaFalse.Checked = true;
-            rbAlaFalse.Location = new System.Drawing.Point(73, 4);
-            rbAlaFalse.Name = ResourceStrings.StringTable.GetString166();
-            rbAlaFalse.Size = new System.Drawing.Size(95, 23);
-            rbAlaFalse.TabIndex = 1;
-            rbAlaFalse.TabStop = true;
-            rbAlaFalse.Text = ResourceStrings.StringTable.GetString167();
-            rbAlaFalse.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            rbAlaFalse.UseVisualStyleBackColor = true;
-            // 
-            // rbAlaTrue
-            //
-            rbAlaTrue.CheckAlign = System.Drawing.ContentAlignment.MiddleRight;
-            rbAlaTrue.Location = new System.Drawing.Point(3, 4);
-            rbAlaTrue.Name = ResourceStrings.StringTable.GetString168();
-            rbAlaTrue.Size = new System.Drawing.Size(64, 23);
-            rbAlaTrue.TabIndex = 0;
-            rbAlaTrue.Text = ResourceStrings.StringTable.GetString169();
-            rbAlaTrue.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            rbAlaTrue.UseVisualStyleBackColor = true;
-            // 
             // slgAntDefUser
             //
             slgAntDefUser.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             slgAntDefUser.Controls.Add(rbAntFalse);
             slgAntDefUser.Controls.Add(rbAntTrue);
-            slgAntDefUser.Location = new System.Drawing.Point(347, 19);
-            slgAntDefUser.Name = ResourceStrings.StringTable.GetString170();
+            slgAntDefUser.Location = new System.Drawing.Point(347, 55);
+            slgAntDefUser.Name = ResourceStrings.StringTable.GetString165();
             slgAntDefUser.Size = new System.Drawing.Size(173, 31);
-            slgAntDefUser.TabIndex = 72;
+            slgAntDefUser.TabIndex = 73;
             // 
             // rbAntFalse
             //
             rbAntFalse.CheckAlign = System.Drawing.ContentAlignment.MiddleRight;
             rbAntFalse.Checked = true;
             rbAntFalse.Location = new System.Drawing.Point(73, 4);
-            rbAntFalse.Name = ResourceStrings.StringTable.GetString171();
+            rbAntFalse.Name = ResourceStrings.StringTable.GetString166();
             rbAntFalse.Size = new System.Drawing.Size(95, 23);
             rbAntFalse.TabIndex = 1;
             rbAntFalse.TabStop = true;
-            rbAntFalse.Text = ResourceStrings.StringTable.GetString172();
+            rbAntFalse.Text = ResourceStrings.StringTable.GetString167();
             rbAntFalse.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             rbAntFalse.UseVisualStyleBackColor = true;
             // 
@@ -637,12 +603,46 @@ namespace AccessSync {
             //
             rbAntTrue.CheckAlign = System.Drawing.ContentAlignment.MiddleRight;
             rbAntTrue.Location = new System.Drawing.Point(3, 4);
-            rbAntTrue.Name = ResourceStrings.StringTable.GetString173();
+            rbAntTrue.Name = ResourceStrings.StringTable.GetString168();
             rbAntTrue.Size = new System.Drawing.Size(64, 23);
             rbAntTrue.TabIndex = 0;
-            rbAntTrue.Text = ResourceStrings.StringTable.GetString174();
+            rbAntTrue.Text = ResourceStrings.StringTable.GetString169();
             rbAntTrue.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             rbAntTrue.UseVisualStyleBackColor = true;
+            // 
+            // slgAlarmDefUser
+            //
+            slgAlarmDefUser.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            slgAlarmDefUser.Controls.Add(rbAlaFalse);
+            slgAlarmDefUser.Controls.Add(rbAlaTrue);
+            slgAlarmDefUser.Location = new System.Drawing.Point(347, 19);
+            slgAlarmDefUser.Name = ResourceStrings.StringTable.GetString170();
+            slgAlarmDefUser.Size = new System.Drawing.Size(173, 31);
+            slgAlarmDefUser.TabIndex = 72;
+            // 
+            // rbAlaFalse
+            //
+            rbAlaFalse.CheckAlign = System.Drawing.ContentAlignment.MiddleRight;
+            rbAlaFalse.Checked = true;
+            rbAlaFalse.Location = new System.Drawing.Point(73, 4);
+            rbAlaFalse.Name = ResourceStrings.StringTable.GetString171();
+            rbAlaFalse.Size = new System.Drawing.Size(95, 23);
+            rbAlaFalse.TabIndex = 1;
+            rbAlaFalse.TabStop = true;
+            rbAlaFalse.Text = ResourceStrings.StringTable.GetString172();
+            rbAlaFalse.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            rbAlaFalse.UseVisualStyleBackColor = true;
+            // 
+            // rbAlaTrue
+            //
+            rbAlaTrue.CheckAlign = System.Drawing.ContentAlignment.MiddleRight;
+            rbAlaTrue.Location = new System.Drawing.Point(3, 4);
+            rbAlaTrue.Name = ResourceStrings.StringTable.GetString173();
+            rbAlaTrue.Size = new System.Drawing.Size(64, 23);
+            rbAlaTrue.TabIndex = 0;
+            rbAlaTrue.Text = ResourceStrings.StringTable.GetString174();
+            rbAlaTrue.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            rbAlaTrue.UseVisualStyleBackColor = true;
             // 
             // lblAntDefUs
             //
@@ -870,8 +870,8 @@ namespace AccessSync {
             this.gbxSync1x.ResumeLayout(false);
             this.gbxSync1x.PerformLayout();
             gbxDefaultFlags.ResumeLayout(false);
-            slgAlarmDefUser.ResumeLayout(false);
             slgAntDefUser.ResumeLayout(false);
+            slgAlarmDefUser.ResumeLayout(false);
             gbxAllowTA.ResumeLayout(false);
             gbxRemove.ResumeLayout(false);
             gbxBarNoRemDisUser.ResumeLayout(false);
@@ -1058,36 +1058,36 @@ namespace AccessSync {
         //
         #endregion
 
-        #region property: UpperFlag ... rbAntTrue
+        #region property: AlarmUser ... rbAlaTrue
         //
-        public bool IsUpperTrueSelected() {
-            // The upper flag is backed by the rbAnt buttons.
-            return rbAntTrue.Checked;
-        }
-        //
-        public void SelectUpperFlag(bool value) {
-            if(value) {
-                rbAntTrue.Checked = true;
-                return;
-            }
-            rbAntFalse.Checked = true;
-        }
-        //
-        #endregion
-
-        #region property: LowerFlag ... rbAlaTrue
-        //
-        public bool IsLowerTrueSelected() {
-            // The lower flag is backed by the rbAla buttons.
+        public bool IsAlarmUserSelected() {
+            // The alarm user default is backed by the rbAla buttons.
             return rbAlaTrue.Checked;
         }
         //
-        public void SelectLowerFlag(bool value) {
+        public void SelectAlarmUser(bool value) {
             if(value) {
                 rbAlaTrue.Checked = true;
                 return;
             }
             rbAlaFalse.Checked = true;
+        }
+        //
+        #endregion
+
+        #region property: AntiPassbackUser ... rbAntTrue
+        //
+        public bool IsAntiPassbackUserSelected() {
+            // The anti-passback user default is backed by the rbAnt buttons.
+            return rbAntTrue.Checked;
+        }
+        //
+        public void SelectAntiPassbackUser(bool value) {
+            if(value) {
+                rbAntTrue.Checked = true;
+                return;
+            }
+            rbAntFalse.Checked = true;
         }
         //
         #endregion
@@ -1223,12 +1223,12 @@ namespace AccessSync {
         private CheckBox cbxSync1x;
 
         private GroupBox gbxDefaultFlags;
-        private Panel slgAlarmDefUser;
-        private RadioButton rbAlaFalse;
-        private RadioButton rbAlaTrue;
         private Panel slgAntDefUser;
         private RadioButton rbAntFalse;
         private RadioButton rbAntTrue;
+        private Panel slgAlarmDefUser;
+        private RadioButton rbAlaFalse;
+        private RadioButton rbAlaTrue;
         private Label lblAntDefUs;
         private Label lblAlarmDefUs;
 

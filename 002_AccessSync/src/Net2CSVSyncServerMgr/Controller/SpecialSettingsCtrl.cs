@@ -10,7 +10,7 @@ namespace Net2CSVSyncServerMgr.Controller
 {
     /// <summary>
     /// Options for disabled, barred and removed users, default department and access level,
-    /// letter-case flags, temporary access and licence plate sharing.
+    /// alarm and anti-passback user defaults, temporary access and licence plate sharing.
     /// </summary>
     class SpecialSettingsCtrl : I_Controller
     {
@@ -65,9 +65,9 @@ namespace Net2CSVSyncServerMgr.Controller
             m_panel.SetSyncOnceChecked(m_settings.getSyncAccessLevelsOnce());
 
             m_panel.SetIgnoreDepartmentChecked(m_settings.getIgnoreDepartment());
-            m_panel.SelectUpperFlag(m_settings.getAlarmUserDefault());
+            m_panel.SelectAlarmUser(m_settings.getAlarmUserDefault());
 
-            m_panel.SelectLowerFlag(m_settings.getAntiPassbackUserDefault());
+            m_panel.SelectAntiPassbackUser(m_settings.getAntiPassbackUserDefault());
             m_panel.SetTempAccessChecked(m_settings.getAllowTempAccessLevels());
 
             m_panel.SetMaxUsersToRemove(m_settings.getMaxUsersToRemove());
@@ -128,8 +128,8 @@ namespace Net2CSVSyncServerMgr.Controller
                 (m_panel.PurgeDisabledSelected() != m_settings.getDeleteDisabledUsers()) ||
                 (m_panel.IsSyncOnceChecked() != m_settings.getSyncAccessLevelsOnce()) ||
                 (m_panel.IsIgnoreDepartmentChecked() != m_settings.getIgnoreDepartment()) ||
-                (m_panel.IsUpperTrueSelected() != m_settings.getAlarmUserDefault()) ||
-                (m_panel.IsLowerTrueSelected() != m_settings.getAntiPassbackUserDefault()) ||
+                (m_panel.IsAlarmUserSelected() != m_settings.getAlarmUserDefault()) ||
+                (m_panel.IsAntiPassbackUserSelected() != m_settings.getAntiPassbackUserDefault()) ||
                 (m_panel.IsRemoveNotPresentSelected() != m_settings.getDeleteRemovedUsers()) ||
                 (m_panel.IsBarNotPresentSelected() != m_settings.getBarRemovedUsers()) ||
                 (m_panel.IsBarDisabledSelected() != m_settings.getBarDisabledUsers()) ||
@@ -154,8 +154,8 @@ namespace Net2CSVSyncServerMgr.Controller
             m_settings.setDeleteDisabledUsers(m_panel.PurgeDisabledSelected());
             m_settings.setSyncAccessLevelsOnce(m_panel.IsSyncOnceChecked());
             m_settings.setIgnoreDepartment(m_panel.IsIgnoreDepartmentChecked());
-            m_settings.setAlarmUserDefault(m_panel.IsUpperTrueSelected());
-            m_settings.setAntiPassbackUserDefault(m_panel.IsLowerTrueSelected());
+            m_settings.setAlarmUserDefault(m_panel.IsAlarmUserSelected());
+            m_settings.setAntiPassbackUserDefault(m_panel.IsAntiPassbackUserSelected());
             m_settings.setDeleteRemovedUsers(m_panel.IsRemoveNotPresentSelected());
             m_settings.setBarRemovedUsers(m_panel.IsBarNotPresentSelected());
             m_settings.setBarDisabledUsers(m_panel.IsBarDisabledSelected());
