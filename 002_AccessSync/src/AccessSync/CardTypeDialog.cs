@@ -75,9 +75,7 @@ namespace AccessSync
         private void FillCardTypes(List<ColumnNameIndex> items)
         {
             cmbCardType.Items.Clear();
-            var collection = cmbCardType.Items;
-            var array = items.ToArray();
-            collection.AddRange(array);
+            cmbCardType.Items.AddRange(items.ToArray());
             // Call SetCardTypeItems before SetCardType, since selection only matches items already
             // in the list.
             cmbCardType.SelectedIndex = 0;
