@@ -103,7 +103,7 @@ namespace AccessSync {
 
                 mappingControlsList.Add(row);
 
-                row.RowResized += new CellChangedHandler(OnReorder);
+                row.RowResized += new CellChangedHandler(OnRowResized);
 
                 row.Left = 0;
                 row.Top = top;
@@ -118,28 +118,28 @@ namespace AccessSync {
 
         private bool IsValid() {
 
-            bool valide = false;
+            bool valid = false;
             foreach (AccessLevelRow mapControl in mappingControlsList) {
                 if (mapControl.HasEntries) {
-                    valide = true;
+                    valid = true;
                 }
                 else {
-                    valide = false;
+                    valid = false;
                     break;
                 }
             }
 
-            return valide;
+            return valid;
         }
 
         private void row_SelectionChanged(object sender, EventArgs e) {
-            bool valide = this.IsValid();
+            bool valid = this.IsValid();
             if (AccessLevelChanged != null) {
-                AccessLevelChanged(this, valide);
+                AccessLevelChanged(this, valid);
             }
         }
 
-        private void OnReorder(AccessLevelRow sender, int oldHeight, int height) {
+        private void OnRowResized(AccessLevelRow sender, int oldHeight, int height) {
             int delta = height - oldHeight;
             bool belowSender = false;
             foreach (AccessLevelRow control in this.mappingControlsList) {

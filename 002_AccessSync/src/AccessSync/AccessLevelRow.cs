@@ -76,7 +76,7 @@ namespace AccessSync {
         private List<string> storedNet2AccessLevels;
 
         private List<RowEntry> mappingControlList = new List<RowEntry>();
-        private bool color = true;
+        private bool nextRowWhite = true;
 
         #region Constructor
 
@@ -171,9 +171,9 @@ namespace AccessSync {
             rowPanel.Width = panelNet2AccessLevels.Width;
             rowPanel.Height = 32;
             rowPanel.Location = new Point(0, panelY);
-            rowPanel.BackColor = color ? Color.White : Color.FloralWhite;
+            rowPanel.BackColor = nextRowWhite ? Color.White : Color.FloralWhite;
             rowPanel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            color = !color;
+            nextRowWhite = !nextRowWhite;
 
             int x = panelNet2AccessLevels.Width - 340;
             Label label = new Label();
@@ -228,7 +228,7 @@ namespace AccessSync {
                     control.EntryPanel.Controls.Remove(control.ValueLabel);
                     control.RemoveButton.Click -= new EventHandler(DeleteMapping);
                     control.EntryPanel.Controls.Remove(control.RemoveButton);
-                    color = control.EntryPanel.BackColor == Color.White;
+                    nextRowWhite = control.EntryPanel.BackColor == Color.White;
 
                     string net2AccessLevel = control.Value;
                     cmbNet2AccessLevels.Items.Add(net2AccessLevel);
@@ -244,8 +244,8 @@ namespace AccessSync {
                 }
                 else if (found) {
                     control.EntryPanel.Top -= 32;
-                    control.EntryPanel.BackColor = color ? Color.White : Color.FloralWhite;
-                    color = !color;
+                    control.EntryPanel.BackColor = nextRowWhite ? Color.White : Color.FloralWhite;
+                    nextRowWhite = !nextRowWhite;
                 }
             }
 

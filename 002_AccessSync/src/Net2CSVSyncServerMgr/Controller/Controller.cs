@@ -314,30 +314,30 @@ namespace Net2CSVSyncServerMgr.Controller
             // A hidden or never-activated page counts as unchanged.
             if (MustBeConcealed || !m_activated) { return false; }
 
-            var codeByName = GetSelectedNet2ALsByCsvAL();
-            var panelCodeByName = m_panel.ItemValues;
+            var net2ALsByCsvAL = GetSelectedNet2ALsByCsvAL();
+            var panelNet2ALsByCsvAL = m_panel.ItemValues;
 
             // A panel entry with an empty list counts as a change here, although WriteSettings
             // would leave it out.
-            if (panelCodeByName.Count != codeByName.Count)
+            if (panelNet2ALsByCsvAL.Count != net2ALsByCsvAL.Count)
             {
                 return true;
             }
             // Two passes: the key sets and list sizes must match, then every saved level must be
             // in the panel list. Order and duplicates are not compared.
-            foreach (var pair in codeByName)
+            foreach (var pair in net2ALsByCsvAL)
             {
-                if (!panelCodeByName.ContainsKey(pair.Key))
+                if (!panelNet2ALsByCsvAL.ContainsKey(pair.Key))
                 {
                     return true;
                 }
-                if (panelCodeByName[pair.Key].Count != pair.Value.Count)
+                if (panelNet2ALsByCsvAL[pair.Key].Count != pair.Value.Count)
                 {
                     return true;
                 }
                 foreach (var alName in pair.Value)
                 {
-                    if (!panelCodeByName[pair.Key].Contains(alName))
+                    if (!panelNet2ALsByCsvAL[pair.Key].Contains(alName))
                     {
                         return true;
                     }
@@ -368,28 +368,28 @@ namespace Net2CSVSyncServerMgr.Controller
         {
             if (MustBeConcealed || !m_activated) { return; }
 
-            var codeByName = m_panel.ItemValues;
-            var correspondingNet2ALArray = new List<string>();
+            var net2ALsByCsvAL = m_panel.ItemValues;
+            var correspondingNet2ALs = new List<string>();
             m_logger.Debug("CsvALToMultipleNet2ALsCtrl() saving:");
-            foreach (var pair in codeByName)
+            foreach (var pair in net2ALsByCsvAL)
             {
                 // A CSV level with no system level selected is left out of the saved list.
                 if (pair.Value.Count > 0)
                 {
                     // For example, key "Staff" with ["Main","Lab"] gives "Staff|Main~Lab". A name
                     // that contains '|' or '~' will not split back the same way.
-                    string intCodeByNameIDs = pair.Key + "|" + string.Join("~", pair.Value);
-                    correspondingNet2ALArray.Add(intCodeByNameIDs);
-                    m_logger.Debug(intCodeByNameIDs);
+                    string entry = pair.Key + "|" + string.Join("~", pair.Value);
+                    correspondingNet2ALs.Add(entry);
+                    m_logger.Debug(entry);
                 }
             }
-            m_settings.CsvNet2CorrespondingAccessLevel = correspondingNet2ALArray;
+            m_settings.CsvNet2CorrespondingAccessLevel = correspondingNet2ALs;
         }
 
         private Dictionary<string, List<string>> GetSelectedNet2ALsByCsvAL()
         {
             var correspondingAccessLevelData = m_settings.CsvNet2CorrespondingAccessLevel;
-            var codeByName = new Dictionary<string, List<string>>();
+            var net2ALsByCsvAL = new Dictionary<string, List<string>>();
             foreach (var corrAL in correspondingAccessLevelData)
             {
                 // Entries that do not split into exactly two parts are skipped quietly.
@@ -398,7 +398,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 {
                     var net2ALs = new List<string>();
                     // Add throws when the same CSV level is stored twice.
-                    codeByName.Add(alPair[0], net2ALs);
+                    net2ALsByCsvAL.Add(alPair[0], net2ALs);
                     // An empty right-hand side splits into one empty name, not an empty list.
                     foreach (var net2AL in alPair[1].Split('~'))
                     {
@@ -406,7 +406,7 @@ namespace Net2CSVSyncServerMgr.Controller
                     }
                 }
             }
-            return codeByName;
+            return net2ALsByCsvAL;
         }
     }
 }

@@ -76,9 +76,9 @@ namespace Net2CSVSyncServerMgr.Controller
         {
             List<string> lstSavedALsByCsvAL = m_settings.CsvNet2CorrespondingAccessLevel;
             Dictionary<string, string> dicNet2ALsByCsvAL = new Dictionary<string, string>();
-            foreach (string itemBinding in lstSavedALsByCsvAL)
+            foreach (string entry in lstSavedALsByCsvAL)
             {
-                string[] net2AlByCsvAL = itemBinding.Split('|');
+                string[] net2AlByCsvAL = entry.Split('|');
                 if (net2AlByCsvAL.Length == 2)
                 {
                     string[] lstNet2AL = net2AlByCsvAL[1].Split('~');
@@ -132,9 +132,9 @@ namespace Net2CSVSyncServerMgr.Controller
             {
                 // Writes a single level per CSV name, so any further '~' levels saved earlier are
                 // lost once this page saves.
-                string tmp = item.Key + "|" + item.Value;
-                lstSavedALsByCsvAL.Add(tmp);
-                m_logger.Debug(tmp);
+                string entry = item.Key + "|" + item.Value;
+                lstSavedALsByCsvAL.Add(entry);
+                m_logger.Debug(entry);
             }
             m_settings.CsvNet2CorrespondingAccessLevel = lstSavedALsByCsvAL;
         }
