@@ -85,7 +85,7 @@ namespace AccessSync
         {
             // When nothing is selected, the default CardType is returned rather than failing.
             var item = cmbCardType.SelectedItem as ColumnNameIndex;
-            if (item != null) { return (CardType)item.GetIndex(); }
+            if (item != null) { return (CardType)item.Index; }
             return default(CardType);
         }
 
@@ -98,7 +98,7 @@ namespace AccessSync
             foreach (ColumnNameIndex item in cmbCardType.Items)
             {
                 // The first matching item wins when several share a value.
-                if (item.GetIndex() == (int)cardType)
+                if (item.Index == (int)cardType)
                 {
                     cmbCardType.SelectedItem = item;
                     break;

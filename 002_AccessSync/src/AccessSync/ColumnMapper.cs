@@ -401,7 +401,7 @@ namespace AccessSync
         {
             foreach (ColumnNameIndex item in key.CsvKeyColumnNameIndexes)
             {
-                if (item.GetIndex() == columnIndex)
+                if (item.Index == columnIndex)
                 {
                     return true;
                 }

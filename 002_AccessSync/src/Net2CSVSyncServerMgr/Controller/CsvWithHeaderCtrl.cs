@@ -213,9 +213,9 @@ namespace Net2CSVSyncServerMgr.Controller {
           key.CsvKeyColumnNameIndexes.Clear();
 
           foreach (var nameIndex in itemsToBeRemoved) {
-            int newIndex = GetCsvColIndexByCsvColName(nameIndex.GetName());
+            int newIndex = GetCsvColIndexByCsvColName(nameIndex.Name);
             if (newIndex >= 0) {
-              key.CsvKeyColumnNameIndexes.Add(new ColumnNameIndex(newIndex, nameIndex.GetName()));
+              key.CsvKeyColumnNameIndexes.Add(new ColumnNameIndex(newIndex, nameIndex.Name));
             }
           }
         } else if (cnuf is CsvNet2Card) {

@@ -195,7 +195,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         }
         if (cnuf is CsvNet2Key) {
           foreach (ColumnNameIndex nameIndex in (cnuf as CsvNet2Key).CsvKeyColumnNameIndexes) {
-            if (nameIndex.GetIndex() > numCols) {
+            if (nameIndex.Index > numCols) {
               settingsAreTakeOverable = false;
               break;
             }

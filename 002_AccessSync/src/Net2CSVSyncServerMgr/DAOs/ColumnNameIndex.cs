@@ -14,9 +14,6 @@ namespace Net2CSVSyncServerMgr.DAOs
             Name = name;
         }
 
-        public int GetIndex() => Index;
-        public string GetName() => Name;
-
         public override string ToString() => Name;
     }
 }
