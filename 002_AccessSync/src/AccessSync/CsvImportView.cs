@@ -36,12 +36,7 @@ namespace AccessSync
         /// <summary>
         /// Text shown in the CSV file label.
         /// </summary>
-        public string ExampleFile { get => lblCsvFile.Text; set => SetFileLabelText(value); }
-
-        public void SetFileLabelText(string text)
-        {
-            lblCsvFile.Text = text;
-        }
+        public string ExampleFile { get => lblCsvFile.Text; set => lblCsvFile.Text = value; }
 
         public List<CsvRow> Rows
         {
@@ -51,12 +46,7 @@ namespace AccessSync
         /// <summary>
         /// Folder the open file dialog starts in.
         /// </summary>
-        public string InitialFolder { get => _mapper.InitialFolder; set => SetInitialFolder(value); }
-
-        public void SetInitialFolder(string path)
-        {
-            _mapper.InitialFolder = path;
-        }
+        public string InitialFolder { get => _mapper.InitialFolder; set => _mapper.InitialFolder = value; }
 
         public List<CsvNet2UserField> UserFields
         {
