@@ -21,7 +21,7 @@ public class ManagerPageTests
     static ManagerPageTests()
     {
         // The manager's start answers the missing art lookup; the tests skip that start.
-        MethodInfo answer = typeof(B.ControllerBase).GetMethod("AnswerMissingResource", BindingFlags.NonPublic | BindingFlags.Static);
+        MethodInfo answer = typeof(ControllerBase).GetMethod("AnswerMissingResource", BindingFlags.NonPublic | BindingFlags.Static);
         AppDomain.CurrentDomain.ResourceResolve += (ResolveEventHandler)Delegate.CreateDelegate(typeof(ResolveEventHandler), answer);
     }
 
@@ -208,8 +208,8 @@ public class ManagerPageTests
     {
         Stand.Fresh();
         var settings = new SyncSettings();
-        settings.p("Sales");
-        settings.P("Lab");
+        settings.setDefaultDepartment("Sales");
+        settings.setDefaultAccessLevel("Lab");
         var page = new SpecialSettingsCtrl(new Form(), settings, new ToolTip());
         page.Init();
         page.SetDepartments(new List<string> { "Barred", "Sales", "Stores" });
@@ -227,7 +227,7 @@ public class ManagerPageTests
         panel.SetSyncOnceChecked(true);
         panel.SetTempAccessChecked(true);
         panel.SetLicencePlateSharing(true);
-        panel.SelectUpperFlag(true);
+        panel.SelectAlarmUser(true);
         panel.SetMaxUsersToRemove(25);
         panel.SetDefaultAccessLevel("All hours");
         Assert.True(page.IsChanged());

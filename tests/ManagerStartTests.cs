@@ -18,7 +18,7 @@ public class ManagerStartTests
     static ManagerStartTests()
     {
         // The manager's start answers the missing art lookup; the tests skip that start.
-        MethodInfo answer = typeof(B.ControllerBase).GetMethod("AnswerMissingResource", BindingFlags.NonPublic | BindingFlags.Static);
+        MethodInfo answer = typeof(ControllerBase).GetMethod("AnswerMissingResource", BindingFlags.NonPublic | BindingFlags.Static);
         AppDomain.CurrentDomain.ResourceResolve += (ResolveEventHandler)Delegate.CreateDelegate(typeof(ResolveEventHandler), answer);
     }
 
@@ -107,15 +107,15 @@ public class ManagerStartTests
         string sample = Path.Combine(Stand.Fresh(), "sample.csv");
         File.WriteAllText(sample, "Key;First;Extra;Dept;AL\nK1;Ann;x;Sales;Lvl\n");
         var store = new SyncSettings();
-        store.setFileName(Path.GetDirectoryName(sample));
+        store.setLocalFolder(Path.GetDirectoryName(sample));
         store.setHasHeaderLine(true);
         store.setCsvExampleFile(sample);
         store.setCsvSeparator(';');
         store.setKeyColName(new List<string> { "Key" });
-        store.setFiledNameCsvColNameRelation(new List<string> { "First|FirstName" });
+        store.setFieldNameCsvColNameRelation(new List<string> { "First|FirstName" });
         store.setDeptColumnName("Dept");
         store.setAccLevelColumnName("AL");
-        store.D(new List<string> { "Lvl|Day shift" });
+        store.CsvNet2CorrespondingAccessLevel = new List<string> { "Lvl|Day shift" };
         store.CurrentLicenceType = (Globals.ListItemType)2;
         store.Save();
         using (var manager = new Manager())
@@ -146,7 +146,7 @@ public class ManagerStartTests
             Assert.Contains(UF.AllEditableStringFields, f => f.UIFieldName == "Badge");
 
             CsvWithHeaderCtrl withHeader = manager.Pages.OfType<CsvWithHeaderCtrl>().Single();
-            var cardTypes = (List<A.ColumnNameIndex>)typeof(CsvBaseCtrl).GetField("m_allCardTypes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(withHeader);
+            var cardTypes = (List<Net2CSVSyncServerMgr.DAOs.ColumnNameIndex>)typeof(CsvBaseCtrl).GetField("m_allCardTypes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(withHeader);
             Assert.NotEmpty(cardTypes);
 
             // Next on to the access-level page, which shows the stored mapping, and Save keeps it.

@@ -1,7 +1,7 @@
 namespace AccessSync
 {
-    using A;
     using Net2Base.DAO;
+    using Net2CSVSyncServerMgr.DAOs;
     using Net2CSVSyncServerMgr.Resources;
     using System;
     using System.Collections.Generic;
@@ -75,9 +75,7 @@ namespace AccessSync
         private void FillCardTypes(List<ColumnNameIndex> items)
         {
             cmbCardType.Items.Clear();
-            var collection = cmbCardType.Items;
-            var array = items.ToArray();
-            collection.AddRange(array);
+            cmbCardType.Items.AddRange(items.ToArray());
             // Call SetCardTypeItems before SetCardType, since selection only matches items already
             // in the list.
             cmbCardType.SelectedIndex = 0;
@@ -87,7 +85,7 @@ namespace AccessSync
         {
             // When nothing is selected, the default CardType is returned rather than failing.
             var item = cmbCardType.SelectedItem as ColumnNameIndex;
-            if (item != null) { return (CardType)item.A(); }
+            if (item != null) { return (CardType)item.Index; }
             return default(CardType);
         }
 
@@ -100,7 +98,7 @@ namespace AccessSync
             foreach (ColumnNameIndex item in cmbCardType.Items)
             {
                 // The first matching item wins when several share a value.
-                if (item.A() == (int)cardType)
+                if (item.Index == (int)cardType)
                 {
                     cmbCardType.SelectedItem = item;
                     break;

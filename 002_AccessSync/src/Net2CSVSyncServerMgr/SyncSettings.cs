@@ -22,10 +22,10 @@ namespace Net2CSVSyncServerMgr
         #region CSV source
         public bool getIsFileOnNetwork() => UseRemoteFolder;
         public void setIsFileOnNetwork(bool value) => UseRemoteFolder = value;
-        public string getNetworkFilePath() => Shown(RemoteCsvFolder);
-        public void setNetworkFilePath(string value) => RemoteCsvFolder = value;
-        public string getFileName() => Shown(LocalCsvFolder);
-        public void setFileName(string value) => LocalCsvFolder = value;
+        public string getNetworkFolder() => Shown(RemoteCsvFolder);
+        public void setNetworkFolder(string value) => RemoteCsvFolder = value;
+        public string getLocalFolder() => Shown(LocalCsvFolder);
+        public void setLocalFolder(string value) => LocalCsvFolder = value;
         public string getCsvUserName() => Shown(RemoteUserName);
         public void setCsvUserName(string value) => RemoteUserName = value;
         public string getCsvPassword() => Shown(RemoteUserPassword);
@@ -52,12 +52,12 @@ namespace Net2CSVSyncServerMgr
         public List<string> getCardColName() => CardTypeColumnNames;
         public void setCardColName(List<string> value) => CardTypeColumnNames = value;
         public List<string> getFieldNameCsvColNameRelation() => UserFieldColumnNames;
-        public void setFiledNameCsvColNameRelation(List<string> value) => UserFieldColumnNames = value;
-        public string getDeptColNameInCsv() => Shown(DepartmentColumnName);
+        public void setFieldNameCsvColNameRelation(List<string> value) => UserFieldColumnNames = value;
+        public string getDeptColumnName() => Shown(DepartmentColumnName);
         public void setDeptColumnName(string value) => DepartmentColumnName = value;
-        public string getAccLevColNameInCsv() => Shown(AccessLevelColumnName);
+        public string getAccLevelColumnName() => Shown(AccessLevelColumnName);
         public void setAccLevelColumnName(string value) => AccessLevelColumnName = value;
-        public string getCsvFilePath() => Shown(LastExampleCsvFileWithHeader);
+        public string getCsvExampleFile() => Shown(LastExampleCsvFileWithHeader);
         public void setCsvExampleFile(string value) => LastExampleCsvFileWithHeader = value;
         #endregion
 
@@ -67,14 +67,14 @@ namespace Net2CSVSyncServerMgr
         public List<string> getCardCols() => CardTypeColumnIndexes;
         public void setCardCols(List<string> value) => CardTypeColumnIndexes = value;
         public List<string> getFieldNameCsvColIdxRelation() => UserFieldColumnIndexes;
-        public void setFieldAndCsvColIdxRelation(List<string> value) => UserFieldColumnIndexes = value;
+        public void setFieldNameCsvColIdxRelation(List<string> value) => UserFieldColumnIndexes = value;
         public int getDeptColIdxInCsv() => DepartmentColumnIndex;
         public void setDeptColIdxInCsv(int value) => DepartmentColumnIndex = value;
         public int getAccLevColIdxInCsv() => AccessLevelColumnIndex;
         public void setAccLevColIdxInCsv(int value) => AccessLevelColumnIndex = value;
         public int getNumCsvColumns() => NumCsvColumnsDefined;
         public void setNumCsvColumns(int value) => NumCsvColumnsDefined = value;
-        public string getCsvFilePathNoHeader() => Shown(LastExampleCsvFileNoHeader);
+        public string getCsvExampleFileNoHeader() => Shown(LastExampleCsvFileNoHeader);
         public void setCsvExampleFileNoHeader(string value) => LastExampleCsvFileNoHeader = value;
         #endregion
 
@@ -87,51 +87,48 @@ namespace Net2CSVSyncServerMgr
             get => AccessLevelTranslationList;
             set => AccessLevelTranslationList = value;
         }
-
-        public List<string> aV() => CsvNet2CorrespondingAccessLevel;
-        public void D(List<string> value) => CsvNet2CorrespondingAccessLevel = value;
         #endregion
 
         #region Special settings
         // Disabled users: the service's Error mode updates them as usual, Info deletes them and
         // Warning bars them; each setter that is given true clears the other two.
-        public bool ad() => DisabledUsersAction == Severity.Error;
-        public void g(bool ignore) => IgnoreDisabledUsers = ignore;
-        public bool aG() => DisabledUsersAction == Severity.Info;
-        public void I(bool purge) => DeleteDisabledUsers = purge;
-        public bool aC() => DisabledUsersAction == Severity.Warning;
-        public void G(bool bar) => BarDisabledUsers = bar;
-        public string aF() => BarredDisabledUsersDepartment;
-        public void Q(string department) => BarredDisabledUsersDepartment = department;
+        public bool getIgnoreDisabledUsers() => DisabledUsersAction == Severity.Error;
+        public void setIgnoreDisabledUsers(bool ignore) => IgnoreDisabledUsers = ignore;
+        public bool getDeleteDisabledUsers() => DisabledUsersAction == Severity.Info;
+        public void setDeleteDisabledUsers(bool purge) => DeleteDisabledUsers = purge;
+        public bool getBarDisabledUsers() => DisabledUsersAction == Severity.Warning;
+        public void setBarDisabledUsers(bool bar) => BarDisabledUsers = bar;
+        public string getBarredDisabledUsersDepartment() => BarredDisabledUsersDepartment;
+        public void setBarredDisabledUsersDepartment(string department) => BarredDisabledUsersDepartment = department;
 
         // Users no longer in the CSV: deleted, or moved into a department.
-        public bool aE() => !BarRemovedUsers;
-        public void H(bool remove) => DeleteRemovedUsers = remove;
-        public bool ae() => BarRemovedUsers;
-        public void h(bool bar) => BarRemovedUsers = bar;
-        public string af() => BarredRemovedUsersDepartment;
-        public void q(string department) => BarredRemovedUsersDepartment = department;
+        public bool getDeleteRemovedUsers() => !BarRemovedUsers;
+        public void setDeleteRemovedUsers(bool remove) => DeleteRemovedUsers = remove;
+        public bool getBarRemovedUsers() => BarRemovedUsers;
+        public void setBarRemovedUsers(bool bar) => BarRemovedUsers = bar;
+        public string getBarredRemovedUsersDepartment() => BarredRemovedUsersDepartment;
+        public void setBarredRemovedUsersDepartment(string department) => BarredRemovedUsersDepartment = department;
 
-        public bool ar() => IgnoreAccessLevels;
-        public void k(bool syncOnce) => IgnoreAccessLevels = syncOnce;
-        public bool aR() => IgnoreDepartments;
-        public void K(bool ignoreDepartment) => IgnoreDepartments = ignoreDepartment;
-        public bool ab() => IgnoreTempAccessLevels;
-        public void f(bool allowTempAccess) => IgnoreTempAccessLevels = allowTempAccess;
-        public bool aB() => AllowLicencePlateSharing;
-        public void F(bool shareLicencePlates) => AllowLicencePlateSharing = shareLicencePlates;
-        public int aH() => MaxUsersToRemove;
-        public void F(int maxUsersToRemove) => MaxUsersToRemove = maxUsersToRemove;
-        public string aa() => Shown(DepartmentDefaultName);
-        public void p(string department) => DepartmentDefaultName = department;
-        public string aA() => Shown(AccessLevelDefaultName);
-        public void P(string accessLevel) => AccessLevelDefaultName = accessLevel;
+        public bool getSyncAccessLevelsOnce() => IgnoreAccessLevels;
+        public void setSyncAccessLevelsOnce(bool syncOnce) => IgnoreAccessLevels = syncOnce;
+        public bool getIgnoreDepartment() => IgnoreDepartments;
+        public void setIgnoreDepartment(bool ignoreDepartment) => IgnoreDepartments = ignoreDepartment;
+        public bool getAllowTempAccessLevels() => IgnoreTempAccessLevels;
+        public void setAllowTempAccessLevels(bool allowTempAccess) => IgnoreTempAccessLevels = allowTempAccess;
+        public bool getLicencePlateSharing() => AllowLicencePlateSharing;
+        public void setLicencePlateSharing(bool shareLicencePlates) => AllowLicencePlateSharing = shareLicencePlates;
+        public int getMaxUsersToRemove() => MaxUsersToRemove;
+        public void setMaxUsersToRemove(int maxUsersToRemove) => MaxUsersToRemove = maxUsersToRemove;
+        public string getDefaultDepartment() => Shown(DepartmentDefaultName);
+        public void setDefaultDepartment(string department) => DepartmentDefaultName = department;
+        public string getDefaultAccessLevel() => Shown(AccessLevelDefaultName);
+        public void setDefaultAccessLevel(string accessLevel) => AccessLevelDefaultName = accessLevel;
 
         // Defaults for new users' alarm and anti-passback flags.
-        public bool Z() => AlarmUserDefault;
-        public void E(bool alarmUser) => AlarmUserDefault = alarmUser;
-        public bool z() => AntiPassbackUserDefault;
-        public void e(bool antiPassbackUser) => AntiPassbackUserDefault = antiPassbackUser;
+        public bool getAlarmUserDefault() => AlarmUserDefault;
+        public void setAlarmUserDefault(bool alarmUser) => AlarmUserDefault = alarmUser;
+        public bool getAntiPassbackUserDefault() => AntiPassbackUserDefault;
+        public void setAntiPassbackUserDefault(bool antiPassbackUser) => AntiPassbackUserDefault = antiPassbackUser;
         #endregion
 
         #region Licence

@@ -12,7 +12,6 @@ using Net2Base.Generic;
 using Net2MgrBase.Controller;
 
 using Net2CSVSyncServer.BLL;
-using A;
 using Globals;
 using Net2CSVSyncServerMgr.DAOs;
 using Net2CSVSyncServer.DAOs;
@@ -30,7 +29,7 @@ namespace Net2CSVSyncServerMgr.Controller
             set
             {
                 m_allCardTypes = value;
-                m_panel?.Bindings = value;
+                m_panel?.CardTypes = value;
             }
         }
         
@@ -66,10 +65,10 @@ namespace Net2CSVSyncServerMgr.Controller
         {
         }
 
-        public string CsvFilePath
+        public string CsvFolder
         {
-            get { return m_panel.Description; }
-            set { m_panel.Description = value; }
+            get { return m_panel.InitialFolder; }
+            set { m_panel.InitialFolder = value; }
         }
         
         public bool CsvContainsDuplicateLicensePlates
@@ -80,7 +79,7 @@ namespace Net2CSVSyncServerMgr.Controller
         /// <summary>
         /// Raises the event with m_valid, not the argument, so callers set m_valid first.
         /// </summary>
-        protected void CallOnvalidtyChanged(bool valid)
+        protected void CallOnValidityChanged(bool valid)
         {
             OnValidityChanged?.Invoke(this, m_valid);
         }
@@ -360,7 +359,7 @@ namespace Net2CSVSyncServerMgr.Controller
             m_panel.Rows = m_lstCsvDataRows;
 
             UpdateDetailsPanel();
-            CallOnvalidtyChanged(m_valid);
+            CallOnValidityChanged(m_valid);
         }
         
          
@@ -443,8 +442,7 @@ namespace Net2CSVSyncServerMgr.Controller
         protected bool IsValidCsvColumnIndex(int colIdx) {
             // Valid only when the index lies inside the first data row; with no data rows no index
             // is valid.
-            bool isValid = (m_lstCsvDataRows.Count > 0) && (m_lstCsvDataRows[0].Count > colIdx) && (colIdx >= 0);
-            return isValid;
+            return (m_lstCsvDataRows.Count > 0) && (m_lstCsvDataRows[0].Count > colIdx) && (colIdx >= 0);
         }
 
 
@@ -463,7 +461,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 if (csKeyIdx == -1)
                 {
                     m_logger.Info("Key column: '" + curSetting + "' is not " +
-                        "present in example CSV file: '" + m_panel.Title + "'");
+                        "present in example CSV file: '" + m_panel.ExampleFile + "'");
                 }
                 else
                 {
@@ -488,7 +486,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 if (!IsValidCsvColumnIndex(csCardOrLPIdx))
                 {
                     m_logger.Info("Card/licenceplate col: '" + csvCardColName + "' is not " +
-                    "present in the current example csvFile: '" + m_panel.Title + "'");
+                    "present in the current example csvFile: '" + m_panel.ExampleFile + "'");
                 }
                 else
                 {
@@ -540,7 +538,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         if(csvColumnName != "")
                         {
                             m_logger.Info("Column: '" + csvColumnName + "' " +
-                                "is NOT present in example CSV file: " + m_panel.Title);
+                                "is NOT present in example CSV file: " + m_panel.ExampleFile);
                         }
                     }
                     else
@@ -582,13 +580,13 @@ namespace Net2CSVSyncServerMgr.Controller
             //Ask for details  Zalleren card or alternate, 8-digit or 10-digit card, reversed or not reversed
             if (cnuf is CsvNet2Card && !(cnuf as CsvNet2Card).AccessMeansInfo.IsCardTypeEncoded)
             {
-                m_panel.ValidateCard(cnuf as CsvNet2Card);                
+                m_panel.EditCard(cnuf as CsvNet2Card);                
             }
             //Ask for details  Boolean values assigned, Invert them?
             else if (cnuf is CsvNet2BoolField)
             {
                 string questionstr = Net2CSVSyncServerMgr.Resources.Lang.inverseValue;
-                (cnuf as CsvNet2BoolField).InvertBoolValue = m_panel.ValidateField(cnuf, questionstr);
+                (cnuf as CsvNet2BoolField).InvertBoolValue = m_panel.Confirm(cnuf, questionstr);
             }
             //Ask for details - Datetime values assigned,dateformat?
             else if (cnuf is CsvNet2DateField)
@@ -602,7 +600,7 @@ namespace Net2CSVSyncServerMgr.Controller
         {            
             List<string> lstCINames = GetCultureInfoByDate(cndf);
 
-            string columnName = GetNullSaveColumnName(cndf.CsvColumnIndex, "AskAndSetDateFormat");
+            string columnName = GetNullSafeColumnName(cndf.CsvColumnIndex, "AskAndSetDateFormat");
 
             if (lstCINames == null || lstCINames.Count == 0) //none of the current culture formats yielded an acceptable conversion result
             {
@@ -614,7 +612,7 @@ namespace Net2CSVSyncServerMgr.Controller
             {
                 string questionStr = String.Format(Net2CSVSyncServerMgr.Resources.Lang.correctDateFormat, lstCINames[0]);
 
-                if (m_panel.ValidateField(cndf, questionStr))
+                if (m_panel.Confirm(cndf, questionStr))
                 {
                     cndf.CultureInfoName = lstCINames[0];
                 }
@@ -628,7 +626,7 @@ namespace Net2CSVSyncServerMgr.Controller
             else //Present as a radiogroup, and the application should select the right one
             {
                 string questionStr = Net2CSVSyncServerMgr.Resources.Lang.selectRightDateFormat;
-                String selectedValue = m_panel.FormatField(cndf, questionStr, lstCINames);
+                String selectedValue = m_panel.PromptChoice(cndf, questionStr, lstCINames);
 
                 if (selectedValue == null)
                 {
@@ -725,7 +723,7 @@ namespace Net2CSVSyncServerMgr.Controller
         {
             try
             {
-                m_panel.Flush();
+                m_panel.ClearRows();
                 m_lstCsvDataRows.Clear();
 
                 m_numColsExpected = -1;
@@ -821,7 +819,6 @@ namespace Net2CSVSyncServerMgr.Controller
         {
             isHexFormat = false;
             isMifareCard = false;
-            bool res = true;
 
             // Order matters: an all-digit value is treated as decimal before hex, so "12345678" is
             // never read as hex, and only values that are neither digits nor hex digits reach the
@@ -845,7 +842,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 throw new Exception("'" + card + "' can't be translated to a licenceplate"); //already tested
             }
 
-            return res;
+            return true;
         }
 
         protected bool IsLicencePlate(string value)
@@ -906,8 +903,7 @@ namespace Net2CSVSyncServerMgr.Controller
             string key = GetKeyFieldByIndex(cnuf.CsvColumnIndex);
             // Licence plates are saved as card settings with CardType.Any and four "N" flags,
             // which is how AssignCardLicencePlateCsvColumnFromSettings tells them apart.
-            string val = string.Format("{0},{1},N,N,N,N", key, (int)CardType.Any);
-            return val;
+            return string.Format("{0},{1},N,N,N,N", key, (int)CardType.Any);
         }
 
         protected string GetCardSetting(CsvNet2Card cnc)
@@ -919,10 +915,8 @@ namespace Net2CSVSyncServerMgr.Controller
 
             string key = GetKeyFieldByIndex(cnc.CsvColumnIndex);
             // Field order must match ReadCardInfo: type, Mifare, reversed, hex, encoded.
-            string val = string.Format("{0},{1},{2},{3},{4},{5}",
+            return string.Format("{0},{1},{2},{3},{4},{5}",
                 key, (int)cnc.AccessMeansInfo.CardType, isMifare, hasReversedBytes, isInHex, isEncoded);
-
-            return val;
         }
 
         private string ColumnsToReadableString(List<string> colNames)
@@ -962,7 +956,7 @@ namespace Net2CSVSyncServerMgr.Controller
             bool isHexFormat = false;            
             string strValue = "not set";
 
-            string columnName = GetNullSaveColumnName(cnuf.CsvColumnIndex, "CheckCardContent");
+            string columnName = GetNullSafeColumnName(cnuf.CsvColumnIndex, "CheckCardContent");
 
             HashSet<string> uniqueCards = new HashSet<string>();
 
@@ -1031,7 +1025,7 @@ namespace Net2CSVSyncServerMgr.Controller
 
             int csvColumnIdx = cnlp.CsvColumnIndex;
             cnlp.WarningMessage = "";
-            String columnName = GetNullSaveColumnName(cnlp.CsvColumnIndex, "CheckLicencePlateContent");
+            String columnName = GetNullSafeColumnName(cnlp.CsvColumnIndex, "CheckLicencePlateContent");
 
             HashSet<string> uniqueLp = new HashSet<string>();
             // We present the user with a LPformat input control and loop through lines of values, until 'all' have been converted to a proper format
@@ -1198,33 +1192,6 @@ namespace Net2CSVSyncServerMgr.Controller
         }
 
 
-        private bool ListDiffer<T>(List<T> lst1, List<T> lst2)
-        {
-            if ((lst1 != null && lst2 == null)  || (lst1 == null && lst2 != null))
-            {
-                return true;
-            }
-            else if(lst1 == null && lst2 == null)
-            {
-                return false;
-            }
-
-            if (lst1.Count != lst2.Count)
-            {
-                return true;
-            }
-
-            foreach (T item in lst1)
-            {
-                if (!lst2.Contains(item))
-                {
-                    return true;
-                }
-            }
-
-            return false;
-        }
-
         //Determine the culture info string that is 'shared' by all dates of our 'allDatesFound'
         private List<string> GetCommonCultureInfo(List<List<string>> lstAllCIsFound)
         {
@@ -1277,7 +1244,7 @@ namespace Net2CSVSyncServerMgr.Controller
                     // A date's culture list is stored only when it differs from the previous
                     // stored one, so runs of dates with identical lists add a single entry to
                     // intersect.
-                    if (lstCISsForDate.Count > 0 && ListDiffer(lstCINames, lstCISsForDate))
+                    if (lstCISsForDate.Count > 0 && IsDifferent(lstCINames, lstCISsForDate))
                     {
                         lstCINames = lstCISsForDate;
                         lstAllCIsFound.Add(lstCISsForDate);
@@ -1286,9 +1253,7 @@ namespace Net2CSVSyncServerMgr.Controller
             }
 
             //Determine the culture strings shared by all dates found
-            List<string> res = GetCommonCultureInfo(lstAllCIsFound);
-
-            return res;
+            return GetCommonCultureInfo(lstAllCIsFound);
         }
 
         //Can the format within this date-assigned column be succesfully be parsed? -> each row should be a parsable date
@@ -1302,7 +1267,7 @@ namespace Net2CSVSyncServerMgr.Controller
                 return true;
             }
 
-            String columnName = GetNullSaveColumnName(cndf.CsvColumnIndex, "CheckDateContent");
+            String columnName = GetNullSafeColumnName(cndf.CsvColumnIndex, "CheckDateContent");
             List<string> lstCINames = GetCultureInfoByDate(cndf);
 
             // Null means no non-empty value in the column parsed as a date; an empty list means
@@ -1342,7 +1307,7 @@ namespace Net2CSVSyncServerMgr.Controller
             int csvColumnIdx = cnpf.CsvColumnIndex;
             int maxPINLength = UF.PIN.MaxLength;
 
-            string columnName = GetNullSaveColumnName(cnpf.CsvColumnIndex, "CheckPINContent");
+            string columnName = GetNullSafeColumnName(cnpf.CsvColumnIndex, "CheckPINContent");
 
             // We loop through all csv rows, pickeing out the pin and see wether they match the requirements
             for (int rowIdx = 0; rowIdx < m_lstCsvDataRows.Count; rowIdx++)
@@ -1369,7 +1334,7 @@ namespace Net2CSVSyncServerMgr.Controller
         private bool CheckBooleanContent(CsvNet2BoolField cnbf)
         {
             int csvColumnIdx = cnbf.CsvColumnIndex;
-            string columnName = GetNullSaveColumnName(cnbf.CsvColumnIndex, "CheckBooleanContent");
+            string columnName = GetNullSafeColumnName(cnbf.CsvColumnIndex, "CheckBooleanContent");
         
             // We loop through all csv rows, pickeing out the boolean value and see wether they match the requirements
             for (int rowIdx = 0; rowIdx < m_lstCsvDataRows.Count; rowIdx++)
@@ -1566,12 +1531,12 @@ namespace Net2CSVSyncServerMgr.Controller
 
         protected bool UpdateDetailsPanel()
         {
-            m_panel.Reload();
+            m_panel.ClearMessages();
             
             // With no data rows only the prompt to open a sample file is shown.
             if (m_lstCsvDataRows.Count == 0)
             {
-                m_panel.OpenFile(Net2CSVSyncServerMgr.Resources.Lang.openSampleCsv, false, true, false);
+                m_panel.AddMessage(Net2CSVSyncServerMgr.Resources.Lang.openSampleCsv, false, true, false);
                 return false;
             }
 
@@ -1583,17 +1548,17 @@ namespace Net2CSVSyncServerMgr.Controller
             {
                 if (curField.HasCsvNet2RelationError) // The csvcolumn indexes were related FAULTY -> they all were reset
                 {
-                    m_panel.OpenFile(curField.ErrorMessage, false, true, false);
+                    m_panel.AddMessage(curField.ErrorMessage, false, true, false);
                     ret = false;
                 }                
                 else if (curField.IsAssigned || curField is CsvNet2Key) // Key is the only CNUF that can be valid while unnassigned.
                 {
                     if (curField.HasWarning)
                     {
-                        m_panel.OpenFile(curField.WarningMessage, false, false, true);
+                        m_panel.AddMessage(curField.WarningMessage, false, false, true);
                     }
 
-                    string columnName = GetNullSaveColumnName(curField.CsvColumnIndex, "UpdateDetailsPanel");
+                    string columnName = GetNullSafeColumnName(curField.CsvColumnIndex, "UpdateDetailsPanel");
 
                     if (curField is CsvNet2DateField)
                     {
@@ -1603,7 +1568,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         {
                             string ciFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.dateTemplate, cndf.CultureInfoName, columnName);
                             
-                            m_panel.OpenFile(ciFormat, oddLabelRow, false, false);
+                            m_panel.AddMessage(ciFormat, oddLabelRow, false, false);
                             oddLabelRow = !oddLabelRow;
                         }
                     }
@@ -1616,12 +1581,12 @@ namespace Net2CSVSyncServerMgr.Controller
                         if (cnbf.InvertBoolValue)
                         {
                             boolAttr = String.Format(Net2CSVSyncServerMgr.Resources.Lang.invertedBool, columnName, cnbf.Net2DisplayName);
-                            m_panel.OpenFile(boolAttr, oddLabelRow, false, false);
+                            m_panel.AddMessage(boolAttr, oddLabelRow, false, false);
                         }
                         else
                         {
                             boolAttr = String.Format(Net2CSVSyncServerMgr.Resources.Lang.boolAsIs, columnName, cnbf.Net2DisplayName);
-                            m_panel.OpenFile(boolAttr, oddLabelRow, false, false);
+                            m_panel.AddMessage(boolAttr, oddLabelRow, false, false);
                         }
                         oddLabelRow = !oddLabelRow;
                     }
@@ -1654,28 +1619,28 @@ namespace Net2CSVSyncServerMgr.Controller
                             cardFormat += Net2CSVSyncServerMgr.Resources.Lang.inNumericFormat;
                         }
 
-                        m_panel.OpenFile(cardFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(cardFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                     else if (curField is CsvNet2LicencePlate)
                     {
                         string lpFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.isLPValue, columnName);
 
-                        m_panel.OpenFile(lpFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(lpFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                     else if(curField is CsvNet2AccessLevel)
                     {
                         string accessLvlFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.isAccessLevel, columnName);
                         
-                        m_panel.OpenFile(accessLvlFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(accessLvlFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                     else if(curField is CsvNet2Department)
                     {
                         string departmentFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.isDepartment, columnName);
                         
-                        m_panel.OpenFile(departmentFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(departmentFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                     else if(curField is CsvNet2Key)
@@ -1686,7 +1651,7 @@ namespace Net2CSVSyncServerMgr.Controller
                         string hasHave = allKeyColumns.Count > 1 ? Net2CSVSyncServerMgr.Resources.Lang.columnPlural : Net2CSVSyncServerMgr.Resources.Lang.column;
                         
                         string noKeyValueFormat = String.Format(Net2CSVSyncServerMgr.Resources.Lang.isKeyValue, hasHave, keyCols);
-                        m_panel.OpenFile(noKeyValueFormat, oddLabelRow, false, false);
+                        m_panel.AddMessage(noKeyValueFormat, oddLabelRow, false, false);
                         oddLabelRow = !oddLabelRow;
                     }
                 }
@@ -1699,7 +1664,7 @@ namespace Net2CSVSyncServerMgr.Controller
         /// Always returns text, using a marker string and an error log when the index has no column
         /// name.
         /// </summary>
-        private string GetNullSaveColumnName(int idx, string function)
+        private string GetNullSafeColumnName(int idx, string function)
         {
             string columnName = GetCsvColNameByIndex(idx);
 
@@ -1765,9 +1730,9 @@ namespace Net2CSVSyncServerMgr.Controller
             ClearPreviousCnuf(lastCnuf); //-> it shortly happened that the access level type was reset, then the HasError property would show the Key was not valid anymore.            
             SetKeyFieldIfAppropriate(cnuf);
             SetColumnName(cnuf);
-            bool checkForKeyColumn = CheckColumnContent(cnuf);
+            bool columnContentIsValid = CheckColumnContent(cnuf);
 
-            if (checkForKeyColumn)
+            if (columnContentIsValid)
             {
                 // Parameters are asked for only when the column content passed its check.
                 AskForParameters(cnuf);
@@ -1778,14 +1743,14 @@ namespace Net2CSVSyncServerMgr.Controller
 
             // Single & makes UpdateDetailsPanel run even when an earlier check failed, so the
             // panel always refreshes.
-            bool newvalidity = checkForKeyColumn & keyColumnIsValid & firstNameSurnameAreAssigned & UpdateDetailsPanel();
+            bool newvalidity = columnContentIsValid & keyColumnIsValid & firstNameSurnameAreAssigned & UpdateDetailsPanel();
 
             // The event fires only when validity actually changes, unlike file loads which always
             // fire it.
             if (m_valid != newvalidity)
             {
                 m_valid = newvalidity;
-                CallOnvalidtyChanged(newvalidity);
+                CallOnValidityChanged(newvalidity);
             }
         }
 
@@ -1796,10 +1761,10 @@ namespace Net2CSVSyncServerMgr.Controller
             
             if(!String.IsNullOrEmpty(firstFilePath) && File.Exists(firstFilePath))
             {
-                m_panel.Reload();
+                m_panel.ClearMessages();
                 if (ParseAndHandleCsvFile(firstFilePath))
                 {
-                    m_panel.Title = firstFilePath;
+                    m_panel.ExampleFile = firstFilePath;
                     return true;
                 }
             }
@@ -1823,11 +1788,11 @@ namespace Net2CSVSyncServerMgr.Controller
                 m_numColsExpected = -1;
             }
 
-            m_panel.Title = fileName;
+            m_panel.ExampleFile = fileName;
             m_panel.Rows = m_lstCsvDataRows;
 
             UpdateDetailsPanel();
-            CallOnvalidtyChanged(m_valid);
+            CallOnValidityChanged(m_valid);
         }        
 
         protected abstract void RemoveInvalidSettings();

@@ -7,7 +7,6 @@ using System;
 using Net2Base.Generic;
 using Net2MgrBase.Controller;
 using System.Windows.Forms;
-using A;
 using Globals;
 
 namespace Net2CSVSyncServerMgr.Controller {
@@ -51,7 +50,7 @@ namespace Net2CSVSyncServerMgr.Controller {
 
     protected override void AssignDepartmentCsvColumnFromSettings() {
 
-      string depColName = m_settings.getDeptColNameInCsv();
+      string depColName = m_settings.getDeptColumnName();
       int depCsvColIdx = GetCsvColIndexByCsvColName(depColName);
       // -1 means the stored name is empty or not in the current header. A message is logged only
       // for a non-empty name, and the field stays unassigned.
@@ -59,7 +58,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (depColName != "") { 
           m_logger.Info("Department col name: '" + 
             depColName + "' is not present in the current example csvFile: '" + 
-            m_panel.Title + "'");
+            m_panel.ExampleFile + "'");
         }
         return;
       }
@@ -75,22 +74,22 @@ namespace Net2CSVSyncServerMgr.Controller {
 
     protected override void AssignAccessLevelCsvColumnFromSettings() {
 
-      string acclevColName = m_settings.getAccLevColNameInCsv();
+      string acclevColName = m_settings.getAccLevelColumnName();
       int acclevCsvColIdx = GetCsvColIndexByCsvColName(acclevColName);
       if (acclevCsvColIdx == -1) {
         if (acclevColName != "") { 
           m_logger.Info("Access col name: '" + 
             acclevColName + "' is not present in the current example csvFile: '" + 
-            m_panel.Title + "'");
+            m_panel.ExampleFile + "'");
         }
         return;
       }
 
-      var depCnuf =
+      var alCnuf =
       m_allCnufList.First(x => x is CsvNet2AccessLevel) as CsvNet2AccessLevel;
 
-      depCnuf.CsvColumnName = acclevColName;
-      depCnuf.CsvColumnIndex = acclevCsvColIdx;
+      alCnuf.CsvColumnName = acclevColName;
+      alCnuf.CsvColumnIndex = acclevCsvColIdx;
     }
 
 
@@ -120,16 +119,16 @@ namespace Net2CSVSyncServerMgr.Controller {
              IsDifferent(m_settings.getKeyColName(),
                          keyColNames) ||
              m_settings.getCsvSeparator() != m_sepCharUsed ||
-             m_settings.getDeptColNameInCsv() != csvDepCol ||
-             m_settings.getAccLevColNameInCsv() != csvAccLevCol ||
-             m_settings.getCsvFilePath() != m_panel.Title;
+             m_settings.getDeptColumnName() != csvDepCol ||
+             m_settings.getAccLevelColumnName() != csvAccLevCol ||
+             m_settings.getCsvExampleFile() != m_panel.ExampleFile;
     }
 
     protected override string GetKeyFieldByIndex(int colIdx) {
       return GetCsvColNameByIndex(colIdx);
     }
     protected override string GetExampleFileFromSettings() {
-      return m_settings.getCsvFilePath();
+      return m_settings.getCsvExampleFile();
     }
 
     public void WriteSettings() {
@@ -147,15 +146,15 @@ namespace Net2CSVSyncServerMgr.Controller {
 
       m_settings.setKeyColName(keyColNames);
       m_settings.setCardColName(cardColNames);
-      m_settings.setFiledNameCsvColNameRelation(fieldNamesCsvColumNames);
+      m_settings.setFieldNameCsvColNameRelation(fieldNamesCsvColumNames);
 
       m_settings.setCsvSeparator(m_sepCharUsed);
       m_settings.setAccLevelColumnName(csvAccLevCol);
       m_settings.setDeptColumnName(csvDepCol);
 
       //just save example file for later comparisons
-      m_logger.Debug("Example file used: '" + m_panel.Title + "'");
-      m_settings.setCsvExampleFile(m_panel.Title);
+      m_logger.Debug("Example file used: '" + m_panel.ExampleFile + "'");
+      m_settings.setCsvExampleFile(m_panel.ExampleFile);
 
       foreach (string keyField in keyColNames) {
         m_logger.Debug("Key: '" + keyField + "'");
@@ -214,9 +213,9 @@ namespace Net2CSVSyncServerMgr.Controller {
           key.CsvKeyColumnNameIndexes.Clear();
 
           foreach (var nameIndex in itemsToBeRemoved) {
-            int newIndex = GetCsvColIndexByCsvColName(nameIndex.GetName());
+            int newIndex = GetCsvColIndexByCsvColName(nameIndex.Name);
             if (newIndex >= 0) {
-              key.CsvKeyColumnNameIndexes.Add(new ColumnNameIndex(newIndex, nameIndex.GetName()));
+              key.CsvKeyColumnNameIndexes.Add(new ColumnNameIndex(newIndex, nameIndex.Name));
             }
           }
         } else if (cnuf is CsvNet2Card) {

@@ -5,7 +5,6 @@ using Net2CSVSyncServerMgr.DAOs;
 using System.Collections.Generic;
 using Net2MgrBase.Controller;
 using System.Windows.Forms;
-using A;
 using Globals;
 
 namespace Net2CSVSyncServerMgr.Controller {
@@ -49,7 +48,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (depCsvColIdx != -1) {
           m_logger.Info(
             string.Format("Department col index: '{0}' is not present in the current example csvFile: '{1}'",
-              depCsvColIdx, m_panel.Title));
+              depCsvColIdx, m_panel.ExampleFile));
         }
         return ;
       }
@@ -67,15 +66,15 @@ namespace Net2CSVSyncServerMgr.Controller {
         if (acclevCsvColIdx != -1) {
           m_logger.Info(
             string.Format("Access col index: '{0}' is not present in the current example csvFile: '{1}'",
-              acclevCsvColIdx, m_panel.Title));
+              acclevCsvColIdx, m_panel.ExampleFile));
         }
         return ;
       }
 
-      var depCnuf =
+      var alCnuf =
         m_allCnufList.First(x => x is CsvNet2AccessLevel) as CsvNet2AccessLevel;
 
-      depCnuf.CsvColumnIndex = acclevCsvColIdx;
+      alCnuf.CsvColumnIndex = acclevCsvColIdx;
     }
 
     public bool IsValid() {
@@ -105,7 +104,7 @@ namespace Net2CSVSyncServerMgr.Controller {
              m_settings.getDeptColIdxInCsv() !=  csvDepCol ||
              m_settings.getAccLevColIdxInCsv() != csvAccLevCol ||
              m_settings.getNumCsvColumns() != settingsNumCsvCols ||
-             m_settings.getCsvFilePathNoHeader() != m_panel.Title;
+             m_settings.getCsvExampleFileNoHeader() != m_panel.ExampleFile;
     }
 
     protected override string GetKeyFieldByIndex(int colIdx) {
@@ -113,7 +112,7 @@ namespace Net2CSVSyncServerMgr.Controller {
     }
 
     protected override string GetExampleFileFromSettings() {
-      return m_settings.getCsvFilePathNoHeader();
+      return m_settings.getCsvExampleFileNoHeader();
     }
 
     public void WriteSettings() {
@@ -132,7 +131,7 @@ namespace Net2CSVSyncServerMgr.Controller {
 
       m_settings.setCardCols(cardColNames);
       m_settings.setKeyCols(keyColNames);
-      m_settings.setFieldAndCsvColIdxRelation(fieldNamesCsvColumNames);
+      m_settings.setFieldNameCsvColIdxRelation(fieldNamesCsvColumNames);
 
       m_settings.setCsvSeparator(m_sepCharUsed);
       m_settings.setAccLevColIdxInCsv(csvAccLevCol);
@@ -142,8 +141,8 @@ namespace Net2CSVSyncServerMgr.Controller {
       m_settings.setNumCsvColumns(settingsNumCsvCols);
 
       //just save example file for later comparisons
-      m_logger.Debug("Example file used: '" + m_panel.Title + "'");
-      m_settings.setCsvExampleFileNoHeader(m_panel.Title);
+      m_logger.Debug("Example file used: '" + m_panel.ExampleFile + "'");
+      m_settings.setCsvExampleFileNoHeader(m_panel.ExampleFile);
 
       foreach (string keyField in keyColNames) {
         m_logger.Debug("Key: '" + keyField + "'");
@@ -196,7 +195,7 @@ namespace Net2CSVSyncServerMgr.Controller {
         }
         if (cnuf is CsvNet2Key) {
           foreach (ColumnNameIndex nameIndex in (cnuf as CsvNet2Key).CsvKeyColumnNameIndexes) {
-            if (nameIndex.GetIndex() > numCols) {
+            if (nameIndex.Index > numCols) {
               settingsAreTakeOverable = false;
               break;
             }
@@ -209,7 +208,7 @@ namespace Net2CSVSyncServerMgr.Controller {
       }
     }
 
-    protected override void SetColumnName(CsvNet2UserField ccnr) {}
+    protected override void SetColumnName(CsvNet2UserField cnuf) {}
     protected override int GetCsvColIndexByCsvColName(string csvColumnName) {
       if (string.IsNullOrEmpty(csvColumnName)) { return -1; }
       // Column "names" are decimal index strings here, so a non-numeric name makes Int32.Parse

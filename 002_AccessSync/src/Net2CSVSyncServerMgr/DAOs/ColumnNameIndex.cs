@@ -1,4 +1,4 @@
-namespace A
+namespace Net2CSVSyncServerMgr.DAOs
 {
     /// <summary>
     /// A CSV column (or card type) by index and name; the name is what a combo box shows.
@@ -13,10 +13,6 @@ namespace A
             Index = index;
             Name = name;
         }
-
-        public int GetIndex() => Index;
-        public string GetName() => Name;
-        public int A() => Index;
 
         public override string ToString() => Name;
     }
